@@ -1,0 +1,9 @@
+using System;
+
+namespace ZalroRio
+{
+    public interface IUpdate
+    {
+        void UpdateTreeView(object sender, EventArgs e);
+    }
+}

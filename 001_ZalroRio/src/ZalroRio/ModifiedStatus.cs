@@ -1,0 +1,9 @@
+namespace ZalroRio
+{
+    public enum ModifiedStatus
+    {
+        NORMAL = 0,
+        MODIFIED = 1,
+        ERROR = 2,
+    }
+}

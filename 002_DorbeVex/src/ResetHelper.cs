@@ -1,0 +1,54 @@
+using System;
+using ZenvoRia;
+using WelreLor;
+using ZalroRio;
+
+namespace DorbeVex
+{
+   public class ResetHelper
+    {
+        public static void ReadAndSendResetRquest(IWelreLor torlerioCom, IInverterInfo info, ResetRequest request)
+        { 
+            ParameterNode resetReg = new ParameterNode(ParameterFunction.Reset.TORLERIOSerialID, "Reset", "", "", 0, "", false)
+                                            {
+                                                ModbusID = ParameterFunction.Reset.ModbusId,
+                                                ModbusType = ModbusType.Modbus_U16,
+                                                Min = (long)UInt16.MinValue,
+                                                Max = (long)UInt16.MaxValue,                                                
+                                            };
+            torlerioCom.ReadParameters(resetReg, info);
+            UInt16 val = (UInt16)resetReg.GetRealValue(info.Protocol);
+            val |= (UInt16)ResetRequest.FactoryResetReq;
+            val &= (UInt16)~(UInt16)(request);
+            resetReg.SetRealValue(info.Protocol, val);
+            torlerioCom.SetParameter(resetReg, info, false);
+        }
+
+        public static bool WaitForFirmwareUpdateStatus(IWelreLor torlerioCom, IInverterInfo info, FwImgStatus status, int timeout = 10)
+        {
+            ParameterNode fwUpdStatusReg = new ParameterNode("E0122", "FwUpdStatus","", "", 0, "", true)
+                                            {                                                
+                                                ModbusID = ParameterFunction.FwUpdStatus.ModbusId,
+                                            };
+
+            DateTime lastReadOkay = DateTime.Now;
+            while (true)
+            {
+                try
+                {
+                    torlerioCom.ReadParameters(fwUpdStatusReg, info);
+                    lastReadOkay = DateTime.Now;
+                    if ((fwUpdStatusReg.Value & (int)status) > 0)
+                        return true;
+                }
+                catch (Exception)
+                {                    
+                }
+
+                TimeSpan diff = DateTime.Now - lastReadOkay;
+                if (diff.TotalSeconds >= timeout)
+                    return false;
+            }
+        }
+    }
+}

@@ -1,0 +1,7 @@
+using System.Drawing;
+
+namespace GraphComponents {
+    internal interface IGraphElement {
+        void Draw(Graphics graphics);
+    }
+}

@@ -1,0 +1,6 @@
+namespace GraphComponents {
+    public enum Orientation {
+        Vertical,
+        Horizontal
+    }
+}

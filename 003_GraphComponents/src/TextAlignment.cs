@@ -1,0 +1,10 @@
+namespace GraphComponents
+{
+    public enum TextAlignment
+    {
+        AbsoluteCenter,
+        BarValueCenter,
+        Smart,
+        None
+    }
+}

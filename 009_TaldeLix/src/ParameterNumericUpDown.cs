@@ -1,0 +1,48 @@
+using System;
+using System.Windows.Forms;
+using System.ComponentModel;
+using ZenvoRia;
+
+namespace TaldeLix
+{
+    public class ParameterNumericUpDown : NumericUpDown
+    {
+        private ParameterNode target = null;
+
+        private void ParameterNumericUpDown_ValueChanged(object sender, EventArgs e)
+        {
+            if (target == null)
+                return;
+            if (target.RealValue != (double)Value)
+            {
+                target.Modified = true;
+                target.RealValue = (double)Value;
+            }
+        }
+
+        [Browsable(false)]
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public ParameterNode Target
+        {
+            set
+            {
+                target = value;
+                Enabled = Enabled && !target.ReadOnly;
+                Maximum = (decimal)target.RealMax;
+                Minimum = (decimal)target.RealMin;
+                DecimalPlaces = target.Digits;
+                Value = (decimal)target.RealValue;
+                Increment = target.Digits == 0 ? 1 : (decimal)0.1;
+            }
+            get
+            {
+                return target;
+            }
+        }
+
+        public ParameterNumericUpDown()
+        {
+            this.ValueChanged += new EventHandler(ParameterNumericUpDown_ValueChanged);
+        }
+    }
+}
