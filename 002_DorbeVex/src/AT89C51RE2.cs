@@ -41,7 +41,7 @@ namespace DorbeVex
 
         protected override void DoFlash(FlashCopParameterArgs e)
         {
-            e.COMPort.Status = WelreLor.ComStatus.Flashing;
+            e.COMPort.Status = WelreLor.ComStatus.FLASHING;
 
             int totalSent = (int)Math.Ceiling((double)(e.Target.RawData.Count / 128.0)) - 1;
             e.COMPort.TotalBytes = totalSent;
@@ -68,7 +68,7 @@ namespace DorbeVex
 
         protected override void DoVerify(FlashCopParameterArgs e)
         {
-            e.COMPort.Status = WelreLor.ComStatus.Verifying;
+            e.COMPort.Status = WelreLor.ComStatus.VERIFYING;
 
             int totalSent = (int)Math.Ceiling((double)(e.Target.RawData.Count / 1024.0)) - 1;
             e.COMPort.TotalBytes = (int)totalSent;
@@ -149,7 +149,7 @@ namespace DorbeVex
 
         protected override void PreFlash(FlashCopParameterArgs e)
         {
-            e.COMPort.Status = WelreLor.ComStatus.Connecting;
+            e.COMPort.Status = WelreLor.ComStatus.COMMUNICATING;
             Initialize(e);
             e.COMPort.LogText += "\r\nErasing memory!";
 
@@ -266,7 +266,7 @@ namespace DorbeVex
 
         protected override void PreVerify(FlashCopParameterArgs e)
         {
-            e.COMPort.Status = WelreLor.ComStatus.Connecting;
+            e.COMPort.Status = WelreLor.ComStatus.COMMUNICATING;
             Initialize(e);
         }
 

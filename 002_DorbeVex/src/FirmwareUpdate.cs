@@ -107,7 +107,7 @@ namespace DorbeVex
 				foreach (DfuDataChunk block in dfuFile.Data)
 				{
 					uint ElementSize = block.ElementSize;
-					for (uint i = 0; i <= block.ElementSize / MaxWriteBlockSize; i++)
+					for (uint i = 0; i < (block.ElementSize + MaxWriteBlockSize - 1) / MaxWriteBlockSize; i++)
 					{
 						if (OnFirmwareUpdateProgress != null) OnFirmwareUpdateProgress(this, new FirmwareUpdateProgressEventArgs(10 + (uint)(80 * i * MaxWriteBlockSize / ElementSize), "Writing block " + i.ToString(), false));
 						dataBuffer = block.ElementData.Skip((int)(MaxWriteBlockSize * i)).Take((int)MaxWriteBlockSize).ToArray();

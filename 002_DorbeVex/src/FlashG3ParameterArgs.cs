@@ -12,7 +12,7 @@ namespace DorbeVex
 		{
 			this.COMPort = COMPort;
 			this.InverterInfo = inverterInfo;
-			this.flashState = G3FlashState.FlashCoProcessor;
+			this.flashState = G3FlashState.FLASHSTATE_COP;
 		}
 		
 		public IInverterInfo InverterInfo { get; set; }
@@ -22,6 +22,6 @@ namespace DorbeVex
 		public string DspFwFile { get; set; }
 		public string DspKernelFile { get; set; }
 
-        public G3FlashState flashState = G3FlashState.FlashCoProcessor;
+        public G3FlashState flashState = G3FlashState.FLASHSTATE_COP;
 	}
 }

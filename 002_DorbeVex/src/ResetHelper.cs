@@ -12,7 +12,7 @@ namespace DorbeVex
             ParameterNode resetReg = new ParameterNode(ParameterFunction.Reset.TORLERIOSerialID, "Reset", "", "", 0, "", false)
                                             {
                                                 ModbusID = ParameterFunction.Reset.ModbusId,
-                                                ModbusType = ModbusType.Modbus_U16,
+                                                ModbusType = ModbusType.UINT16,
                                                 Min = (long)UInt16.MinValue,
                                                 Max = (long)UInt16.MaxValue,                                                
                                             };

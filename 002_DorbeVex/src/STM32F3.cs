@@ -45,7 +45,7 @@ namespace DorbeVex
             {
                 if (firmwareUpdate.FindDevice(HID_VID, HID_PID))
                 {
-                    e.flashState = G3FlashState.CopFlash;
+                    e.flashState = G3FlashState.FLASHSTATE_COP;
 
                     ReportProgress(0, "Flashing CoProcessor program");
                     FlashWithDfu(e.CopFwFile);
@@ -93,7 +93,7 @@ namespace DorbeVex
             try
             {
                 inverter = e.InverterInfo;
-                e.flashState = G3FlashState.Preparing;
+                e.flashState = G3FlashState.FLASHSTATE_PREPARING;
                 percentage = 0;
                 ReportProgress(percentage, "Preparing");
 
@@ -127,7 +127,7 @@ namespace DorbeVex
         protected virtual void Flash(FlashG3ParameterArgs e)
         {
             inverter = e.InverterInfo;
-            e.flashState = G3FlashState.CopFlash;
+            e.flashState = G3FlashState.FLASHSTATE_COP;
 
             ReportProgress(0, "Flashing CoProcessor program");
             FlashWithDfu(e.CopFwFile);
@@ -159,7 +159,7 @@ namespace DorbeVex
             int readErrorCount = 0;
             const int progressCompleted_Percentage = DspProgrammingTimeout;//%
 
-            e.flashState = G3FlashState.DspFlash;
+            e.flashState = G3FlashState.FLASHSTATE_DSP;
             ReportProgress(0, "Flashing DSP program");
 
             while (!progressCompleted && progressMaxTime < DspProgrammingTimeout)
@@ -168,7 +168,7 @@ namespace DorbeVex
                 ParameterNode parameter = new ParameterNode(ParameterFunction.FwDspProgress.TORLERIOSerialID, "FwDspProgress", "", "", 0, "", false)
                 {
                     ModbusID = ParameterFunction.FwDspProgress.ModbusId,
-                    ModbusType = ZalroRio.ModbusType.Register,
+                    ModbusType = ZalroRio.ModbusType.UINT16,
                     Min = 0,
                     Max = 1000
                 };
@@ -212,7 +212,7 @@ namespace DorbeVex
             const int progressCompleted_Percentage = DspProgrammingTimeout;
 
            
-            e.flashState = G3FlashState.GuiFlash;
+            e.flashState = G3FlashState.FLASHSTATE_GUI;
             ReportProgress(0, "Flashing GUI program");
 
             while (!progressCompleted && progressMaxTime < progressMaxRetry)
@@ -221,7 +221,7 @@ namespace DorbeVex
                 ParameterNode parameter = new ParameterNode(ParameterFunction.FwGuiProgress.TORLERIOSerialID, "FwGuiProgress", "", "", 0, "", false)
                                               {
                                                   ModbusID = ParameterFunction.FwGuiProgress.ModbusId,
-                                                  ModbusType = ZalroRio.ModbusType.Register,
+                                                  ModbusType = ZalroRio.ModbusType.UINT16,
                                                   Min = 0,
                                                   Max = 1000
                                               };

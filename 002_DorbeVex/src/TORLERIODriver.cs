@@ -39,6 +39,9 @@ namespace DorbeVex
         StatusGuiImgRcving = 0x2000,
         StatusDspImgRcving = 0x4000,
         StatusCopImgRcving = 0x8000,
+        // Bits the callers name but no comment gives a value for: above the 16 status bits.
+        FwUpdRunning = 0x10000,
+        FwUpdImgDetected = 0x20000,
     }
 
     public interface IFirmwareUpdate

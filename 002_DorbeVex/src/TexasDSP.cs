@@ -83,7 +83,7 @@ namespace DorbeVex
                     ProgramDSPProcessor(e);
                     TimeSpan elapsedTime = DateTime.Now - starttime;
                     e.COMPort.LogText = (e.COMPort.LogText + ("\r\n\r\nDSP flashed OK!, time spent: " + (elapsedTime.Minutes + (":" + (elapsedTime.Seconds.ToString("00") + (":" + elapsedTime.Milliseconds.ToString("000")))))));
-                    e.COMPort.Status = ComStatus.Finish;
+                    e.COMPort.Status = ComStatus.DONE;
                     e.COMPort.Close();
                 }
                 catch (Exception ex)
@@ -93,7 +93,7 @@ namespace DorbeVex
                     e.ErrorText = (ex.Message + "\r\n" + "Check log for more details.");
                     e.ErrorCaption = "Flash error!";
                     e.COMPort.LogText += "\r\n\r\nDSP Processor flash FAIL!";
-                    e.COMPort.Status = ComStatus.FlashError;
+                    e.COMPort.Status = ComStatus.ERROR;
                 }
 
             }
@@ -138,7 +138,7 @@ namespace DorbeVex
             byte[] StopStartByte = {0};
 
             e.COMPort.LogText = e.COMPort.LogText + "\r\nLoading Kernel Program.\r\n";
-            e.COMPort.Status = ComStatus.GoKernel;
+            e.COMPort.Status = ComStatus.LOADING_KERNEL;
             this.ReportProgress(0, "Loading kernel program");
             if (SendProgram(HexContainer.TIKernel[0], false))
             {
@@ -162,7 +162,7 @@ namespace DorbeVex
             }
 
             e.COMPort.LogText = (e.COMPort.LogText + "\r\nLoading Clear Program.\r\n");
-            e.COMPort.Status = ComStatus.ClearFlash;
+            e.COMPort.Status = ComStatus.LOADING_CLEAR;
             this.ReportProgress(0, "Loading clear program");
             if (SendProgram(HexContainer.TIClear[0], false))
             {
@@ -185,7 +185,7 @@ namespace DorbeVex
                 throw new Exception("Error sending Clear Program.");
             }
             e.COMPort.LogText = (e.COMPort.LogText + "\r\nLoading Erase Program.\r\n");
-            e.COMPort.Status = ComStatus.EraseFlash;
+            e.COMPort.Status = ComStatus.LOADING_ERASE;
             this.ReportProgress(0, "Loading erase program");
             if (SendProgram(HexContainer.TIErase[0], false))
             {
@@ -208,7 +208,7 @@ namespace DorbeVex
                 throw new Exception("Error sending Erase Program.");
             }
             e.COMPort.LogText = (e.COMPort.LogText + "\r\nLoading Prog Program.\r\n");
-            e.COMPort.Status = ComStatus.UpgradeFlash;
+            e.COMPort.Status = ComStatus.LOADING_PROGRAMMER;
             this.ReportProgress(0, "Loading prog program");
             if (SendProgram(HexContainer.TIProgram[0], false))
             {
@@ -231,7 +231,7 @@ namespace DorbeVex
                 throw new Exception("Error sending Prog Program.");
             }
             e.COMPort.LogText = (e.COMPort.LogText + "\r\nLoading Firmware.");
-            e.COMPort.Status = ComStatus.FlashDsp;
+            e.COMPort.Status = ComStatus.FLASHING;
 
             for (int i = 0; i < intelHexTarget.Count; i++)
             {
@@ -414,7 +414,7 @@ namespace DorbeVex
                 return;
             }
             
-            e.COMPort.Status = ComStatus.Sync;
+            e.COMPort.Status = ComStatus.SYNCING;
             e.COMPort.ClearCom();
             e.COMPort.LogText += "\r\nStarting Baud sync." + "\r\n";
             e.COMPort.LogText += "Waiting for 0xAA from DSP..." + "\r\n";
@@ -453,7 +453,7 @@ namespace DorbeVex
             else
             {
                 e.COMPort.LogText += "\r\nNo response from DSP.\r\n";
-                e.COMPort.Status = ComStatus.FlashError;
+                e.COMPort.Status = ComStatus.ERROR;
                 throw new Exception("No response from DSP.");
             }
             Thread.Sleep(100);

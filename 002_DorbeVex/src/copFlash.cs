@@ -94,11 +94,11 @@ namespace DorbeVex
                 TimeSpan ts = DateTime.Now - startTime;
                 e.COMPort.LogText += "\r\n\r\nTotalt time spent: " + ts.Minutes + ":" + ts.Seconds.ToString("00") + ":" + ts.Milliseconds.ToString("000");
 
-                e.COMPort.Status = WelreLor.ComStatus.Ready;
+                e.COMPort.Status = WelreLor.ComStatus.DONE;
             }
             else
             {
-                e.COMPort.Status = WelreLor.ComStatus.Error;
+                e.COMPort.Status = WelreLor.ComStatus.ERROR;
             }
         }
 
@@ -112,7 +112,7 @@ namespace DorbeVex
 
             DateTime startTime = DateTime.Now;
 
-            e.COMPort.Status = WelreLor.ComStatus.Flashing;
+            e.COMPort.Status = WelreLor.ComStatus.FLASHING;
 
             try
             {
@@ -230,7 +230,7 @@ namespace DorbeVex
 
             DateTime startTime = DateTime.Now;
 
-            e.COMPort.Status = WelreLor.ComStatus.Verifying;
+            e.COMPort.Status = WelreLor.ComStatus.VERIFYING;
 
             try
             {

@@ -4,6 +4,7 @@ namespace GraphComponents {
         MillisecondWithUnitDisplay = 1,
         Second = 2,
         SecondWithUnitDisplay = 3,
-        Smart
+        Smart,
+        MinutesSeconds
     }
 }

@@ -41,13 +41,13 @@ namespace DorteVik
 
             byte slaveId = (byte)inverterId;       //Who from is it?
             ushort address = (ushort)node.ModbusID; //Where from is it?
-            ushort numOfRegisters = ((node.ModbusType == ModbusType.Signed32)
-                                           || (node.ModbusType == ModbusType.Unsigned32)
-                                           || (node.ModbusType == ModbusType.Unsigned24))
+            ushort numOfRegisters = ((node.ModbusType == ModbusType.SINT32)
+                                           || (node.ModbusType == ModbusType.UINT32)
+                                           || (node.ModbusType == ModbusType.UINT24))
                                           ? (ushort)2
                                           : (ushort)1; //How much is it?
             node.ModbusData = _serialMaster.ReadHoldingRegisters(slaveId, address, numOfRegisters);
-            node.SetRealValue(Protocol.Modbus, node.GetRealValue(Protocol.ModbusAscii));
+            node.SetRealValue(Protocol.TORLERIO_SERIAL, node.GetRealValue(Protocol.MODBUS_ASCII));
 
             // Ensure that we wait at least 4 character times before returning.
             // This is documented in the Modbus over serial line specification.
@@ -70,7 +70,7 @@ namespace DorteVik
             ushort numOfRegisters = TORLERIOModBus.NumOfRegister(node); //How much is it?
             try
             {
-                ushort[] forWrite = TORLERIOModBus.ValueToArray(node, node.GetRealValue(Protocol.Pmbus));
+                ushort[] forWrite = TORLERIOModBus.ValueToArray(node, node.GetRealValue(Protocol.MODBUS_RTU));
                 ushort[] forWrite1 = new ushort[numOfRegisters];
                 for (int i = 0; i < numOfRegisters; i++)
                     forWrite1[i] = forWrite[i];

@@ -5,7 +5,7 @@ namespace DorteVik
 {
     public class SIProtocol
     {
-        public enum MODE { INHIBIT = 0, STOP, WAIT, SIO };
+        public enum MODE { INHIBIT = 0, STOP, WAIT, SIO, TUNING };
         public enum SMODE { IDLE = 0, PROG, CTRL, DISABLE };
 
         private static void CheckSum(ref byte[] data, int start)

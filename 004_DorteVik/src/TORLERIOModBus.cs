@@ -11,12 +11,12 @@ namespace DorteVik
             long result = 0;
             switch (target.ModbusType)
             {
-                case ModbusType.Signed16: result = forceUnsigned ? 0 : Int16.MinValue; break;
-                case ModbusType.Unsigned16: result = 0x0; break;
-                case ModbusType.Unsigned8: result = 0x0; break;
-                case ModbusType.Unsigned32: result = 0x0; break;
-                case ModbusType.Unsigned24: result = 0x0; break;
-                case ModbusType.Signed32: result = forceUnsigned ? 0 : Int32.MinValue; break;
+                case ModbusType.SINT16: result = forceUnsigned ? 0 : Int16.MinValue; break;
+                case ModbusType.UINT16: result = 0x0; break;
+                case ModbusType.UINT8: result = 0x0; break;
+                case ModbusType.UINT32: result = 0x0; break;
+                case ModbusType.UINT24: result = 0x0; break;
+                case ModbusType.SINT32: result = forceUnsigned ? 0 : Int32.MinValue; break;
             }
             return result;
         }
@@ -26,12 +26,12 @@ namespace DorteVik
             long result = 0;
             switch (target.ModbusType)
             {
-                case ModbusType.Signed16: result = forceUnsigned ? 0xffff : Int16.MaxValue; break;
-                case ModbusType.Unsigned16: result =  0xffff; break;
-                case ModbusType.Unsigned8: result = 0xff; break;
-                case ModbusType.Unsigned32: result = 0xffffffff; break;
-                case ModbusType.Unsigned24: result = 0xffffff; break;
-                case ModbusType.Signed32: result = forceUnsigned ? 0xffffffff : Int32.MaxValue; break;
+                case ModbusType.SINT16: result = forceUnsigned ? 0xffff : Int16.MaxValue; break;
+                case ModbusType.UINT16: result =  0xffff; break;
+                case ModbusType.UINT8: result = 0xff; break;
+                case ModbusType.UINT32: result = 0xffffffff; break;
+                case ModbusType.UINT24: result = 0xffffff; break;
+                case ModbusType.SINT32: result = forceUnsigned ? 0xffffffff : Int32.MaxValue; break;
             }
             return result;
         }
@@ -44,12 +44,12 @@ namespace DorteVik
             double result = 0;
             switch (target.ModbusType)
             {
-                case ModbusType.Signed16: result = (Int16)target.ModbusData[0] / Math.Pow(10, target.ModbusDecimals); break;
-                case ModbusType.Unsigned16: result = (target.ModbusData[0]) / Math.Pow(10, target.ModbusDecimals); break;
-                case ModbusType.Unsigned8: result = ((target.ModbusData[0] & 0x00FF)) / Math.Pow(10, target.ModbusDecimals); break;
-                case ModbusType.Unsigned32: result = (((uint)target.ModbusData[0]) + ((uint)target.ModbusData[1] << 16)) / Math.Pow(10, target.ModbusDecimals); break;
-                case ModbusType.Unsigned24: result = ((target.ModbusData[0]) + ((target.ModbusData[1] & 0x00FF) << 16)) / Math.Pow(10, target.ModbusDecimals); break;
-                case ModbusType.Signed32: result = ((target.ModbusData[0]) + (target.ModbusData[1] << 16)) / Math.Pow(10, target.ModbusDecimals); break;
+                case ModbusType.SINT16: result = (Int16)target.ModbusData[0] / Math.Pow(10, target.ModbusDecimals); break;
+                case ModbusType.UINT16: result = (target.ModbusData[0]) / Math.Pow(10, target.ModbusDecimals); break;
+                case ModbusType.UINT8: result = ((target.ModbusData[0] & 0x00FF)) / Math.Pow(10, target.ModbusDecimals); break;
+                case ModbusType.UINT32: result = (((uint)target.ModbusData[0]) + ((uint)target.ModbusData[1] << 16)) / Math.Pow(10, target.ModbusDecimals); break;
+                case ModbusType.UINT24: result = ((target.ModbusData[0]) + ((target.ModbusData[1] & 0x00FF) << 16)) / Math.Pow(10, target.ModbusDecimals); break;
+                case ModbusType.SINT32: result = ((target.ModbusData[0]) + (target.ModbusData[1] << 16)) / Math.Pow(10, target.ModbusDecimals); break;
             }
             return result;
         }
@@ -59,24 +59,24 @@ namespace DorteVik
             ushort[] result = new ushort[4];
             switch (target.ModbusType)
             {
-                case ModbusType.Signed16:
+                case ModbusType.SINT16:
                     result[0] = (ushort)(value * Math.Pow(10, target.ModbusDecimals));
                     break;
-                case ModbusType.Unsigned16:
+                case ModbusType.UINT16:
                     result[0] = (ushort)(value * Math.Pow(10, target.ModbusDecimals));
                     break;
-                case ModbusType.Unsigned8:
+                case ModbusType.UINT8:
                     result[0] = (ushort)(value * Math.Pow(10, target.ModbusDecimals));
                     break;
-                case ModbusType.Unsigned32:
+                case ModbusType.UINT32:
                     result[0] = (ushort)(((uint)(value * Math.Pow(10, target.ModbusDecimals))) & 0x0000ffff);
                     result[1] = (ushort)(((uint)(value * Math.Pow(10, target.ModbusDecimals))) >> 16);
                     break;
-                case ModbusType.Unsigned24:
+                case ModbusType.UINT24:
                     result[0] = (ushort)(((uint)(value * Math.Pow(10, target.ModbusDecimals))) & 0x0000ffff);
                     result[1] = (ushort)(((uint)(value * Math.Pow(10, target.ModbusDecimals)) >> 16) & 0x000000ff);
                     break;
-                case ModbusType.Signed32:
+                case ModbusType.SINT32:
                     result[0] = (ushort)(((uint)(value * Math.Pow(10, target.ModbusDecimals))) & 0x0000ffff);
                     result[1] = (ushort)(((uint)(value * Math.Pow(10, target.ModbusDecimals))) >> 16);
                     break;
@@ -98,14 +98,14 @@ namespace DorteVik
            
             switch (source.ModbusType)
             {
-                case ModbusType.Signed16:
-                case ModbusType.Unsigned16:
+                case ModbusType.SINT16:
+                case ModbusType.UINT16:
+                case ModbusType.UINT8:
                     forModbus = 1;
                     break;
-                case ModbusType.Unsigned8:
-                case ModbusType.Unsigned32:
-                case ModbusType.Unsigned24:
-                case ModbusType.Signed32:
+                case ModbusType.UINT32:
+                case ModbusType.UINT24:
+                case ModbusType.SINT32:
                 default:
                     forModbus = 2;
                     break;

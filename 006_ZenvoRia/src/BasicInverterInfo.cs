@@ -32,7 +32,7 @@ namespace ZenvoRia
             ComDataBits = 7;
             ComStopBits = StopBits.One;
             ComParity = Parity.Even;
-            Protocol = Protocol.PP2MK;
+            Protocol = Protocol.TORLERIO_SERIAL;
             ModbusCapable = true;
         }
 

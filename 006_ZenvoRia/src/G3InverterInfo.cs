@@ -15,7 +15,7 @@ namespace ZenvoRia
             ComDataBits = 8;
             ComStopBits = StopBits.One;
             ComParity = Parity.Even;
-            Protocol = Protocol.ModbusRTU;
+            Protocol = Protocol.MODBUS_RTU;
             ModbusCapable = true;
         }
     }

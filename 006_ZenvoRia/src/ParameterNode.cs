@@ -25,6 +25,16 @@ namespace ZenvoRia
             this.ReadOnly = ReadOnly;
         }
 
+        public ParameterNode(string ID, string Name, string Desc, string Range, int Digits, string Unit)
+            : this(ID, Name, Desc, Range, Digits, Unit, false)
+        {
+        }
+
+        public ParameterNode(string ID, string Name)
+            : this(ID, Name, "", "", 0, "", false)
+        {
+        }
+
         public ParameterNode()
             : base("")
         {
@@ -139,7 +149,7 @@ namespace ZenvoRia
             {
                 if (string.IsNullOrEmpty(MinXML))
                 {
-                    if (Inverterinfo.Protocol == Protocol.N2)
+                    if (Inverterinfo.Protocol == Protocol.TORLERIO_SERIAL)
                     {
                         if (Format != NumberFormat.DECIMAL)
                             return 0;
@@ -161,7 +171,7 @@ namespace ZenvoRia
             {
                 if (string.IsNullOrEmpty(MaxXML))
                 {
-                    if (Inverterinfo.Protocol == Protocol.N2)
+                    if (Inverterinfo.Protocol == Protocol.TORLERIO_SERIAL)
                     {
                         if (Format == NumberFormat.DECIMAL)
                             return string.IsNullOrEmpty(nextID) ? short.MaxValue : int.MaxValue;
@@ -245,7 +255,7 @@ namespace ZenvoRia
             {
                 if (!spec24bit)
                     return 0;
-                else if (Inverterinfo.Protocol == Protocol.N2)
+                else if (Inverterinfo.Protocol == Protocol.TORLERIO_SERIAL)
                     return (ushort)((Value & 0xFF000000) >>24);
                 else
                     return ModbusData == null ? (ushort)0 : (ushort)(ModbusData[1] >> 8);
@@ -362,8 +372,8 @@ namespace ZenvoRia
             int pi = FindOptionIndex() + 1;
             if (!(pi < ParameterOptions.Count))
                 pi = 0;
-            SetRealValue(Protocol.N2, ParameterOptions[pi].Value);
-            SetRealValue(Protocol.ModbusTCP, ParameterOptions[pi].Value);
+            SetRealValue(Protocol.TORLERIO_SERIAL, ParameterOptions[pi].Value);
+            SetRealValue(Protocol.MODBUS_ASCII, ParameterOptions[pi].Value);
         }
 
         public void PrevOption()
@@ -371,8 +381,8 @@ namespace ZenvoRia
             int pi = FindOptionIndex() - 1;
             if (pi < 0)
                 pi = ParameterOptions.Count - 1;
-            SetRealValue(Protocol.N2, ParameterOptions[pi].Value);
-            SetRealValue(Protocol.ModbusTCP, ParameterOptions[pi].Value);
+            SetRealValue(Protocol.TORLERIO_SERIAL, ParameterOptions[pi].Value);
+            SetRealValue(Protocol.MODBUS_ASCII, ParameterOptions[pi].Value);
         }
 
         public ParameterOption CurrentOption()
@@ -405,8 +415,8 @@ namespace ZenvoRia
                 double newval = RealValue + ScaleValue(Step);
                 if (newval <= RealMax && newval >= RealMin)
                 {
-                    SetRealValue(Protocol.N2, newval);
-                    SetRealValue(Protocol.ModbusTCP, newval);
+                    SetRealValue(Protocol.TORLERIO_SERIAL, newval);
+                    SetRealValue(Protocol.MODBUS_ASCII, newval);
                 }
             }
         }
@@ -420,8 +430,8 @@ namespace ZenvoRia
                 double newval = RealValue - ScaleValue(Step);
                 if (newval <= RealMax && newval >= RealMin)
                 {
-                    SetRealValue(Protocol.N2, newval);
-                    SetRealValue(Protocol.ModbusTCP, newval);
+                    SetRealValue(Protocol.TORLERIO_SERIAL, newval);
+                    SetRealValue(Protocol.MODBUS_ASCII, newval);
                 }
             }
         }
@@ -435,8 +445,8 @@ namespace ZenvoRia
                 double newval = RealValue + ScaleValue(StepFast);
                 if (newval <= RealMax && newval >= RealMin)
                 {
-                    SetRealValue(Protocol.N2, newval);
-                    SetRealValue(Protocol.ModbusTCP, newval);
+                    SetRealValue(Protocol.TORLERIO_SERIAL, newval);
+                    SetRealValue(Protocol.MODBUS_ASCII, newval);
                 }
             }
         }
@@ -450,8 +460,8 @@ namespace ZenvoRia
                 double newval = RealValue - ScaleValue(StepFast);
                 if (newval <= RealMax && newval >= RealMin)
                 {
-                    SetRealValue(Protocol.N2, newval);
-                    SetRealValue(Protocol.ModbusTCP, newval);
+                    SetRealValue(Protocol.TORLERIO_SERIAL, newval);
+                    SetRealValue(Protocol.MODBUS_ASCII, newval);
                 }
             }
         }
@@ -466,8 +476,8 @@ namespace ZenvoRia
             get { return GetRealValue(Inverterinfo.Protocol); }
             set
             {
-                SetRealValue(Protocol.N2, value);
-                SetRealValue(Protocol.ModbusTCP, value);
+                SetRealValue(Protocol.TORLERIO_SERIAL, value);
+                SetRealValue(Protocol.MODBUS_ASCII, value);
                 UpdateTreeNodeStatus();
             }
         }
@@ -480,7 +490,7 @@ namespace ZenvoRia
         {
             get
             {
-                return (Inverterinfo.Protocol == Protocol.N2) ? Digits : ModbusDecimals;
+                return (Inverterinfo.Protocol == Protocol.TORLERIO_SERIAL) ? Digits : ModbusDecimals;
             }
         }
 
@@ -501,15 +511,15 @@ namespace ZenvoRia
         {
             get
             {
-                if (Inverterinfo.Protocol == Protocol.N2)
+                if (Inverterinfo.Protocol == Protocol.TORLERIO_SERIAL)
                     return string.IsNullOrEmpty(nextID) ? 16 : 32;
 
                 switch(ModbusType)
                 {
                     case ModbusType.UINT16: 
-                    case ModbusType.INT16: return 16;
+                    case ModbusType.SINT16: return 16;
                     case ModbusType.UINT8: return 8;
-                    case ModbusType.INT24: return 24;
+                    case ModbusType.UINT24: return 24;
                     default: return 32;
                 }
             }
@@ -547,9 +557,10 @@ namespace ZenvoRia
         [XmlIgnore]
         public override bool Error
         {
-            get { return !IsValueInRange; }
+            get { return error || !IsValueInRange; }
             set
             {
+                error = value;
                 UpdateTreeNodeStatus();
                 foreach (ParameterRef pr in Siblings)
                     pr.UpdateTreeNodeStatus();
@@ -619,12 +630,12 @@ namespace ZenvoRia
             bool result = false;
             switch (protocol)
             {
-                case Protocol.ModbusTCP:
-                case Protocol.N2NviFieldbus:
+                case Protocol.MODBUS_ASCII:
+                case Protocol.MODBUS_RTU:
                     result = ModbusID > 0;
                     break;
 
-                case Protocol.N2:
+                case Protocol.TORLERIO_SERIAL:
                     result = !string.IsNullOrEmpty(ID) &&
                         ID.Length == 5;
                     break;
@@ -635,7 +646,7 @@ namespace ZenvoRia
         public override double GetRealValue(Protocol protocol)
         {
             double value = DefaultValue;
-            if (protocol == Protocol.N2)
+            if (protocol == Protocol.TORLERIO_SERIAL)
             {
                 if (spec24bit)
                     value = (Value & 0xFFFFFF) / Math.Pow(10, Digits);
@@ -659,7 +670,7 @@ namespace ZenvoRia
 
         public override void SetRealValue(Protocol protocol, double value)
         {
-            if (protocol == Protocol.N2)
+            if (protocol == Protocol.TORLERIO_SERIAL)
             {
                 if (spec24bit)
                     Value = (int)((Value & 0xFF000000) + (0xFFFFFF & (int)Math.Round(value * Math.Pow(10, Digits))));
@@ -680,7 +691,7 @@ namespace ZenvoRia
         public void SetHighValue(Protocol protocol, ushort val)
         {
             if (!spec24bit) return;
-            if (protocol == Protocol.N2)
+            if (protocol == Protocol.TORLERIO_SERIAL)
                 Value = (Value & 0xFFFFFF) + (val << 24);
             else
             {
@@ -694,17 +705,17 @@ namespace ZenvoRia
         {
             if (TreeNode != null)
             {
-                if (Error) TreeNode.SetModifiedStatus(ModifiedStatus.Error);
-                else if (Modified) TreeNode.SetModifiedStatus(ModifiedStatus.Modified);
-                else TreeNode.SetModifiedStatus(ModifiedStatus.Unmodified);
+                if (Error) TreeNode.SetModifiedStatus(ModifiedStatus.ERROR);
+                else if (Modified) TreeNode.SetModifiedStatus(ModifiedStatus.MODIFIED);
+                else TreeNode.SetModifiedStatus(ModifiedStatus.NORMAL);
             }
             if (Modified && RootNode != null && RootNode.TreeNode != null)
-                RootNode.TreeNode.SetModifiedStatus(ModifiedStatus.Modified);
+                RootNode.TreeNode.SetModifiedStatus(ModifiedStatus.MODIFIED);
         }
 
         private double ScaleValue(double value)
         {
-            if (Inverterinfo.Protocol == Protocol.N2)
+            if (Inverterinfo.Protocol == Protocol.TORLERIO_SERIAL)
                 return value / Math.Pow(10, Digits);
             return value / Math.Pow(10, ModbusDecimals);
         }

@@ -30,8 +30,8 @@ namespace ZenvoRia
             {
                 if (Supported(Inverterinfo.Protocol))
                 {
-                    SetRealValue(Protocol.N2, value);
-                    SetRealValue(Protocol.ModbusTCP, value);
+                    SetRealValue(Protocol.TORLERIO_SERIAL, value);
+                    SetRealValue(Protocol.MODBUS_ASCII, value);
                 }
             }
         }

@@ -24,7 +24,7 @@ namespace ZenvoRia
         public string TemplateName { get; set; }
         [XmlAttribute]
         public int Fw { get; set; }
-        [XmlAttribute, System.ComponentModel.DefaultValue(Protocol.PP2MK)]
+        [XmlAttribute, System.ComponentModel.DefaultValue(Protocol.TORLERIO_SERIAL)]
         public Protocol Protocols { get; set; }
         /// <summary>
         /// The getter builds a new Version from Fw and Protocols on each read, so changing the
@@ -126,7 +126,7 @@ namespace ZenvoRia
             Groups = new List<ParameterGroup>();
             Inverterinfo = WelreLor.Globals.Default;
             Description = "";
-            Protocols = Protocol.PP2MK;
+            Protocols = Protocol.TORLERIO_SERIAL;
         }
 
         /// <summary>
@@ -165,7 +165,7 @@ namespace ZenvoRia
                     return;
                 }
             }
-            SelectedVersion = new Version() { Fw = fw, Protocols = fw >= 428 ? Protocol.PP2MK | Protocol.ModbusRTU | Protocol.ModbusTCP : Protocol.PP2MK };
+            SelectedVersion = new Version() { Fw = fw, Protocols = fw >= 428 ? Protocol.TORLERIO_SERIAL | Protocol.MODBUS_RTU | Protocol.MODBUS_ASCII : Protocol.TORLERIO_SERIAL };
         }
 
         /// <summary>
@@ -195,7 +195,7 @@ namespace ZenvoRia
                 if (TreeNode != null)
                 {
                     if (!modified)
-                        TreeNode.SetModifiedStatus(ModifiedStatus.IDLE);
+                        TreeNode.SetModifiedStatus(ModifiedStatus.NORMAL);
                     else
                         TreeNode.SetModifiedStatus(ModifiedStatus.MODIFIED);
                 }

@@ -12,7 +12,7 @@ namespace ZenvoRia
     {
 
         [XmlAttribute]
-        [DefaultValue(Protocol.N2)]
+        [DefaultValue(Protocol.TORLERIO_SERIAL)]
         public Protocol Protocols { get; set; }
 
         [XmlAttribute]
@@ -20,7 +20,7 @@ namespace ZenvoRia
 
         public Version()
         {
-            Protocols = Protocol.N2;
+            Protocols = Protocol.TORLERIO_SERIAL;
         }
 
     }

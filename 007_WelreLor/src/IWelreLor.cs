@@ -21,6 +21,8 @@ namespace WelreLor
 
         void ReadParameters(List<ParameterNode> parameterlist, IInverterInfo inverter, INode node);
 
+        void ReadParameters(List<ParameterNode> parameterlist, IInverterInfo inverter);
+
         void SendCommand(Command command, IInverterInfo inverter);
 
         void GoToMode(IInverterInfo inverter, SIProtocol.MODE mode);

@@ -8,9 +8,9 @@ using System.Threading;
 
 namespace WelreLor
 {
-    public class NFOConnection : NFOComPort
+    public class NFOConnection : TORLERIOComPort
     {
-        List<NFOPacket> packetbuffer = new List<NFOPacket>();
+        List<TORLERIOPacket> packetbuffer = new List<TORLERIOPacket>();
         private TcpClient client;
 
         public bool IsBusy { get; set; }
@@ -119,7 +119,7 @@ namespace WelreLor
             try
             {
                 current_messageid++;
-                NFOPacket packet = new NFOPacket(mac_adress, NFOMessageTypes.MSG_NFO_SERIALDATA, false, current_messageid);
+                TORLERIOPacket packet = new TORLERIOPacket(mac_adress, NFOMessageTypes.MSG_NFO_SERIALDATA, false, current_messageid);
                 packet.SetPayloadBytes(data);
                 client.Client.Send(packet.GetPacketData());
             }
@@ -160,7 +160,7 @@ namespace WelreLor
                         try
                         {
                             current_messageid++;
-                            NFOPacket p = new NFOPacket(mac_adress, NFOMessageTypes.MSG_NFO_GETVERSION, false, current_messageid);
+                            TORLERIOPacket p = new TORLERIOPacket(mac_adress, NFOMessageTypes.MSG_NFO_GETVERSION, false, current_messageid);
                             client.Client.Send(p.GetPacketData());
                         }
                         catch
@@ -185,7 +185,7 @@ namespace WelreLor
                 try
                 {
                     current_messageid++;
-                    NFOPacket p = new NFOPacket(mac_adress, NFOMessageTypes.MSG_NFO_SETALIAS, false, current_messageid);
+                    TORLERIOPacket p = new TORLERIOPacket(mac_adress, NFOMessageTypes.MSG_NFO_SETALIAS, false, current_messageid);
                     p.SetPayloadBytes(payload.ToArray());
                     client.Client.Send(p.GetPacketData());
                 }
@@ -198,10 +198,10 @@ namespace WelreLor
 
         void ConnectionReader_DoWork(object sender, DoWorkEventArgs e)
         {
+            List<byte> target = new List<byte>();
             while (!disconnect)
             {
                 var data = new byte[1024];
-                List<byte> target = new List<byte>();
                 int numread = 0;
                 try
                 {
@@ -216,9 +216,9 @@ namespace WelreLor
                 {
                     target.Add(data[i]);
                 }
-                if (NFOPacket.PacketReady(target))
+                while (TORLERIOPacket.PacketReady(target))
                 {
-                    NFOPacket p = new NFOPacket(target);
+                    TORLERIOPacket p = new TORLERIOPacket(target);
                     if (p.MessageID > current_messageid)
                         current_messageid = p.MessageID;
                     switch (p.MessageType)
@@ -260,7 +260,7 @@ namespace WelreLor
 
             lock (packetbuffer)
             {
-                NFOPacket p = packetbuffer[0];
+                TORLERIOPacket p = packetbuffer[0];
                 if (p.MessageType == NFOMessageTypes.MSG_NFO_APPLVALID)
                 {
                     string payload = p.Payload;
@@ -270,7 +270,7 @@ namespace WelreLor
 
                     log += "Got connection from " + client.Client.RemoteEndPoint.ToString() + "\r\nMAC:" + this.MAC_Adress + "\r\n\r\n";
 
-                    NFOPacket response = new NFOPacket(mac_adress, NFOMessageTypes.MSG_NFO_APPLVALID, true, p.MessageID);
+                    TORLERIOPacket response = new TORLERIOPacket(mac_adress, NFOMessageTypes.MSG_NFO_APPLVALID, true, p.MessageID);
                     try
                     {
                     client.Client.Send(response.GetPacketData());

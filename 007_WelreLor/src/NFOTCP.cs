@@ -106,10 +106,9 @@ namespace WelreLor
 
             // Der beregnes CRC16 af pakken
             ushort crcsum = 0;
-            // The checksum sums the bytes from index 6 on and reduces modulo 65535 at each step,
-            // so a running total of exactly 65535 becomes 0; the result goes big-endian into bytes
-            // 4 and 5.
-            for (i = 6; i < data.Count; i++) crcsum = (ushort)((crcsum + data[i]) % 65535);
+            // The checksum sums the bytes from index 6 on, wrapping at 65536 as TORLERIOPacket
+            // does; the result goes big-endian into bytes 4 and 5.
+            for (i = 6; i < data.Count; i++) crcsum = (ushort)(crcsum + data[i]);
             data[4] = (byte)(crcsum >> 8);
             data[5] = (byte)(crcsum & 0xFF);
 

@@ -347,6 +347,11 @@ namespace WelreLor
             ReadParameters(node.GetParameters<ParameterNode>(true), inverter, node);
         }
 
+        public virtual void ReadParameters(List<ParameterNode> parameterlist, IInverterInfo inverter)
+        {
+            ReadParameters(parameterlist, inverter, null);
+        }
+
         public virtual void ReadParameters(List<ParameterNode> parameterlist, IInverterInfo inverter, INode node)
         {
             ConnectForReading(inverter);
@@ -372,7 +377,7 @@ namespace WelreLor
                     }
                     readingCounters = false;
                     readparameter(p, inverter);
-                    if (!string.IsNullOrEmpty(p.nextID) && inverter.Protocol == Protocol.TORLERIO)
+                    if (!string.IsNullOrEmpty(p.nextID) && inverter.Protocol == Protocol.TORLERIO_SERIAL)
                     {
                         ParameterNode t = new ParameterNode(p.nextID, "", "", "", 0, "", false);
                         readparameter(t, inverter);
@@ -505,10 +510,10 @@ namespace WelreLor
             ISerialMaster master = null;
             switch (protocol)
             {
-                case Protocol.TORLERIO:
+                case Protocol.TORLERIO_SERIAL:
                     master = TORLERIOSerialMaster.Create(this.ComPort);
                     break;
-                case Protocol.MODBUS:
+                case Protocol.MODBUS_RTU:
                     master = ModbusRtuSerialMaster.Create(this.ComPort);
                     break;
                 case Protocol.MODBUS_ASCII:
@@ -617,17 +622,17 @@ namespace WelreLor
             this.log += "\r\nSetting mode: " + mode.ToString();
             switch (inverter.Protocol)
             {
-                case Protocol.MODBUS:
+                case Protocol.MODBUS_RTU:
                 case Protocol.MODBUS_ASCII:
                     ParameterNode pn = new ParameterNode("E0029", "", "", "", 0, "", false)
                     {
                         ModbusID = 660,
-                        ModbusType = ModbusType.Holding
+                        ModbusType = ModbusType.UINT16
                     };
-                    pn.SetRealValue(Protocol.MODBUS, (byte)mode);
+                    pn.SetRealValue(Protocol.MODBUS_RTU, (byte)mode);
                     this.SetParameter(pn, inverter, false);
                     break;
-                case Protocol.TORLERIO:
+                case Protocol.TORLERIO_SERIAL:
                     byte[] mdata = SIProtocol.SetMode(mode, (byte)inverter.InverterID);
                     this.Write(mdata, 0, mdata.Length);
                     WaitForBytes(SIProtocol.Ack((byte)inverter.InverterID), Globals.TimeOut);
@@ -648,35 +653,35 @@ namespace WelreLor
             ParameterNode modeMsg = new ParameterNode("E0029", "", "", "", 0, "", false)
             {
                 ModbusID = 660,
-                ModbusType = ModbusType.Holding
+                ModbusType = ModbusType.UINT16
             };
             ParameterNode smodeMsg = new ParameterNode("E00AE", "", "", "", 0, "", true);
             ParameterNode actualMsg = new ParameterNode("E00AC", "", "", "", 0, "", true)
             {
                 ModbusID = 676,
-                ModbusType = ModbusType.Holding
+                ModbusType = ModbusType.UINT16
             };
             ParameterNode msg = new ParameterNode("E00AD", "", "", "", 0, "", false)
             {
                 ModbusID = 664,
-                ModbusType = ModbusType.Holding
+                ModbusType = ModbusType.UINT16
             };
             msg.Value = command.value;
             this.log += "\r\nSending command: " + command.Name + " on invID=" + inverter.InverterID;
             switch (inverter.Protocol)
             {
-                case Protocol.MODBUS:
+                case Protocol.MODBUS_RTU:
                 case Protocol.MODBUS_ASCII:
-                    msg.SetRealValue(Protocol.MODBUS, command.value);
+                    msg.SetRealValue(Protocol.MODBUS_RTU, command.value);
                     this.readparameter(actualMsg, inverter);
                     this.readparameter(modeMsg, inverter);
                     if (modeMsg.RealValue != 3)
                     {
-                        this.GoToMode(inverter, SIProtocol.MODE.EXT);
+                        this.GoToMode(inverter, SIProtocol.MODE.SIO);
                     }
                     this.SetParameter(msg, inverter, false);
                     break;
-                case Protocol.TORLERIO:
+                case Protocol.TORLERIO_SERIAL:
                     this.readparameter(actualMsg, inverter);
                     this.readparameter(modeMsg, inverter);
                     TORLERIOSerialMaster master;
@@ -687,11 +692,11 @@ namespace WelreLor
                             log += "\r\n" + largeMsg;
                             throw new Exception(largeMsg);
                         case 1:
-                            this.SetMode(SIProtocol.MODE.EXT, inverter);
+                            this.SetMode(SIProtocol.MODE.SIO, inverter);
                             break;
                         case 2:
                             this.SetMode(SIProtocol.MODE.INHIBIT, inverter);
-                            this.SetMode(SIProtocol.MODE.EXT, inverter);
+                            this.SetMode(SIProtocol.MODE.SIO, inverter);
                             break;
                     }
                     this.readparameter(smodeMsg, inverter);
@@ -701,7 +706,7 @@ namespace WelreLor
                             this.SetSMode(SIProtocol.SMODE.CTRL, inverter);
                             break;
                         case 1:
-                            this.SetSMode(SIProtocol.SMODE.INHIBIT, inverter);
+                            this.SetSMode(SIProtocol.SMODE.IDLE, inverter);
                             this.SetSMode(SIProtocol.SMODE.CTRL, inverter);
                             break;
                     }
@@ -750,7 +755,7 @@ namespace WelreLor
                     if (showEvent)
                         log += "\r\n" + _master.LogWriteParameter(param, inverter.InverterID) + " ;Data=" + _master.LogDataParameter(param) + " (hex)";
                     _master.WriteParameter(param, inverter.InverterID);
-                    if (!string.IsNullOrEmpty(param.nextID) && inverter.Protocol == Protocol.TORLERIO)
+                    if (!string.IsNullOrEmpty(param.nextID) && inverter.Protocol == Protocol.TORLERIO_SERIAL)
                     {
                         ParameterNode t = new ParameterNode(param.nextID, "", "", "", 0, "", false);
                         t.Value = (ushort)(param.Value >> 16);
@@ -775,7 +780,7 @@ namespace WelreLor
         }
         private void PrepareForWriting(List<ParameterNode> parameters, IInverterInfo inverter)
         {
-            if (inverter.Protocol != Protocol.TORLERIO)
+            if (inverter.Protocol != Protocol.TORLERIO_SERIAL)
                 return;
             ParameterNode modeMsg = new ParameterNode("E0029", "", "", "", 0, "", true);
             ParameterNode smodeMsg = new ParameterNode("E00AE", "", "", "", 0, "", true);
@@ -789,11 +794,11 @@ namespace WelreLor
                     log += "\r\n" + msg;
                     throw new Exception(msg);
                 case 1:
-                    this.SetMode(SIProtocol.MODE.EXT, inverter);
+                    this.SetMode(SIProtocol.MODE.SIO, inverter);
                     break;
                 case 2:
                     this.SetMode(SIProtocol.MODE.INHIBIT, inverter);
-                    this.SetMode(SIProtocol.MODE.EXT, inverter);
+                    this.SetMode(SIProtocol.MODE.SIO, inverter);
                     break;
             }
             this.readparameter(smodeMsg, inverter);
@@ -812,7 +817,7 @@ namespace WelreLor
                     if (needToChangeMode)
                     {
                         this.log += "\r\nSetting SMODE to PROG due to parameter requirement";
-                        this.SetSMode(SIProtocol.SMODE.INHIBIT, inverter);
+                        this.SetSMode(SIProtocol.SMODE.IDLE, inverter);
                         this.SetSMode(SIProtocol.SMODE.PROG, inverter);
                     }
                     break;

@@ -38,7 +38,7 @@ namespace WelreLor
         /// </summary>
         byte[] destMAC = new byte[6];
         private int messageid = 0;
-        TORLERIOMessageTypes messagetype;
+        NFOMessageTypes messagetype;
         byte[] payload = new byte[0];
         /// <summary>
         /// Supplies the two clear header bytes that choose the keystream on each GetPacketData
@@ -83,11 +83,14 @@ namespace WelreLor
 
             for ( i = 0; i < data.Count - 1 && i + 1 < data.Count; i++ )
             {
-                // The first DLE ETX pair ends the frame. Everything up to and including it is
+                // The first DLE ETX pair ends the frame; a doubled DLE is data and is stepped
+                // over. Everything up to and including it is
                 // taken out of the caller's list, so the rest of a buffer holding several frames
                 // is left for the next call. The byte[] constructor passes a new list, so its
                 // array is not changed.
-                if ( data[i] == DLE && data[i + 1] == ETX )
+                if ( data[i] == DLE && data[i + 1] == DLE )
+                    i++;
+                else if ( data[i] == DLE && data[i + 1] == ETX )
                 {
                     _data = data.GetRange(0, i + 2);
                     data.RemoveRange(0, i + 2);
@@ -141,7 +144,7 @@ namespace WelreLor
                 // The type is 15 bits: the low seven bits of byte 18 give the high part and byte
                 // 19 the low part, while bit 7 of byte 18 is the answer flag. Example: 0x81, 0x08
                 // give type 0x0108 with anwser true.
-                messagetype = (TORLERIOMessageTypes)(((_data[18] & 0x7F) << 8) + _data[19]);
+                messagetype = (NFOMessageTypes)(((_data[18] & 0x7F) << 8) + _data[19]);
                 anwser = (_data[18] & 0x80) == 0x80;
                 messageid = (_data[20] << 8) + _data[21];
 
@@ -162,7 +165,7 @@ namespace WelreLor
                 // before the failure.
                 payload = new byte[0];
                 messageid = 0;
-                MessageType = TORLERIOMessageTypes.MSG_TORLERIO_DISCOVER;
+                MessageType = NFOMessageTypes.MSG_NFO_DISCOVER;
             }
         }
 
@@ -174,7 +177,7 @@ namespace WelreLor
         /// <param name="anwser">see notes.</param>
         /// <param name="messageid">message number.</param>
         /// <remarks>see more 'TORLERIOPacket'</remarks>
-        public TORLERIOPacket( byte[] destMac, TORLERIOMessageTypes t, bool anwser, int messageid )
+        public TORLERIOPacket( byte[] destMac, NFOMessageTypes t, bool anwser, int messageid )
         {
             // The payload starts empty and the sender address stays zero until set; destMac needs
             // at least six bytes, and only the first six are copied.
@@ -264,7 +267,7 @@ namespace WelreLor
 
         /// <summary>
         /// Returnere payload som rå data.
-        /// rå data i henold til <see cref="TORLERIOMessageTypes"/>.
+        /// rå data i henold til <see cref="NFOMessageTypes"/>.
         /// </summary>
         /// <returns></returns>
         public byte[] GetPayloadBytes()
@@ -294,7 +297,9 @@ namespace WelreLor
                     stx = true;                
                 }
 
-                if ( stx && data[i] == DLE && data[i + 1] == ETX )
+                if ( stx && data[i] == DLE && data[i + 1] == DLE )
+                    i++;
+                else if ( stx && data[i] == DLE && data[i + 1] == ETX )
                 {
                     etx = true;
                 }
@@ -356,10 +361,10 @@ namespace WelreLor
         }
 
         /// <summary>
-        /// Danner payload i henold til <see cref="TORLERIOMessageTypes"/>.
+        /// Danner payload i henold til <see cref="NFOMessageTypes"/>.
         /// </summary>
         /// <param name="data">rå data som pakke byggers ud af, henold til 
-        /// <see cref="TORLERIOMessageTypes"/></param>
+        /// <see cref="NFOMessageTypes"/></param>
         /// <seealso cref="TORLERIOPacket.GetPayloadBytes"/>
         public void SetPayloadBytes( byte[] data )
         {
@@ -435,7 +440,7 @@ namespace WelreLor
         /// <summary>
         /// Gets and sets  the TORLERIOPacket message type.
         /// </summary>
-        public TORLERIOMessageTypes MessageType
+        public NFOMessageTypes MessageType
         {
             get
             {

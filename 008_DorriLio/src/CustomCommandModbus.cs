@@ -290,7 +290,7 @@ namespace DorriLio
                         IModbusSerialMaster master = null;
                         // Protocol picks the framing: ASCII selects the ASCII master and any other
                         // value gets RTU.
-                        if (args.InverterInfo.Protocol == Protocol.MODBUSAscii)
+                        if (args.InverterInfo.Protocol == Protocol.MODBUS_ASCII)
                             master = ModbusSerialMaster.CreateAscii(com.SerialPort);
                         else
                             master = ModbusSerialMaster.CreateRtu(com.SerialPort);
@@ -407,7 +407,7 @@ namespace DorriLio
                         }
                         // Reached only when the call returned without throwing, so the port is
                         // marked OK here.
-                        com.Status = ComStatus.COMOK;
+                        com.Status = ComStatus.DONE;
                         args.Success = true;
                     }
                     catch (Exception ex)
@@ -417,7 +417,7 @@ namespace DorriLio
                         this.textBoxLog.Text += Environment.NewLine + "Error! " + Environment.NewLine + ex.Message;
                         args.ErrorText = "Communication failed " + Environment.NewLine + "Check log for more details.";
                         args.ErrorCaption = "Communication failed";
-                        com.Status = ComStatus.Error;
+                        com.Status = ComStatus.ERROR;
                     }
                     finally
                     {
@@ -564,7 +564,7 @@ namespace DorriLio
             this.comPanel.ComStopBits = System.IO.Ports.StopBits.One;
             this.comPanel.Location = new Point(6, 156);
             this.comPanel.Name = "comPanel";
-            this.comPanel.Protocol = Protocol.MODBUSRtu;
+            this.comPanel.Protocol = Protocol.MODBUS_RTU;
             this.comPanel.Size = new Size(214, 187);
             this.comPanel.TabIndex = 20;
             this.comPanel.Text = "COM Settings";

@@ -174,7 +174,7 @@ namespace DorriLio {
         /// </summary>
         private void timerPlot_Tick(object sender, System.EventArgs e) {
             foreach(TORLERIOMonitor n in this.Monitors.Nodes) {
-                if(n.Status == MonitorStatus.Active) n.UpdateGraph();
+                if(n.Status == MonitorStatus.STARTED) n.UpdateGraph();
             }
         }
 
@@ -284,9 +284,9 @@ namespace DorriLio {
             for (int i = 0; i < treeNodeNetwork.Nodes.Count; i ++)
             {
                 TORLERIOTreeNode ctms = (TORLERIOTreeNode)treeNodeNetwork.Nodes[i];
-                // Every node under treeNodeNetwork is cast to TORLERIOConnection, and its Remove
+                // Every node under treeNodeNetwork is cast to NFOConnection, and its Remove
                 // flag decides whether the node leaves the tree.
-                if (((TORLERIOConnection)ctms.Node).Remove)
+                if (((NFOConnection)ctms.Node).Remove)
                 {
                     treeNodeNetwork.Nodes.RemoveAt(i);
                     // Stepping back after RemoveAt keeps the node that slid into this index from
@@ -487,7 +487,7 @@ namespace DorriLio {
                     e.CancelEdit = false;
                 }
 
-                if((node.Node is TORLERIOComPort) && (node.Node is TORLERIOConnection)) {
+                if((node.Node is TORLERIOComPort) && (node.Node is NFOConnection)) {
                     e.CancelEdit = false;
                     e.Node.Text = node.Node.Name;
                 }

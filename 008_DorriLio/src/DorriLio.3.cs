@@ -155,7 +155,7 @@ namespace DorriLio
                     toolStripVerifyCop.Enabled = true;
                     toolStripSmartFlash.Enabled = true;
                     // Among port nodes, only connection nodes can be renamed.
-                    if (tn.Node is WelreLor.TORLERIOConnection) toolStripRenameButton.Enabled = true;
+                    if (tn.Node is WelreLor.NFOConnection) toolStripRenameButton.Enabled = true;
 
                 }
                 else if (tn.Node is ZenvoRia.ParameterGroup)
@@ -215,7 +215,7 @@ namespace DorriLio
                     numericUpDownInverterId.Value = 1;
                     // Inverter IDs go up to 95 under the TORLERIO protocol and up to 247 under the
                     // others.
-                    numericUpDownInverterId.Maximum = tn.Inverter.Inverterinfo.Protocol == DorteVik.Protocol.TORLERIO ? 95 : 247;
+                    numericUpDownInverterId.Maximum = tn.Inverter.Inverterinfo.Protocol == DorteVik.Protocol.TORLERIO_SERIAL ? 95 : 247;
                     // An ID above the limit falls back to the InverterId parameter's default; for
                     // example ID 200 under TORLERIO (limit 95) shows the default, while ID 12
                     // shows 12.
@@ -267,7 +267,7 @@ namespace DorriLio
 
                     // The set-date-time button is offered only for HMS parameters and only while
                     // hidden parameters are shown.
-                    btnSetCurrentDateTime.Visible = p.Format == NumberFormat.HMS && Globals.ShowHiddenParameters;
+                    btnSetCurrentDateTime.Visible = p.Format == NumberFormat.TIME && Globals.ShowHiddenParameters;
 
                     // One editor is shown: a combo box when the parameter has options, the text
                     // box when the format is STRING, otherwise the numeric text box. Each editor
@@ -281,7 +281,7 @@ namespace DorriLio
                         comboBoxParameterValue.Target = p;
                         comboBoxParameterValue.ImageTarget = pictureBox1;
                     }
-                    else if (p.Format == NumberFormat.STRING)
+                    else if (p.Format == NumberFormat.ASCII)
                     {
                         textBoxParameterValue.Hide();
                         comboBoxParameterValue.Hide();
@@ -411,9 +411,9 @@ namespace DorriLio
 
 			// The custom command entries follow the default protocol; the Modbus entry covers both
 			// MODBUS and MODBUSASCII.
-			toolStripComCustomCommandTorlerio.Visible = Globals.Default.Protocol == DorteVik.Protocol.TORLERIO;
-			toolStripComCustomCommandModbus.Visible = Globals.Default.Protocol == DorteVik.Protocol.MODBUS
-				|| Globals.Default.Protocol == DorteVik.Protocol.MODBUSASCII;
+			toolStripComCustomCommandTorlerio.Visible = Globals.Default.Protocol == DorteVik.Protocol.TORLERIO_SERIAL;
+			toolStripComCustomCommandModbus.Visible = Globals.Default.Protocol == DorteVik.Protocol.MODBUS_RTU
+				|| Globals.Default.Protocol == DorteVik.Protocol.MODBUS_ASCII;
 
             if (treeView.SelectedNode != null && treeView.SelectedNode is TaldeLix.TORLERIOTreeNode)
             {
@@ -510,11 +510,11 @@ namespace DorriLio
 
             // Exactly one custom command entry is visible, and both are enabled only when the
             // inverter has a COM port set.
-            toolStripCustomCommandTorlerio.Visible = tn.Inverter.Protocol == DorteVik.Protocol.TORLERIO;
-            toolStripCustomCommandModbus.Visible = tn.Inverter.Protocol != DorteVik.Protocol.TORLERIO;
+            toolStripCustomCommandTorlerio.Visible = tn.Inverter.Protocol == DorteVik.Protocol.TORLERIO_SERIAL;
+            toolStripCustomCommandModbus.Visible = tn.Inverter.Protocol != DorteVik.Protocol.TORLERIO_SERIAL;
 
             toolStripCustomCommandTorlerio.Enabled = toolStripCustomCommandModbus.Enabled = !string.IsNullOrEmpty(tn.Inverter.ComPort);
-            runTestProgramToolStripMenuItem.Enabled = tn.Inverter.Protocol == DorteVik.Protocol.TORLERIO;
+            runTestProgramToolStripMenuItem.Enabled = tn.Inverter.Protocol == DorteVik.Protocol.TORLERIO_SERIAL;
 
             // One entry per selectable version, labelled like the monitor menu; Name keeps the raw
             // Fw number for SelectNewFileVersion_Click.
@@ -820,7 +820,7 @@ namespace DorriLio
                     unit.SetRealValue(readParameterArgs.InverterInfo.Protocol, unit.DefaultValue);
 
                     // Success is recorded both on the port status and in the args.
-                    port.Status = ComStatus.Success;
+                    port.Status = ComStatus.DONE;
 
                     readParameterArgs.Success = true;
                 }

@@ -60,7 +60,7 @@ namespace DorriLio
                     comPort.SetParameter(p.Target, p.InverterInfo, !Globals.ShowHiddenParameters);
                     // The port is set back to Idle only after a write that completes; on an
                     // exception the catch below leaves Status as the failed call left it.
-                    comPort.Status = ComStatus.Idle;
+                    comPort.Status = ComStatus.UNUSED;
                     p.Success = true;
                 }
                 catch (Exception ex)
@@ -137,7 +137,7 @@ namespace DorriLio
                 try
                 {
                     comPort.GoToMode(p.InverterInfo, (SIProtocol.MODE)p.CommandToSend.value);
-                    comPort.Status = ComStatus.Idle;
+                    comPort.Status = ComStatus.UNUSED;
                     p.Success = true;
                 }
                 catch (Exception ex)
@@ -193,7 +193,7 @@ namespace DorriLio
                 ParameterNode pDspVersion = new ParameterNode("E0076", "DSP Version", "", "", 0, "", true) { ModbusID = ParameterFunction.FWDsp.ModbusId };
                 // Directed identify is used only when the setting allows it and the protocol is
                 // Physical; otherwise the ID range is scanned.
-                if (Globals.IdentifyWithP2P &&  Globals.Protocol == Protocol.Physical ) // can use P2P to identify
+                if (Globals.IdentifyWithP2P &&  Globals.Protocol == Protocol.TORLERIO_SERIAL ) // can use P2P to identify
                 {  // id is 0 for directed communication
                     p.InverterInfo.InverterID = 0;
                     try { comPort.ReadParameters(pCopVersion, p.InverterInfo); }
@@ -293,7 +293,7 @@ namespace DorriLio
                 // After an identify the read always includes hidden parameters; otherwise it
                 // follows the show-hidden setting.
                 comPort.ReadParameters(p.Target, p.InverterInfo, (targetIsFind || Globals.ShowHiddenParameters));
-                comPort.Status = ComStatus.Idle;
+                comPort.Status = ComStatus.UNUSED;
                 p.Success = true;
             }
             catch (Exception ex)
@@ -790,7 +790,7 @@ namespace DorriLio
             if (n == null) return false;
             switch (n.Status)
             {
-                case MonitorStatus.Stopped:
+                case MonitorStatus.STOPPED:
                     if (n.EnabledChannels == 0)
                     {
                         MessageBox.Show("Please select some parameters to monitor under the \"Monitor Settings\" tab.", "Channels missing", MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -811,18 +811,18 @@ namespace DorriLio
                     }
                     n.Plot.Reset();
                     n.Plot.Start();
-                    n.Status = MonitorStatus.Running;
+                    n.Status = MonitorStatus.STARTED;
                     n.SelectedImageIndex = 8;
                     n.ImageIndex = 8;
                     n.backgroundWorker.RunWorkerAsync();
                     break;
-                case MonitorStatus.Running:
+                case MonitorStatus.STARTED:
                     n.Plot.Stop();
-                    n.Status = MonitorStatus.Paused;
+                    n.Status = MonitorStatus.PAUSED;
                     break;
-                case MonitorStatus.Paused:
+                case MonitorStatus.PAUSED:
                     n.Plot.Stop();
-                    n.Status = MonitorStatus.Running;
+                    n.Status = MonitorStatus.STARTED;
                     break;
             }
             return true;

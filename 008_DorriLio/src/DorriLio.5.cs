@@ -333,7 +333,7 @@ namespace DorriLio
         {
             // The warning appears only for ID 95 under TORLERIO1. The new ID is stored either way
             // and the status label is refreshed.
-            if (numericUpDownInverterId.Value == 95 && lastSelectedInverter.Inverter.Protocol == Protocol.TORLERIO1)
+            if (numericUpDownInverterId.Value == 95 && lastSelectedInverter.Inverter.Protocol == Protocol.TORLERIO_SERIAL)
                 MessageBox.Show(this,
                     "Please note that you are using Broadcast commmunication (ID=95).\r\nAll inverters silently answer to this"
                     + " ID so reading inverter parameters is not possible.", "Information", MessageBoxButtons.OK,
@@ -505,7 +505,7 @@ namespace DorriLio
                 {
                     // An idle monitor closes at once. A running monitor is stopped, and closed
                     // only after the user confirms.
-                    if (((TORLERIOMonitor) node).Status == MonitorStatus.Idle)
+                    if (((TORLERIOMonitor) node).Status == MonitorStatus.STOPPED)
                     {
                         Monitors.Nodes.Remove(node);
                         treeView.SelectedNode = ComPorts;

@@ -394,17 +394,17 @@ namespace DorriLio
             // button enabled. Stoped and any other status leave its enabled state as it was.
             switch (m.Status)
             {
-                case MonitorStatus.Started:
+                case MonitorStatus.STARTED:
                     toolStripButtonStop.Enabled = true;
                     toolStripButtonStartStop.Image = global::DorriLio.Properties.Resources.pause;
                     toolStripButtonStartStop.ToolTipText = "Pause Monitoring";
                     break;
-                case MonitorStatus.Paused:
+                case MonitorStatus.PAUSED:
                     toolStripButtonStop.Enabled = true;
                     toolStripButtonStartStop.Image = global::DorriLio.Properties.Resources.start;
                     toolStripButtonStartStop.ToolTipText = "Start Monitoring";
                     break;
-                case MonitorStatus.Stoped:
+                case MonitorStatus.STOPPED:
                     toolStripButtonStartStop.Image = global::DorriLio.Properties.Resources.start;
                     toolStripButtonStartStop.ToolTipText = "Start Monitoring";
                     break;
@@ -420,8 +420,8 @@ namespace DorriLio
             // The settings group and the monitor's COM panel can be edited only while the monitor
             // is stopped. This keeps its port and settings fixed during a running or paused
             // session.
-            groupBox3.Enabled = (m.Status == MonitorStatus.Stoped);
-            comPanelMonitor.Enabled = (m.Status == MonitorStatus.Stoped);
+            groupBox3.Enabled = (m.Status == MonitorStatus.STOPPED);
+            comPanelMonitor.Enabled = (m.Status == MonitorStatus.STOPPED);
         }
         #endregion
 

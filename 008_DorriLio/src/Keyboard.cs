@@ -678,7 +678,6 @@ namespace DorriLio
                 switch (p.Format)
                 {
                     case NumberFormat.BIN:
-                    case NumberFormat.BIN16:
                         // Binary shows the stored RealValue, not EditValue, padded to 8 digits and
                         // cut to the last 8. For example, 5 becomes "00000101", and 300
                         // ("100101100") becomes "00101100".
@@ -687,7 +686,6 @@ namespace DorriLio
                         this.DrawString(Value, font, Brushes.Black, new Point(32, this.Line2), g);
                         break;
                     case NumberFormat.HEX:
-                    case NumberFormat.HEX16:
                         // Hex shows "$" at x=32 and then EditValue in 4 hex digits at x=48, padded
                         // and cut to the last 4. For example, 255 becomes "00FF", and a negative
                         // value keeps the low 4 of its 8 digits.

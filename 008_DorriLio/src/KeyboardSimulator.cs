@@ -1034,7 +1034,7 @@ namespace DorriLio
                 {
                     owner.timerStatus.Stop();
                     MessageBox.Show(owner, "Could not connect to inverter!", "Communication error", MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                    Comport.Status = ComStatus.CLOSED;
+                    Comport.Status = ComStatus.DONE;
                     Close();
                 }
                 else

@@ -643,7 +643,7 @@ namespace DorriLio
             this.comPanel.ComStopBits = System.IO.Ports.StopBits.One;
             this.comPanel.Location = new System.Drawing.Point(3, 0);
             this.comPanel.Name = "comPanel";
-            this.comPanel.Protocol = DorteVik.Protocol.TORLERIO7Phase;
+            this.comPanel.Protocol = DorteVik.Protocol.TORLERIO_SERIAL;
             this.comPanel.Size = new System.Drawing.Size(283, 220);
             this.comPanel.TabIndex = 10;
             this.comPanel.Text = "Default serial settings";

@@ -312,8 +312,8 @@ namespace DorriLio
         {
             if ((object)e is TaldeLix.ProtocolChangedEventArgs)
             {
-                radioButtonP2P.Enabled = (comPanel.Protocol == DorteVik.Protocol.TORLERIO7Phase);
-                if (radioButtonP2P.Checked && comPanel.Protocol != DorteVik.Protocol.TORLERIO7Phase)
+                radioButtonP2P.Enabled = (comPanel.Protocol == DorteVik.Protocol.TORLERIO_SERIAL);
+                if (radioButtonP2P.Checked && comPanel.Protocol != DorteVik.Protocol.TORLERIO_SERIAL)
                 {
                     // Switching to Scan range runs radioButton1_CheckedChanged, which stores
                     // IdentifyWithP2P as false and enables the range fields.

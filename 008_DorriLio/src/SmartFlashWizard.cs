@@ -55,18 +55,18 @@ namespace DorriLio
             {
                 // Anything other than Both or Coprocessor counts as DSP.
                 if (radioButtonBoth.Checked)
-                    return SmartFlashJobs.Both;
+                    return SmartFlashJobs.BOTH_COP_AND_DSP;
                 if (radioButtonCoProcessor.Checked)
-                    return SmartFlashJobs.CoProcessor;
-                return SmartFlashJobs.DSP;
+                    return SmartFlashJobs.ONLY_COP;
+                return SmartFlashJobs.ONLY_DSP;
             }
             set
             {
                 // Each button is set explicitly, so the getter reads back exactly the value
                 // assigned.
-                radioButtonBoth.Checked = (value == SmartFlashJobs.Both);
-                radioButtonCoProcessor.Checked = (value == SmartFlashJobs.CoProcessor);
-                radioButtonDSP.Checked = (value == SmartFlashJobs.DSP);
+                radioButtonBoth.Checked = (value == SmartFlashJobs.BOTH_COP_AND_DSP);
+                radioButtonCoProcessor.Checked = (value == SmartFlashJobs.ONLY_COP);
+                radioButtonDSP.Checked = (value == SmartFlashJobs.ONLY_DSP);
 
             }
         }
@@ -125,7 +125,7 @@ namespace DorriLio
         {
             // The files are parsed only to validate them and the results are discarded; on a parse
             // error, e.Page keeps the wizard on the start page.
-            if (CurrentJob == SmartFlashJobs.CoProcessor || CurrentJob == SmartFlashJobs.Both)
+            if (CurrentJob == SmartFlashJobs.ONLY_COP || CurrentJob == SmartFlashJobs.BOTH_COP_AND_DSP)
             {
                 try { IntelHEX copHex = IntelHEX.FromFile(fileSelectCoProcessor.FileName); }
                 catch
@@ -135,7 +135,7 @@ namespace DorriLio
                 }
             }
 
-            if (CurrentJob == SmartFlashJobs.DSP || CurrentJob == SmartFlashJobs.Both)
+            if (CurrentJob == SmartFlashJobs.ONLY_DSP || CurrentJob == SmartFlashJobs.BOTH_COP_AND_DSP)
             {
                 try { List<HexData> dspHex = HexData.FromFile(fileSelectDSP.FileName); }
                 catch
@@ -217,12 +217,12 @@ namespace DorriLio
             {
                 switch (CurrentJob)
                 {
-                    case SmartFlashJobs.CoProcessor:
-                    case SmartFlashJobs.Both:
+                    case SmartFlashJobs.ONLY_COP:
+                    case SmartFlashJobs.BOTH_COP_AND_DSP:
                         wizard.NextTo(wizardPageCop);
                         break;
 
-                    case SmartFlashJobs.DSP:
+                    case SmartFlashJobs.ONLY_DSP:
                         // The job may have been narrowed to DSP for a retry; restoring the user's
                         // original choice keeps the radio buttons and later decisions consistent.
                         CurrentJob = Globals.SmartJob;
@@ -234,11 +234,11 @@ namespace DorriLio
             {
                 switch (CurrentJob)
                 {
-                    case SmartFlashJobs.CoProcessor:
-                    case SmartFlashJobs.Both:
+                    case SmartFlashJobs.ONLY_COP:
+                    case SmartFlashJobs.BOTH_COP_AND_DSP:
                         wizard.NextTo(wizardPageManualCopReset);
                         break;
-                    case SmartFlashJobs.DSP:
+                    case SmartFlashJobs.ONLY_DSP:
 
                         // using manual dsp program mode as I'm uncertain about restarting the
                         // bootload software after a bad flash ...
@@ -269,8 +269,8 @@ namespace DorriLio
 
             switch (CurrentJob)
             {
-                case SmartFlashJobs.Both:
-                case SmartFlashJobs.CoProcessor:
+                case SmartFlashJobs.BOTH_COP_AND_DSP:
+                case SmartFlashJobs.ONLY_COP:
                     copFlash flashing = Factory.CreateCopFlash(Globals.CopTypeIndex);
 
                     // *******************************************
@@ -285,7 +285,7 @@ namespace DorriLio
                     args.Success = flashCopArg.Success;
                     break;
 
-                case SmartFlashJobs.DSP:
+                case SmartFlashJobs.ONLY_DSP:
                     // On the DSP retry the direct sync is skipped and the code goes straight to
                     // the software reset.
                     if (!triedSWDspReset)
@@ -343,9 +343,9 @@ namespace DorriLio
                 int bitsSet = 0;
                 switch (CurrentJob)
                 {
-                    case SmartFlashJobs.Both: bitsSet = 64766; break;
-                    case SmartFlashJobs.CoProcessor: bitsSet = 65022; break;
-                    case SmartFlashJobs.DSP: bitsSet = 65278; break;
+                    case SmartFlashJobs.BOTH_COP_AND_DSP: bitsSet = 64766; break;
+                    case SmartFlashJobs.ONLY_COP: bitsSet = 65022; break;
+                    case SmartFlashJobs.ONLY_DSP: bitsSet = 65278; break;
                 }
 
                 currentValue = (ushort)(currentValue & bitsSet);
@@ -367,8 +367,8 @@ namespace DorriLio
 
                 switch (CurrentJob)
                 {
-                    case SmartFlashJobs.CoProcessor:
-                    case SmartFlashJobs.Both:
+                    case SmartFlashJobs.ONLY_COP:
+                    case SmartFlashJobs.BOTH_COP_AND_DSP:
                         copFlash flashing = Factory.CreateCopFlash(Globals.CopTypeIndex);
                          
                         // *******************************************
@@ -382,7 +382,7 @@ namespace DorriLio
 
                         break;
 
-                    case SmartFlashJobs.DSP:
+                    case SmartFlashJobs.ONLY_DSP:
                         bg.ReportProgress(0, "Syncing DSP");
                         TexasDSP flashing1 = new TexasDSP();
                         flashDspArg = new FlashDSPParameterArgs(port, null);
@@ -400,8 +400,8 @@ namespace DorriLio
             // point ends with Success false and goes to the manual DSP page.
             switch (CurrentJob)
             {
-                case SmartFlashJobs.CoProcessor:
-                case SmartFlashJobs.Both:
+                case SmartFlashJobs.ONLY_COP:
+                case SmartFlashJobs.BOTH_COP_AND_DSP:
                     bg.ReportProgress(0, "Sending hardware reset signals to coprocessor");
                     port.HardwareCopReset();
                     bg.ReportProgress(0, "Waiting 5s for coprocessor to reboot");
@@ -506,12 +506,12 @@ namespace DorriLio
             {
                 switch (CurrentJob)
                 {
-                    case SmartFlashJobs.CoProcessor:
-                    case SmartFlashJobs.DSP:
+                    case SmartFlashJobs.ONLY_COP:
+                    case SmartFlashJobs.ONLY_DSP:
                         wizard.NextTo(wizardPageSuccess);
                         break;
 
-                    case SmartFlashJobs.Both:
+                    case SmartFlashJobs.BOTH_COP_AND_DSP:
                         // For Both, this pauses the UI thread for two seconds after the
                         // coprocessor finishes, then moves on to the DSP.
                         System.Threading.Thread.Sleep(2000);
@@ -532,7 +532,7 @@ namespace DorriLio
             // second pass reaches flashing.
             if(didHWCopReset)
             {
-                CurrentJob = SmartFlashJobs.DSP;
+                CurrentJob = SmartFlashJobs.ONLY_DSP;
                 wizard.NextTo(wizardPageDetectReset);
                 return;
             }
@@ -600,7 +600,7 @@ namespace DorriLio
                 else
                 {                
                     triedSWDspReset = true;
-                    CurrentJob = SmartFlashJobs.DSP;
+                    CurrentJob = SmartFlashJobs.ONLY_DSP;
                     wizard.NextTo(wizardPageDetectReset);
                 }
             }

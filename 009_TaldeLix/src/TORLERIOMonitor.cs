@@ -27,7 +27,7 @@ namespace TaldeLix
         }
 
         public WelreLor.IWelreLor ComPort;
-        public MonitorStatus Status = MonitorStatus.Idle;
+        public MonitorStatus Status = MonitorStatus.STOPPED;
         public GraphComponents.Plotter Plot;
 
         public MonitorNode monitorSettings = new MonitorNode();
@@ -47,7 +47,7 @@ namespace TaldeLix
         private void Init()
         {
             ComPort = new TORLERIOComPort("COM1");
-            Status = MonitorStatus.Idle;
+            Status = MonitorStatus.STOPPED;
 
             backgroundWorker = new BackgroundWorker();
 
@@ -68,7 +68,7 @@ namespace TaldeLix
             Plot.GraphMarginRight = 20;
             Plot.GraphMarginTop = 50;
             Plot.GridlineColor = System.Drawing.Color.LightGray;
-            Plot.Gridlines = ((GraphComponents.GridStyles)((GraphComponents.GridStyles.X | GraphComponents.GridStyles.Y)));
+            Plot.Gridlines = ((GraphComponents.GridStyles)((GraphComponents.GridStyles.Horizontal | GraphComponents.GridStyles.Vertical)));
             Plot.Location = new System.Drawing.Point(0, 0);
             Plot.Name = "plotter1";
             Plot.Size = new System.Drawing.Size(486, 413);
@@ -145,7 +145,7 @@ namespace TaldeLix
 
         private void backgroundWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            if (ComPort.Status == ComStatus.Aborted)
+            if (ComPort.Status == ComStatus.ERROR)
             {
                 SelectedImageIndex = 9;
                 ImageIndex = 9;
@@ -157,7 +157,7 @@ namespace TaldeLix
                 ImageIndex = 7;
                 Plot.Stop();
             }
-            Status = MonitorStatus.Idle;
+            Status = MonitorStatus.STOPPED;
         }
 
         public void Stop()
@@ -204,7 +204,7 @@ namespace TaldeLix
         {
             if (ComPort.Abort)
             {
-                Status = MonitorStatus.Idle;
+                Status = MonitorStatus.STOPPED;
                 return;
             }
 

@@ -168,7 +168,7 @@ namespace TaldeLix
                     pLabel.Location = new System.Drawing.Point(20, y - 2);
                     formatLabel.Location = new System.Drawing.Point(130, y - 2);
 
-                    if (p.Format != 0 && p.Format != NumberFormat.Ascii && p.Format != NumberFormat.Serie_3bit)
+                    if (p.Format != 0 && p.Format != NumberFormat.ASCII)
                     target.Controls.Add(formatLabel);
                     target.Controls.Add(pLabel);
 
@@ -189,7 +189,7 @@ namespace TaldeLix
                         target.Controls.Add(combo);
                         target.Controls.Add(cube);
                     }
-                    else if (p.Format == NumberFormat.Ascii)
+                    else if (p.Format == NumberFormat.ASCII)
                     {
                         ParameterAsciiBox text = new ParameterAsciiBox(p, cube);
                         text.ReadOnly = !Globals.ShowHiddenParameters;
@@ -374,7 +374,7 @@ namespace TaldeLix
 
             switch (status)
             {
-                case ModifiedStatus.ChangesWaitToSave:
+                case ModifiedStatus.MODIFIED:
                     if (Node is ParameterNode)
                     {
                         changed = ImageIndex != 5;
@@ -390,7 +390,7 @@ namespace TaldeLix
                         Text += "";
                     }
                     break;
-                case ModifiedStatus.SavedOrLoaded:
+                case ModifiedStatus.NORMAL:
                     if (Node is TORLERIOSinus)
                     {
                         ImageIndex = 2;
@@ -405,7 +405,7 @@ namespace TaldeLix
                         SelectedImageIndex = 4;
                     }
                     break;
-                case ModifiedStatus.WrittenSuccesfully:
+                case ModifiedStatus.WRITTEN:
                     if (Node is ParameterNode)
                     {
                         changed = ImageIndex != 6;

@@ -5,5 +5,6 @@ namespace ZalroRio
         NORMAL = 0,
         MODIFIED = 1,
         ERROR = 2,
+        WRITTEN = 3,
     }
 }

@@ -22,8 +22,8 @@ namespace WelreLor
         {
             get
             {
-                return Globals.Protocol == DorteVik.Protocol.ModbusRTU || 
-                       Globals.Protocol == DorteVik.Protocol.ModbusTCP;
+                return Globals.Protocol == DorteVik.Protocol.MODBUS_RTU || 
+                       Globals.Protocol == DorteVik.Protocol.MODBUS_ASCII;
             }
         }
 
@@ -59,7 +59,7 @@ namespace WelreLor
 
         public static bool OldGui = false;
 
-        public static DorteVik.Protocol Protocol = DorteVik.Protocol.PP2MK;
+        public static DorteVik.Protocol Protocol = DorteVik.Protocol.TORLERIO_SERIAL;
 
         /// <summary>
         /// These start values match the BasicInverterInfo constructor: 9600 baud, 7 data bits, even

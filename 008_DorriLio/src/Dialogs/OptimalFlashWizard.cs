@@ -114,11 +114,11 @@ namespace DorriLio.Dialogs
 
             G3InverterInfo inverterInfo = new G3InverterInfo();
 
-            if (job.Type == JobType.GUI)
+            if (job.Type == JobType.FlashCopGui)
             {
                 worker.ReportProgress(0, "Starting Cop GUI upgrade...\r\n");
             }
-            else if (job.Type == JobType.DSP)
+            else if (job.Type == JobType.FlasDsp)
             {
                 worker.ReportProgress(0, "Starting DSP upgrade...\r\n");
             }
@@ -142,19 +142,19 @@ namespace DorriLio.Dialogs
                 comPort.ReadParameters(resetOrResetFWUpdateNode, inverterInfo);
                 worker.ReportProgress(0, "Reset: " + ((ushort)resetOrResetFWUpdateNode.Value).ToString("X"));
 
-                if (job.Type == JobType.GUI)
+                if (job.Type == JobType.FlashCopGui)
                 {
                     worker.ReportProgress(0, "FlashWizard send GuiFwUpdateReq");
 
                     // The reset request type is what selects which processor enters its update
                     // mode.
-                    ResetHelper.ReadAndSendResetRquest(comPort, inverterInfo, ResetRequest.ResetRequestGuiFWUpd);
+                    ResetHelper.ReadAndSendResetRquest(comPort, inverterInfo, ResetRequest.GuiFwUpdateReq);
                 }
-                else if (job.Type == JobType.DSP)
+                else if (job.Type == JobType.FlasDsp)
                 {
                     worker.ReportProgress(0, "FlashWizard send DspFwUpdateReq");
 
-                    ResetHelper.ReadAndSendResetRquest(comPort, inverterInfo, ResetRequest.ResetRequestDspFWUpd);
+                    ResetHelper.ReadAndSendResetRquest(comPort, inverterInfo, ResetRequest.DspFwUpdateReq);
                     
                 }
 
@@ -202,9 +202,9 @@ namespace DorriLio.Dialogs
                     // Any message whose value is 100 ends the loop, not only an EINFO one.
                     if (eInfoResponse.Value == 100)
                     {
-                        if (job.Type == JobType.GUI)
+                        if (job.Type == JobType.FlashCopGui)
                             worker.ReportProgress(100, "\r\nProgramming GUI processor complete");
-                        else if (job.Type == JobType.DSP)
+                        else if (job.Type == JobType.FlasDsp)
                             worker.ReportProgress(100, "\r\nProgramming DSP complete");
 
                         break;
@@ -323,7 +323,7 @@ namespace DorriLio.Dialogs
                 try
                 {
                     // Always try to enter boot mode first
-                    ResetHelper.ReadAndSendResetRquest(comPort, inverterInfo, ResetRequest.ResetRequestCopFWUpd);
+                    ResetHelper.ReadAndSendResetRquest(comPort, inverterInfo, ResetRequest.CopFwUpdateReq);
                 }
                 catch (Exception ex)
                 {
@@ -353,7 +353,7 @@ namespace DorriLio.Dialogs
             worker.ReportProgress(0, "Opening the device");
             // Fills DFUSectors and maxWriteBlockSize through the ref parameters; both are used by
             // the erase and the block count below, so this call must come first.
-            dfuDevice = fwUpt.OpenDFU_Device(ref DFUSectors, ref maxWriteBlockSize);
+            dfuDevice = fwUpt.OpenDFU_Device(out DFUSectors, out maxWriteBlockSize);
             worker.ReportProgress(0, "Performing partial erase");
 
             // Only erase used sectors
@@ -374,7 +374,7 @@ namespace DorriLio.Dialogs
                 uint p = 0;
 
                 // process complete pages
-                for (; p <= (element.ElementSize / maxWriteBlockSize); ++p)
+                for (; p < (element.ElementSize + maxWriteBlockSize - 1) / maxWriteBlockSize; ++p)
                 {
                     // Skip and Take cut block p out of the element; the last slice may be shorter
                     // than maxWriteBlockSize.
@@ -414,13 +414,13 @@ namespace DorriLio.Dialogs
             // call after adding a job or checking Count.
             _jobList.Remove(nextJob.Key);
 
-            if (nextJob.Value.Type == JobType.GUI || nextJob.Value.Type == JobType.DSP)
+            if (nextJob.Value.Type == JobType.FlashCopGui || nextJob.Value.Type == JobType.FlasDsp)
             {
                 // GUI and DSP jobs share the serial worker; the job type inside the description
                 // picks the reset request.
                 backgroundWorker.RunWorkerAsync(nextJob.Value);
             }
-            else if (nextJob.Value.Type == JobType.CopMain)
+            else if (nextJob.Value.Type == JobType.FlashCopMain)
             {                
                 backgroundWorkerCopMain.RunWorkerAsync(nextJob.Value);
             }            
@@ -505,7 +505,7 @@ namespace DorriLio.Dialogs
                 {
                     ComPortName = _inverter.ComPort,
                     SourceFile1 = fileSelectCopMain.FileName,
-                    Type = JobType.CopMain
+                    Type = JobType.FlashCopMain
                 });
             }
 
@@ -514,7 +514,7 @@ namespace DorriLio.Dialogs
                 _jobList.Add(2, new FirmwareJobDescription
                 {
                     ComPortName = _inverter.ComPort,
-                    Type = JobType.DSP
+                    Type = JobType.FlasDsp
                 });
             }
 
@@ -523,7 +523,7 @@ namespace DorriLio.Dialogs
                 _jobList.Add(3, new FirmwareJobDescription
                 {
                     ComPortName = _inverter.ComPort,
-                    Type = JobType.GUI
+                    Type = JobType.FlashCopGui
                 });
             }
 

@@ -196,7 +196,7 @@ namespace DorriLio.Dialogs
       // Only the data node is writable and typed unsigned 32-bit over the full range, so the
       // length, every data word and the CRC can all be written through it. It also receives the
       // device info, which the read-only nodes do not.
-      var dataNode = new ParameterNode("E012A", "FwUpdData", "", "", 0, "", false) { ModbusID = ParameterFunction.FwUpdData.ModbusId, ModbusType = ModbusType.UnsignedInt32, Min = 0, Max = 0xFFFFFFFF };
+      var dataNode = new ParameterNode("E012A", "FwUpdData", "", "", 0, "", false) { ModbusID = ParameterFunction.FwUpdData.ModbusId, ModbusType = ModbusType.UINT32, Min = 0, Max = 0xFFFFFFFF };
       dataNode.Inverterinfo = _inverter;
 
       worker.ReportProgress(0, "Starting DSP upgrade...\r\n");
@@ -214,11 +214,11 @@ namespace DorriLio.Dialogs
         worker.ReportProgress(0, "FwUpdStatus: " + ((ushort)statusNode.Value).ToString("X"));
         
         // StartNextJob sends only CpuDsp jobs to this worker, so this branch always runs here.
-        if (firmwareJob.Type == JobType.CpuDsp)
+        if (firmwareJob.Type == JobType.FlasDsp)
         {
           
           // The erase request is skipped when the status already has the erased bit set.
-          if ((statusNode.Value & (int) FwImgStatus.FwUpdImgErased) > 0)
+          if ((statusNode.Value & (int) FwImgStatus.StatusFwImgDspErasd) > 0)
           {
             worker.ReportProgress(0, "Firmware image erased");
           }
@@ -227,10 +227,10 @@ namespace DorriLio.Dialogs
             worker.ReportProgress(0, "Sending firmware image erase");
             // Erase is requested through the reset node, then status is polled for the erased bit
             // with a limit of 10.
-            ResetHelper.ReadAndSendResetRquest(comPort, inverter, ResetRequest.DSPFwImgErase);
+            ResetHelper.ReadAndSendResetRquest(comPort, inverter, ResetRequest.StartEraseFwImg);
             worker.ReportProgress(0, "Waiting for erase to complete");
             // (1) wait for (status.FwUpdImgErased == 2) 
-            if (ResetHelper.WaitForFirmwareUpdateStatus(comPort, inverter, FwImgStatus.FwUpdImgErased, 10))
+            if (ResetHelper.WaitForFirmwareUpdateStatus(comPort, inverter, FwImgStatus.StatusFwImgDspErasd, 10))
               worker.ReportProgress(0, "Firmware image erase successful");
             else
             {
@@ -241,10 +241,10 @@ namespace DorriLio.Dialogs
 
           worker.ReportProgress(0, "Sending start recieve image");
           // (2) Reset(0x4000=Firmware ready to receive image.)
-          ResetHelper.ReadAndSendResetRquest(comPort, inverter, ResetRequest.DSPFwImgRcvStart);
+          ResetHelper.ReadAndSendResetRquest(comPort, inverter, ResetRequest.StartRcvDspFwImg);
           worker.ReportProgress(0, "Waiting for recieve image");
           // (3) wait for status.FwUpdImgStatus == 0x4000
-          if (ResetHelper.WaitForFirmwareUpdateStatus(comPort, inverter, FwImgStatus.FwUpdImgStart, 10))
+          if (ResetHelper.WaitForFirmwareUpdateStatus(comPort, inverter, FwImgStatus.StatusDspImgRcving, 10))
             worker.ReportProgress(0, "Ready for recieving image");
           else
           {
@@ -314,7 +314,7 @@ namespace DorriLio.Dialogs
         worker.ReportProgress(0, "FwUpdStatus: " + ((ushort)statusNode.Value).ToString("X"));
         
         // A missing receive-OK bit throws inside this try, so the catch below only logs it.
-        if ((statusNode.Value & (int) FwImgStatus.FwUpdImgRcvOk) > 0)
+        if ((statusNode.Value & (int) FwImgStatus.StatusDspImgRcvdOk) > 0)
           worker.ReportProgress(0, "Firmware image recieved OK");
         else
         {
@@ -322,7 +322,7 @@ namespace DorriLio.Dialogs
           throw new Exception("Error sending firmware image");
         }
         worker.ReportProgress(0, "Sending G3 DspFwUpdExec");
-        ResetHelper.ReadAndSendResetRquest(comPort, inverter, ResetRequest.DSPFwUpdExec);
+        ResetHelper.ReadAndSendResetRquest(comPort, inverter, ResetRequest.DspFwUpdExec);
 
         // Polls status once a second, for 160 polls in all. The bar reads 0 until poll 101, then
         // 100. The completion message repeats on every poll that finds the running bit cleared.
@@ -421,7 +421,7 @@ namespace DorriLio.Dialogs
       var dspFwNode = new ParameterNode("E0076", "DSP Version", "", "", 0, "", true) { ModbusID = ParameterFunction.FWDsp.ModbusId};
       var resetNode = new ParameterNode("E00E5", "Reset", "", "", 0, "", true) { ModbusID = ParameterFunction.Reset.ModbusId};
       var statusNode = new ParameterNode("E0122", "FwUpdStatus", "", "", 0, "", true) { ModbusID = ParameterFunction.FwUpdStatus.ModbusId};
-      var dataNode = new ParameterNode("E012A", "FwUpdData", "", "", 0, "", false) { ModbusID = ParameterFunction.FwUpdData.ModbusId, ModbusType = ModbusType.UnsignedInt32, Min = 0, Max = 0xFFFFFFFF };
+      var dataNode = new ParameterNode("E012A", "FwUpdData", "", "", 0, "", false) { ModbusID = ParameterFunction.FwUpdData.ModbusId, ModbusType = ModbusType.UINT32, Min = 0, Max = 0xFFFFFFFF };
       dataNode.Inverterinfo = _inverter;
 
       worker.ReportProgress(0, "Starting Cop Main upgrade...\r\n");
@@ -446,20 +446,20 @@ namespace DorriLio.Dialogs
         TORLERIODfuse.STDFUFilesWrapper.ConvertHexToDfu(firmwareJob.SourceFile1, filename);
 
         // The erase request is skipped only when both the erased and the detected bits are set.
-        if (((statusNode.Value & (int)FwImgStatus.FwUpdImgErased) > 0) && ((statusNode.Value & (int)FwImgStatus.FwUpdImgDetected) > 0))
+        if (((statusNode.Value & (int)FwImgStatus.StatusFwImgDspErasd) > 0) && ((statusNode.Value & (int)FwImgStatus.FwUpdImgDetected) > 0))
         {
           worker.ReportProgress(0, "Firmware image erased");
         }
         else
         {
           worker.ReportProgress(0, "Sending firmware image erase");
-          ResetHelper.ReadAndSendResetRquest(comPort, inverter, ResetRequest.CopFwImgErase);
+          ResetHelper.ReadAndSendResetRquest(comPort, inverter, ResetRequest.StartEraseFwImg);
           worker.ReportProgress(0, "Waiting for erase to complete");
           // (1) wait for (status.FwUpdImgErased == 2) 
           
           Thread.Sleep(8000);
           
-          if (ResetHelper.WaitForFirmwareUpdateStatus(comPort, inverter, FwImgStatus.FwUpdImgErased, 1))
+          if (ResetHelper.WaitForFirmwareUpdateStatus(comPort, inverter, FwImgStatus.StatusFwImgDspErasd, 1))
             worker.ReportProgress(0, "Firmware image erase successful");
           else
           {
@@ -471,10 +471,10 @@ namespace DorriLio.Dialogs
 
         worker.ReportProgress(0, "Sending start recieve image");
         // (2) Reset(0x8000=Firmware ready to receive image.)
-        ResetHelper.ReadAndSendResetRquest(comPort, inverter, ResetRequest.CopFwImgRcvStart);
+        ResetHelper.ReadAndSendResetRquest(comPort, inverter, ResetRequest.StartRcvCopFwImg);
         worker.ReportProgress(0, "Waiting for recieve image");
         // (3) wait for status.FwUpdImgStatus == 0x8000
-        if (ResetHelper.WaitForFirmwareUpdateStatus(comPort, inverter, FwImgStatus.CopFwUpdImgStart, 10))
+        if (ResetHelper.WaitForFirmwareUpdateStatus(comPort, inverter, FwImgStatus.StatusCopImgRcving, 10))
           worker.ReportProgress(0, "Ready for recieving image");
         else
         {
@@ -532,7 +532,7 @@ namespace DorriLio.Dialogs
         comPort.ReadParameters(statusNode, inverter);
         worker.ReportProgress(0, "FwUpdStatus: " + ((ushort)statusNode.Value).ToString("X"));
         // This path checks FwUpdDataRcvDone, where the DSP path checks FwUpdImgRcvOk.
-        if ((statusNode.Value & (int) FwImgStatus.FwUpdDataRcvDone) > 0)
+        if ((statusNode.Value & (int) FwImgStatus.StatusCopImgRcvdOk) > 0)
           worker.ReportProgress(0, "Firmware image recieved OK");
         else
         {
@@ -573,15 +573,15 @@ namespace DorriLio.Dialogs
       _jobList.Remove(firmwareJob.Key);
       switch (firmwareJob.Value.Type)
       {
-        case JobType.CpuDsp:
+        case JobType.FlasDsp:
           // RunWorkerAsync throws if the worker is busy. Jobs start one at a time from
           // RunWorkerCompleted, so each worker is idle here.
           backgroundWorkerDsp.RunWorkerAsync(firmwareJob.Value);
           break;
-        case JobType.CopGui:
+        case JobType.FlashCopGui:
           backgroundWorkerCopGui.RunWorkerAsync(firmwareJob.Value);
           break;
-        case JobType.CopMain:
+        case JobType.FlashCopMain:
           backgroundWorkerCopMain.RunWorkerAsync(firmwareJob.Value);
           break;
       }
@@ -1053,17 +1053,17 @@ namespace DorriLio.Dialogs
       {
         // Keys 1, 2 and 3 fix the run order. The queue is empty again after every finished or
         // aborted run, so returning to this page can add the same key without a duplicate.
-        _jobList.Add(1, new FirmwareJobDescription { ComPortName = _inverter.ComPort, SourceFile1 = filenameCopMain, Type = JobType.CopMain });
+        _jobList.Add(1, new FirmwareJobDescription { ComPortName = _inverter.ComPort, SourceFile1 = filenameCopMain, Type = JobType.FlashCopMain });
       }
 
       if (radioButtonDSP.Checked)
       {
-        _jobList.Add(2, new FirmwareJobDescription { ComPortName = _inverter.ComPort, SourceFile1 = filenameDsp, Type = JobType.CpuDsp });
+        _jobList.Add(2, new FirmwareJobDescription { ComPortName = _inverter.ComPort, SourceFile1 = filenameDsp, Type = JobType.FlasDsp });
       }
 
       if (radioButtonGUI.Checked)
       {
-        _jobList.Add(3, new FirmwareJobDescription { ComPortName = _inverter.ComPort, SourceFile1 = filenameCopGui, Type = JobType.CopGui });
+        _jobList.Add(3, new FirmwareJobDescription { ComPortName = _inverter.ComPort, SourceFile1 = filenameCopGui, Type = JobType.FlashCopGui });
       }
 
       StartNextJob();
