@@ -100,6 +100,7 @@ namespace TaldeLix
             BasicInverterInfo.CopySettings(n.Inverterinfo, (IInverterInfo)monitorSettings);
 
             monitorSettings.Parameters.Clear();
+            Plot.Channels.Clear();
             int c = 0;
             foreach (ParameterNode p in n.GetAllParameters<ParameterNode>())
             {
