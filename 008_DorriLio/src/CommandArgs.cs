@@ -28,6 +28,14 @@ namespace DorriLio
             this.CommandToSend = CommandToSend;
             this.Inverter = Inverter;
         }
+
+        /// <summary>
+        /// For callers with no tree node (the keypad simulator), which never read Inverter.
+        /// </summary>
+        public SendCommandArgs(IInverterInfo inverterInfo, Command CommandToSend)
+            : this(inverterInfo, CommandToSend, null)
+        {
+        }
     }
 
     /// <summary>

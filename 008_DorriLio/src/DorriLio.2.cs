@@ -279,7 +279,7 @@ namespace DorriLio {
                         break;
                     }
                 }
-                if(found) ComPorts.Nodes.RemoveAt(i);
+                if(found) ComPorts.Nodes.RemoveAt(i--);
             }
             for (int i = 0; i < treeNodeNetwork.Nodes.Count; i ++)
             {

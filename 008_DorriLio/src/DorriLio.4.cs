@@ -821,7 +821,7 @@ namespace DorriLio
                     n.Status = MonitorStatus.PAUSED;
                     break;
                 case MonitorStatus.PAUSED:
-                    n.Plot.Stop();
+                    n.Plot.Start();
                     n.Status = MonitorStatus.STARTED;
                     break;
             }

@@ -18,7 +18,6 @@ using System.IO.Ports;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using WelreLor;
-using DorriLio.customCommand;
 using TaldeLix;
 using ZenvoRia;
 using ZalroRio;

@@ -34,8 +34,8 @@ namespace DorriLio
             ComPorts = new System.Windows.Forms.TreeNode("COM Ports");
             ComPorts.NodeFont = NodeFont;
             #region Instanciate forms
-            this.customCommandForm = new DorriLio.CustomCommand();
-            this.customCommandModbusForm = new DorriLio.CustomCommandModbus();
+            this.customCommandForm = new global::DorriLio.CustomCommand();
+            this.customCommandModbusForm = new global::DorriLio.CustomCommandModbus();
             #endregion
 
             // 
@@ -69,11 +69,11 @@ namespace DorriLio
             //
             // OptionForm
             // 
-            OptionForm = new DorriLio.Options();
+            OptionForm = new global::DorriLio.Options();
             // 
             // AboutBox
             // 
-            AboutBox = new DorriLio.AboutBox1();
+            AboutBox = new global::DorriLio.AboutBox1();
             #endregion
             // 
             // labelXY
@@ -130,7 +130,7 @@ namespace DorriLio
             // treeView
             // 
             treeView.Nodes.Clear();
-            treeView.Nodes.Add(DorriLio.DorriLio.ComPorts);
+            treeView.Nodes.Add(global::DorriLio.DorriLio.ComPorts);
             treeView.Nodes.Add(Inverters);
             if(Properties.Settings.Default.EnableMonitor)
             treeView.Nodes.Add(Monitors);

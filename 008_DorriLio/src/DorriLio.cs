@@ -23,10 +23,6 @@ using WelreLor;
 using ZalroRio;
 using DorbeVex;
 using IntelHex;
-using NFodfu;
-
-using EasyModbus;
-using TORLERIOGraphComponents;
 
 namespace DorriLio
 {
@@ -131,7 +127,7 @@ namespace DorriLio
         private ToolStripButton toolStripButtonStartStop;
         private System.Windows.Forms.Timer timerPlot;
         private ToolStripButton toolStripButtonStop;
-        public static Label labelXY;
+        public Label labelXY;
         private TabPage tabPageMonitorSettings;
         private GroupBox groupBox3;
         private ToolStripButton toolStripButtonZoomIn;
@@ -432,7 +428,7 @@ namespace DorriLio
             // Running total of the values returned by timeKeeper, used by the splash wait at the
             // end of Load.
             double k = 0;
-            PerformanceCounter timeKeeper = new PerformanceCounter();
+            WelreLor.PerformanceCounter timeKeeper = new WelreLor.PerformanceCounter();
 
             #region Load IntelHex dll
             try

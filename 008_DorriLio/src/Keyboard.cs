@@ -18,7 +18,7 @@ using System.Windows.Forms;
 namespace DorriLio
 {
     using WelreLor;
-    using DorriLio.Dialogs;
+    using global::DorriLio.Dialogs;
     using TaldeLix;
     using ZenvoRia;
 

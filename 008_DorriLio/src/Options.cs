@@ -79,14 +79,14 @@ namespace DorriLio
             
             // The flags are read only while the dialog is being constructed, so changes saved from
             // the Advanced page reshape the tree the next time an Options dialog is created.
-            if (DorriLio.Properties.Settings.Default.EnableFactoryFunctions)
+            if (global::DorriLio.Properties.Settings.Default.EnableFactoryFunctions)
             {
                 treeView.Nodes.Add(treeNodeCoP);
             }
             
-            if(DorriLio.Properties.Settings.Default.EnableMonitor) treeView.Nodes.Add(treeNodeMonitor);
+            if(global::DorriLio.Properties.Settings.Default.EnableMonitor) treeView.Nodes.Add(treeNodeMonitor);
             
-            if (DorriLio.Properties.Settings.Default.EnableKeyboardSimulator)
+            if (global::DorriLio.Properties.Settings.Default.EnableKeyboardSimulator)
                 treeView.Nodes.Add(treeNodeSimulation);
             
             treeView.Nodes.Add(treeNodeAdvanced);
@@ -141,9 +141,9 @@ namespace DorriLio
             WelreLor.Globals.OldGui = checkBoxSimulationOldGUI.Checked;
             // These three flags go to Settings rather than Globals; the constructor reads two of
             // them to decide which nodes appear.
-            DorriLio.Properties.Settings.Default.EnableFactoryFunctions = checkBoxAdvancedFactory.Checked;
-            DorriLio.Properties.Settings.Default.EnableMonitor = checkBoxAdvancedMonitor.Checked;
-            DorriLio.Properties.Settings.Default.ShowHiddenParameters = checkBoxAdvancedShowHidden.Checked;
+            global::DorriLio.Properties.Settings.Default.EnableFactoryFunctions = checkBoxAdvancedFactory.Checked;
+            global::DorriLio.Properties.Settings.Default.EnableMonitor = checkBoxAdvancedMonitor.Checked;
+            global::DorriLio.Properties.Settings.Default.ShowHiddenParameters = checkBoxAdvancedShowHidden.Checked;
 
             WelreLor.Globals.ShowExtraErrorInfo = checkBoxShowExtraErrorInfo.Checked;
         }
@@ -226,9 +226,9 @@ namespace DorriLio
             checkBoxSimulationOldGUI.Checked = WelreLor.Globals.OldGui;
             // Update available options depending on checkBoxContinueOnError
             checkBoxContinueOnError_CheckedChanged(null, null);
-            checkBoxAdvancedFactory.Checked = DorriLio.Properties.Settings.Default.EnableFactoryFunctions;
-            checkBoxAdvancedMonitor.Checked = DorriLio.Properties.Settings.Default.EnableMonitor;
-            checkBoxAdvancedShowHidden.Checked = DorriLio.Properties.Settings.Default.ShowHiddenParameters;
+            checkBoxAdvancedFactory.Checked = global::DorriLio.Properties.Settings.Default.EnableFactoryFunctions;
+            checkBoxAdvancedMonitor.Checked = global::DorriLio.Properties.Settings.Default.EnableMonitor;
+            checkBoxAdvancedShowHidden.Checked = global::DorriLio.Properties.Settings.Default.ShowHiddenParameters;
             checkBoxShowExtraErrorInfo.Checked = WelreLor.Globals.ShowExtraErrorInfo;
         }
 
