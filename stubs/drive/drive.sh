@@ -2,7 +2,7 @@
 # Stands in for a drive on a serial port: starts/stops drive.py behind a socat pty pair whose
 # program end is linked as /dev/ttyUSB<N> (Mono's SerialPort.GetPortNames lists /dev/ttyUSB*).
 #   drive.sh start [N] [id]   N: port number (default 0), id: drive id (default 1)
-#   drive.sh stop             stops every drive this script started
+#   drive.sh stop [N]         stops drive N, or every drive this script started
 # Environment: DRIVE_TEMPLATE (parameter template XML, default 008_DorriLio/default/Drive.xml),
 #              DRIVE_PROTO (any|si|rtu|ascii, default any).
 # The program must run with the LD_PRELOAD value printed by start (build/ptyfix.so), which lets
@@ -47,14 +47,14 @@ start)
     echo "LD_PRELOAD=$LIB"
     ;;
 stop)
-    for f in "$RUN"/drive*.pid "$RUN"/socat*.pid; do
+    for f in "$RUN"/drive${2:-*}.pid "$RUN"/socat${2:-*}.pid; do
         [ -f "$f" ] || continue
         kill "$(cat "$f")" 2>/dev/null || true
         rm -f "$f"
     done
     ;;
 *)
-    echo "usage: $0 start [N] [id] | stop" >&2
+    echo "usage: $0 start [N] [id] | stop [N]" >&2
     exit 2
     ;;
 esac
