@@ -1,6 +1,6 @@
 /*
  * Holds plain connection and version settings behind the IInverterInfo, ICOMSettings and IVersion
- * interfaces, with PP2MK at 9600 baud, 7 data bits, even parity and one stop bit as defaults.
+ * interfaces, with TORLERIO_SERIAL at 9600 baud, 7 data bits, even parity and one stop bit as defaults.
  * CopySettings transfers settings between any two IInverterInfo implementations by reflection.
  */
 using ZalroRio;

@@ -118,7 +118,7 @@ namespace ZenvoRia
         /// <summary>
         /// Name starts as null. Assigning Globals.Default goes through the reflection setter below
         /// and copies every IInverterInfo property from the current global defaults. Protocols is
-        /// then set to PP2MK, whatever value was copied.
+        /// then set to TORLERIO_SERIAL, whatever value was copied.
         /// </summary>
         public TORLERIOSinus()
             : base(null)
@@ -153,7 +153,7 @@ namespace ZenvoRia
         }
         /// <summary>
         /// The first SelectableVersion whose Fw matches is used. Otherwise a new Version is built:
-        /// fw 427 gets PP2MK only, and fw 428 or higher gets PP2MK, ModbusRTU and ModbusTCP.
+        /// fw 427 gets TORLERIO_SERIAL only, and fw 428 or higher gets all three protocols.
         /// </summary>
         public void SetVersion(int fw)
         {

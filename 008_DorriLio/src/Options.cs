@@ -306,7 +306,7 @@ namespace DorriLio
 
         /// <summary>
         /// Reacts only to ProtocolChangedEventArgs. Point to Point stays selectable only for
-        /// TORLERIO7Phase.
+        /// TORLERIO_SERIAL.
         /// </summary>
         private void comPanel_SettingsChanged(object sender, EventArgs e)
         {

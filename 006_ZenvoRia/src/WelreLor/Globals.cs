@@ -15,7 +15,7 @@ namespace WelreLor
     public class Globals
     {
         /// <summary>
-        /// True only for ModbusRTU or ModbusTCP. It is evaluated on every read, so it follows later
+        /// True only for MODBUS_RTU or MODBUS_ASCII. It is evaluated on every read, so it follows later
         /// changes to Protocol.
         /// </summary>
         public static bool UsingModbus
@@ -63,7 +63,7 @@ namespace WelreLor
 
         /// <summary>
         /// These start values match the BasicInverterInfo constructor: 9600 baud, 7 data bits, even
-        /// parity, one stop bit, PP2MK.
+        /// parity, one stop bit, TORLERIO_SERIAL.
         /// </summary>
         public static int ComBaudRate = 9600;
         public static Parity ComParity = Parity.Even;
