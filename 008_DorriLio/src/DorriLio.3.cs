@@ -39,6 +39,9 @@ namespace DorriLio
         /// </summary>
         private void treeView_AfterSelect(object sender, TreeViewEventArgs e)
 		{
+            // Under Mono, clearing the tab pages while the focus is on a control inside them
+            // throws (Set Current Date/Time, Save from an edited value): the tree takes it first.
+            treeView.Focus();
             // Reset all toolstrip buttons
             toolStripFlashCop.Enabled =
             toolStripFlashDSP.Enabled =
