@@ -736,19 +736,36 @@ namespace DorriLio
         private void torleRioSinusHomepageToolStripMenuItem_Click(object sender, EventArgs e)
         {
             // The link opens in the default browser through the shell.
-            Process.Start("https://www.drivevendor.example/home");
+            OpenWithShell("https://www.drivevendor.example/home");
         }
 
         private void torleRioSinusInverterManualsToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            Process.Start("https://www.drivevendor.example/products");
+            OpenWithShell("https://www.drivevendor.example/products");
         }
 
         private void helpTopisToolStripMenuItem_Click(object sender, EventArgs e)
         {
             // The help file is looked up in the program's startup folder and opened through its
             // shell file association.
-            Process.Start(Application.StartupPath + @"/DorriLio.chm");
+            OpenWithShell(Application.StartupPath + @"/DorriLio.chm");
+        }
+
+        /// <summary>
+        /// Opens a file or link with the system's handler. Mono's shell start finds no handler on
+        /// Linux, so there xdg-open is asked directly.
+        /// </summary>
+        private static void OpenWithShell(string target)
+        {
+            try
+            {
+                Process.Start(target);
+            }
+            catch (System.ComponentModel.Win32Exception)
+            {
+                if (Environment.OSVersion.Platform != PlatformID.Unix) throw;
+                Process.Start("xdg-open", "\"" + target + "\"");
+            }
         }
 
         private void OnBeginPrint(object sender, PrintEventArgs e)
