@@ -229,7 +229,10 @@ public class FileJobTests
         finally
         {
             settings.Reset();
-            new DorriLio.DorriLio().Dispose();
+            Globals.TimeOut = 3;
+            Globals.Retries = 1;
+            Globals.LogClearBeforeStart = Globals.ToolStripFlashOptions = true;
+            Globals.MonitorRefreshRate = 100;
         }
     }
 
