@@ -1,0 +1,296 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using DorriLio;
+using TaldeLix;
+using ZenvoRia;
+using Xunit;
+
+// The screens opened from the main form: custom commands, keypad simulator, voltage calibration,
+// run test program, monitor and the flash wizards, each built and driven as the program does.
+public class ScreenTests
+{
+    const string NoPort = "/dev/ttyNOBODY";
+
+    static T Field<T>(object o, string name)
+    {
+        for (Type t = o.GetType(); t != null; t = t.BaseType)
+        {
+            FieldInfo f = t.GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance);
+            if (f != null)
+                return (T)f.GetValue(o);
+        }
+        throw new MissingFieldException(o.GetType().Name, name);
+    }
+
+    static void Call(object o, string name, params object[] args)
+    {
+        for (Type t = o.GetType(); t != null; t = t.BaseType)
+        {
+            MethodInfo m = t.GetMethod(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance);
+            if (m != null) { m.Invoke(o, args); return; }
+        }
+        throw new MissingMethodException(o.GetType().Name, name);
+    }
+
+    // Pumps messages until the condition holds, so BackgroundWorker completions reach the form.
+    static void PumpUntil(Func<bool> done)
+    {
+        DateTime end = DateTime.Now.AddSeconds(20);
+        while (!done() && DateTime.Now < end)
+        {
+            Application.DoEvents();
+            Thread.Sleep(20);
+        }
+        Assert.True(done());
+    }
+
+    static TORLERIOSinus Template()
+    {
+        // As FindDefaultSettings loads it, from the template shipped beside the program.
+        var template = ObjectXMLSerializer<TORLERIOSinus>.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "default", "Drive.xml"));
+        return TreeBuilder.FromSource(null, template).Node as TORLERIOSinus;
+    }
+
+    // An Intel HEX file of count bytes (value = address * 7), with little-endian words put at the
+    // given addresses; marker, when given, starts a second part of eight records.
+    static string Hex(int count, string marker = null, params int[] addressValue)
+    {
+        byte[] data = Enumerable.Range(0, count).Select(i => (byte)(i * 7)).ToArray();
+        for (int i = 0; i < addressValue.Length; i += 2)
+        {
+            data[addressValue[i]] = (byte)addressValue[i + 1];
+            data[addressValue[i] + 1] = (byte)(addressValue[i + 1] >> 8);
+        }
+        var lines = Enumerable.Range(0, count / 16).Select(i => Record(i * 16, data.Skip(i * 16).Take(16).ToArray())).ToList();
+        if (marker != null)
+        {
+            lines.Add(marker);
+            lines.AddRange(Enumerable.Range(0, 8).Select(i => Record(i * 16, data.Take(16).ToArray())));
+        }
+        lines.Add(":00000001FF");
+        string path = Path.Combine(Path.GetTempPath(), "screens-" + Guid.NewGuid().ToString("N") + ".hex");
+        File.WriteAllLines(path, lines);
+        return path;
+    }
+
+    static string Record(int address, byte[] data)
+    {
+        byte[] b = new byte[] { (byte)data.Length, (byte)(address >> 8), (byte)address, 0 }.Concat(data).ToArray();
+        return ":" + string.Concat(b.Select(x => x.ToString("X2"))) + ((byte)-b.Sum(x => x)).ToString("X2");
+    }
+
+    [Fact]
+    public void CustomSerialCommandReportsAPortThatIsNotThere()
+    {
+        using (var main = new global::DorriLio.DorriLio())
+        {
+            var form = Field<CustomCommand>(main, "customCommandForm");
+            form.Show();
+            form.ComPort = NoPort;
+            Field<TextBox>(form, "textBoxCommand").Text = "E0075";
+            var send = Field<Button>(form, "buttonSend");
+            send.PerformClick();
+            PumpUntil(() => send.Enabled);
+            Assert.Contains("Command failed! Invalid COM port", Field<TextBox>(form, "textBoxLog").Text);
+        }
+    }
+
+    [Fact]
+    public void CustomModbusCommandReportsAPortThatIsNotThere()
+    {
+        using (var main = new global::DorriLio.DorriLio())
+        {
+            var form = Field<CustomCommandModbus>(main, "customCommandModbusForm");
+            form.Show();
+            form.ComPort = NoPort;
+            Field<ComboBox>(form, "comboBoxType").Text = "ReadHoldingRegisters";
+            var send = Field<Button>(form, "buttonSend");
+            send.PerformClick();
+            PumpUntil(() => send.Enabled);
+            Assert.Contains("Command failed!", Field<TextBox>(form, "textBoxLog").Text);
+        }
+    }
+
+    // The keypad form reads its font and tips from Application.StartupPath, which under the test
+    // host is the host's own folder; so the simulator gets a form whose constructor has not run,
+    // and the font and tips are read from the files the build ships beside the program.
+    static KeyboardSimulator Simulator()
+    {
+        var owner = (Keyboard)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(global::DorriLio.Dialogs.Keyboardv2));
+        var sim = new KeyboardSimulator(Template(), owner) { Simulation = true };
+        sim.Initiate();
+        return sim;
+    }
+
+    static string Shipped(string name)
+    {
+        return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "default", name);
+    }
+
+    [Fact]
+    public void KeyboardSimulatorStartsOfflineWithTheShippedFontAndTips()
+    {
+        using (var fonts = new System.Drawing.Text.PrivateFontCollection())
+        {
+            fonts.AddFontFile(Shipped("lcd2.TTF"));
+            Assert.Single(fonts.Families);
+        }
+        TipHolder tips = ObjectXMLSerializer<TipHolder>.Load(Shipped("tips.cfg"));
+        KeyboardSimulator sim = Simulator();
+        Assert.Equal(Lights.POWER, sim.StatusLights);
+        Assert.Equal("Stop", sim.GetDisplayText());
+        Assert.Equal(Modes.LOCAL_MODE, sim.CurrentMode);
+        Assert.Equal("Local control", tips.GetCurrentTips(sim.PressedKeys, sim.CurrentMode, "", "").Single().Title);
+    }
+
+    // Offline, the key handlers set the status option themselves (Acc on a local start, Run once
+    // running, Ext Stby on SHIFT+STOP); the display text and the mode follow it, and so do the tips.
+    [Theory]
+    [InlineData("Acc", "Acc", Modes.LOCAL_MODE, "Local control")]
+    [InlineData("Run", "Final fr", Modes.LOCAL_MODE, "Local control")]
+    [InlineData("Ext Stby", "Ext Stby", Modes.EXT_MODE, "External control")]
+    public void KeyboardSimulatorOfflineDisplayFollowsTheStatus(string option, string display, Modes mode, string tip)
+    {
+        KeyboardSimulator sim = Simulator();
+        sim.GetDisplayText();
+        sim.InverterStatus.SetOption(option);
+        Assert.Equal(display, sim.GetDisplayText());
+        Assert.Equal(mode, sim.CurrentMode);
+        TipHolder tips = ObjectXMLSerializer<TipHolder>.Load(Shipped("tips.cfg"));
+        Assert.Equal(tip, tips.GetCurrentTips(TORLERIOKeys.NONE, sim.CurrentMode, "", "").Single().Title);
+    }
+
+    [Fact]
+    public void KeyboardSimulatorProgKeyOpensTheGroupsAndFwdStepsOn()
+    {
+        KeyboardSimulator sim = Simulator();
+        sim.GetDisplayText();
+        sim.PressedKeys = TORLERIOKeys.PROG;
+        sim.ProcessKeysOnUp();
+        Assert.Equal(Modes.LOCAL_MODE | Modes.PROG_MODE, sim.CurrentMode);
+        Assert.Equal("Motor", sim.SelectedParam.Name);
+        sim.PressedKeys = TORLERIOKeys.FWD;
+        sim.ProcessKeysOnUp();
+        Assert.Equal("Control", sim.SelectedParam.Name);
+        TipHolder tips = ObjectXMLSerializer<TipHolder>.Load(Shipped("tips.cfg"));
+        Assert.Equal("Programming", tips.GetCurrentTips(TORLERIOKeys.NONE, sim.CurrentMode, "", "").Single().Title);
+    }
+
+    [Fact]
+    public void VoltageCalibrationFindsEveryParameterItBindsInTheTemplate()
+    {
+        TORLERIOSinus inverter = Template();
+        using (var dialog = new VoltageCalibration(inverter))
+        {
+            foreach (var f in new[] { ZalroRio.ParameterFunction.Gain, ZalroRio.ParameterFunction.Offset, ZalroRio.ParameterFunction.Voff,
+                ZalroRio.ParameterFunction.Woff, ZalroRio.ParameterFunction.Vgain, ZalroRio.ParameterFunction.Wgain, ZalroRio.ParameterFunction.Status })
+                Assert.NotNull(inverter.GetParameter(f));
+            Assert.StartsWith("Voltage", dialog.Text);
+        }
+    }
+
+    [Fact]
+    public void RunTestProgramListsTheCommandsAndReportsAPortThatIsNotThere()
+    {
+        using (var main = new global::DorriLio.DorriLio())
+        {
+            TORLERIOSinus inverter = Template();
+            inverter.Inverterinfo.ComPort = NoPort;
+            using (var dialog = new RunTestProgramDialog(inverter))
+            {
+                dialog.Show(main);
+                var commands = Field<ComboBox>(dialog, "comboBoxCommands");
+                Assert.Equal(inverter.Commands.Count, commands.Items.Count);
+                var run = Field<Button>(dialog, "buttonRun");
+                run.PerformClick();
+                PumpUntil(() => run.Enabled);
+                Assert.Equal("COM port not found! Please check inverter settings.", Field<Label>(dialog, "labelStatus").Text);
+            }
+        }
+    }
+
+    [Fact]
+    public void NewMonitorOffersTheReadOnlyParametersZoomsAndFits()
+    {
+        string path = Path.Combine(Path.GetTempPath(), "Monitor station.inv");
+        ObjectXMLSerializer<TORLERIOSinus>.Save(ObjectXMLSerializer<TORLERIOSinus>.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "default", "Drive.xml")), path);
+        using (var main = new global::DorriLio.DorriLio(path))
+        {
+            Field<TreeView>(main, "treeView").SelectedNode = Field<TreeNode>(main, "Inverters").Nodes[0];
+            Call(main, "toolStripButtonNewMonitor_Click", null, EventArgs.Empty);
+            var monitor = Field<TreeNode>(main, "Monitors").Nodes.Cast<TORLERIOMonitor>().Single();
+            Assert.Contains("Udc", monitor.monitorSettings.Parameters.Select(p => p.Name));
+            Assert.Equal(monitor.monitorSettings.Parameters.Count, monitor.Plot.Channels.Count);
+            var box = new GroupBox();
+            monitor.BuildGUIChannels(box);
+            box.Controls.OfType<CheckBox>().Single(c => c.Text == "Udc").Checked = true;
+            Assert.Equal(1, monitor.EnabledChannels);
+            monitor.ZoomIn();
+            Assert.Equal(TimeSpan.FromSeconds(30), monitor.Plot.XRange);
+            monitor.ToggleCompress();
+            Assert.True(monitor.Plot.CompressedMode);
+        }
+    }
+
+    [Fact]
+    public void SmartFlashWizardNeedsAFileForEachChosenProcessorAndCancels()
+    {
+        using (var main = new global::DorriLio.DorriLio())
+        {
+            var wizard = new SmartFlashWizard(main, null);
+            wizard.Show();
+            var pages = Field<TaldeLix.Wizard.Wizard>(wizard, "wizard");
+            Field<RadioButton>(wizard, "radioButtonCoProcessor").Checked = true;
+            Field<FileSelect>(wizard, "fileSelectCoProcessor").FileName = Hex(128);
+            Field<FileSelect>(wizard, "fileSelectDSP").FileName = "";
+            Assert.True(pages.NextEnabled);
+            Field<RadioButton>(wizard, "radioButtonBoth").Checked = true;
+            Assert.False(pages.NextEnabled);
+            Field<Button>(pages, "buttonCancel").PerformClick();
+            Assert.False(wizard.Visible);
+        }
+    }
+
+    [Fact]
+    public void OptimalFlashWizardShowsTheFileVersionAndNeedsAFileForTheCoprocessor()
+    {
+        using (var main = new global::DorriLio.DorriLio())
+        {
+            var wizard = new global::DorriLio.Dialogs.OptimalFlashWizard(main, WelreLor.Globals.Default);
+            wizard.Show();
+            var pages = Field<TaldeLix.Wizard.Wizard>(wizard, "wizard");
+            var file = Field<FileSelect>(wizard, "fileSelectCopMain");
+            file.FileName = Hex(0xA00, null, 0x9A0, 5150, 0x9A4, 3);
+            Assert.Equal("5150", Field<TextBox>(wizard, "textBoxCopMainFwVersion").Text);
+            Assert.Equal("3", Field<TextBox>(wizard, "textBoxCopMainFwMinorVersion").Text);
+            Assert.True(pages.NextEnabled);
+            file.FileName = file.FileName + ".missing";
+            Assert.False(pages.NextEnabled);
+            Field<RadioButton>(wizard, "radioButtonDSP").Checked = true;
+            Assert.True(pages.NextEnabled);
+            Field<Button>(pages, "buttonCancel").PerformClick();
+            Assert.False(wizard.Visible);
+        }
+    }
+
+    [Fact]
+    public void OptimalG3FlashWizardSplitsTheFileAndShowsItsVersions()
+    {
+        using (var main = new global::DorriLio.DorriLio())
+        {
+            var wizard = new global::DorriLio.Dialogs.OptimalG3FlashWizard(main, WelreLor.Globals.Default);
+            wizard.Show();
+            var pages = Field<TaldeLix.Wizard.Wizard>(wizard, "wizard");
+            Field<FileSelect>(wizard, "fileSelectCopMain").FileName = Hex(0xA00, ":020000040804EE", 0x9A0, 5150, 0x9A4, 3);
+            Assert.Equal("5150", Field<TextBox>(wizard, "textBoxCopMainFwVersion").Text);
+            Assert.Equal("65535", Field<TextBox>(wizard, "textBoxDspFwVersion").Text);
+            Assert.True(pages.NextEnabled);
+            Field<Button>(pages, "buttonCancel").PerformClick();
+            Assert.False(wizard.Visible);
+        }
+    }
+}
