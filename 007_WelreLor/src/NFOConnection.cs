@@ -212,6 +212,11 @@ namespace WelreLor
                     Disconnect();
                     return;
                 }
+                if (numread == 0)
+                {
+                    Disconnect();
+                    return;
+                }
                 for (int i = 0; i < numread; i++)
                 {
                     target.Add(data[i]);
@@ -256,7 +261,10 @@ namespace WelreLor
             }
 
             if (CheckTime >= 2.0) 
+            {
+                Disconnect();
                 return;
+            }
 
             lock (packetbuffer)
             {

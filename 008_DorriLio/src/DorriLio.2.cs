@@ -531,6 +531,7 @@ namespace DorriLio {
                             this.treeView_AfterSelect(null, null);
                         } else if(((TORLERIOTreeNode)e.Node).Node is TORLERIOComPort) {
                             TORLERIOTreeNode node = (TORLERIOTreeNode)e.Node;
+                            ((TORLERIOComPort)node.Node).Rename(e.Label);
                             this.treeView_AfterSelect(null, null);
                         }
                     }

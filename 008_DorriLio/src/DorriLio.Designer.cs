@@ -132,6 +132,7 @@ namespace DorriLio
             treeView.Nodes.Clear();
             treeView.Nodes.Add(global::DorriLio.DorriLio.ComPorts);
             treeView.Nodes.Add(Inverters);
+            treeView.Nodes.Add(treeNodeNetwork);
             if(Properties.Settings.Default.EnableMonitor)
             treeView.Nodes.Add(Monitors);
         }
@@ -290,12 +291,64 @@ namespace DorriLio
             return true;
         }
 
+        /// <summary>
+        /// Accepts the adapters that connect to the listener given by Autodetect and reports each one.
+        /// </summary>
+        private void serverThread_DoWork(object sender, System.ComponentModel.DoWorkEventArgs e)
+        {
+            System.Net.Sockets.TcpListener listener = (System.Net.Sockets.TcpListener)e.Argument;
+            while (true)
+                serverThread.ReportProgress(0, listener.AcceptTcpClient());
+        }
+
         private void serverThread_ProgressChanged(object sender, System.ComponentModel.ProgressChangedEventArgs e)
         {
+            WelreLor.NFOConnection connection = new WelreLor.NFOConnection((System.Net.Sockets.TcpClient)e.UserState);
+            foreach (TaldeLix.TORLERIOTreeNode n in treeNodeNetwork.Nodes)
+            {
+                if (((WelreLor.NFOConnection)n.Node).Dupe(connection))
+                {
+                    connection.Disconnect();
+                    return;
+                }
+            }
+            TaldeLix.TORLERIOTreeNode node = new TaldeLix.TORLERIOTreeNode(connection);
+            node.ContextMenuStrip = COMcontextMenuStrip;
+            node.NodeFont = NodeFont;
+            treeNodeNetwork.Nodes.Add(node);
+            treeNodeNetwork.Expand();
+            connection.Connect(node, new System.ComponentModel.RunWorkerCompletedEventHandler(networkDevice_Connected));
+        }
+
+        /// <summary>
+        /// Shows the name the adapter sent; an adapter that sent none was disconnected and leaves the tree.
+        /// </summary>
+        private void networkDevice_Connected(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)
+        {
+            TaldeLix.TORLERIOTreeNode node = (TaldeLix.TORLERIOTreeNode)e.Result;
+            if (((WelreLor.NFOConnection)node.Node).Remove)
+                treeNodeNetwork.Nodes.Remove(node);
+            else
+                node.Text = node.Node.Name;
         }
 
         private void autodetectDevicesToolStripMenuItem_Click(object sender, System.EventArgs e)
         {
+            if (!serverThread.IsBusy)
+            {
+                System.Net.Sockets.TcpListener listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Any, Properties.Settings.Default.NetworkServerPort);
+                listener.Start();
+                serverThread.RunWorkerAsync(listener);
+            }
+            using (System.Net.Sockets.UdpClient udp = new System.Net.Sockets.UdpClient())
+            {
+                udp.EnableBroadcast = true;
+                udp.Connect(Properties.Settings.Default.NetworkDiscoverAddress, Properties.Settings.Default.NetworkDiscoverPort);
+                // The address of this machine on the way to the adapters goes into the packet.
+                System.Net.IPAddress ip = ((System.Net.IPEndPoint)udp.Client.LocalEndPoint).Address;
+                byte[] discover = WelreLor.NFOTCP.TORLERIO_Discover(ip, Properties.Settings.Default.NetworkServerPort);
+                udp.Send(discover, discover.Length);
+            }
         }
 
         #region public utils

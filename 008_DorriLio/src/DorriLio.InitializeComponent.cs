@@ -183,6 +183,7 @@ namespace DorriLio
             this.timerPlot = new System.Windows.Forms.Timer(this.components);
             this.timerAutorefresh = new System.Windows.Forms.Timer(this.components);
             this.backgroundWorkerAutoRefreshStatus = new System.ComponentModel.BackgroundWorker();
+            this.serverThread = new System.ComponentModel.BackgroundWorker();
             this.printDocument = new System.Drawing.Printing.PrintDocument();
             this.printPreviewDialog = new System.Windows.Forms.PrintPreviewDialog();
             this.printDialog = new System.Windows.Forms.PrintDialog();
@@ -1795,6 +1796,12 @@ namespace DorriLio
             // 
             this.backgroundWorkerAutoRefreshStatus.DoWork += new System.ComponentModel.DoWorkEventHandler(this.backgroundParameterReader_DoWork);
             this.backgroundWorkerAutoRefreshStatus.RunWorkerCompleted += new System.ComponentModel.RunWorkerCompletedEventHandler(this.backgroundRefresh_RunWorkerCompleted);
+            // 
+            // serverThread
+            // 
+            this.serverThread.WorkerReportsProgress = true;
+            this.serverThread.DoWork += new System.ComponentModel.DoWorkEventHandler(this.serverThread_DoWork);
+            this.serverThread.ProgressChanged += new System.ComponentModel.ProgressChangedEventHandler(this.serverThread_ProgressChanged);
             // 
             // printDocument
             // 

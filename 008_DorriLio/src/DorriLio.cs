@@ -230,6 +230,7 @@ namespace DorriLio
         private ToolStripButton toolStripButtonCalibrate;
         private ToolStripButton toolStripButtonReset;
         private BackgroundWorker backgroundWorkerAutoRefreshStatus;
+        private BackgroundWorker serverThread;
         private Button buttonRefreshStatus;
         private ToolStripMenuItem toolStripCustomCommandTorlerio;
         private ToolStripMenuItem toolStripCustomCommandModbus;

@@ -610,5 +610,47 @@ namespace DorriLio.Properties
                 this["fileOpen"] = value;
             }
         }
+
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("255.255.255.255")]
+        public string NetworkDiscoverAddress
+        {
+            get
+            {
+                return ((string)(this["NetworkDiscoverAddress"]));
+            }
+            set
+            {
+                this["NetworkDiscoverAddress"] = value;
+            }
+        }
+
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("5000")]
+        public int NetworkDiscoverPort
+        {
+            get
+            {
+                return ((int)(this["NetworkDiscoverPort"]));
+            }
+            set
+            {
+                this["NetworkDiscoverPort"] = value;
+            }
+        }
+
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("5001")]
+        public int NetworkServerPort
+        {
+            get
+            {
+                return ((int)(this["NetworkServerPort"]));
+            }
+            set
+            {
+                this["NetworkServerPort"] = value;
+            }
+        }
     }
 }
