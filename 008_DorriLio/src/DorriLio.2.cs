@@ -476,22 +476,24 @@ namespace DorriLio {
         }
 
         /// <summary>
-        /// Editing is cancelled by default and allowed again only for drive and monitor nodes, so
-        /// port and group nodes keep their labels.
+        /// Editing is cancelled by default and allowed again only for drive, monitor and network
+        /// device nodes, so port and group nodes keep their labels. CancelEdit is set once: under
+        /// Mono setting it to true ends the edit at once, and false does not start it again.
         /// </summary>
         private void treeView_BeforeLabelEdit(object sender, System.Windows.Forms.NodeLabelEditEventArgs e) {
-            e.CancelEdit = true;
+            bool cancel = true;
             if(this.treeView.SelectedNode is TORLERIOTreeNode) {
                 TORLERIOTreeNode node = (TORLERIOTreeNode)this.treeView.SelectedNode;
                 if(node.Node is TORLERIOSinus || node.Node is MonitorNode) {
-                    e.CancelEdit = false;
+                    cancel = false;
                 }
 
                 if((node.Node is TORLERIOComPort) && (node.Node is NFOConnection)) {
-                    e.CancelEdit = false;
+                    cancel = false;
                     e.Node.Text = node.Node.Name;
                 }
             }
+            e.CancelEdit = cancel;
         }
 
         private void treeView_AfterLabelEdit(object sender, System.Windows.Forms.NodeLabelEditEventArgs e) {
