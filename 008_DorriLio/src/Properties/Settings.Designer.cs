@@ -2,6 +2,8 @@
  * The user-scoped settings that the main form restores in Form1_Load and saves when it closes.
  * The defaults follow the initializers of WelreLor.Globals; the file and folder paths start unset.
  * WindowLocation 0,0 with WindowSize 300,300 means no window position was saved yet.
+ * Autodetect sends the discover packet to NetworkDiscoverAddress:NetworkDiscoverPort and listens
+ * for the adapters on NetworkServerPort.
  */
 namespace DorriLio.Properties
 {
