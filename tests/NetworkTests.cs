@@ -111,6 +111,7 @@ public class NetworkTests
         settings.GetProperty("NetworkDiscoverPort").SetValue(values, discoverPort);
         settings.GetProperty("NetworkServerPort").SetValue(values, serverPort);
         var form = new DorriLio.DorriLio();
+        SynchronizationContext.SetSynchronizationContext(Posted);
         typeof(DorriLio.DorriLio).GetMethod("autodetectDevicesToolStripMenuItem_Click", Private)
             .Invoke(form, new object[] { null, EventArgs.Empty });
         return form;
@@ -127,7 +128,7 @@ public class NetworkTests
     }
 
     /// <summary>
-    /// Runs the form's message loop until done holds or the time is up.
+    /// Runs the form's message loop and the posted worker events until done holds or the time is up.
     /// </summary>
     static bool Pump(Func<bool> done, double seconds = 15)
     {
@@ -135,9 +136,40 @@ public class NetworkTests
         while (!done() && DateTime.Now < end)
         {
             Application.DoEvents();
+            Posted.Run();
             Thread.Sleep(20);
         }
         return done();
+    }
+
+    static readonly PostedEvents Posted = new PostedEvents();
+
+    /// <summary>
+    /// Mono hands a form's worker events to the thread that made the first control, which may be
+    /// another test's; here they wait for Pump on the test thread.
+    /// </summary>
+    class PostedEvents : SynchronizationContext
+    {
+        readonly Queue<Action> posted = new Queue<Action>();
+
+        public override void Post(SendOrPostCallback d, object state)
+        {
+            lock (posted) posted.Enqueue(() => d(state));
+        }
+
+        public void Run()
+        {
+            while (true)
+            {
+                Action next;
+                lock (posted)
+                {
+                    if (posted.Count == 0) return;
+                    next = posted.Dequeue();
+                }
+                next();
+            }
+        }
     }
 
     /// <summary>
@@ -182,7 +214,7 @@ public class NetworkTests
         {
             // An adapter ends by itself once the process that started it is gone.
             process.Kill();
-            process.WaitForExit();
+            process.WaitForExit(5000);
         }
 
         static string FindRoot()
