@@ -2,6 +2,8 @@
  * The user-scoped settings that the main form restores in Form1_Load and saves when it closes.
  * The defaults follow the initializers of WelreLor.Globals; the file and folder paths start unset.
  * WindowLocation 0,0 with WindowSize 300,300 means no window position was saved yet.
+ * Autodetect sends the discover packet to NetworkDiscoverAddress:NetworkDiscoverPort and listens
+ * for the adapters on NetworkServerPort.
  */
 namespace DorriLio.Properties
 {
@@ -608,6 +610,48 @@ namespace DorriLio.Properties
             set
             {
                 this["fileOpen"] = value;
+            }
+        }
+
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("255.255.255.255")]
+        public string NetworkDiscoverAddress
+        {
+            get
+            {
+                return ((string)(this["NetworkDiscoverAddress"]));
+            }
+            set
+            {
+                this["NetworkDiscoverAddress"] = value;
+            }
+        }
+
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("5000")]
+        public int NetworkDiscoverPort
+        {
+            get
+            {
+                return ((int)(this["NetworkDiscoverPort"]));
+            }
+            set
+            {
+                this["NetworkDiscoverPort"] = value;
+            }
+        }
+
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("5001")]
+        public int NetworkServerPort
+        {
+            get
+            {
+                return ((int)(this["NetworkServerPort"]));
+            }
+            set
+            {
+                this["NetworkServerPort"] = value;
             }
         }
     }
