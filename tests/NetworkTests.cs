@@ -30,7 +30,7 @@ public class NetworkTests
         using (var adapters = Stub.Adapters(47211, "--adapter \"Pump A\" 02:00:00:00:00:0A --adapter \"Fan B\" 02:00:00:00:00:0B"))
         using (var form = Autodetect(47211, 47311))
         {
-            Assert.True(Pump(() => Names().Count == 2 && !Names().Contains("Unknown")));
+            Assert.True(Gui.Pump(() => Names().Count == 2 && !Names().Contains("Unknown")));
             Assert.Equal(new[] { "Fan B", "Pump A" }, Names().OrderBy(n => n));
         }
     }
@@ -42,7 +42,7 @@ public class NetworkTests
         using (var form = Autodetect(47212, 47312))
         {
             adapters.WaitFor("Broken C: connected");
-            Assert.True(Pump(() => Names().SequenceEqual(new[] { "Pump A" }), 6));
+            Assert.True(Gui.Pump(() => Names().SequenceEqual(new[] { "Pump A" }), 6));
         }
     }
 
@@ -52,7 +52,7 @@ public class NetworkTests
         using (var adapters = Stub.Adapters(47213, "--adapter \"Pump A\" 02:00:00:00:00:0A"))
         using (var form = Autodetect(47213, 47313))
         {
-            Assert.True(Pump(() => Names().SequenceEqual(new[] { "Pump A" })));
+            Assert.True(Gui.Pump(() => Names().SequenceEqual(new[] { "Pump A" })));
             TreeNode node = DorriLio.DorriLio.treeNodeNetwork.Nodes[0];
             typeof(DorriLio.DorriLio).GetMethod("treeView_AfterLabelEdit", Private)
                 .Invoke(form, new object[] { null, new NodeLabelEditEventArgs(node, "Tank 2") });
@@ -66,10 +66,10 @@ public class NetworkTests
         using (var adapters = Stub.Adapters(47214, "--adapter \"Pump A\" 02:00:00:00:00:0A --adapter \"Fan B\" 02:00:00:00:00:0B"))
         using (var form = Autodetect(47214, 47314))
         {
-            Assert.True(Pump(() => Names().Count == 2 && !Names().Contains("Unknown")));
+            Assert.True(Gui.Pump(() => Names().Count == 2 && !Names().Contains("Unknown")));
             adapters.Stop("Fan B");
             // The refresh timer runs every 2 s.
-            Assert.True(Pump(() => Names().SequenceEqual(new[] { "Pump A" }), 4));
+            Assert.True(Gui.Pump(() => Names().SequenceEqual(new[] { "Pump A" }), 4));
         }
     }
 
@@ -80,19 +80,19 @@ public class NetworkTests
         Directory.CreateDirectory(dir);
         using (var socat = new Stub("socat", "pty,raw,echo=0,link=" + dir + "/adapter pty,raw,echo=0,link=" + dir + "/drive"))
         {
-            Assert.True(Pump(() => File.Exists(dir + "/drive") && File.Exists(dir + "/adapter"), 5));
+            Assert.True(Gui.Pump(() => File.Exists(dir + "/drive") && File.Exists(dir + "/adapter"), 5));
             using (var drive = new Stub("python3", Stub.Root + "/stubs/drive/drive.py --port " + dir + "/drive --id 3 --template " + Stub.Root + "/008_DorriLio/default/Drive.xml"))
             using (var adapters = Stub.Adapters(47215, "--adapter \"Pump A\" 02:00:00:00:00:0A " + dir + "/adapter"))
             using (var form = Autodetect(47215, 47315))
             {
-                Assert.True(Pump(() => Names().SequenceEqual(new[] { "Pump A" })));
+                Assert.True(Gui.Pump(() => Names().SequenceEqual(new[] { "Pump A" })));
                 var custom = (Form)typeof(DorriLio.DorriLio).GetField("customCommandForm", Private).GetValue(form);
                 custom.GetType().GetProperty("ComPort").SetValue(custom, "Pump A");
                 Field<NumericUpDown>(custom, "numericUpDownInverterID").Value = 3;
                 Field<TextBox>(custom, "textBoxCommand").Text = "E0029";
                 custom.GetType().GetMethod("buttonSend_Click", Private).Invoke(custom, new object[] { null, EventArgs.Empty });
                 TextBox log = Field<TextBox>(custom, "textBoxLog");
-                Assert.True(Pump(() => log.Text.Contains("Got:") || log.Text.Contains("failed")));
+                Assert.True(Gui.Pump(() => log.Text.Contains("Got:") || log.Text.Contains("failed")));
                 // Drive 3 (address 0x23) answers ADR STX E0029=0001 ETX BCC.
                 Assert.Contains("Got: 23 02 45 30 30 32 39 3D 30 30 30 31 03", log.Text);
             }
@@ -111,7 +111,7 @@ public class NetworkTests
         settings.GetProperty("NetworkDiscoverPort").SetValue(values, discoverPort);
         settings.GetProperty("NetworkServerPort").SetValue(values, serverPort);
         var form = new DorriLio.DorriLio();
-        SynchronizationContext.SetSynchronizationContext(Posted);
+        Gui.Hold();
         typeof(DorriLio.DorriLio).GetMethod("autodetectDevicesToolStripMenuItem_Click", Private)
             .Invoke(form, new object[] { null, EventArgs.Empty });
         return form;
@@ -125,51 +125,6 @@ public class NetworkTests
     static T Field<T>(object o, string name)
     {
         return (T)o.GetType().GetField(name, Private).GetValue(o);
-    }
-
-    /// <summary>
-    /// Runs the form's message loop and the posted worker events until done holds or the time is up.
-    /// </summary>
-    static bool Pump(Func<bool> done, double seconds = 15)
-    {
-        DateTime end = DateTime.Now.AddSeconds(seconds);
-        while (!done() && DateTime.Now < end)
-        {
-            Application.DoEvents();
-            Posted.Run();
-            Thread.Sleep(20);
-        }
-        return done();
-    }
-
-    static readonly PostedEvents Posted = new PostedEvents();
-
-    /// <summary>
-    /// Mono hands a form's worker events to the thread that made the first control, which may be
-    /// another test's; here they wait for Pump on the test thread.
-    /// </summary>
-    class PostedEvents : SynchronizationContext
-    {
-        readonly Queue<Action> posted = new Queue<Action>();
-
-        public override void Post(SendOrPostCallback d, object state)
-        {
-            lock (posted) posted.Enqueue(() => d(state));
-        }
-
-        public void Run()
-        {
-            while (true)
-            {
-                Action next;
-                lock (posted)
-                {
-                    if (posted.Count == 0) return;
-                    next = posted.Dequeue();
-                }
-                next();
-            }
-        }
     }
 
     /// <summary>
@@ -197,7 +152,7 @@ public class NetworkTests
 
         public void WaitFor(string text)
         {
-            Assert.True(Pump(() => { lock (lines) return lines.Any(l => l.StartsWith(text)); }), "adapter never printed " + text);
+            Assert.True(Gui.Pump(() => { lock (lines) return lines.Any(l => l.StartsWith(text)); }), "adapter never printed " + text);
         }
 
         /// <summary>

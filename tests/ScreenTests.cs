@@ -39,13 +39,7 @@ public class ScreenTests
     // Pumps messages until the condition holds, so BackgroundWorker completions reach the form.
     static void PumpUntil(Func<bool> done)
     {
-        DateTime end = DateTime.Now.AddSeconds(20);
-        while (!done() && DateTime.Now < end)
-        {
-            Application.DoEvents();
-            Thread.Sleep(20);
-        }
-        Assert.True(done());
+        Assert.True(Gui.Pump(done, 20));
     }
 
     static TORLERIOSinus Template()
@@ -93,6 +87,7 @@ public class ScreenTests
             form.ComPort = NoPort;
             Field<TextBox>(form, "textBoxCommand").Text = "E0075";
             var send = Field<Button>(form, "buttonSend");
+            Gui.Hold();
             send.PerformClick();
             PumpUntil(() => send.Enabled);
             Assert.Contains("Command failed! Invalid COM port", Field<TextBox>(form, "textBoxLog").Text);
@@ -109,6 +104,7 @@ public class ScreenTests
             form.ComPort = NoPort;
             Field<ComboBox>(form, "comboBoxType").Text = "ReadHoldingRegisters";
             var send = Field<Button>(form, "buttonSend");
+            Gui.Hold();
             send.PerformClick();
             PumpUntil(() => send.Enabled);
             Assert.Contains("Command failed!", Field<TextBox>(form, "textBoxLog").Text);
@@ -206,6 +202,7 @@ public class ScreenTests
                 var commands = Field<ComboBox>(dialog, "comboBoxCommands");
                 Assert.Equal(inverter.Commands.Count, commands.Items.Count);
                 var run = Field<Button>(dialog, "buttonRun");
+                Gui.Hold();
                 run.PerformClick();
                 PumpUntil(() => run.Enabled);
                 Assert.Equal("COM port not found! Please check inverter settings.", Field<Label>(dialog, "labelStatus").Text);

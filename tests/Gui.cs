@@ -1,0 +1,55 @@
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using System.Windows.Forms;
+
+/// <summary>
+/// Mono hands a form's worker events to the thread that made the first control, which may be
+/// another test's: after Hold they wait on the test thread, and Pump runs them with the form's
+/// message loop until done holds or the time is up.
+/// </summary>
+static class Gui
+{
+    static readonly PostedEvents Posted = new PostedEvents();
+
+    public static void Hold()
+    {
+        SynchronizationContext.SetSynchronizationContext(Posted);
+    }
+
+    public static bool Pump(Func<bool> done, double seconds = 15)
+    {
+        DateTime end = DateTime.Now.AddSeconds(seconds);
+        while (!done() && DateTime.Now < end)
+        {
+            Application.DoEvents();
+            Posted.Run();
+            Thread.Sleep(20);
+        }
+        return done();
+    }
+
+    class PostedEvents : SynchronizationContext
+    {
+        readonly Queue<Action> posted = new Queue<Action>();
+
+        public override void Post(SendOrPostCallback d, object state)
+        {
+            lock (posted) posted.Enqueue(() => d(state));
+        }
+
+        public void Run()
+        {
+            while (true)
+            {
+                Action next;
+                lock (posted)
+                {
+                    if (posted.Count == 0) return;
+                    next = posted.Dequeue();
+                }
+                next();
+            }
+        }
+    }
+}
