@@ -11,6 +11,7 @@ Python 3 standard library only.
 """
 import argparse, math, os, select, sys, time, tty
 import xml.etree.ElementTree as ET
+import bootloader
 
 MODE, SMODE, ACTUAL, COMMAND = 'E0029', 'E00AE', 'E00AC', 'E00AD'
 SIO, PROG, CTRL = 3, 1, 2                 # E0029 = SIO; E00AE = PROG / CTRL
@@ -122,6 +123,8 @@ class Drive:
             self.command(value)
         elif p.func == 'Adress' and 0 < value < 248:
             self.id = value
+        elif p.func == 'Reset' and bootloader.requested(value):
+            self.boot = bootloader.BootLoader(self.port)   # firmware update request
         elif p.func == 'Reset' and value:
             self.reset()
         return True
@@ -333,6 +336,8 @@ def main():
     ap.add_argument('--proto', choices=('any', 'si', 'rtu', 'ascii'), default='any')
     a = ap.parse_args()
     drive = Drive(a.template, a.id)
+    drive.port = a.port
+    drive.boot = bootloader.BootLoader(a.port, stay=True) if os.environ.get('DRIVE_BOOT') else None
     fd = os.open(a.port, os.O_RDWR | os.O_NOCTTY)
     tty.setraw(fd)
     log('drive id %d, fw %d, %d parameters, %s on %s' % (drive.id, drive.fw, len(drive.params), a.proto, a.port))
@@ -341,7 +346,11 @@ def main():
         ready = select.select([fd], [], [], 0.05)[0]
         if ready:
             buf += os.read(fd, 1024)
-        while buf:
+        if drive.boot and buf:                    # the boot loader has the line (bootloader.py)
+            buf, reply = b'', drive.boot.take(buf)
+            os.write(fd, reply)
+            drive.boot = drive.boot if drive.boot.active else None
+        while buf and not drive.boot:
             r = parse(drive, buf, a.proto, idle=not ready)
             if r is None:
                 break
