@@ -151,13 +151,13 @@ namespace DorriLio
             Globals.DSPFile = fileSelectDSP.FileName;
             Globals.SmartJob = CurrentJob;
             
-            flashCopArg = new FlashCopParameterArgs(port, null, false, false);
-            flashDspArg = new FlashDSPParameterArgs(port, null);
-
             // The port is looked up by the inverter's COM port name; clearing its log here means
             // the fail page shows only this run.
             port = DorriLio.FindPort(InverterSetting.ComPort);
             if (Globals.LogClearBeforeStart) port.ClearLog();
+
+            flashCopArg = new FlashCopParameterArgs(port, null, false, false);
+            flashDspArg = new FlashDSPParameterArgs(port, null);
 
             // Both retry flags start fresh on every run from the start page.
             didHWCopReset = false;
