@@ -1,0 +1,131 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using DorbeVex;
+using IntelHex;
+using WelreLor;
+using Xunit;
+
+/// <summary>
+/// The flash jobs against the drive stand-in's boot loaders (stubs/drive/bootloader.py) on port 8,
+/// /dev/ttyUSB8; the test run needs LD_PRELOAD=stubs/drive/build/ptyfix.so (README).
+/// </summary>
+[Collection("drive 8")]
+public class FlashJobTests : IDisposable
+{
+    static readonly string Bin = AppDomain.CurrentDomain.BaseDirectory;
+    static readonly string Root = Path.GetFullPath(Path.Combine(Bin, "..", "..", "..", ".."));
+    const string Port = "/dev/ttyUSB8";
+    const string Side = "/tmp/drive-stub/side8";
+
+    static void Drive(string command, params string[] env)
+    {
+        // Quiet, so that the drive left running keeps no pipe of ours open.
+        var start = new ProcessStartInfo("sh", "-c \"" + Path.Combine(Root, "stubs", "drive", "drive.sh") + " " + command + " >/dev/null 2>&1\"")
+        {
+            UseShellExecute = false,
+        };
+        foreach (string e in env)
+            start.EnvironmentVariables[e.Split('=')[0]] = e.Split('=')[1];
+        using (Process p = Process.Start(start))
+            p.WaitForExit();
+    }
+
+    static void StartDrive(params string[] env)
+    {
+        Drive("stop 8");
+        foreach (string f in Directory.GetFiles("/tmp/drive-stub", "side8-*"))
+            File.Delete(f);
+        Drive("start 8 1", env);
+    }
+
+    public void Dispose()
+    {
+        Drive("stop 8");
+    }
+
+    static string Write(string name, IEnumerable<string> lines)
+    {
+        string path = Path.Combine(Path.GetTempPath(), name);
+        File.WriteAllLines(path, lines);
+        return path;
+    }
+
+    /// <summary>An Intel HEX file of n bytes from seed.</summary>
+    static string CopImage(string name, int n, int seed)
+    {
+        var r = new Random(seed);
+        var lines = new List<string>();
+        for (int a = 0; a < n; a += 16)
+        {
+            string rec = ":10" + a.ToString("X4") + "00" + string.Concat(Enumerable.Range(0, 16).Select(i => r.Next(256).ToString("X2")));
+            lines.Add(rec + IntelHEX.CalcCRC(rec + "00"));
+        }
+        lines.Add(":00000001FF");
+        return Write(name, lines);
+    }
+
+    static Dictionary<int, int> DspMemory()
+    {
+        return File.ReadAllLines(Side + "-dsp.txt").Select(l => l.Split('='))
+            .ToDictionary(p => Convert.ToInt32(p[0], 16), p => Convert.ToInt32(p[1], 16));
+    }
+
+    [Fact]
+    public void DspFlashLeavesTheImageInTheDrive()
+    {
+        StartDrive("DRIVE_BOOT=1");
+        HexContainer.Init(Bin);
+        string file = Path.Combine(Bin, "hex", "dsp", "sample.hex");
+        var args = new FlashDSPParameterArgs(new TORLERIOComPort(Port), HexData.FromFile(file));
+
+        WorkerThreads.workThreadFlashDSP_DoWork(null, new DoWorkEventArgs(args));
+
+        Assert.True(args.Success, args.COMPort.LogText);
+        var expected = new Dictionary<int, int>();
+        foreach (HexData block in HexData.FromFile(file))
+            for (int i = 0; i < block.Size; i++)
+                expected[block.Destination + i] = block.DataBuffer[4 + 2 * i] | block.DataBuffer[5 + 2 * i] << 8;
+        Assert.Equal(expected.OrderBy(p => p.Key), DspMemory().OrderBy(p => p.Key));
+    }
+
+    [Fact]
+    public void DspFlashFailsWhenNoBootLoaderAnswers()
+    {
+        StartDrive();
+        HexContainer.Init(Bin);
+        var args = new FlashDSPParameterArgs(new TORLERIOComPort(Port), HexData.FromFile(Path.Combine(Bin, "hex", "dsp", "sample.hex")));
+
+        WorkerThreads.workThreadFlashDSP_DoWork(null, new DoWorkEventArgs(args));
+
+        Assert.False(args.Success);
+        Assert.Contains("No response from DSP.", args.ErrorText);
+    }
+
+    [Theory]
+    [InlineData(0, "at89")]
+    [InlineData(1, "p89")]
+    [InlineData(2, "at89")]
+    public void CopFlashVerifiesAndVerifyFailsOnADifferingImage(int copType, string bootLoader)
+    {
+        StartDrive("DRIVE_BOOT=1", "DRIVE_COP=" + bootLoader);
+        Globals.CopTypeIndex = copType;
+        IntelHEX image = IntelHEX.FromFile(CopImage("flash-cop-a.hex", 400, copType));
+        var port = new TORLERIOComPort(Port);
+        var flash = new FlashCopParameterArgs(port, image, true, true);
+
+        WorkerThreads.workThreadFlashCop_DoWork(null, new DoWorkEventArgs(flash));
+
+        Assert.True(flash.Success, port.LogText);
+        Assert.Equal(image.RawData, File.ReadAllBytes(Side + "-cop.bin").Take(image.RawData.Count));
+
+        var verify = new FlashCopParameterArgs(port, IntelHEX.FromFile(CopImage("flash-cop-b.hex", 400, copType + 10)), false, true);
+        WorkerThreads.workThreadFlashCop_DoWork(null, new DoWorkEventArgs(verify));
+
+        Assert.False(verify.Success);
+        Assert.Equal("Verify error!", verify.ErrorCaption);
+    }
+}
