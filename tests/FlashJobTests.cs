@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using DorbeVex;
 using IntelHex;
 using WelreLor;
@@ -127,5 +128,25 @@ public class FlashJobTests : IDisposable
 
         Assert.False(verify.Success);
         Assert.Equal("Verify error!", verify.ErrorCaption);
+    }
+
+    [Fact]
+    public void G3CopMainJobSendsEveryByteWithLengthAndCrc()
+    {
+        StartDrive("DRIVE_G3=1");
+        var info = new ZenvoRia.BasicInverterInfo { ComPort = Port, Protocol = DorteVik.Protocol.MODBUS_RTU, InverterID = 1,
+            ComBaudRate = 19200, ComDataBits = 8, ComParity = System.IO.Ports.Parity.Even, ComStopBits = System.IO.Ports.StopBits.One };
+        var job = new FirmwareJobDescription { ComPortName = Port, SourceFile1 = CopImage("flash-g3-cop.hex", 1001, 7), Type = JobType.FlashCopMain };
+        var worker = new BackgroundWorker { WorkerReportsProgress = true };
+        var log = new List<string>();
+        worker.ProgressChanged += (s, e) => log.Add(e.UserState as string);
+
+        using (var wizard = new DorriLio.Dialogs.OptimalG3FlashWizard(null, info))
+            typeof(DorriLio.Dialogs.OptimalG3FlashWizard).GetMethod("BackgroundWorkerCopMain_DoWork", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(wizard, new object[] { worker, new DoWorkEventArgs(job) });
+
+        Assert.Contains("Firmware image recieved OK", log);
+        byte[] sent = File.ReadAllBytes(Path.Combine(Path.GetTempPath(), "COP_main.dfu")).Skip(277).ToArray();
+        Assert.Equal(sent, File.ReadAllBytes(Side + "-g3-cop.bin"));
     }
 }

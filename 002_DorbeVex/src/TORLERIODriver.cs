@@ -39,9 +39,10 @@ namespace DorbeVex
         StatusGuiImgRcving = 0x2000,
         StatusDspImgRcving = 0x4000,
         StatusCopImgRcving = 0x8000,
-        // Bits the callers name but no comment gives a value for: above the 16 status bits.
-        FwUpdRunning = 0x10000,
-        FwUpdImgDetected = 0x20000,
+        // Bits the callers name but no comment gives a value for, within the 16 status bits: the
+        // update runs while the unnamed bit 4 is set; an image store is erased in both areas.
+        FwUpdRunning = DataBit04,
+        FwUpdImgDetected = StatusFwImgGuiErasd,
     }
 
     public interface IFirmwareUpdate

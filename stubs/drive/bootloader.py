@@ -9,11 +9,17 @@ update through the Reset register; the first byte picks the processor:
   - 'U': the coprocessor's boot loader: ASCII records `:LLAAAATT data CC` answered `.` CR LF
     (AT89C51RE2 / SiLogC8051F581, DRIVE_COP=at89, the default) or echoed and then answered
     (P89C669, DRIVE_COP=p89); a bad checksum is answered `X`.
+With DRIVE_G3=1 the drive is a G3 drive (FW Cop 51.00) that takes firmware images over its
+registers (OptimalG3FlashWizard): Reset 0x2B8 (requests are the bits written as 0: 0x1000 erase,
+0x2000/0x4000/0x8000 receive a GUI/DSP/COP image, 0x0200/0x0400/0x0800 install it), status 0x65C
+and data 0x660 (32 bits: the length in bytes, the bytes as little-endian words, the CRC-32); an
+installed image is written to <port>-g3-gui.bin / -dsp.bin / -cop.bin.
 What the flash holds is kept while the drive runs and written to <port>-dsp.txt (word address =
 value, hex) and <port>-cop.bin (the coprocessor's flash, 128 KiB), so a run can be checked.
 Python 3 standard library only.
 """
 import os
+import zlib
 
 COP_SIZE = 0x20000
 
@@ -187,6 +193,63 @@ class BootLoader:
     def save_cop(self):
         with open(self.port + '-cop.bin', 'wb') as f:
             f.write(self.cop)
+
+
+class G3:
+    ERASED, RUNNING = 0x0003, 0x0010
+    BITS = {'gui': (0x2000, 0x0200, 0x0020, 0x0200), 'dsp': (0x4000, 0x0400, 0x0040, 0x0400),
+            'cop': (0x8000, 0x0800, 0x0080, 0x0800)}   # receive, install, received OK, error
+
+    def __init__(self, drive):
+        param = type(drive.params[drive.func['Reset']])
+        drive.add(param('E0122', 'FwUpdStatus', 'FwUpdStatus', ro=True), 0x65C, 1, '')
+        drive.add(param('E012A', 'FwUpdData', 'FwUpdData'), 0x660, 2, '')
+        drive.params[drive.func['Reset']].default = 0xFFFF
+        drive.params[drive.func['FW Cop']].default = 5100
+        drive.reset()
+        self.port, self.target, self.length, self.data = drive.port, None, None, b''
+
+    def write(self, drive, p, w):
+        v = drive.val[p.key]
+        if p.func == 'Reset':
+            drive.val[p.key] = 0xFFFF
+            st, req = drive.val['E0122'], ~v & 0xFFFF
+            if req & 0x1000:                      # erase the image store
+                st = st & 0x000F | self.ERASED
+            for name, (rcv, run, ok, err) in self.BITS.items():
+                if req & rcv:
+                    st = (st | rcv) & ~(ok | err | self.ERASED)
+                    self.target, self.length, self.data = name, None, b''
+                if req & run and st & ok:         # install the received image
+                    st &= ~ok
+                    with open(self.port + '-g3-%s.bin' % name, 'wb') as f:
+                        f.write(self.image[name])
+            drive.val['E0122'] = st
+            return True
+        if p.key != 'E012A' or w != 1 or not self.target:
+            return p.key == 'E012A'
+        rcv, run, ok, err = self.BITS[self.target]
+        if self.length is None:
+            self.length = v
+        elif len(self.data) < self.length:
+            self.data += v.to_bytes(4, 'little')
+        else:                                     # the CRC-32 of the image
+            good = zlib.crc32(self.data[:self.length]) == v
+            drive.val['E0122'] = drive.val['E0122'] & ~rcv | (ok if good else err)
+            self.image = getattr(self, 'image', {})
+            self.image[self.target] = self.data[:self.length]
+            self.target = None
+        return True
+
+
+def written(drive, p, w, value):
+    """True when a register write belongs to a firmware update (drive.py's hook)."""
+    if drive.g3:
+        return drive.g3.write(drive, p, w)
+    if p.func == 'Reset' and requested(value):
+        drive.boot = BootLoader(drive.port)
+        return True
+    return False
 
 
 def requested(value):

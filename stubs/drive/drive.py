@@ -123,8 +123,8 @@ class Drive:
             self.command(value)
         elif p.func == 'Adress' and 0 < value < 248:
             self.id = value
-        elif p.func == 'Reset' and bootloader.requested(value):
-            self.boot = bootloader.BootLoader(self.port)   # firmware update request
+        elif bootloader.written(self, p, w, value):   # firmware updates (bootloader.py)
+            pass
         elif p.func == 'Reset' and value:
             self.reset()
         return True
@@ -338,6 +338,7 @@ def main():
     drive = Drive(a.template, a.id)
     drive.port = a.port
     drive.boot = bootloader.BootLoader(a.port, stay=True) if os.environ.get('DRIVE_BOOT') else None
+    drive.g3 = bootloader.G3(drive) if os.environ.get('DRIVE_G3') else None
     fd = os.open(a.port, os.O_RDWR | os.O_NOCTTY)
     tty.setraw(fd)
     log('drive id %d, fw %d, %d parameters, %s on %s' % (drive.id, drive.fw, len(drive.params), a.proto, a.port))
