@@ -21,6 +21,7 @@ public class FlashJobTests : IDisposable
     static readonly string Root = Path.GetFullPath(Path.Combine(Bin, "..", "..", "..", ".."));
     const string Port = "/dev/ttyUSB8";
     const string Side = "/tmp/drive-stub/side8";
+    const string Dfu = "/tmp/drive-stub/dfu8";
 
     static void Drive(string command, params string[] env)
     {
@@ -40,7 +41,19 @@ public class FlashJobTests : IDisposable
         Drive("stop 8");
         foreach (string f in Directory.GetFiles("/tmp/drive-stub", "side8-*"))
             File.Delete(f);
-        Drive("start 8 1", env);
+        Drive("start 8 1", env.Concat(new[] { "DFU_STUB=" + Dfu }).ToArray());
+        Environment.SetEnvironmentVariable("DFU_STUB", Dfu);
+        if (Directory.Exists(Dfu))
+            Directory.Delete(Dfu, true);
+    }
+
+    static List<string> RunWorker(object wizard, string method, FirmwareJobDescription job)
+    {
+        var worker = new BackgroundWorker { WorkerReportsProgress = true };
+        var log = new List<string>();
+        worker.ProgressChanged += (s, e) => log.Add(e.UserState as string);
+        wizard.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(wizard, new object[] { worker, new DoWorkEventArgs(job) });
+        return log;
     }
 
     public void Dispose()
@@ -56,10 +69,10 @@ public class FlashJobTests : IDisposable
     }
 
     /// <summary>An Intel HEX file of n bytes from seed.</summary>
-    static string CopImage(string name, int n, int seed)
+    static string CopImage(string name, int n, int seed, params string[] head)
     {
         var r = new Random(seed);
-        var lines = new List<string>();
+        var lines = new List<string>(head);
         for (int a = 0; a < n; a += 16)
         {
             string rec = ":10" + a.ToString("X4") + "00" + string.Concat(Enumerable.Range(0, 16).Select(i => r.Next(256).ToString("X2")));
@@ -133,20 +146,66 @@ public class FlashJobTests : IDisposable
     [Fact]
     public void G3CopMainJobSendsEveryByteWithLengthAndCrc()
     {
-        StartDrive("DRIVE_G3=1");
+        StartDrive("DRIVE_G3=5100");
         var info = new ZenvoRia.BasicInverterInfo { ComPort = Port, Protocol = DorteVik.Protocol.MODBUS_RTU, InverterID = 1,
             ComBaudRate = 19200, ComDataBits = 8, ComParity = System.IO.Ports.Parity.Even, ComStopBits = System.IO.Ports.StopBits.One };
         var job = new FirmwareJobDescription { ComPortName = Port, SourceFile1 = CopImage("flash-g3-cop.hex", 1001, 7), Type = JobType.FlashCopMain };
-        var worker = new BackgroundWorker { WorkerReportsProgress = true };
-        var log = new List<string>();
-        worker.ProgressChanged += (s, e) => log.Add(e.UserState as string);
+        List<string> log;
 
         using (var wizard = new DorriLio.Dialogs.OptimalG3FlashWizard(null, info))
-            typeof(DorriLio.Dialogs.OptimalG3FlashWizard).GetMethod("BackgroundWorkerCopMain_DoWork", BindingFlags.NonPublic | BindingFlags.Instance)
-                .Invoke(wizard, new object[] { worker, new DoWorkEventArgs(job) });
+            log = RunWorker(wizard, "BackgroundWorkerCopMain_DoWork", job);
 
         Assert.Contains("Firmware image recieved OK", log);
         byte[] sent = File.ReadAllBytes(Path.Combine(Path.GetTempPath(), "COP_main.dfu")).Skip(277).ToArray();
         Assert.Equal(sent, File.ReadAllBytes(Side + "-g3-cop.bin"));
+    }
+
+    [Fact]
+    public void OptimalCopMainJobFlashesTheDfuDevice()
+    {
+        StartDrive("DRIVE_G3=5000");
+        string file = CopImage("flash-dfu.hex", 5000, 3, ":020000040800F2");
+        var job = new FirmwareJobDescription { ComPortName = Port, SourceFile1 = file, Type = JobType.FlashCopMain };
+
+        using (var wizard = new DorriLio.Dialogs.OptimalFlashWizard(null, null))
+            Assert.Contains("Programming CoProcessor complete", RunWorker(wizard, "BackgroundWorkerCopMain_DoWork", job));
+
+        Assert.Equal(IntelHEX.FromFile(file).RawData, File.ReadAllBytes(Path.Combine(Dfu, "flash.bin")).Take(5008));
+        Assert.False(File.Exists(Path.Combine(Dfu, "present")));
+    }
+
+    [Fact]
+    public void OptimalDspJobFollowsTheDrivesProgressFrames()
+    {
+        StartDrive("DRIVE_G3=5000");
+        Directory.CreateDirectory(Side + "-sd");
+        File.WriteAllBytes(Side + "-sd/dsp.bin", new byte[] { 1, 2, 3, 5, 8 });
+        var job = new FirmwareJobDescription { ComPortName = Port, Type = JobType.FlasDsp };
+
+        using (var wizard = new DorriLio.Dialogs.OptimalFlashWizard(null, null))
+            Assert.Contains("\r\nProgramming DSP complete", RunWorker(wizard, "BackgroundWorker_DoWork", job));
+
+        Assert.Equal(new byte[] { 1, 2, 3, 5, 8 }, File.ReadAllBytes(Side + "-dsp.bin"));
+    }
+
+    [Fact]
+    public void DfuDeviceMapComesFromItsStringDescriptor()
+    {
+        Directory.CreateDirectory(Dfu);
+        Environment.SetEnvironmentVariable("DFU_STUB", Dfu);
+        File.WriteAllText(Path.Combine(Dfu, "present"), "");
+        var update = new FirmwareUpdate();
+        List<TORLERIODfuse.MappingSector> sectors;
+        ushort block;
+
+        Assert.True(update.FindDevice(0x0483, 0xdf11));
+        update.OpenDFU_Device(out sectors, out block);
+
+        Assert.Equal(2048, block);
+        Assert.Equal(65, sectors.Count);
+        Assert.All(sectors.Take(64), m => Assert.Equal(2048u, m.DwSectorSize));
+        Assert.Equal(0x08000000u + 63 * 2048, sectors[63].DwStartAddress);
+        Assert.Equal(TORLERIODfuse.MappingSector.SectorType.STDFU_SECTOR_OPTION_BYTES, sectors[64].Type);
+        Assert.Equal(16u, sectors[64].DwSectorSize);
     }
 }

@@ -9,16 +9,20 @@ update through the Reset register; the first byte picks the processor:
   - 'U': the coprocessor's boot loader: ASCII records `:LLAAAATT data CC` answered `.` CR LF
     (AT89C51RE2 / SiLogC8051F581, DRIVE_COP=at89, the default) or echoed and then answered
     (P89C669, DRIVE_COP=p89); a bad checksum is answered `X`.
-With DRIVE_G3=1 the drive is a G3 drive (FW Cop 51.00) that takes firmware images over its
+With DRIVE_G3=5100 the drive is a G3 drive (FW Cop 51.00) that takes firmware images over its
 registers (OptimalG3FlashWizard): Reset 0x2B8 (requests are the bits written as 0: 0x1000 erase,
 0x2000/0x4000/0x8000 receive a GUI/DSP/COP image, 0x0200/0x0400/0x0800 install it), status 0x65C
 and data 0x660 (32 bits: the length in bytes, the bytes as little-endian words, the CRC-32); an
-installed image is written to <port>-g3-gui.bin / -dsp.bin / -cop.bin.
+installed image is written to <port>-g3-gui.bin / -dsp.bin / -cop.bin. With DRIVE_G3=5000
+(OptimalFlashWizard) the requests 0x0020/0x0040 update the GUI/DSP from the drive's SD card
+(<port>-sd/gui.bin, dsp.bin), reported in EINFO (percent) / EERRO frames, and 0x0080 starts the
+coprocessor's USB DFU boot loader (stubs/dfu: makes $DFU_STUB/present).
 What the flash holds is kept while the drive runs and written to <port>-dsp.txt (word address =
 value, hex) and <port>-cop.bin (the coprocessor's flash, 128 KiB), so a run can be checked.
 Python 3 standard library only.
 """
 import os
+import time
 import zlib
 
 COP_SIZE = 0x20000
@@ -200,20 +204,54 @@ class G3:
     BITS = {'gui': (0x2000, 0x0200, 0x0020, 0x0200), 'dsp': (0x4000, 0x0400, 0x0040, 0x0400),
             'cop': (0x8000, 0x0800, 0x0080, 0x0800)}   # receive, install, received OK, error
 
-    def __init__(self, drive):
+    def __init__(self, drive, fw):
         param = type(drive.params[drive.func['Reset']])
         drive.add(param('E0122', 'FwUpdStatus', 'FwUpdStatus', ro=True), 0x65C, 1, '')
         drive.add(param('E012A', 'FwUpdData', 'FwUpdData'), 0x660, 2, '')
         drive.params[drive.func['Reset']].default = 0xFFFF
-        drive.params[drive.func['FW Cop']].default = 5100
+        drive.params[drive.func['FW Cop']].default = fw
         drive.reset()
         self.port, self.target, self.length, self.data = drive.port, None, None, b''
+        self.adr, self.frames, self.due = 0x20 + drive.id, [], 0
+
+    def tick(self):
+        """The next EINFO / EERRO frame of a running GUI or DSP update, when it is due."""
+        if not self.frames or time.monotonic() < self.due:
+            return b''
+        self.due = time.monotonic() + 0.3
+        ident, value = self.frames.pop(0)
+        body = ident.encode() + b'=%04X' % value + b'\x03'
+        bcc = 0
+        for x in body:
+            bcc ^= x
+        return bytes([self.adr, 2]) + body + bytes([bcc])
+
+    def update(self, name, error):
+        """GUI or DSP update from the drive's SD card (<port>-sd/<name>.bin): progress frames,
+        the image is installed as <port>-<name>.bin; an EERRO frame when the file is missing."""
+        try:
+            with open(self.port + '-sd/%s.bin' % name, 'rb') as f:
+                image = f.read()
+        except OSError:
+            self.frames = [('EERRO', error << 8)]
+            return
+        with open(self.port + '-%s.bin' % name, 'wb') as f:
+            f.write(image)
+        self.frames = [('EINFO', v) for v in range(0, 101, 10)]
 
     def write(self, drive, p, w):
         v = drive.val[p.key]
         if p.func == 'Reset':
             drive.val[p.key] = 0xFFFF
             st, req = drive.val['E0122'], ~v & 0xFFFF
+            if req & 0x0080:                      # the coprocessor's DFU boot loader
+                d = os.environ.get('DFU_STUB', '/tmp/dfu-stub')
+                os.makedirs(d, exist_ok=True)
+                open(os.path.join(d, 'present'), 'w').close()
+            if req & 0x0040:
+                self.update('dsp', 0x04)          # FirmwareError.DspFile
+            if req & 0x0020:
+                self.update('gui', 0x06)          # FirmwareError.CopGuiFile
             if req & 0x1000:                      # erase the image store
                 st = st & 0x000F | self.ERASED
             for name, (rcv, run, ok, err) in self.BITS.items():

@@ -187,7 +187,7 @@ class Drive:
         except IndexError:
             rep = bytes([fc | 0x80, 3])
         log('Modbus slave %d fc %d %s -> %s' % (slave, fc, d.hex(), rep.hex()))
-        return rep if slave else None
+        return rep if slave or getattr(self, 'g3', None) else None   # a G3 drive also answers address 0
 
     def regs(self, start, n):
         if not all(a in self.reg for a in range(start, start + n)):
@@ -338,7 +338,7 @@ def main():
     drive = Drive(a.template, a.id)
     drive.port = a.port
     drive.boot = bootloader.BootLoader(a.port, stay=True) if os.environ.get('DRIVE_BOOT') else None
-    drive.g3 = bootloader.G3(drive) if os.environ.get('DRIVE_G3') else None
+    drive.g3 = bootloader.G3(drive, int(os.environ['DRIVE_G3'])) if os.environ.get('DRIVE_G3') else None
     fd = os.open(a.port, os.O_RDWR | os.O_NOCTTY)
     tty.setraw(fd)
     log('drive id %d, fw %d, %d parameters, %s on %s' % (drive.id, drive.fw, len(drive.params), a.proto, a.port))
@@ -351,6 +351,8 @@ def main():
             buf, reply = b'', drive.boot.take(buf)
             os.write(fd, reply)
             drive.boot = drive.boot if drive.boot.active else None
+        if drive.g3:
+            os.write(fd, drive.g3.tick())
         while buf and not drive.boot:
             r = parse(drive, buf, a.proto, idle=not ready)
             if r is None:
