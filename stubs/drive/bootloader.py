@@ -233,6 +233,9 @@ class G3:
             with open(self.port + '-sd/%s.bin' % name, 'rb') as f:
                 image = f.read()
         except OSError:
+            image = None
+        self.due = time.monotonic() + 0.5         # the program listens after its request
+        if image is None:
             self.frames = [('EERRO', error << 8)]
             return
         with open(self.port + '-%s.bin' % name, 'wb') as f:
