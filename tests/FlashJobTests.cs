@@ -39,6 +39,8 @@ public class FlashJobTests : IDisposable
     static void StartDrive(params string[] env)
     {
         Drive("stop 8");
+        for (int i = 0; i < 30 && File.Exists(Port); i++)
+            System.Threading.Thread.Sleep(100);   // the old pair's socat removes its link when it ends
         foreach (string f in Directory.GetFiles("/tmp/drive-stub", "side8-*"))
             File.Delete(f);
         Drive("start 8 1", env.Concat(new[] { "DFU_STUB=" + Dfu }).ToArray());
@@ -207,5 +209,25 @@ public class FlashJobTests : IDisposable
         Assert.Equal(0x08000000u + 63 * 2048, sectors[63].DwStartAddress);
         Assert.Equal(TORLERIODfuse.MappingSector.SectorType.STDFU_SECTOR_OPTION_BYTES, sectors[64].Type);
         Assert.Equal(16u, sectors[64].DwSectorSize);
+    }
+
+    [Fact]
+    public void SmartDetectionResetsTheDriveIntoTheCoprocessorBootLoader()
+    {
+        StartDrive();
+        Globals.CopTypeIndex = 2;
+        var info = new ZenvoRia.BasicInverterInfo { ComPort = Port, Protocol = DorteVik.Protocol.TORLERIO_SERIAL, InverterID = 1,
+            ComBaudRate = 9600, ComDataBits = 7, ComParity = System.IO.Ports.Parity.Even, ComStopBits = System.IO.Ports.StopBits.One };
+        var args = new DorriLio.ReadParameterArgs(info, null);
+
+        using (var wizard = new DorriLio.SmartFlashWizard((System.Windows.Forms.Form)null) { CurrentJob = ZenvoRia.SmartFlashJobs.ONLY_COP })
+        {
+            typeof(DorriLio.SmartFlashWizard).GetField("port", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(wizard, new TORLERIOComPort(Port));
+            typeof(DorriLio.SmartFlashWizard).GetMethod("workThreadSoftwareReset_DoWork", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(wizard, new object[] { new BackgroundWorker { WorkerReportsProgress = true }, new DoWorkEventArgs(args) });
+        }
+
+        Assert.True(args.Success);
+        Assert.Contains("SI write E00E5=0000 -> ACK", File.ReadAllText("/tmp/drive-stub/drive8.log"));
     }
 }

@@ -200,7 +200,7 @@ class BootLoader:
 
 
 class G3:
-    ERASED, RUNNING = 0x0003, 0x0010
+    ERASED = 0x0003
     BITS = {'gui': (0x2000, 0x0200, 0x0020, 0x0200), 'dsp': (0x4000, 0x0400, 0x0040, 0x0400),
             'cop': (0x8000, 0x0800, 0x0080, 0x0800)}   # receive, install, received OK, error
 
