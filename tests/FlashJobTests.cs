@@ -44,6 +44,8 @@ public class FlashJobTests : IDisposable
         foreach (string f in Directory.GetFiles("/tmp/drive-stub", "side8-*"))
             File.Delete(f);
         Drive("start 8 1", env.Concat(new[] { "DFU_STUB=" + Dfu }).ToArray());
+        for (int i = 0; i < 50 && !File.ReadAllText("/tmp/drive-stub/drive8.log").Contains("drive id"); i++)
+            System.Threading.Thread.Sleep(100);   // it logs once its side of the pty is set raw
         Environment.SetEnvironmentVariable("DFU_STUB", Dfu);
         if (Directory.Exists(Dfu))
             Directory.Delete(Dfu, true);
