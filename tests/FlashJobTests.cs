@@ -1,0 +1,235 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using DorbeVex;
+using IntelHex;
+using WelreLor;
+using Xunit;
+
+/// <summary>
+/// The flash jobs against the drive stand-in's boot loaders (stubs/drive/bootloader.py) on port 8,
+/// /dev/ttyUSB8; the test run needs LD_PRELOAD=stubs/drive/build/ptyfix.so (README).
+/// </summary>
+[Collection("drive 8")]
+public class FlashJobTests : IDisposable
+{
+    static readonly string Bin = AppDomain.CurrentDomain.BaseDirectory;
+    static readonly string Root = Path.GetFullPath(Path.Combine(Bin, "..", "..", "..", ".."));
+    const string Port = "/dev/ttyUSB8";
+    const string Side = "/tmp/drive-stub/side8";
+    const string Dfu = "/tmp/drive-stub/dfu8";
+
+    static void Drive(string command, params string[] env)
+    {
+        // Quiet, so that the drive left running keeps no pipe of ours open.
+        var start = new ProcessStartInfo("sh", "-c \"" + Path.Combine(Root, "stubs", "drive", "drive.sh") + " " + command + " >/dev/null 2>&1\"")
+        {
+            UseShellExecute = false,
+        };
+        foreach (string e in env)
+            start.EnvironmentVariables[e.Split('=')[0]] = e.Split('=')[1];
+        using (Process p = Process.Start(start))
+            p.WaitForExit();
+    }
+
+    static void StartDrive(params string[] env)
+    {
+        Drive("stop 8");
+        for (int i = 0; i < 30 && File.Exists(Port); i++)
+            System.Threading.Thread.Sleep(100);   // the old pair's socat removes its link when it ends
+        foreach (string f in Directory.GetFiles("/tmp/drive-stub", "side8-*"))
+            File.Delete(f);
+        Drive("start 8 1", env.Concat(new[] { "DFU_STUB=" + Dfu }).ToArray());
+        for (int i = 0; i < 50 && !File.ReadAllText("/tmp/drive-stub/drive8.log").Contains("drive id"); i++)
+            System.Threading.Thread.Sleep(100);   // it logs once its side of the pty is set raw
+        Environment.SetEnvironmentVariable("DFU_STUB", Dfu);
+        if (Directory.Exists(Dfu))
+            Directory.Delete(Dfu, true);
+    }
+
+    static List<string> RunWorker(object wizard, string method, FirmwareJobDescription job)
+    {
+        var worker = new BackgroundWorker { WorkerReportsProgress = true };
+        var log = new List<string>();
+        worker.ProgressChanged += (s, e) => log.Add(e.UserState as string);
+        wizard.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(wizard, new object[] { worker, new DoWorkEventArgs(job) });
+        return log;
+    }
+
+    public void Dispose()
+    {
+        Drive("stop 8");
+    }
+
+    static string Write(string name, IEnumerable<string> lines)
+    {
+        string path = Path.Combine(Path.GetTempPath(), name);
+        File.WriteAllLines(path, lines);
+        return path;
+    }
+
+    /// <summary>An Intel HEX file of n bytes from seed.</summary>
+    static string CopImage(string name, int n, int seed, params string[] head)
+    {
+        var r = new Random(seed);
+        var lines = new List<string>(head);
+        for (int a = 0; a < n; a += 16)
+        {
+            string rec = ":10" + a.ToString("X4") + "00" + string.Concat(Enumerable.Range(0, 16).Select(i => r.Next(256).ToString("X2")));
+            lines.Add(rec + IntelHEX.CalcCRC(rec + "00"));
+        }
+        lines.Add(":00000001FF");
+        return Write(name, lines);
+    }
+
+    static Dictionary<int, int> DspMemory()
+    {
+        return File.ReadAllLines(Side + "-dsp.txt").Select(l => l.Split('='))
+            .ToDictionary(p => Convert.ToInt32(p[0], 16), p => Convert.ToInt32(p[1], 16));
+    }
+
+    [Fact]
+    public void DspFlashLeavesTheImageInTheDrive()
+    {
+        StartDrive("DRIVE_BOOT=1");
+        HexContainer.Init(Bin);
+        string file = Path.Combine(Bin, "hex", "dsp", "sample.hex");
+        var args = new FlashDSPParameterArgs(new TORLERIOComPort(Port), HexData.FromFile(file));
+
+        WorkerThreads.workThreadFlashDSP_DoWork(null, new DoWorkEventArgs(args));
+
+        Assert.True(args.Success, args.COMPort.LogText);
+        var expected = new Dictionary<int, int>();
+        foreach (HexData block in HexData.FromFile(file))
+            for (int i = 0; i < block.Size; i++)
+                expected[block.Destination + i] = block.DataBuffer[4 + 2 * i] | block.DataBuffer[5 + 2 * i] << 8;
+        Assert.Equal(expected.OrderBy(p => p.Key), DspMemory().OrderBy(p => p.Key));
+    }
+
+    [Fact]
+    public void DspFlashFailsWhenNoBootLoaderAnswers()
+    {
+        StartDrive();
+        HexContainer.Init(Bin);
+        var args = new FlashDSPParameterArgs(new TORLERIOComPort(Port), HexData.FromFile(Path.Combine(Bin, "hex", "dsp", "sample.hex")));
+
+        WorkerThreads.workThreadFlashDSP_DoWork(null, new DoWorkEventArgs(args));
+
+        Assert.False(args.Success);
+        Assert.Contains("No response from DSP.", args.ErrorText);
+    }
+
+    [Theory]
+    [InlineData(0, "at89")]
+    [InlineData(1, "p89")]
+    [InlineData(2, "at89")]
+    public void CopFlashVerifiesAndVerifyFailsOnADifferingImage(int copType, string bootLoader)
+    {
+        StartDrive("DRIVE_BOOT=1", "DRIVE_COP=" + bootLoader);
+        Globals.CopTypeIndex = copType;
+        IntelHEX image = IntelHEX.FromFile(CopImage("flash-cop-a.hex", 400, copType));
+        var port = new TORLERIOComPort(Port);
+        var flash = new FlashCopParameterArgs(port, image, true, true);
+
+        WorkerThreads.workThreadFlashCop_DoWork(null, new DoWorkEventArgs(flash));
+
+        Assert.True(flash.Success, port.LogText);
+        Assert.Equal(image.RawData, File.ReadAllBytes(Side + "-cop.bin").Take(image.RawData.Count));
+
+        var verify = new FlashCopParameterArgs(port, IntelHEX.FromFile(CopImage("flash-cop-b.hex", 400, copType + 10)), false, true);
+        WorkerThreads.workThreadFlashCop_DoWork(null, new DoWorkEventArgs(verify));
+
+        Assert.False(verify.Success);
+        Assert.Equal("Verify error!", verify.ErrorCaption);
+    }
+
+    [Fact]
+    public void G3CopMainJobSendsEveryByteWithLengthAndCrc()
+    {
+        StartDrive("DRIVE_G3=5100");
+        var info = new ZenvoRia.BasicInverterInfo { ComPort = Port, Protocol = DorteVik.Protocol.MODBUS_RTU, InverterID = 1,
+            ComBaudRate = 19200, ComDataBits = 8, ComParity = System.IO.Ports.Parity.Even, ComStopBits = System.IO.Ports.StopBits.One };
+        var job = new FirmwareJobDescription { ComPortName = Port, SourceFile1 = CopImage("flash-g3-cop.hex", 1001, 7), Type = JobType.FlashCopMain };
+        List<string> log;
+
+        using (var wizard = new DorriLio.Dialogs.OptimalG3FlashWizard(null, info))
+            log = RunWorker(wizard, "BackgroundWorkerCopMain_DoWork", job);
+
+        Assert.Contains("Firmware image recieved OK", log);
+        byte[] sent = File.ReadAllBytes(Path.Combine(Path.GetTempPath(), "COP_main.dfu")).Skip(277).ToArray();
+        Assert.Equal(sent, File.ReadAllBytes(Side + "-g3-cop.bin"));
+    }
+
+    [Fact]
+    public void OptimalCopMainJobFlashesTheDfuDevice()
+    {
+        StartDrive("DRIVE_G3=5000");
+        string file = CopImage("flash-dfu.hex", 5000, 3, ":020000040800F2");
+        var job = new FirmwareJobDescription { ComPortName = Port, SourceFile1 = file, Type = JobType.FlashCopMain };
+
+        using (var wizard = new DorriLio.Dialogs.OptimalFlashWizard(null, null))
+            Assert.Contains("Programming CoProcessor complete", RunWorker(wizard, "BackgroundWorkerCopMain_DoWork", job));
+
+        Assert.Equal(IntelHEX.FromFile(file).RawData, File.ReadAllBytes(Path.Combine(Dfu, "flash.bin")).Take(5008));
+        Assert.False(File.Exists(Path.Combine(Dfu, "present")));
+    }
+
+    [Fact]
+    public void OptimalDspJobFollowsTheDrivesProgressFrames()
+    {
+        StartDrive("DRIVE_G3=5000");
+        Directory.CreateDirectory(Side + "-sd");
+        File.WriteAllBytes(Side + "-sd/dsp.bin", new byte[] { 1, 2, 3, 5, 8 });
+        var job = new FirmwareJobDescription { ComPortName = Port, Type = JobType.FlasDsp };
+
+        using (var wizard = new DorriLio.Dialogs.OptimalFlashWizard(null, null))
+            Assert.Contains("\r\nProgramming DSP complete", RunWorker(wizard, "BackgroundWorker_DoWork", job));
+
+        Assert.Equal(new byte[] { 1, 2, 3, 5, 8 }, File.ReadAllBytes(Side + "-dsp.bin"));
+    }
+
+    [Fact]
+    public void DfuDeviceMapComesFromItsStringDescriptor()
+    {
+        Directory.CreateDirectory(Dfu);
+        Environment.SetEnvironmentVariable("DFU_STUB", Dfu);
+        File.WriteAllText(Path.Combine(Dfu, "present"), "");
+        var update = new FirmwareUpdate();
+        List<TORLERIODfuse.MappingSector> sectors;
+        ushort block;
+
+        Assert.True(update.FindDevice(0x0483, 0xdf11));
+        update.OpenDFU_Device(out sectors, out block);
+
+        Assert.Equal(2048, block);
+        Assert.Equal(65, sectors.Count);
+        Assert.All(sectors.Take(64), m => Assert.Equal(2048u, m.DwSectorSize));
+        Assert.Equal(0x08000000u + 63 * 2048, sectors[63].DwStartAddress);
+        Assert.Equal(TORLERIODfuse.MappingSector.SectorType.STDFU_SECTOR_OPTION_BYTES, sectors[64].Type);
+        Assert.Equal(16u, sectors[64].DwSectorSize);
+    }
+
+    [Fact]
+    public void SmartDetectionResetsTheDriveIntoTheCoprocessorBootLoader()
+    {
+        StartDrive();
+        Globals.CopTypeIndex = 2;
+        var info = new ZenvoRia.BasicInverterInfo { ComPort = Port, Protocol = DorteVik.Protocol.TORLERIO_SERIAL, InverterID = 1,
+            ComBaudRate = 9600, ComDataBits = 7, ComParity = System.IO.Ports.Parity.Even, ComStopBits = System.IO.Ports.StopBits.One };
+        var args = new DorriLio.ReadParameterArgs(info, null);
+
+        using (var wizard = new DorriLio.SmartFlashWizard((System.Windows.Forms.Form)null) { CurrentJob = ZenvoRia.SmartFlashJobs.ONLY_COP })
+        {
+            typeof(DorriLio.SmartFlashWizard).GetField("port", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(wizard, new TORLERIOComPort(Port));
+            typeof(DorriLio.SmartFlashWizard).GetMethod("workThreadSoftwareReset_DoWork", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(wizard, new object[] { new BackgroundWorker { WorkerReportsProgress = true }, new DoWorkEventArgs(args) });
+        }
+
+        Assert.True(args.Success);
+        Assert.Contains("SI write E00E5=0000 -> ACK", File.ReadAllText("/tmp/drive-stub/drive8.log"));
+    }
+}
