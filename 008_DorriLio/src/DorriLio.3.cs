@@ -72,7 +72,7 @@ namespace DorriLio
 
             // Mono repaints the tab control while a page holding the focus is removed below, and
             // that paint fails and ends the program; the tree takes the focus first.
-            if (tabControl.ContainsFocus) treeView.Focus();
+            treeView.Select();
             // Other tree nodes leave every action disabled and the current tab pages untouched.
             if (treeView.SelectedNode != null && treeView.SelectedNode is TaldeLix.TORLERIOTreeNode)
             {
