@@ -122,7 +122,7 @@ class Drive:
             self.command(value)
         elif p.func == 'Adress' and 0 < value < 248:
             self.id = value
-        elif p.func == 'Reset' and value:
+        elif p.func == 'Reset' and not value & 2:   # request bits are cleared: FactoryResetReq 0x0002
             self.reset()
         return True
 

@@ -3,6 +3,7 @@
 # program end is linked as /dev/ttyUSB<N> (Mono's SerialPort.GetPortNames lists /dev/ttyUSB*).
 #   drive.sh start [N] [id]   N: port number (default 0), id: drive id (default 1)
 #   drive.sh stop [N]         stops drive N, or every drive this script started
+#   drive.sh lib              builds the library only and prints its path (for LD_PRELOAD)
 # Environment: DRIVE_TEMPLATE (parameter template XML, default 008_DorriLio/default/Drive.xml),
 #              DRIVE_PROTO (any|si|rtu|ascii, default any).
 # The program must run with the LD_PRELOAD value printed by start (build/ptyfix.so), which lets
@@ -13,15 +14,24 @@ BUILD=$HERE/build
 RUN=/tmp/drive-stub
 LIB=$BUILD/ptyfix.so
 
+build_lib() {
+    mkdir -p "$BUILD"
+    if [ ! -f "$LIB" ] || [ "$HERE/ptyfix.c" -nt "$LIB" ]; then
+        gcc -shared -fPIC -O2 -Wall -o "$LIB" "$HERE/ptyfix.c" -ldl
+    fi
+}
+
 case "$1" in
+lib)
+    build_lib
+    echo "$LIB"
+    ;;
 start)
     N=${2:-0}
     ID=${3:-1}
     TEMPLATE=${DRIVE_TEMPLATE:-$HERE/../../008_DorriLio/default/Drive.xml}
-    mkdir -p "$BUILD" "$RUN"
-    if [ ! -f "$LIB" ] || [ "$HERE/ptyfix.c" -nt "$LIB" ]; then
-        gcc -shared -fPIC -O2 -Wall -o "$LIB" "$HERE/ptyfix.c" -ldl
-    fi
+    mkdir -p "$RUN"
+    build_lib
     if [ -f "$RUN/socat$N.pid" ]; then
         echo "drive $N already started (drive.sh stop first)" >&2
         exit 1
@@ -54,7 +64,7 @@ stop)
     done
     ;;
 *)
-    echo "usage: $0 start [N] [id] | stop [N]" >&2
+    echo "usage: $0 start [N] [id] | stop [N] | lib" >&2
     exit 2
     ;;
 esac

@@ -1,0 +1,342 @@
+using System;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using DorriLio;
+using DorteVik;
+using TaldeLix;
+using WelreLor;
+using ZalroRio;
+using ZenvoRia;
+using Xunit;
+
+/// <summary>
+/// Starts the drive stand-in (stubs/drive) on test port 1 with drive id 1 and the main form that
+/// lists it; the test process runs with the stand-in's LD_PRELOAD library (README, .ci/run).
+/// </summary>
+public class DriveFixture : IDisposable
+{
+    public const string Port = "/dev/ttyUSB1";
+    public readonly DorriLio.DorriLio Form;
+    static readonly string Script = FindScript();
+
+    public DriveFixture()
+    {
+        Drive("start", "1", "1");
+        Globals.TimeOut = 1;
+        Globals.Retries = 1;
+        Globals.ContinueOnError = false;
+        Form = new DorriLio.DorriLio();
+    }
+
+    public void Dispose()
+    {
+        Form.Dispose();
+        Drive("stop", "1");
+    }
+
+    static string FindScript()
+    {
+        for (var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory); dir != null; dir = dir.Parent)
+        {
+            string script = Path.Combine(dir.FullName, "stubs", "drive", "drive.sh");
+            if (File.Exists(script)) return script;
+        }
+        throw new FileNotFoundException("stubs/drive/drive.sh");
+    }
+
+    static void Drive(params string[] args)
+    {
+        using (Process p = Process.Start(new ProcessStartInfo("sh", "-c '\"" + Script + "\" " + string.Join(" ", args) + " >/dev/null'") { UseShellExecute = false }))
+            p.WaitForExit();
+    }
+}
+
+[CollectionDefinition("drive", DisableParallelization = true)]
+public class DriveCollection : ICollectionFixture<DriveFixture> { }
+
+[Collection("drive")]
+public class SerialJobTests
+{
+    readonly DriveFixture drive;
+
+    public SerialJobTests(DriveFixture drive)
+    {
+        this.drive = drive;
+        Globals.IdentifyWithP2P = true;
+    }
+
+    static TORLERIOTreeNode Inverter(Protocol protocol = Protocol.TORLERIO_SERIAL, int id = 1)
+    {
+        var inverter = ObjectXMLSerializer<TORLERIOSinus>.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "default", "Drive.xml"));
+        TORLERIOTreeNode node = TreeBuilder.FromSource(new ContextMenuStrip(), inverter);
+        inverter.ComPort = DriveFixture.Port;
+        inverter.InverterID = id;
+        inverter.Protocol = protocol;
+        return node;
+    }
+
+    static ParameterNode Param(TORLERIOTreeNode node, string name)
+    {
+        return node.Inverter.GetNodeByName<ParameterNode>(name);
+    }
+
+    /// <summary>Runs one of the main form's background-worker bodies, as its worker would.</summary>
+    T Work<T>(string handler, T args)
+    {
+        var e = new DoWorkEventArgs(args);
+        typeof(DorriLio.DorriLio).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance)
+            .Invoke(drive.Form, new object[] { new BackgroundWorker(), e });
+        return (T)e.Result;
+    }
+
+    ReadParameterArgs Read(TORLERIOTreeNode node, INode target = null)
+    {
+        return Work("backgroundParameterReader_DoWork", new ReadParameterArgs(node.Inverter, target ?? node.Inverter));
+    }
+
+    [Fact]
+    public void IdentifyReadsTheFirmwareOverTheDirectedAddressAndMatchesTheTemplate()
+    {
+        // The identify worker's reads; its template list comes from Application.StartupPath,
+        // which under the test host is the host's own folder, so the template is loaded here.
+        BasicInverterInfo info = Globals.Default;
+        info.ComPort = DriveFixture.Port;
+        info.InverterID = 0;
+        var cop = new ParameterNode("E0075", "Cop Version", "", "", 0, "", true) { ModbusID = ParameterFunction.FWCop.ModbusId };
+        var dsp = new ParameterNode("E0076", "DSP Version", "", "", 0, "", true) { ModbusID = ParameterFunction.FWDsp.ModbusId };
+        FindPort().ReadParameters(cop, info);
+        FindPort().ReadParameters(dsp, info);
+
+        TORLERIOTreeNode node = Inverter();
+        Assert.True(node.Inverter.ValidFirmware(cop.Value, dsp.Value));
+        Read(node);
+        Assert.Equal("Drive 4.0 kW", node.Inverter.GetParameter(ParameterFunction.HWConfig).ToString());
+        Assert.Equal(1, node.Inverter.GetParameter(ParameterFunction.InverterId).Value);
+    }
+
+    [Fact]
+    public void IdentifyOverAnIdRangeWhereNoDriveAnswersFails()
+    {
+        Globals.IdentifyWithP2P = false;
+        Globals.IdentifyStart = Globals.IdentifyStop = 7;
+        BasicInverterInfo info = Globals.Default;
+        info.ComPort = DriveFixture.Port;
+        ReadParameterArgs found = Work("backgroundParameterReader_DoWork", new ReadParameterArgs(info, null));
+
+        Assert.False(found.Success);
+        Assert.Equal("No inverter responded to identify!", found.ErrorText);
+    }
+
+    [Fact]
+    public void GetParametersReadsEveryParameterOfTheDrive()
+    {
+        TORLERIOTreeNode node = Inverter();
+        foreach (ParameterNode p in node.Inverter.GetAllParameters<ParameterNode>()) p.Value = 0;
+        ReadParameterArgs read = Read(node);
+
+        Assert.True(read.Success, read.ErrorText);
+        Assert.InRange(Param(node, "Udc").RealValue, 530, 550);
+        Assert.Equal(430, Param(node, "FW Cop").Value);
+        Assert.Equal(-150000, Param(node, "PosLim").Value);
+        Assert.All(node.Inverter.GetAllParameters<ParameterNode>().Where(p => !p.Hidden), p => Assert.False(p.Error, p.Name));
+    }
+
+    [Fact]
+    public void SendParametersWritesChangedValuesAndSkipsOutOfRangeOnes()
+    {
+        TORLERIOTreeNode node = Inverter();
+        ParameterGroup motor = node.Inverter.GetNodeByName<ParameterGroup>("Motor");
+        Param(node, "Mot In").RealValue = 4.5;
+        Param(node, "Mot Un").RealValue = 900;
+        ReadParameterArgs sent = Work("backgroundParameterWriter_DoWork", new ReadParameterArgs(node.Inverter, motor));
+
+        Assert.True(sent.Success, sent.ErrorText);
+        TORLERIOTreeNode back = Inverter();
+        Read(back, back.Inverter.GetNodeByName<ParameterGroup>("Motor"));
+        Assert.Equal(4.5, Param(back, "Mot In").RealValue);
+        Assert.NotEqual(900, Param(back, "Mot Un").RealValue);
+    }
+
+    [Fact]
+    public void FactoryResetPutsTheDefaultsBack()
+    {
+        TORLERIOTreeNode node = Inverter();
+        Param(node, "Mot nn").RealValue = 2900;
+        Work("backgroundParameterWriter_DoWork", new ReadParameterArgs(node.Inverter, Param(node, "Mot nn")));
+        ReadParameterArgs reset = Work("backgroundResetInverter_DoWork", new ReadParameterArgs(node.Inverter, node.Inverter.GetParameter(ParameterFunction.Reset)));
+
+        Assert.True(reset.Success, reset.ErrorText);
+        Read(node, Param(node, "Mot nn"));
+        Assert.Equal(1450, Param(node, "Mot nn").RealValue);
+    }
+
+    [Fact]
+    public void DriveCommandsStartAndStopTheDrive()
+    {
+        TORLERIOTreeNode node = Inverter();
+        Param(node, "Dig Setp").RealValue = 30;
+        SendCommandArgs start = Work("backgroundCommandSender_DoWork", new SendCommandArgs(node.Inverter, node.Inverter.Commands[0], node));
+        Assert.True(start.Success, start.ErrorText);
+        Assert.Equal("Acc", node.Inverter.GetParameter(ParameterFunction.Status).ToString());
+
+        SendCommandArgs stop = Work("backgroundCommandSender_DoWork", new SendCommandArgs(node.Inverter, node.Inverter.StopCommands[0], node));
+        Assert.True(stop.Success, stop.ErrorText);
+        Assert.Equal("Ret", node.Inverter.GetParameter(ParameterFunction.Status).ToString());
+    }
+
+    [Fact]
+    public void EraseErrorLogCommandEmptiesTheLog()
+    {
+        TORLERIOTreeNode node = Inverter();
+        SendCommandArgs sent = Work("backgroundCommandSender_DoWork", new SendCommandArgs(node.Inverter, new Command(2048), node));
+
+        Assert.True(sent.Success, sent.ErrorText);
+        Assert.Equal(0, Param(node, "E-logg-001").Value);
+    }
+
+    [Theory]
+    [InlineData(2)]
+    [InlineData(1)]
+    public void ExtAndLocalModeSetTheDrivesMode(int mode)
+    {
+        TORLERIOTreeNode node = Inverter();
+        SendCommandArgs sent = Work("backgroundExtMode_DoWork", new SendCommandArgs(node.Inverter, new Command(mode), node));
+
+        Assert.True(sent.Success, sent.ErrorText);
+        var modeNode = new ParameterNode("E0029", "", "", "", 0, "", true);
+        FindPort().ReadParameters(new System.Collections.Generic.List<ParameterNode> { modeNode }, node.Inverter);
+        Assert.Equal(mode, modeNode.Value);
+    }
+
+    [Theory]
+    [InlineData(Protocol.MODBUS_RTU)]
+    [InlineData(Protocol.MODBUS_ASCII)]
+    public void ParametersReadOverModbusMatchTheSerialOnes(Protocol protocol)
+    {
+        TORLERIOTreeNode modbus = Inverter(protocol);
+        ReadParameterArgs read = Read(modbus, modbus.Inverter.GetNodeByName<ParameterGroup>("Motor"));
+
+        Assert.True(read.Success, read.ErrorText);
+        TORLERIOTreeNode serial = Inverter();
+        Read(serial, serial.Inverter.GetNodeByName<ParameterGroup>("Motor"));
+        Assert.Equal(serial.Inverter.GetNodeByName<ParameterGroup>("Motor").Childs.Select(p => p.RealValue),
+            modbus.Inverter.GetNodeByName<ParameterGroup>("Motor").Childs.Select(p => p.RealValue));
+    }
+
+    [Fact]
+    public void ReadWithAnIdWhereNoDriveAnswersFails()
+    {
+        TORLERIOTreeNode node = Inverter(Protocol.TORLERIO_SERIAL, 9);
+        ReadParameterArgs read = Read(node, Param(node, "Mot Un"));
+
+        Assert.False(read.Success);
+        Assert.True(Param(node, "Mot Un").Error);
+    }
+
+    /// <summary>Writes raw bytes to the drive and returns what it answers within 300 ms.</summary>
+    static byte[] Exchange(IInverterInfo info, byte[] frame)
+    {
+        IWelreLor port = FindPort();
+        port.ConnectForReading(info);
+        port.OpenCOMPort();
+        try
+        {
+            port.Write(frame, 0, frame.Length);
+            System.Threading.Thread.Sleep(300);
+            var reply = new System.Collections.Generic.List<byte>();
+            port.ReadBuffer(reply);
+            return reply.ToArray();
+        }
+        finally { port.Close(); }
+    }
+
+    [Theory]
+    [InlineData(230, false, 0x06)]
+    [InlineData(-1, false, 0x06)]
+    [InlineData(230, true, 0x15)]
+    public void SiWriteFrameCarriesTheBccOfIdToEtx(short value, bool corrupt, byte answer)
+    {
+        TORLERIOTreeNode node = Inverter();
+        Exchange(node.Inverter, SIProtocol.SetMode(SIProtocol.MODE.SIO, 1).Concat(SIProtocol.SetSMode(SIProtocol.SMODE.PROG, 1)).ToArray());
+        byte[] frame = SIProtocol.Select("E0060", value, 1);
+        byte bcc = 0;
+        for (int i = 3; i < 14; i++) bcc ^= frame[i];
+        Assert.Equal(bcc, frame[14]);
+        if (corrupt) frame[14] ^= 0x01;
+
+        Assert.Equal(new byte[] { 0x21, answer }, Exchange(node.Inverter, frame));
+    }
+
+    [Fact]
+    public void WriteOfAnIdTheDriveDoesNotKnowIsRefusedByItsNak()
+    {
+        TORLERIOTreeNode node = Inverter();
+        ParameterNode unknown = Param(node, "Mot Un");
+        unknown.ID = "E0FFF";
+        Assert.Throws<UnexpectedResponseException>(() => FindPort().SetParameter(unknown, node.Inverter, false));
+    }
+
+    [Theory]
+    [InlineData(0)]
+    [InlineData(1)]
+    public void ReadThatGetsNoReplyTimesOutAfterEveryRetry(int retries)
+    {
+        Globals.Retries = retries;
+        TORLERIOTreeNode node = Inverter();
+        var unknown = new System.Collections.Generic.List<ParameterNode> { new ParameterNode("E0FFF", "", "", "", 0, "", true) };
+        var watch = Stopwatch.StartNew();
+        try
+        {
+            Assert.Throws<TimeoutException>(() => FindPort().ReadParameters(unknown, node.Inverter));
+        }
+        finally { Globals.Retries = 1; }
+        Assert.InRange(watch.Elapsed.TotalSeconds, retries + 1, retries + 1.9);
+    }
+
+    [Theory]
+    [InlineData("PosLim", -150000, Protocol.TORLERIO_SERIAL, Protocol.MODBUS_RTU)]
+    [InlineData("PosLim", 123456789, Protocol.MODBUS_RTU, Protocol.TORLERIO_SERIAL)]
+    [InlineData("Dig Setp", -12.5, Protocol.MODBUS_ASCII, Protocol.TORLERIO_SERIAL)]
+    [InlineData("Mot fn", 60, Protocol.MODBUS_RTU, Protocol.MODBUS_ASCII)]
+    public void ValueWrittenInOneProtocolReadsBackInAnother(string name, double value, Protocol write, Protocol read)
+    {
+        TORLERIOTreeNode writer = Inverter(write);
+        ParameterNode p = Param(writer, name);
+        p.SetRealValue(write, value);
+        FindPort().SetParameter(p, writer.Inverter, false);
+
+        TORLERIOTreeNode reader = Inverter(read);
+        ParameterNode q = Param(reader, name);
+        FindPort().ReadParameters(q, reader.Inverter);
+        Assert.Equal(value, q.GetRealValue(read), 6);
+    }
+
+    [Theory]
+    [InlineData(SIProtocol.MODE.SIO, SIProtocol.SMODE.CTRL, null)]
+    [InlineData(SIProtocol.MODE.STOP, SIProtocol.SMODE.IDLE, null)]
+    [InlineData(SIProtocol.MODE.WAIT, SIProtocol.SMODE.PROG, null)]
+    [InlineData(SIProtocol.MODE.INHIBIT, SIProtocol.SMODE.IDLE, "Inverter not available for serial interface control (INHIBIT mode).")]
+    public void WriteFirstBringsTheDriveIntoSioAndProgMode(SIProtocol.MODE mode, SIProtocol.SMODE smode, string refused)
+    {
+        TORLERIOTreeNode node = Inverter();
+        ParameterNode p = Param(node, "AccTime");
+        FindPort().ReadParameters(p, node.Inverter);
+        double before = p.RealValue;
+        Exchange(node.Inverter, SIProtocol.SetMode(mode, 1).Concat(SIProtocol.SetSMode(smode, 1)).ToArray());
+        p.RealValue = 10 + (int)mode;
+        Exception e = Record.Exception(() => FindPort().SetParameter(p, node.Inverter, false));
+
+        Assert.Equal(refused, e?.Message);
+        FindPort().ReadParameters(p, node.Inverter);
+        Assert.Equal(refused == null ? 10 + (int)mode : before, p.RealValue);
+    }
+
+    static IWelreLor FindPort()
+    {
+        return DorriLio.DorriLio.FindPort(DriveFixture.Port);
+    }
+}
