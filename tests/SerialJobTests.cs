@@ -335,6 +335,100 @@ public class SerialJobTests
         Assert.Equal(refused == null ? 10 + (int)mode : before, p.RealValue);
     }
 
+    static object Field(object o, string name)
+    {
+        return o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
+    }
+
+    void Click(string handler)
+    {
+        typeof(DorriLio.DorriLio).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(drive.Form, new object[] { null, EventArgs.Empty });
+    }
+
+    [Fact]
+    public void MonitorStartsPausesResumesAndStopsPlottingLiveValues()
+    {
+        var monitor = new TORLERIOMonitor("Monitor", Inverter().Inverter);
+        monitor.monitorSettings.ComPort = DriveFixture.Port;
+        int udc = monitor.monitorSettings.Parameters.FindIndex(p => p.Name == "Udc");
+        monitor.monitorSettings.Parameters[udc].MonitorEnabled = monitor.Plot.Channels[udc].Enabled = true;
+        ((TreeNode)Field(drive.Form, "Monitors")).Nodes.Add(monitor);
+        ((TreeView)Field(drive.Form, "treeView")).SelectedNode = monitor;
+
+        Click("toolStripButtonStartStop_Click");
+        System.Threading.Thread.Sleep(500);
+        monitor.UpdateGraph();
+        Assert.InRange(monitor.Plot.Channels[udc].CurrentValue, 530f, 550f);
+        Click("toolStripButtonStartStop_Click");
+        Assert.Equal(MonitorStatus.PAUSED, monitor.Status);
+        Click("toolStripButtonStartStop_Click");
+        Assert.Equal(MonitorStatus.STARTED, monitor.Status);
+
+        Click("toolStripButtonStop_Click");
+        for (int i = 0; i < 50 && FindPort().IsBusy; i++) System.Threading.Thread.Sleep(100);
+        Assert.False(FindPort().IsBusy);
+        ((TreeNode)Field(drive.Form, "Monitors")).Nodes.Remove(monitor);
+    }
+
+    [Theory]
+    [InlineData("E0075", 1, "E0075=01AE")]
+    [InlineData("E0FFF", 1, "Got: 21 15")]
+    [InlineData("E0075", 9, "No answer within 1 s")]
+    public void CustomSerialCommandLogsTheDrivesAnswer(string command, int id, string logged)
+    {
+        var log = new System.Text.StringBuilder();
+        var worker = new BackgroundWorker { WorkerReportsProgress = true };
+        worker.ProgressChanged += (o, e) => log.Append(e.UserState);
+        var args = new CustomCommandArgs { Action = command, InverterInfo = Inverter(Protocol.TORLERIO_SERIAL, id).Inverter };
+        using (var form = new CustomCommand())
+            form.GetType().GetMethod("backgroundWorker_DoWork", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(form, new object[] { worker, new DoWorkEventArgs(args) });
+
+        Assert.Contains(logged, log.ToString());
+    }
+
+    [Theory]
+    [InlineData("ReadHoldingRegisters", 0x103, 1, null, "got 05AA", true)]
+    [InlineData("ReadInputRegisters", 0x103, 1, null, "got 05AA", true)]
+    [InlineData("WriteSingleRegister", 0x130, 1, new ushort[] { 0x00F0 }, "writing data: 0x00F0", true)]
+    [InlineData("WriteMultipleRegisters", 0x130, 2, new ushort[] { 0x00FF, 0x0005 }, "writing data: 0x 00FF 0005", true)]
+    [InlineData("ReadWriteMultipleRegisters", 0x131, 1, new ushort[] { 0x0005 }, "data: 0x 0005", true)]
+    [InlineData("WriteSingleCoil", 3, 1, null, "writing data: True", true)]
+    [InlineData("WriteMultipleCoils", 0, 3, null, "writing BIT data: 1", true)]
+    [InlineData("ReadCoils", 3, 2, null, " got ", true)]
+    [InlineData("ReadDiscreteInputs", 3, 2, null, " got ", true)]
+    [InlineData("ReportSlaveID", 0, 0, null, "01 00 44 72 69 76 65", true)]
+    [InlineData("ReadDeviceIdentification", 0, 1, null, "Drive stand-in", true)]
+    [InlineData("ReadHoldingRegisters", 0x050, 1, null, "Error!", false)]
+    public void CustomModbusCommandRunsEachFunction(string action, int start, int length, ushort[] data, string logged, bool success)
+    {
+        var args = new CustomCommandArgs
+        {
+            Action = action, ReadAdress = (ushort)start, WriteAdress = 0x130, Length = (ushort)length,
+            Data = data, Bits = new[] { true, false, true }, InverterInfo = Inverter(Protocol.MODBUS_RTU).Inverter
+        };
+        using (var form = new CustomCommandModbus())
+        {
+            form.GetType().GetMethod("backgroundWorker_DoWork", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(form, new object[] { new BackgroundWorker(), new DoWorkEventArgs(args) });
+            string log = ((TextBox)Field(form, "textBoxLog")).Text;
+            Assert.True(log.Contains(logged), log);
+        }
+        Assert.Equal(success, args.Success);
+    }
+
+    [Fact]
+    public void RunTestProgramSendsTheCommandAndShowsTheStatus()
+    {
+        TORLERIOTreeNode node = Inverter();
+        var e = new DoWorkEventArgs(node.Inverter.Commands[0]);
+        using (var dialog = new RunTestProgramDialog(node.Inverter))
+            dialog.GetType().GetMethod("backgroundWorker_DoWork", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(dialog, new object[] { null, e });
+
+        Assert.Matches("^Digital setpoint sent. Status: (Acc|Run)$", (string)e.Result);
+    }
+
     static IWelreLor FindPort()
     {
         return DorriLio.DorriLio.FindPort(DriveFixture.Port);
