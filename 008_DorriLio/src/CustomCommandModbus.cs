@@ -259,6 +259,17 @@ namespace DorriLio
         }
 
         /// <summary>
+        /// Appends to the log on the UI thread; the worker writes its log lines through it.
+        /// </summary>
+        private void Log(string text)
+        {
+            if (this.textBoxLog.InvokeRequired)
+                this.textBoxLog.Invoke(new Action<string>(Log), text);
+            else
+                this.textBoxLog.Text += text;
+        }
+
+        /// <summary>
         /// e.Result is set to args first so the completion handler always receives it. Success is
         /// set true only after the command call returns.
         /// </summary>
@@ -306,15 +317,15 @@ namespace DorriLio
                         ushort length = args.Length;
                         // Addresses and length are logged as four hex digits, so a start of 0x10
                         // and length of 2 print as 0x0010 and 0x0002.
-                        this.textBoxLog.Text += Environment.NewLine + "Action " + args.Action + " adress: 0x" + startAdr.ToString("X").PadLeft(4, '0') + " length: 0x" + length.ToString("X").PadLeft(4, '0') + " on SlaveID=" + slaveAdr;
+                        Log(Environment.NewLine + "Action " + args.Action + " adress: 0x" + startAdr.ToString("X").PadLeft(4, '0') + " length: 0x" + length.ToString("X").PadLeft(4, '0') + " on SlaveID=" + slaveAdr);
                         switch (args.Action)
                         {
                             case "ReadCoils":
                                 {
                                     bool[] funcdata = master.ReadCoils(slaveAdr, startAdr, length);
-                                    this.textBoxLog.Text += " got ";
+                                    Log(" got ");
                                     foreach (bool db in funcdata)
-                                        this.textBoxLog.Text += db ? "1" : "0";
+                                        Log(db ? "1" : "0");
                                     break;
                                 }
                             case "ReadDeviceIdentification":
@@ -322,36 +333,36 @@ namespace DorriLio
                                     // This function reuses the two spin boxes: length is sent as
                                     // the read-device-ID code and the start address as the object
                                     // ID, each cut to a byte.
-                                    this.textBoxLog.Text += " using length setting as \"Read Device ID\" and start adress as \"Object ID\" ";
+                                    Log(" using length setting as \"Read Device ID\" and start adress as \"Object ID\" ");
                                     DeviceInfoResponse response = master.ReadDeviceIdentification(slaveAdr, (byte)length, (byte)startAdr);
-                                    this.textBoxLog.Text += Environment.NewLine + response;
+                                    Log(Environment.NewLine + response);
                                     break;
                                 }
                             case "ReadDiscreteInputs":
                                 {
                                     bool[] funcdata = master.ReadInputs(slaveAdr, startAdr, length);
-                                    this.textBoxLog.Text += " got ";
+                                    Log(" got ");
                                     foreach (bool db in funcdata)
-                                        this.textBoxLog.Text += db ? "1" : "0";
+                                        Log(db ? "1" : "0");
                                     break;
                                 }
                             case "ReadHoldingRegisters":
                                 {
                                     ushort[] funcdata = master.ReadHoldingRegisters(slaveAdr, startAdr, length);
-                                    this.textBoxLog.Text += " got " + TORLERIOModBus.DataToString(funcdata, length);
+                                    Log(" got " + TORLERIOModBus.DataToString(funcdata, length));
                                     break;
                                 }
                             case "ReadInputRegisters":
                                 {
                                     ushort[] funcdata = master.ReadInputRegisters(slaveAdr, startAdr, length);
-                                    this.textBoxLog.Text += " got " + TORLERIOModBus.DataToString(funcdata, length);
+                                    Log(" got " + TORLERIOModBus.DataToString(funcdata, length));
                                     break;
                                 }
                             case "ReadWriteMultipleRegisters":
                                 {
                                     // Reads length registers from startAdr and writes args.Data at
                                     // writeAdr in a single request.
-                                    this.textBoxLog.Text += " writing to adress: 0x" + writeAdr.ToString("X") + " data: 0x " + TORLERIOModBus.DataToString(args.Data, length);
+                                    Log(" writing to adress: 0x" + writeAdr.ToString("X") + " data: 0x " + TORLERIOModBus.DataToString(args.Data, length));
                                     ushort[] funcdata = master.ReadWriteMultipleRegisters(slaveAdr, startAdr, length, writeAdr, args.Data);
                                     break;
                                 }
@@ -361,18 +372,18 @@ namespace DorriLio
                                     // as two-digit hex (a byte 0x0A shows as 0A) and as ASCII
                                     // text.
                                     byte[] funcdata = master.ReportSlaveID(slaveAdr);
-                                    this.textBoxLog.Text += " got data(hex): ";
+                                    Log(" got data(hex): ");
                                     foreach (byte b in funcdata)
-                                        this.textBoxLog.Text += b.ToString("X").PadLeft(2, '0') + " ";
+                                        Log(b.ToString("X").PadLeft(2, '0') + " ");
                                     ASCIIEncoding asen = new ASCIIEncoding();
-                                    this.textBoxLog.Text += Environment.NewLine + "Data as string: " + asen.GetString(funcdata);
+                                    Log(Environment.NewLine + "Data as string: " + asen.GetString(funcdata));
                                     break;
                                 }
                             case "WriteMultipleCoils":
                                 {
-                                    this.textBoxLog.Text += " writing BIT data: ";
+                                    Log(" writing BIT data: ");
                                     foreach (bool db in args.Bits)
-                                        this.textBoxLog.Text += db ? "1" : "0";
+                                        Log(db ? "1" : "0");
                                     // The number of coils written equals the bit count from the
                                     // data box, not the value in the length box.
                                     master.WriteMultipleCoils(slaveAdr, startAdr, args.Bits);
@@ -380,7 +391,7 @@ namespace DorriLio
                                 }
                             case "WriteMultipleRegisters":
                                 {
-                                    this.textBoxLog.Text += " writing data: 0x " + TORLERIOModBus.DataToString(args.Data, 0xFF);
+                                    Log(" writing data: 0x " + TORLERIOModBus.DataToString(args.Data, 0xFF));
                                     // The number of registers written comes from the length of
                                     // args.Data, not from the length box.
                                     master.WriteMultipleRegisters(slaveAdr, startAdr, args.Data);
@@ -388,8 +399,8 @@ namespace DorriLio
                                 }
                             case "WriteSingleCoil":
                                 {
-                                    this.textBoxLog.Text += " length is locked to 1 bit ";
-                                    this.textBoxLog.Text += " writing data: " + args.Bits[0].ToString();
+                                    Log(" length is locked to 1 bit ");
+                                    Log(" writing data: " + args.Bits[0].ToString());
                                     // Only the first entered bit is sent; any further bits are
                                     // ignored.
                                     master.WriteSingleCoil(slaveAdr, startAdr, args.Bits[0]);
@@ -397,8 +408,8 @@ namespace DorriLio
                                 }
                             case "WriteSingleRegister":
                                 {
-                                    this.textBoxLog.Text += " length is locked to 1 ";
-                                    this.textBoxLog.Text += " writing data: 0x" + args.Data[0].ToString("X").PadLeft(4, '0');
+                                    Log(" length is locked to 1 ");
+                                    Log(" writing data: 0x" + args.Data[0].ToString("X").PadLeft(4, '0'));
                                     // Only the first entered word is written; any further words
                                     // are ignored.
                                     master.WriteSingleRegister(slaveAdr, startAdr, args.Data[0]);
@@ -414,7 +425,7 @@ namespace DorriLio
                     {
                         // Any exception, whether from opening the port or from the Modbus call, is
                         // logged with its message and marks the port as in error.
-                        this.textBoxLog.Text += Environment.NewLine + "Error! " + Environment.NewLine + ex.Message;
+                        Log(Environment.NewLine + "Error! " + Environment.NewLine + ex.Message);
                         args.ErrorText = "Communication failed " + Environment.NewLine + "Check log for more details.";
                         args.ErrorCaption = "Communication failed";
                         com.Status = ComStatus.ERROR;
