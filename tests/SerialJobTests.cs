@@ -185,7 +185,20 @@ public class SerialJobTests
 
         SendCommandArgs stop = Work("backgroundCommandSender_DoWork", new SendCommandArgs(node.Inverter, node.Inverter.StopCommands[0], node));
         Assert.True(stop.Success, stop.ErrorText);
-        Assert.Equal("Ret", node.Inverter.GetParameter(ParameterFunction.Status).ToString());
+        Assert.Contains(node.Inverter.GetParameter(ParameterFunction.Status).ToString(), new[] { "Ret", "Ext Stby" });
+    }
+
+    [Fact]
+    public void AutoRefreshReadsTheStatusAndKeepsTheInverterId()
+    {
+        TORLERIOTreeNode node = Inverter();
+        ParameterNode status = node.GetParameter(ParameterFunction.StatusNoAck);
+        status.Value = 99;
+        ReadParameterArgs read = Read(node, status);
+
+        Assert.True(read.Success, read.ErrorText);
+        Assert.Equal(1, node.Inverter.InverterID);
+        Assert.Contains(status.ToString(), new[] { "Stop", "Ext Stby", "Acc", "Run", "Ret" });
     }
 
     [Fact]

@@ -86,7 +86,7 @@ class Drive:
 
     def update(self):
         """Actual values: FrqAct ramps to the digital setpoint (or 0) at the AccTime rate, SpdAct
-        follows it, TrqAct and Udc follow slow sines; Status shows the state."""
+        follows it, TrqAct and Udc follow slow sines; Status (and StatusNoAck) shows the state."""
         now = time.monotonic()
         dt, t, self.last = now - self.last, now - self.t0, now
         sp = self.get('Digital Setpoint')
@@ -98,12 +98,12 @@ class Drive:
         self.put('SpdAct', self.frq * 3)                            # 0.1 Hz -> rpm, 4 poles
         self.put('TrqAct', abs(self.frq) / 10 + 50 * math.sin(t / 5))
         self.put('Udc', 5400 + 50 * math.sin(t / 20))
-        st = self.params.get(self.func.get('Status', ''))
-        if st:
-            name = ('Run' if abs(target - self.frq) < 1 and self.running else
-                    'Acc' if abs(target) > abs(self.frq) else 'Ret' if self.frq else
-                    'Ext Stby' if self.val[MODE] == SIO else 'Stop')
-            self.val[st.key] = st.options.get(name, 0)
+        for st in (self.params.get(self.func.get(f, '')) for f in ('Status', 'StatusNoAck')):
+            if st:
+                name = ('Run' if abs(target - self.frq) < 1 and self.running else
+                        'Acc' if abs(target) > abs(self.frq) else 'Ret' if self.frq else
+                        'Ext Stby' if self.val[MODE] == SIO else 'Stop')
+                self.val[st.key] = st.options.get(name, 0)
 
     def word(self, key, w):
         return (self.val[key] >> (16 * w)) & 0xFFFF
