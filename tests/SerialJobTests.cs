@@ -202,6 +202,18 @@ public class SerialJobTests
     }
 
     [Fact]
+    public void TuneCommandTunesTheMotorUntilStopped()
+    {
+        TORLERIOTreeNode node = Inverter();
+        SendCommandArgs tune = Work("backgroundCommandSender_DoWork", new SendCommandArgs(node.Inverter, node.Inverter.TuneCommands[0], node));
+        Assert.True(tune.Success, tune.ErrorText);
+        Assert.True(node.Inverter.GetParameter(ParameterFunction.Status).CurrentOption().TUNE);
+
+        Work("backgroundCommandSender_DoWork", new SendCommandArgs(node.Inverter, node.Inverter.StopCommands[0], node));
+        Assert.False(node.Inverter.GetParameter(ParameterFunction.Status).CurrentOption().TUNE);
+    }
+
+    [Fact]
     public void EraseErrorLogCommandEmptiesTheLog()
     {
         TORLERIOTreeNode node = Inverter();

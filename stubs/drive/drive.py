@@ -58,6 +58,8 @@ class Drive:
         self.fw = fw.default if fw else int(root.get('Fw', '0'))
         self.t0 = self.last = time.monotonic()
         self.frq, self.running = 0.0, False
+        self.tune = {int(c.get('value', '0')) for t in root.iter('TuneCommands') for c in t.iter('Command')}
+        self.tuned = 0.0                          # tuning runs until this time
 
     def add(self, p, reg, words, next_id):
         self.params[p.key] = p
@@ -86,7 +88,8 @@ class Drive:
 
     def update(self):
         """Actual values: FrqAct ramps to the digital setpoint (or 0) at the AccTime rate, SpdAct
-        follows it, TrqAct and Udc follow slow sines; Status (and StatusNoAck) shows the state."""
+        follows it, TrqAct and Udc follow slow sines; Status (and StatusNoAck) shows the state
+        (Tuning for a while after a tune command)."""
         now = time.monotonic()
         dt, t, self.last = now - self.last, now - self.t0, now
         sp = self.get('Digital Setpoint')
@@ -100,7 +103,8 @@ class Drive:
         self.put('Udc', 5400 + 50 * math.sin(t / 20))
         for st in (self.params.get(self.func.get(f, '')) for f in ('Status', 'StatusNoAck')):
             if st:
-                name = ('Run' if abs(target - self.frq) < 1 and self.running else
+                name = ('Tuning' if now < self.tuned else
+                        'Run' if abs(target - self.frq) < 1 and self.running else
                         'Acc' if abs(target) > abs(self.frq) else 'Ret' if self.frq else
                         'Ext Stby' if self.val[MODE] == SIO else 'Stop')
                 self.val[st.key] = st.options.get(name, 0)
@@ -128,6 +132,7 @@ class Drive:
 
     def command(self, c):
         log('command %d' % c)
+        self.tuned = 0.0                          # any other command ends a tuning
         if c == 257:                              # run at the digital setpoint
             self.running = True
         elif c == 2048:                           # erase the error log
@@ -135,6 +140,8 @@ class Drive:
                 self.val[k] = 0
         elif c == 0:
             self.running = False
+        elif c in self.tune:                      # a tune command of the template: 3 s of tuning
+            self.tuned = time.monotonic() + 3
 
     # --- SI protocol --------------------------------------------------------------------
     def si_frame(self, b):
