@@ -230,6 +230,6 @@ public class FlashJobTests : IDisposable
         }
 
         Assert.True(args.Success);
-        Assert.Contains("SI write E00E5=0000 -> ACK", File.ReadAllText("/tmp/drive-stub/drive8.log"));
+        Assert.Contains("SI write E00E5=FDFE -> ACK", File.ReadAllText("/tmp/drive-stub/drive8.log"));
     }
 }

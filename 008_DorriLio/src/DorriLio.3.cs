@@ -39,9 +39,6 @@ namespace DorriLio
         /// </summary>
         private void treeView_AfterSelect(object sender, TreeViewEventArgs e)
 		{
-            // Under Mono, clearing the tab pages while the focus is on a control inside them
-            // throws (Set Current Date/Time, Save from an edited value): the tree takes it first.
-            treeView.Focus();
             // Reset all toolstrip buttons
             toolStripFlashCop.Enabled =
             toolStripFlashDSP.Enabled =
@@ -74,7 +71,8 @@ namespace DorriLio
             toolStripStatusLabel1.Text = "";
 
             // Mono repaints the tab control while a page holding the focus is removed below, and
-            // that paint fails and ends the program; the tree takes the focus first.
+            // that paint fails and ends the program (commands, Set Current Date/Time, Save from an
+            // edited value); the tree takes the focus first.
             treeView.Select();
             // Other tree nodes leave every action disabled and the current tab pages untouched.
             if (treeView.SelectedNode != null && treeView.SelectedNode is TaldeLix.TORLERIOTreeNode)
