@@ -454,6 +454,25 @@ public class SerialJobTests
         Assert.Matches("^Digital setpoint sent. Status: (Acc|Run)$", (string)e.Result);
     }
 
+    [Fact]
+    public void VoltageCalibrationShowsTheMeasuredValuesUntilStopped()
+    {
+        TORLERIOTreeNode node = Inverter();
+        using (var dialog = new VoltageCalibration(node.Inverter))
+        {
+            dialog.Show();
+            var run = (Button)Field(dialog, "btnRun");
+            Gui.Hold();
+            run.PerformClick();
+            Assert.True(Gui.Pump(() => ((Label)Field(dialog, "labelStatus")).Text == "Calibrating" && Param(node, "Vgain").Value > 900));
+            run.PerformClick();
+            Assert.True(Gui.Pump(() => run.Text == "Run"));
+        }
+        ParameterNode status = node.Inverter.GetParameter(ParameterFunction.Status);
+        Read(node, status);
+        Assert.NotEqual("Calibrating", status.ToString().Trim());
+    }
+
     static IWelreLor FindPort()
     {
         return DorriLio.DorriLio.FindPort(DriveFixture.Port);

@@ -61,6 +61,7 @@ class Drive:
         self.frq, self.running = 0.0, False
         self.tune = {int(c.get('value', '0')) for t in root.iter('TuneCommands') for c in t.iter('Command')}
         self.tuned = 0.0                          # tuning runs until this time
+        self.calibrating = False                  # voltage calibration runs until a command ends it
 
     def add(self, p, reg, words, next_id):
         self.params[p.key] = p
@@ -90,7 +91,8 @@ class Drive:
     def update(self):
         """Actual values: FrqAct ramps to the digital setpoint (or 0) at the AccTime rate, SpdAct
         follows it, TrqAct and Udc follow slow sines; Status (and StatusNoAck) shows the state
-        (Tuning for a while after a tune command)."""
+        (Tuning for a while after a tune command, Calibrating during a voltage calibration, whose
+        measured V/W offsets and gains follow the Offset and Gain set)."""
         now = time.monotonic()
         dt, t, self.last = now - self.last, now - self.t0, now
         sp = self.get('Digital Setpoint')
@@ -102,9 +104,13 @@ class Drive:
         self.put('SpdAct', self.frq * 3)                            # 0.1 Hz -> rpm, 4 poles
         self.put('TrqAct', abs(self.frq) / 10 + 50 * math.sin(t / 5))
         self.put('Udc', 5400 + 50 * math.sin(t / 20))
+        if self.calibrating:                                        # measured V/W offsets and gains
+            off, gain = self.get('Offset'), self.get('Gain')        # follow the Offset and Gain set
+            self.put('Voff', off + 5 + 5 * math.sin(t)); self.put('Woff', off + 5 + 5 * math.cos(t))
+            self.put('Vgain', gain + 3 * math.sin(t / 2)); self.put('Wgain', gain - 3 * math.sin(t / 2))
         for st in (self.params.get(self.func.get(f, '')) for f in ('Status', 'StatusNoAck')):
             if st:
-                name = ('Tuning' if now < self.tuned else
+                name = ('Calibrating' if self.calibrating else 'Tuning' if now < self.tuned else
                         'Run' if abs(target - self.frq) < 1 and self.running else
                         'Acc' if abs(target) > abs(self.frq) else 'Ret' if self.frq else
                         'Ext Stby' if self.val[MODE] == SIO else 'Stop')
@@ -136,6 +142,7 @@ class Drive:
     def command(self, c):
         log('command %d' % c)
         self.tuned = 0.0                          # any other command ends a tuning
+        self.calibrating = c == 1537              # start calibration; any other command ends it
         if c == 257:                              # run at the digital setpoint
             self.running = True
         elif c == 2048:                           # erase the error log
