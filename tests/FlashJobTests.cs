@@ -213,10 +213,15 @@ public class FlashJobTests : IDisposable
         Assert.Equal(16u, sectors[64].DwSectorSize);
     }
 
-    [Fact]
-    public void SmartDetectionResetsTheDriveIntoTheCoprocessorBootLoader()
+    [Theory]
+    [InlineData(430, "SI write E00E5=FDFE -> ACK")]     // software reset through the Reset register
+    [InlineData(427, "hardware reset (RTS/DTR)")]       // below 4.28: the coprocessor's reset lines
+    public void SmartDetectionResetsTheDriveIntoTheCoprocessorBootLoader(int copFw, string logged)
     {
-        StartDrive();
+        string template = Path.Combine(Path.GetTempPath(), "Drive" + copFw + ".xml");
+        File.WriteAllText(template, File.ReadAllText(Path.Combine(Bin, "default", "Drive.xml"))
+            .Replace("<DefaultValue>4.3</DefaultValue>\n          <Value>430</Value>", "<DefaultValue>" + copFw / 100.0 + "</DefaultValue>\n          <Value>" + copFw + "</Value>"));
+        StartDrive("DRIVE_TEMPLATE=" + template);
         Globals.CopTypeIndex = 2;
         var info = new ZenvoRia.BasicInverterInfo { ComPort = Port, Protocol = DorteVik.Protocol.TORLERIO_SERIAL, InverterID = 1,
             ComBaudRate = 9600, ComDataBits = 7, ComParity = System.IO.Ports.Parity.Even, ComStopBits = System.IO.Ports.StopBits.One };
@@ -230,6 +235,6 @@ public class FlashJobTests : IDisposable
         }
 
         Assert.True(args.Success);
-        Assert.Contains("SI write E00E5=FDFE -> ACK", File.ReadAllText("/tmp/drive-stub/drive8.log"));
+        Assert.Contains(logged, File.ReadAllText("/tmp/drive-stub/drive8.log"));
     }
 }

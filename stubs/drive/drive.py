@@ -348,6 +348,7 @@ def main():
     ap.add_argument('--id', type=int, default=1, help='drive id (SI 1..95, Modbus slave)')
     ap.add_argument('--template', required=True, help='TORLERIOSinus parameter template XML')
     ap.add_argument('--proto', choices=('any', 'si', 'rtu', 'ascii'), default='any')
+    ap.add_argument('--lines', help="file where ptyfix.so writes the program's RTS/DTR")
     a = ap.parse_args()
     drive = Drive(a.template, a.id)
     drive.port = a.port
@@ -356,9 +357,15 @@ def main():
     fd = os.open(a.port, os.O_RDWR | os.O_NOCTTY)
     tty.setraw(fd)
     log('drive id %d, fw %d, %d parameters, %s on %s' % (drive.id, drive.fw, len(drive.params), a.proto, a.port))
-    buf = b''
+    buf, lines = b'', 0
     while True:
         ready = select.select([fd], [], [], 0.05)[0]
+        if a.lines and os.path.exists(a.lines):  # RTS and DTR both set, then one dropped:
+            with open(a.lines) as f:              # a hardware reset into the boot loader
+                was, lines = lines, int(f.read() or 0)
+            if was & 6 == 6 and lines & 6 != 6:
+                log('hardware reset (RTS/DTR)')
+                drive.boot, buf = bootloader.BootLoader(a.port), b''
         if ready:
             buf += os.read(fd, 1024)
         if drive.boot and buf:                    # the boot loader has the line (bootloader.py)

@@ -46,8 +46,11 @@ start)
         if [ $i -gt 50 ]; then echo "socat did not make the pty pair" >&2; cat "$RUN/socat$N.log" >&2; exit 1; fi
         sleep 0.1
     done
+    # ptyfix.so writes the program's RTS/DTR to lines/<pty number> (hardware reset)
+    LINES=$RUN/lines/$(basename "$(readlink -f "/dev/ttyUSB$N")")
+    mkdir -p "$RUN/lines" && rm -f "$LINES"
     python3 "$HERE/drive.py" --port "$RUN/side$N" --id "$ID" --template "$TEMPLATE" \
-        --proto "${DRIVE_PROTO:-any}" 2>"$RUN/drive$N.log" &
+        --proto "${DRIVE_PROTO:-any}" --lines "$LINES" 2>"$RUN/drive$N.log" &
     echo $! >"$RUN/drive$N.pid"
     sleep 0.5
     if ! kill -0 "$(cat "$RUN/drive$N.pid")" 2>/dev/null; then

@@ -6,6 +6,9 @@
  * - The modem-line ioctls (TIOCMGET/TIOCMSET/TIOCMBIS/TIOCMBIC) fail on a pty
  *   with ENOTTY; here they succeed on a fake per-fd line state
  *   (CTS, DSR and CD always on).
+ *   When the directory /tmp/drive-stub/lines exists, each change of RTS/DTR
+ *   is written to the file named by the pty's number there, so the drive
+ *   stand-in sees the program's hardware reset.
  * - A pty refuses 7-bit/parity settings, so tcsetattr asks it for 8N1
  *   (CS8, no PARENB); the bytes pass unchanged.
  * Any other fd or request goes to the real function.
@@ -17,6 +20,7 @@
 #include <errno.h>
 #include <stdarg.h>
 #include <stddef.h>
+#include <stdio.h>
 #include <sys/ioctl.h>
 #include <sys/stat.h>
 #include <sys/sysmacros.h>
@@ -37,6 +41,22 @@ static int is_pty(int fd)
     return (ma >= 136 && ma <= 143) || (ma == 5 && minor(st.st_rdev) == 2);
 }
 
+static void publish(int fd)
+{
+    struct stat st;
+    char path[64];
+    FILE *f;
+
+    if (fstat(fd, &st) != 0)
+        return;
+    snprintf(path, sizeof path, "/tmp/drive-stub/lines/%u", minor(st.st_rdev));
+    f = fopen(path, "w");
+    if (f) {
+        fprintf(f, "%d\n", lines[fd]);
+        fclose(f);
+    }
+}
+
 static int fake_modem(int fd, unsigned long req, int *arg)
 {
     if (fd >= MAXFD || arg == NULL) {
@@ -53,6 +73,8 @@ static int fake_modem(int fd, unsigned long req, int *arg)
     case TIOCMBIS: lines[fd] |= *arg & (TIOCM_DTR | TIOCM_RTS); break;
     case TIOCMBIC: lines[fd] &= ~*arg; break;
     }
+    if (req != TIOCMGET)
+        publish(fd);
     return 0;
 }
 
