@@ -29,13 +29,12 @@ public class FileJobTests
 {
     const BindingFlags Any = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static;
 
-    static T Get<T>(object o, string field) => (T)o.GetType().GetField(field, Any).GetValue(o);
 
     static void Call(object o, string method, params object[] args) => o.GetType().GetMethod(method, Any).Invoke(o, args);
 
     static void Click(object o, string handler) => Call(o, handler, null, EventArgs.Empty);
 
-    static TreeNode Files(DorriLio.DorriLio form) => Get<TreeNode>(form, "Inverters");
+    static TreeNode Files(DorriLio.DorriLio form) => Gui.Field<TreeNode>(form, "Inverters");
 
     /// <summary>A copy of the shipped template saved as a parameter file.</summary>
     static string SaveTemplate(string path)
@@ -53,7 +52,7 @@ public class FileJobTests
 
     static void Select(DorriLio.DorriLio form, TreeNode node)
     {
-        Get<TreeView>(form, "treeView").SelectedNode = node;
+        Gui.Field<TreeView>(form, "treeView").SelectedNode = node;
         Call(form, "treeView_AfterSelect", null, null);
     }
 
@@ -90,24 +89,24 @@ public class FileJobTests
                 Globals.ShowHiddenParameters = true;
                 var file = (TORLERIOTreeNode)Files(form).Nodes[0];
                 Select(form, Find(file.Nodes, "Drive name"));
-                var ascii = Get<ParameterAsciiBox>(form, "textBoxParameterAscii");
+                var ascii = Gui.Field<ParameterAsciiBox>(form, "textBoxParameterAscii");
                 ascii.Text = "PUMP-B1";
                 typeof(ParameterTextBox).GetMethod("Commit", Any).Invoke(ascii, null);
                 Assert.Equal('P' * 256 + 'U', ((ParameterNode)Find(file.Nodes, "Drive name").Node).Value);
 
                 Select(form, Find(file.Nodes, "Mode"));
-                Get<ParameterCombo>(form, "comboBoxParameterValue").SelectedIndex = 2;
+                Gui.Field<ParameterCombo>(form, "comboBoxParameterValue").SelectedIndex = 2;
                 Assert.Equal(2, ((ParameterNode)Find(file.Nodes, "Mode").Node).Value);
 
                 // The button keeps the focus while the page it sits on is rebuilt.
                 TORLERIOTreeNode clock = Find(file.Nodes, "ProdDate");
                 Select(form, clock);
-                var button = Get<Button>(form, "btnSetCurrentDateTime");
+                var button = Gui.Field<Button>(form, "btnSetCurrentDateTime");
                 button.Focus();
                 long before = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
                 Click(form, "btnSetCurrentDateTime_Click");
                 Assert.InRange(((ParameterNode)clock.Node).RealValue, before, DateTimeOffset.UtcNow.ToUnixTimeSeconds());
-                Assert.Equal("Parameter", Get<TabControl>(form, "tabControl").TabPages.Cast<TabPage>().Single().Text);
+                Assert.Equal("Parameter", Gui.Field<TabControl>(form, "tabControl").TabPages.Cast<TabPage>().Single().Text);
                 Assert.True(file.Inverter.Modified);
             }
         }
@@ -203,11 +202,11 @@ public class FileJobTests
             {
                 form.Show();
                 options.Show();
-                Get<NumericUpDown>(options, "numericUpDownTimeOut").Value = 7;
-                Get<NumericUpDown>(options, "numericUpDownRetries").Value = 4;
-                Get<CheckBox>(options, "checkBoxClearLog").Checked = false;
-                Get<NumericUpDown>(options, "numericUpDownMonitorRefreshRate").Value = 250;
-                Get<CheckBox>(options, "checkBoxAdvancedMonitor").Checked = true;
+                Gui.Field<NumericUpDown>(options, "numericUpDownTimeOut").Value = 7;
+                Gui.Field<NumericUpDown>(options, "numericUpDownRetries").Value = 4;
+                Gui.Field<CheckBox>(options, "checkBoxClearLog").Checked = false;
+                Gui.Field<NumericUpDown>(options, "numericUpDownMonitorRefreshRate").Value = 250;
+                Gui.Field<CheckBox>(options, "checkBoxAdvancedMonitor").Checked = true;
                 options.Close();
                 Click(form, "flashOptionsToolStripMenuItem_Click");
                 Call(form, "Form1_FormClosing", form, new FormClosingEventArgs(CloseReason.UserClosing, false));
@@ -222,8 +221,8 @@ public class FileJobTests
                 form.Show();
                 Assert.Equal(new object[] { 7, 4, false, 250 }, new object[] { Globals.TimeOut, Globals.Retries, Globals.LogClearBeforeStart, Globals.MonitorRefreshRate });
                 Assert.True((bool)settings["EnableMonitor"]);
-                Assert.False(Get<ToolStripMenuItem>(form, "flashOptionsToolStripMenuItem").Checked);
-                Assert.DoesNotContain(Get<ToolStrip>(form, "toolStripCOM"), Get<ToolStripContainer>(form, "toolStripContainer1").TopToolStripPanel.Controls.Cast<Control>());
+                Assert.False(Gui.Field<ToolStripMenuItem>(form, "flashOptionsToolStripMenuItem").Checked);
+                Assert.DoesNotContain(Gui.Field<ToolStrip>(form, "toolStripCOM"), Gui.Field<ToolStripContainer>(form, "toolStripContainer1").TopToolStripPanel.Controls.Cast<Control>());
             }
         }
         finally
@@ -242,9 +241,9 @@ public class FileJobTests
         using (var form = new DorriLio.DorriLio())
         using (var timer = new System.Windows.Forms.Timer { Interval = 300 })
         {
-            var about = Get<Form>(form, "AboutBox");
+            var about = Gui.Field<Form>(form, "AboutBox");
             string shown = null;
-            timer.Tick += (s, e) => { timer.Stop(); shown = about.Text + "|" + Get<Label>(about, "labelVersion").Text; about.Close(); };
+            timer.Tick += (s, e) => { timer.Stop(); shown = about.Text + "|" + Gui.Field<Label>(about, "labelVersion").Text; about.Close(); };
             timer.Start();
             Click(form, "aboutDorriLioToolStripMenuItem_Click");
             Assert.Equal("About DorriLio|Version " + typeof(DorriLio.DorriLio).Assembly.GetName().Version, shown);

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 
@@ -27,6 +28,20 @@ static class Gui
             Thread.Sleep(20);
         }
         return done();
+    }
+
+    /// <summary>
+    /// A private field of the program's object, looked up through its base classes too.
+    /// </summary>
+    public static T Field<T>(object o, string name)
+    {
+        for (Type t = o.GetType(); t != null; t = t.BaseType)
+        {
+            FieldInfo f = t.GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static);
+            if (f != null)
+                return (T)f.GetValue(o);
+        }
+        throw new MissingFieldException(o.GetType().Name, name);
     }
 
     class PostedEvents : SynchronizationContext

@@ -88,10 +88,10 @@ public class NetworkTests
                 Assert.True(Gui.Pump(() => Names().SequenceEqual(new[] { "Pump A" })));
                 var custom = (Form)typeof(DorriLio.DorriLio).GetField("customCommandForm", Private).GetValue(form);
                 custom.GetType().GetProperty("ComPort").SetValue(custom, "Pump A");
-                Field<NumericUpDown>(custom, "numericUpDownInverterID").Value = 3;
-                Field<TextBox>(custom, "textBoxCommand").Text = "E0029";
+                Gui.Field<NumericUpDown>(custom, "numericUpDownInverterID").Value = 3;
+                Gui.Field<TextBox>(custom, "textBoxCommand").Text = "E0029";
                 custom.GetType().GetMethod("buttonSend_Click", Private).Invoke(custom, new object[] { null, EventArgs.Empty });
-                TextBox log = Field<TextBox>(custom, "textBoxLog");
+                TextBox log = Gui.Field<TextBox>(custom, "textBoxLog");
                 Assert.True(Gui.Pump(() => log.Text.Contains("Got:") || log.Text.Contains("failed")));
                 // Drive 3 (address 0x23) answers ADR STX E0029=0001 ETX BCC.
                 Assert.Contains("Got: 23 02 45 30 30 32 39 3D 30 30 30 31 03", log.Text);
@@ -120,11 +120,6 @@ public class NetworkTests
     static List<string> Names()
     {
         return DorriLio.DorriLio.treeNodeNetwork.Nodes.Cast<TORLERIOTreeNode>().Select(n => n.Text).ToList();
-    }
-
-    static T Field<T>(object o, string name)
-    {
-        return (T)o.GetType().GetField(name, Private).GetValue(o);
     }
 
     /// <summary>

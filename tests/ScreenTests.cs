@@ -15,17 +15,6 @@ public class ScreenTests
 {
     const string NoPort = "/dev/ttyNOBODY";
 
-    static T Field<T>(object o, string name)
-    {
-        for (Type t = o.GetType(); t != null; t = t.BaseType)
-        {
-            FieldInfo f = t.GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance);
-            if (f != null)
-                return (T)f.GetValue(o);
-        }
-        throw new MissingFieldException(o.GetType().Name, name);
-    }
-
     static void Call(object o, string name, params object[] args)
     {
         for (Type t = o.GetType(); t != null; t = t.BaseType)
@@ -82,15 +71,15 @@ public class ScreenTests
     {
         using (var main = new global::DorriLio.DorriLio())
         {
-            var form = Field<CustomCommand>(main, "customCommandForm");
+            var form = Gui.Field<CustomCommand>(main, "customCommandForm");
             form.Show();
             form.ComPort = NoPort;
-            Field<TextBox>(form, "textBoxCommand").Text = "E0075";
-            var send = Field<Button>(form, "buttonSend");
+            Gui.Field<TextBox>(form, "textBoxCommand").Text = "E0075";
+            var send = Gui.Field<Button>(form, "buttonSend");
             Gui.Hold();
             send.PerformClick();
             PumpUntil(() => send.Enabled);
-            Assert.Contains("Command failed! Invalid COM port", Field<TextBox>(form, "textBoxLog").Text);
+            Assert.Contains("Command failed! Invalid COM port", Gui.Field<TextBox>(form, "textBoxLog").Text);
         }
     }
 
@@ -99,15 +88,15 @@ public class ScreenTests
     {
         using (var main = new global::DorriLio.DorriLio())
         {
-            var form = Field<CustomCommandModbus>(main, "customCommandModbusForm");
+            var form = Gui.Field<CustomCommandModbus>(main, "customCommandModbusForm");
             form.Show();
             form.ComPort = NoPort;
-            Field<ComboBox>(form, "comboBoxType").Text = "ReadHoldingRegisters";
-            var send = Field<Button>(form, "buttonSend");
+            Gui.Field<ComboBox>(form, "comboBoxType").Text = "ReadHoldingRegisters";
+            var send = Gui.Field<Button>(form, "buttonSend");
             Gui.Hold();
             send.PerformClick();
             PumpUntil(() => send.Enabled);
-            Assert.Contains("Command failed!", Field<TextBox>(form, "textBoxLog").Text);
+            Assert.Contains("Command failed!", Gui.Field<TextBox>(form, "textBoxLog").Text);
         }
     }
 
@@ -199,13 +188,13 @@ public class ScreenTests
             using (var dialog = new RunTestProgramDialog(inverter))
             {
                 dialog.Show(main);
-                var commands = Field<ComboBox>(dialog, "comboBoxCommands");
+                var commands = Gui.Field<ComboBox>(dialog, "comboBoxCommands");
                 Assert.Equal(inverter.Commands.Count, commands.Items.Count);
-                var run = Field<Button>(dialog, "buttonRun");
+                var run = Gui.Field<Button>(dialog, "buttonRun");
                 Gui.Hold();
                 run.PerformClick();
                 PumpUntil(() => run.Enabled);
-                Assert.Equal("COM port not found! Please check inverter settings.", Field<Label>(dialog, "labelStatus").Text);
+                Assert.Equal("COM port not found! Please check inverter settings.", Gui.Field<Label>(dialog, "labelStatus").Text);
             }
         }
     }
@@ -217,9 +206,9 @@ public class ScreenTests
         ObjectXMLSerializer<TORLERIOSinus>.Save(ObjectXMLSerializer<TORLERIOSinus>.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "default", "Drive.xml")), path);
         using (var main = new global::DorriLio.DorriLio(path))
         {
-            Field<TreeView>(main, "treeView").SelectedNode = Field<TreeNode>(main, "Inverters").Nodes[0];
+            Gui.Field<TreeView>(main, "treeView").SelectedNode = Gui.Field<TreeNode>(main, "Inverters").Nodes[0];
             Call(main, "toolStripButtonNewMonitor_Click", null, EventArgs.Empty);
-            var monitor = Field<TreeNode>(main, "Monitors").Nodes.Cast<TORLERIOMonitor>().Single();
+            var monitor = Gui.Field<TreeNode>(main, "Monitors").Nodes.Cast<TORLERIOMonitor>().Single();
             Assert.Contains("Udc", monitor.monitorSettings.Parameters.Select(p => p.Name));
             Assert.Equal(monitor.monitorSettings.Parameters.Count, monitor.Plot.Channels.Count);
             var box = new GroupBox();
@@ -240,14 +229,14 @@ public class ScreenTests
         {
             var wizard = new SmartFlashWizard(main, null);
             wizard.Show();
-            var pages = Field<TaldeLix.Wizard.Wizard>(wizard, "wizard");
-            Field<RadioButton>(wizard, "radioButtonCoProcessor").Checked = true;
-            Field<FileSelect>(wizard, "fileSelectCoProcessor").FileName = Hex(128);
-            Field<FileSelect>(wizard, "fileSelectDSP").FileName = "";
+            var pages = Gui.Field<TaldeLix.Wizard.Wizard>(wizard, "wizard");
+            Gui.Field<RadioButton>(wizard, "radioButtonCoProcessor").Checked = true;
+            Gui.Field<FileSelect>(wizard, "fileSelectCoProcessor").FileName = Hex(128);
+            Gui.Field<FileSelect>(wizard, "fileSelectDSP").FileName = "";
             Assert.True(pages.NextEnabled);
-            Field<RadioButton>(wizard, "radioButtonBoth").Checked = true;
+            Gui.Field<RadioButton>(wizard, "radioButtonBoth").Checked = true;
             Assert.False(pages.NextEnabled);
-            Field<Button>(pages, "buttonCancel").PerformClick();
+            Gui.Field<Button>(pages, "buttonCancel").PerformClick();
             Assert.False(wizard.Visible);
         }
     }
@@ -259,17 +248,17 @@ public class ScreenTests
         {
             var wizard = new global::DorriLio.Dialogs.OptimalFlashWizard(main, WelreLor.Globals.Default);
             wizard.Show();
-            var pages = Field<TaldeLix.Wizard.Wizard>(wizard, "wizard");
-            var file = Field<FileSelect>(wizard, "fileSelectCopMain");
+            var pages = Gui.Field<TaldeLix.Wizard.Wizard>(wizard, "wizard");
+            var file = Gui.Field<FileSelect>(wizard, "fileSelectCopMain");
             file.FileName = Hex(0xA00, null, 0x9A0, 5150, 0x9A4, 3);
-            Assert.Equal("5150", Field<TextBox>(wizard, "textBoxCopMainFwVersion").Text);
-            Assert.Equal("3", Field<TextBox>(wizard, "textBoxCopMainFwMinorVersion").Text);
+            Assert.Equal("5150", Gui.Field<TextBox>(wizard, "textBoxCopMainFwVersion").Text);
+            Assert.Equal("3", Gui.Field<TextBox>(wizard, "textBoxCopMainFwMinorVersion").Text);
             Assert.True(pages.NextEnabled);
             file.FileName = file.FileName + ".missing";
             Assert.False(pages.NextEnabled);
-            Field<RadioButton>(wizard, "radioButtonDSP").Checked = true;
+            Gui.Field<RadioButton>(wizard, "radioButtonDSP").Checked = true;
             Assert.True(pages.NextEnabled);
-            Field<Button>(pages, "buttonCancel").PerformClick();
+            Gui.Field<Button>(pages, "buttonCancel").PerformClick();
             Assert.False(wizard.Visible);
         }
     }
@@ -281,12 +270,12 @@ public class ScreenTests
         {
             var wizard = new global::DorriLio.Dialogs.OptimalG3FlashWizard(main, WelreLor.Globals.Default);
             wizard.Show();
-            var pages = Field<TaldeLix.Wizard.Wizard>(wizard, "wizard");
-            Field<FileSelect>(wizard, "fileSelectCopMain").FileName = Hex(0xA00, ":020000040804EE", 0x9A0, 5150, 0x9A4, 3);
-            Assert.Equal("5150", Field<TextBox>(wizard, "textBoxCopMainFwVersion").Text);
-            Assert.Equal("65535", Field<TextBox>(wizard, "textBoxDspFwVersion").Text);
+            var pages = Gui.Field<TaldeLix.Wizard.Wizard>(wizard, "wizard");
+            Gui.Field<FileSelect>(wizard, "fileSelectCopMain").FileName = Hex(0xA00, ":020000040804EE", 0x9A0, 5150, 0x9A4, 3);
+            Assert.Equal("5150", Gui.Field<TextBox>(wizard, "textBoxCopMainFwVersion").Text);
+            Assert.Equal("65535", Gui.Field<TextBox>(wizard, "textBoxDspFwVersion").Text);
             Assert.True(pages.NextEnabled);
-            Field<Button>(pages, "buttonCancel").PerformClick();
+            Gui.Field<Button>(pages, "buttonCancel").PerformClick();
             Assert.False(wizard.Visible);
         }
     }

@@ -360,11 +360,6 @@ public class SerialJobTests
         Assert.Equal(refused == null ? 10 + (int)mode : before, p.RealValue);
     }
 
-    static object Field(object o, string name)
-    {
-        return o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
-    }
-
     void Click(string handler)
     {
         typeof(DorriLio.DorriLio).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(drive.Form, new object[] { null, EventArgs.Empty });
@@ -377,8 +372,8 @@ public class SerialJobTests
         monitor.monitorSettings.ComPort = DriveFixture.Port;
         int udc = monitor.monitorSettings.Parameters.FindIndex(p => p.Name == "Udc");
         monitor.monitorSettings.Parameters[udc].MonitorEnabled = monitor.Plot.Channels[udc].Enabled = true;
-        ((TreeNode)Field(drive.Form, "Monitors")).Nodes.Add(monitor);
-        ((TreeView)Field(drive.Form, "treeView")).SelectedNode = monitor;
+        Gui.Field<TreeNode>(drive.Form, "Monitors").Nodes.Add(monitor);
+        Gui.Field<TreeView>(drive.Form, "treeView").SelectedNode = monitor;
 
         Click("toolStripButtonStartStop_Click");
         System.Threading.Thread.Sleep(500);
@@ -392,7 +387,7 @@ public class SerialJobTests
         Click("toolStripButtonStop_Click");
         for (int i = 0; i < 50 && FindPort().IsBusy; i++) System.Threading.Thread.Sleep(100);
         Assert.False(FindPort().IsBusy);
-        ((TreeNode)Field(drive.Form, "Monitors")).Nodes.Remove(monitor);
+        Gui.Field<TreeNode>(drive.Form, "Monitors").Nodes.Remove(monitor);
     }
 
     [Theory]
@@ -436,7 +431,7 @@ public class SerialJobTests
         {
             form.GetType().GetMethod("backgroundWorker_DoWork", BindingFlags.NonPublic | BindingFlags.Instance)
                 .Invoke(form, new object[] { new BackgroundWorker(), new DoWorkEventArgs(args) });
-            string log = ((TextBox)Field(form, "textBoxLog")).Text;
+            string log = Gui.Field<TextBox>(form, "textBoxLog").Text;
             Assert.True(log.Contains(logged), log);
         }
         Assert.Equal(success, args.Success);
@@ -461,10 +456,10 @@ public class SerialJobTests
         using (var dialog = new VoltageCalibration(node.Inverter))
         {
             dialog.Show();
-            var run = (Button)Field(dialog, "btnRun");
+            var run = Gui.Field<Button>(dialog, "btnRun");
             Gui.Hold();
             run.PerformClick();
-            Assert.True(Gui.Pump(() => ((Label)Field(dialog, "labelStatus")).Text == "Calibrating" && Param(node, "Vgain").Value > 900));
+            Assert.True(Gui.Pump(() => Gui.Field<Label>(dialog, "labelStatus").Text == "Calibrating" && Param(node, "Vgain").Value > 900));
             run.PerformClick();
             Assert.True(Gui.Pump(() => run.Text == "Run"));
         }
