@@ -18,32 +18,18 @@ using Xunit;
 public class FlashJobTests : IDisposable
 {
     static readonly string Bin = AppDomain.CurrentDomain.BaseDirectory;
-    static readonly string Root = Path.GetFullPath(Path.Combine(Bin, "..", "..", "..", ".."));
     const string Port = "/dev/ttyUSB8";
     const string Side = "/tmp/drive-stub/side8";
     const string Dfu = "/tmp/drive-stub/dfu8";
 
-    static void Drive(string command, params string[] env)
-    {
-        // Quiet, so that the drive left running keeps no pipe of ours open.
-        var start = new ProcessStartInfo("sh", "-c \"" + Path.Combine(Root, "stubs", "drive", "drive.sh") + " " + command + " >/dev/null 2>&1\"")
-        {
-            UseShellExecute = false,
-        };
-        foreach (string e in env)
-            start.EnvironmentVariables[e.Split('=')[0]] = e.Split('=')[1];
-        using (Process p = Process.Start(start))
-            p.WaitForExit();
-    }
-
     static void StartDrive(params string[] env)
     {
-        Drive("stop 8");
+        Stands.Drive("stop 8");
         for (int i = 0; i < 30 && File.Exists(Port); i++)
             System.Threading.Thread.Sleep(100);   // the old pair's socat removes its link when it ends
         foreach (string f in Directory.GetFiles("/tmp/drive-stub", "side8-*"))
             File.Delete(f);
-        Drive("start 8 1", env.Concat(new[] { "DFU_STUB=" + Dfu }).ToArray());
+        Stands.Drive("start 8 1", env.Concat(new[] { "DFU_STUB=" + Dfu }).ToArray());
         for (int i = 0; i < 50 && !File.ReadAllText("/tmp/drive-stub/drive8.log").Contains("drive id"); i++)
             System.Threading.Thread.Sleep(100);   // it logs once its side of the pty is set raw
         Environment.SetEnvironmentVariable("DFU_STUB", Dfu);
@@ -62,7 +48,7 @@ public class FlashJobTests : IDisposable
 
     public void Dispose()
     {
-        Drive("stop 8");
+        Stands.Drive("stop 8");
     }
 
     static string Write(string name, IEnumerable<string> lines)

@@ -81,7 +81,7 @@ public class NetworkTests
         using (var socat = new Stub("socat", "pty,raw,echo=0,link=" + dir + "/adapter pty,raw,echo=0,link=" + dir + "/drive"))
         {
             Assert.True(Gui.Pump(() => File.Exists(dir + "/drive") && File.Exists(dir + "/adapter"), 5));
-            using (var drive = new Stub("python3", Stub.Root + "/stubs/drive/drive.py --port " + dir + "/drive --id 3 --template " + Stub.Root + "/008_DorriLio/default/Drive.xml"))
+            using (var drive = new Stub("python3", Stands.Root + "/stubs/drive/drive.py --port " + dir + "/drive --id 3 --template " + Stands.Root + "/008_DorriLio/default/Drive.xml"))
             using (var adapters = Stub.Adapters(47215, "--adapter \"Pump A\" 02:00:00:00:00:0A " + dir + "/adapter"))
             using (var form = Autodetect(47215, 47315))
             {
@@ -127,7 +127,6 @@ public class NetworkTests
     /// </summary>
     class Stub : IDisposable
     {
-        public static readonly string Root = FindRoot();
         readonly Process process;
         readonly List<string> lines = new List<string>();
 
@@ -140,7 +139,7 @@ public class NetworkTests
 
         public static Stub Adapters(int discoverPort, string adapters)
         {
-            var stub = new Stub("python3", Root + "/stubs/network/adapter.py --discover-port " + discoverPort + " " + adapters);
+            var stub = new Stub("python3", Stands.Root + "/stubs/network/adapter.py --discover-port " + discoverPort + " " + adapters);
             stub.WaitFor("waiting for discover");
             return stub;
         }
@@ -165,14 +164,6 @@ public class NetworkTests
             // An adapter ends by itself once the process that started it is gone.
             process.Kill();
             process.WaitForExit(5000);
-        }
-
-        static string FindRoot()
-        {
-            string dir = AppDomain.CurrentDomain.BaseDirectory;
-            while (!Directory.Exists(Path.Combine(dir, "stubs", "network")))
-                dir = Path.GetDirectoryName(dir.TrimEnd('/'));
-            return dir;
         }
     }
 }

@@ -21,11 +21,10 @@ public class DriveFixture : IDisposable
 {
     public const string Port = "/dev/ttyUSB1";
     public readonly DorriLio.DorriLio Form;
-    static readonly string Script = FindScript();
 
     public DriveFixture()
     {
-        Drive("start", "1", "1");
+        Stands.Drive("start 1 1");
         Globals.TimeOut = 1;
         Globals.Retries = 1;
         Globals.ContinueOnError = false;
@@ -35,23 +34,7 @@ public class DriveFixture : IDisposable
     public void Dispose()
     {
         Form.Dispose();
-        Drive("stop", "1");
-    }
-
-    static string FindScript()
-    {
-        for (var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory); dir != null; dir = dir.Parent)
-        {
-            string script = Path.Combine(dir.FullName, "stubs", "drive", "drive.sh");
-            if (File.Exists(script)) return script;
-        }
-        throw new FileNotFoundException("stubs/drive/drive.sh");
-    }
-
-    static void Drive(params string[] args)
-    {
-        using (Process p = Process.Start(new ProcessStartInfo("sh", "-c '\"" + Script + "\" " + string.Join(" ", args) + " >/dev/null'") { UseShellExecute = false }))
-            p.WaitForExit();
+        Stands.Drive("stop 1");
     }
 }
 
