@@ -53,6 +53,10 @@ namespace DorriLio
                 // exactly as drawn on screen, at screen resolution.
                 var bm = new Bitmap(tabPageMonitor.Size.Width, tabPageMonitor.Size.Height);
                 tabPageMonitor.DrawToBitmap(bm, new Rectangle(new Point(), tabPageMonitor.Size));
+                // Mono's DrawToBitmap draws the page alone, so the plot and the label are drawn
+                // over it, the rearmost first.
+                for (int i = tabPageMonitor.Controls.Count - 1; i >= 0; i--)
+                    tabPageMonitor.Controls[i].DrawToBitmap(bm, tabPageMonitor.Controls[i].Bounds);
                 bm.Save(saveFileDialogImage.FileName);
             }
         }
