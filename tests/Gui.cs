@@ -4,6 +4,10 @@ using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 
+// Mono's forms share state that isn't safe across threads (libgdiplus's Pango, the file dialogs'
+// table of mounts), so test classes that build forms run one after another.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 /// <summary>
 /// Mono hands a form's worker events to the thread that made the first control, which may be
 /// another test's: after Hold they wait on the test thread, and Pump runs them with the form's
