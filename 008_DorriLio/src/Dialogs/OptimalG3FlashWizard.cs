@@ -174,12 +174,14 @@ namespace DorriLio.Dialogs
     /// <summary>
     /// Runs on a worker thread with the job passed by StartNextJob. Exceptions thrown out of the
     /// handshake part end the worker with e.Error, which aborts the queue. Errors in the sending
-    /// part are only logged as text, so the queue goes on.
+    /// part are only logged as text, so the queue goes on. A CopGui job (from the GUI worker) uses
+    /// the GUI's request and status codes.
     /// </summary>
     private void BackgroundWorkerDsp_DoWork(object sender, DoWorkEventArgs e)
     {
       var worker          = sender as BackgroundWorker;
       var firmwareJob     = (FirmwareJobDescription)e.Argument;
+      var gui             = firmwareJob.Type == JobType.FlashCopGui;
 
       // Throwing here reaches RunWorkerCompleted as e.Error and clears the remaining jobs.
       if (String.IsNullOrEmpty(firmwareJob.ComPortName))
@@ -199,7 +201,7 @@ namespace DorriLio.Dialogs
       var dataNode = new ParameterNode("E012A", "FwUpdData", "", "", 0, "", false) { ModbusID = ParameterFunction.FwUpdData.ModbusId, ModbusType = ModbusType.UINT32, Min = 0, Max = 0xFFFFFFFF };
       dataNode.Inverterinfo = _inverter;
 
-      worker.ReportProgress(0, "Starting DSP upgrade...\r\n");
+      worker.ReportProgress(0, gui ? "Starting Cop Gui upgrade...\r\n" : "Starting DSP upgrade...\r\n");
 
       worker.ReportProgress(0, "Reading FW versions..." + dspFwNode.Value);
       try
@@ -213,12 +215,12 @@ namespace DorriLio.Dialogs
         comPort.ReadParameters(statusNode, inverter);
         worker.ReportProgress(0, "FwUpdStatus: " + ((ushort)statusNode.Value).ToString("X"));
         
-        // StartNextJob sends only CpuDsp jobs to this worker, so this branch always runs here.
-        if (firmwareJob.Type == JobType.FlasDsp)
+        // StartNextJob sends only CpuDsp and CopGui jobs here, so this branch always runs.
+        if (firmwareJob.Type == JobType.FlasDsp || gui)
         {
           
           // The erase request is skipped when the status already has the erased bit set.
-          if ((statusNode.Value & (int) FwImgStatus.StatusFwImgDspErasd) > 0)
+          if ((statusNode.Value & (int) (gui ? FwImgStatus.StatusFwImgGuiErasd : FwImgStatus.StatusFwImgDspErasd)) > 0)
           {
             worker.ReportProgress(0, "Firmware image erased");
           }
@@ -229,8 +231,8 @@ namespace DorriLio.Dialogs
             // with a limit of 10.
             ResetHelper.ReadAndSendResetRquest(comPort, inverter, ResetRequest.StartEraseFwImg);
             worker.ReportProgress(0, "Waiting for erase to complete");
-            // (1) wait for (status.FwUpdImgErased == 2) 
-            if (ResetHelper.WaitForFirmwareUpdateStatus(comPort, inverter, FwImgStatus.StatusFwImgDspErasd, 10))
+            // (1) wait for (status.FwUpdImgErased == 2, GUI 1) 
+            if (ResetHelper.WaitForFirmwareUpdateStatus(comPort, inverter, gui ? FwImgStatus.StatusFwImgGuiErasd : FwImgStatus.StatusFwImgDspErasd, 10))
               worker.ReportProgress(0, "Firmware image erase successful");
             else
             {
@@ -240,11 +242,11 @@ namespace DorriLio.Dialogs
           }
 
           worker.ReportProgress(0, "Sending start recieve image");
-          // (2) Reset(0x4000=Firmware ready to receive image.)
-          ResetHelper.ReadAndSendResetRquest(comPort, inverter, ResetRequest.StartRcvDspFwImg);
+          // (2) Reset(0x4000, GUI 0x2000=Firmware ready to receive image.)
+          ResetHelper.ReadAndSendResetRquest(comPort, inverter, gui ? ResetRequest.StartRcvGuiFwImg : ResetRequest.StartRcvDspFwImg);
           worker.ReportProgress(0, "Waiting for recieve image");
-          // (3) wait for status.FwUpdImgStatus == 0x4000
-          if (ResetHelper.WaitForFirmwareUpdateStatus(comPort, inverter, FwImgStatus.StatusDspImgRcving, 10))
+          // (3) wait for status.FwUpdImgStatus == 0x4000 (GUI 0x2000)
+          if (ResetHelper.WaitForFirmwareUpdateStatus(comPort, inverter, gui ? FwImgStatus.StatusGuiImgRcving : FwImgStatus.StatusDspImgRcving, 10))
             worker.ReportProgress(0, "Ready for recieving image");
           else
           {
@@ -315,15 +317,15 @@ namespace DorriLio.Dialogs
         worker.ReportProgress(0, "FwUpdStatus: " + ((ushort)statusNode.Value).ToString("X"));
         
         // A missing receive-OK bit throws inside this try, so the catch below only logs it.
-        if ((statusNode.Value & (int) FwImgStatus.StatusDspImgRcvdOk) > 0)
+        if ((statusNode.Value & (int) (gui ? FwImgStatus.StatusGuiImgRcvdOk : FwImgStatus.StatusDspImgRcvdOk)) > 0)
           worker.ReportProgress(0, "Firmware image recieved OK");
         else
         {
           comPort.Close();
           throw new Exception("Error sending firmware image");
         }
-        worker.ReportProgress(0, "Sending G3 DspFwUpdExec");
-        ResetHelper.ReadAndSendResetRquest(comPort, inverter, ResetRequest.DspFwUpdExec);
+        worker.ReportProgress(0, gui ? "Sending G3 GuiFwUpdExec" : "Sending G3 DspFwUpdExec");
+        ResetHelper.ReadAndSendResetRquest(comPort, inverter, gui ? ResetRequest.GuiFwUpdExec : ResetRequest.DspFwUpdExec);
 
         // Polls status once a second, for 160 polls in all. The bar reads 0 until poll 101, then
         // 100. The completion message repeats on every poll that finds the running bit cleared.
@@ -397,176 +399,12 @@ namespace DorriLio.Dialogs
       }
     }
 
+    /// <summary>
+    /// The GUI image takes the DSP worker's steps, with the GUI codes chosen there by the job type.
+    /// </summary>
     private void BackgroundWorkerCopGui_DoWork(object sender, DoWorkEventArgs e)
     {
-      var worker          = sender as BackgroundWorker;
-      var firmwareJob     = (FirmwareJobDescription)e.Argument;
-
-      // Throwing here reaches RunWorkerCompleted as e.Error and clears the remaining jobs.
-      if (String.IsNullOrEmpty(firmwareJob.ComPortName))
-        throw new ArgumentException("No COM port specified!");
-
-      var comPort  = new WelreLor.TORLERIOComPort(firmwareJob.ComPortName);
-      var inverter = _inverter;
-
-      // Setup nodes
-      var copFwNode = new ParameterNode("E0075", "Cop Version", "", "", 0, "", true) { ModbusID = ParameterFunction.FWCop.ModbusId};
-      var dspFwNode = new ParameterNode("E0076", "DSP Version", "", "", 0, "", true) { ModbusID = ParameterFunction.FWDsp.ModbusId};
-      var resetNode = new ParameterNode("E00E5", "Reset", "", "", 0, "", true) { ModbusID = ParameterFunction.Reset.ModbusId};
-      var statusNode = new ParameterNode("E0122", "FwUpdStatus", "", "", 0, "", true) { ModbusID = ParameterFunction.FwUpdStatus.ModbusId};
-      // Only the data node is writable and typed unsigned 32-bit over the full range, so the
-      // length, every data word and the CRC can all be written through it. It also receives the
-      // device info, which the read-only nodes do not.
-      var dataNode = new ParameterNode("E012A", "FwUpdData", "", "", 0, "", false) { ModbusID = ParameterFunction.FwUpdData.ModbusId, ModbusType = ModbusType.UINT32, Min = 0, Max = 0xFFFFFFFF };
-      dataNode.Inverterinfo = _inverter;
-
-      worker.ReportProgress(0, "Starting Cop Gui upgrade...\r\n");
-
-      worker.ReportProgress(0, "Reading FW versions..." + dspFwNode.Value);
-      try
-      {
-        comPort.ReadParameters(copFwNode, inverter);
-        worker.ReportProgress(0, "Cop Version: " + (ushort) copFwNode.Value);
-        comPort.ReadParameters(dspFwNode, inverter);
-        worker.ReportProgress(0, "Dsp Version: " + dspFwNode.Value);
-        comPort.ReadParameters(resetNode, inverter);
-        worker.ReportProgress(0, "Reset: " + ((ushort)resetNode.Value).ToString("X"));
-        comPort.ReadParameters(statusNode, inverter);
-        worker.ReportProgress(0, "FwUpdStatus: " + ((ushort)statusNode.Value).ToString("X"));
-        
-        // StartNextJob sends only CopGui jobs to this worker, so this branch always runs here.
-        if (firmwareJob.Type == JobType.FlashCopGui)
-        {
-          
-          // The erase request is skipped when the status already has the erased bit set.
-          if ((statusNode.Value & (int) FwImgStatus.StatusFwImgGuiErasd) > 0)
-          {
-            worker.ReportProgress(0, "Firmware image erased");
-          }
-          else
-          {
-            worker.ReportProgress(0, "Sending firmware image erase");
-            // Erase is requested through the reset node, then status is polled for the erased bit
-            // with a limit of 10.
-            ResetHelper.ReadAndSendResetRquest(comPort, inverter, ResetRequest.StartEraseFwImg);
-            worker.ReportProgress(0, "Waiting for erase to complete");
-            // (1) wait for (status.FwUpdImgErased == 1) 
-            if (ResetHelper.WaitForFirmwareUpdateStatus(comPort, inverter, FwImgStatus.StatusFwImgGuiErasd, 10))
-              worker.ReportProgress(0, "Firmware image erase successful");
-            else
-            {
-              comPort.Close();
-              throw new Exception("Firmware image erase error!");
-            }
-          }
-
-          worker.ReportProgress(0, "Sending start recieve image");
-          // (2) Reset(0x2000=Firmware ready to receive image.)
-          ResetHelper.ReadAndSendResetRquest(comPort, inverter, ResetRequest.StartRcvGuiFwImg);
-          worker.ReportProgress(0, "Waiting for recieve image");
-          // (3) wait for status.FwUpdImgStatus == 0x2000
-          if (ResetHelper.WaitForFirmwareUpdateStatus(comPort, inverter, FwImgStatus.StatusGuiImgRcving, 10))
-            worker.ReportProgress(0, "Ready for recieving image");
-          else
-          {
-            comPort.Close();
-            throw new Exception("Recieve image error!");
-          }
-          
-        }
-      }
-      catch (Exception error)
-      {
-        // The port is closed before rethrowing, so the worker ends with e.Error.
-        comPort.Close();
-        throw error;
-      }
-
-      var progress = 0;
-      var time = DateTime.Now;
-
-      // WRITE image
-      worker.ReportProgress(0, "Sending image");
-      try
-      {
-        // DATA read/write value must be set with SetRealValue()
-        var data  = File.ReadAllBytes(firmwareJob.SourceFile1);
-        // The CRC is computed over the whole byte array read from the job's source file.
-        var crc = Crc32.Compute(data);
-
-        worker.ReportProgress(0, String.Format("Sending length: {0}", data.Length));
-        // Writes on the data node go in a fixed order: length, then each word, then the CRC. The
-        // status read afterwards shows whether the device accepted the image.
-        dataNode.SetRealValue(_inverter.Protocol, data.Length);
-        // The port is opened once for the whole data phase; every write below uses the call that
-        // leaves it open.
-        comPort.OpenCOMPort();
-        comPort.WriteParameterNoOpenClose(dataNode, inverter);
-
-        // Send 32-bit words first
-        var progress2 = 0;
-        // Sends every byte, the last word padded with zeros: a 10-byte file sends words 0, 1 and 2.
-        var padded = data.Concat(new byte[3]).ToArray();
-        for (var i = 0; i < (data.Length + 3)/4; i++)
-        {
-          // Packs four bytes low byte first: bytes 01 02 03 04 give 0x04030201. A top byte of 0x80
-          // or more makes the int negative.
-          var datapart = (padded[i*4 + 3] << 24) + (padded[i*4 + 2] << 16) + (padded[i*4 + 1] << 8) + padded[i*4];
-          dataNode.SetRealValue(_inverter.Protocol, datapart);
-          comPort.WriteParameterNoOpenClose(dataNode, inverter);
-
-          // Percentage of bytes sent: word 50 of a 1000-byte image gives 50*4*100/1000 = 20. A
-          // report is sent only when the value changes.
-          var prc = i*4*100/data.Length;
-          if (prc == progress2) continue;
-          progress2 = prc;
-          worker.ReportProgress(progress2, String.Format("Sending image.. {0}%", progress2));
-          Thread.Sleep(0);
-        }
-
-        worker.ReportProgress(0, String.Format("Sending CRC32: {0:X2}", crc));
-        dataNode.SetRealValue(_inverter.Protocol, crc);
-        comPort.WriteParameterNoOpenClose(dataNode, inverter);
-
-        comPort.Close();
-
-        // Gives the device 200 ms before the receive-OK bit is checked.
-        Thread.Sleep(200);
-        comPort.ReadParameters(statusNode, inverter);
-        worker.ReportProgress(0, "FwUpdStatus: " + ((ushort)statusNode.Value).ToString("X"));
-        
-        // A missing receive-OK bit throws inside this try, so the catch below only logs it.
-        if ((statusNode.Value & (int) FwImgStatus.StatusGuiImgRcvdOk) > 0)
-          worker.ReportProgress(0, "Firmware image recieved OK");
-        else
-        {
-          comPort.Close();
-          throw new Exception("Error sending firmware image");
-        }
-        worker.ReportProgress(0, "Sending G3 GuiFwUpdExec");
-        ResetHelper.ReadAndSendResetRquest(comPort, inverter, ResetRequest.GuiFwUpdExec);
-
-        // Polls status once a second, for 160 polls in all. The bar reads 0 until poll 101, then
-        // 100. The completion message repeats on every poll that finds the running bit cleared.
-        for (var i = 0; i < 160; i++)
-        {
-          worker.ReportProgress((i > 100) ? 100 : 0, "Waiting for firmware update");
-          Thread.Sleep(1000);
-
-          comPort.ReadParameters(statusNode, inverter);
-          if ((statusNode.Value & (int) FwImgStatus.FwUpdRunning) == 0)
-          {
-            worker.ReportProgress(100, "Firmware update complete!");
-          }
-        }
-      }
-      catch (Exception error)
-      {
-        // The error is logged only; RunWorkerCompleted then sees no error and starts the next job.
-        worker.ReportProgress(progress, error.Message);
-      }
-
-      comPort.Close();
+      BackgroundWorkerDsp_DoWork(sender, e);
     }
 
     /// <summary>
