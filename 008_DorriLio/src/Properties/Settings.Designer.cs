@@ -561,7 +561,7 @@ namespace DorriLio.Properties
         }
 
         [global::System.Configuration.UserScopedSettingAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("False")]
+        [global::System.Configuration.DefaultSettingValueAttribute("True")]
         public bool EnableKeyboardSimulator
         {
             get
