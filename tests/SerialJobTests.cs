@@ -343,9 +343,39 @@ public class SerialJobTests
         Assert.Equal(refused == null ? 10 + (int)mode : before, p.RealValue);
     }
 
-    void Click(string handler)
+    void Click(string handler, object sender = null)
     {
-        typeof(DorriLio.DorriLio).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(drive.Form, new object[] { null, EventArgs.Empty });
+        typeof(DorriLio.DorriLio).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { typeof(object), typeof(EventArgs) }, null)
+            .Invoke(drive.Form, new object[] { sender, EventArgs.Empty });
+    }
+
+    [Fact]
+    public void CopyToAndUpdateFromUseThePickedPortNotTheInvertersOwn()
+    {
+        // The inverter's own port has no drive; the menu item picked names the stand-in's port.
+        TORLERIOTreeNode node = Inverter();
+        node.Inverter.ComPort = "/dev/ttyUSB7";
+        var picked = new ToolStripMenuItem(DriveFixture.Port);
+        TreeView tree = Gui.Field<TreeView>(drive.Form, "treeView");
+        tree.Nodes.Add(node);
+        tree.SelectedNode = (TreeNode)Param(node, "Mot In").TreeNode;
+
+        Param(node, "Mot In").RealValue = 4.7;
+        Click("sendParameters", picked);
+        TORLERIOTreeNode back = Inverter();
+        for (int i = 0; i < 40 && Param(back, "Mot In").RealValue != 4.7; i++)
+        {
+            System.Threading.Thread.Sleep(250);
+            Read(back, Param(back, "Mot In"));
+        }
+        Assert.Equal(4.7, Param(back, "Mot In").RealValue);
+
+        Param(node, "Mot In").RealValue = 0;
+        Click("getParameters", picked);
+        for (int i = 0; i < 40 && Param(node, "Mot In").RealValue != 4.7; i++) System.Threading.Thread.Sleep(250);
+        Assert.Equal(4.7, Param(node, "Mot In").RealValue);
+        Assert.Equal("/dev/ttyUSB7", node.Inverter.ComPort);
+        tree.Nodes.Remove(node);
     }
 
     [Fact]

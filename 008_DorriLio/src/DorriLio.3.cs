@@ -399,7 +399,7 @@ namespace DorriLio
 
 				ToolStripMenuItem nportMenu = new ToolStripMenuItem(node.Name);
 				nportMenu.Enabled = !node.IsBusy;
-				// The click handler works from the selected tree node, not from the clicked item.
+				// The click handler reads the selected tree node from the clicked item's port.
 				nportMenu.Click += new EventHandler(getParameters);
 				nportMenu.ToolTipText = "Get Parameter(s) from " + node.Name;
 				
@@ -650,13 +650,16 @@ namespace DorriLio
 
 		private void sendParameters(object sender, EventArgs e)
 		{
-			// Works from the current tree selection and the node's own Inverterinfo; the clicked
-			// menu item only starts it.
+			// Works from the current tree selection with a copy of the node's own Inverterinfo, on
+			// the port named by the clicked menu item.
 			TORLERIOTreeNode target = (TORLERIOTreeNode)treeView.SelectedNode;
+			BasicInverterInfo info = new BasicInverterInfo();
+			BasicInverterInfo.CopySettings(target.Node.Inverterinfo, info);
+			info.ComPort = ((ToolStripItem)sender).Text;
 			BackgroundWorker bg = new BackgroundWorker();
 			bg.DoWork += new DoWorkEventHandler(backgroundParameterWriter_DoWork);
 			bg.RunWorkerCompleted += new RunWorkerCompletedEventHandler(backgroundWorker_RunWorkerCompleted);
-			bg.RunWorkerAsync(new ReadParameterArgs(target.Node.Inverterinfo, target.Node));
+			bg.RunWorkerAsync(new ReadParameterArgs(info, target.Node));
         }
 
         private void sendToolStripMenuItem_Click(object sender, EventArgs e)
@@ -687,13 +690,17 @@ namespace DorriLio
 
 		private void getParameters( object sender, EventArgs e )
 		{
-			// Reads the selected node with the inverter's settings; the broadcast-ID check of the
-			// tree-node overload is not applied here.
+			// Reads the selected node with a copy of the inverter's settings, on the port named by
+			// the clicked menu item; the broadcast-ID check of the tree-node overload is not
+			// applied here.
 			TORLERIOTreeNode target = (TORLERIOTreeNode)treeView.SelectedNode;
+			BasicInverterInfo info = new BasicInverterInfo();
+			BasicInverterInfo.CopySettings(target.Inverter, info);
+			info.ComPort = ((ToolStripItem)sender).Text;
 			BackgroundWorker bg = new BackgroundWorker();
 			bg.DoWork += new DoWorkEventHandler(backgroundParameterReader_DoWork);
 			bg.RunWorkerCompleted += new RunWorkerCompletedEventHandler(backgroundWorker_RunWorkerCompleted);
-			bg.RunWorkerAsync(new ReadParameterArgs(target.Inverter, target.Node));
+			bg.RunWorkerAsync(new ReadParameterArgs(info, target.Node));
 		}
 
         private void sendParameters(TORLERIOTreeNode target)
