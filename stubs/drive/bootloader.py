@@ -1,7 +1,8 @@
 """Stands in for the drive's boot loaders, for end-to-end runs of the program's flash jobs
 (002_DorbeVex TexasDSP and copFlash). drive.py hands the line over to a BootLoader when the drive
 starts in its boot loader (DRIVE_BOOT=1, the boot jumper) or when the program requests a firmware
-update through the Reset register; the first byte picks the processor:
+update through the Reset register; the first byte picks the processor (any other byte starts the
+application again, which answers it, unless the boot jumper is set):
   - 0x0D: the DSP's serial boot loader (TexasDSP.cs): every byte is echoed, blocks
     `dest(2) size-1(2) words(2*size)` end with 0xEE, answered 0x00; four programs (kernel, clear,
     erase, prog) come first, the erase program clears the flash, then come the flash blocks, each
@@ -52,7 +53,11 @@ class BootLoader:
         self.active = self.stay
 
     def take(self, data):
-        """Reply bytes for what the program sent."""
+        """Reply bytes for what the program sent; None when it starts with no sync byte while the
+        boot loader waits for one (no boot jumper): the application starts and answers it."""
+        if self.kind is None and data[0] not in b'\rU' and not self.stay:
+            self.active = False
+            return None
         out = b''
         for x in data:
             if self.kind is None:

@@ -369,8 +369,9 @@ def main():
         if ready:
             buf += os.read(fd, 1024)
         if drive.boot and buf:                    # the boot loader has the line (bootloader.py)
-            buf, reply = b'', drive.boot.take(buf)
-            os.write(fd, reply)
+            reply = drive.boot.take(buf)          # None: the drive answers it (below)
+            buf = buf if reply is None else b''
+            os.write(fd, reply or b'')
             drive.boot = drive.boot if drive.boot.active else None
         if drive.g3:
             os.write(fd, drive.g3.tick())
