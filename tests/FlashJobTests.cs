@@ -223,4 +223,24 @@ public class FlashJobTests : IDisposable
         Assert.True(args.Success);
         Assert.Contains(logged, File.ReadAllText("/tmp/drive-stub/drive8.log"));
     }
+
+    [Fact]
+    public void DriveAnswersAnIdentifyAgainAfterASmartDspFlashBetweenHardwareResets()
+    {
+        StartDrive();
+        HexContainer.Init(Bin);
+        var port = new TORLERIOComPort(Port);
+        var flash = new FlashDSPParameterArgs(port, HexData.FromFile(Path.Combine(Bin, "hex", "dsp", "sample.hex")));
+        var info = new ZenvoRia.BasicInverterInfo { ComPort = Port, Protocol = DorteVik.Protocol.TORLERIO_SERIAL, InverterID = 0,
+            ComBaudRate = 9600, ComDataBits = 7, ComParity = System.IO.Ports.Parity.Even, ComStopBits = System.IO.Ports.StopBits.One };
+        var cop = new ZenvoRia.ParameterNode("E0075", "Cop Version", "", "", 0, "", true) { ModbusID = ZalroRio.ParameterFunction.FWCop.ModbusId };
+
+        port.HardwareReset();                     // the Smart flash wizard's manual DSP reset page,
+        WorkerThreads.workThreadFlashDSP_DoWork(null, new DoWorkEventArgs(flash));   // its DSP page
+        port.HardwareReset();                     // and its reset after a good DSP flash
+        port.ReadParameters(cop, info);           // identify's directed read
+
+        Assert.True(flash.Success, port.LogText);
+        Assert.Equal(430, cop.Value);
+    }
 }
