@@ -664,7 +664,9 @@ namespace DorriLio
             try
             {
                 // Any exception while building or showing the preview is caught and reported as a
-                // print failure.
+                // print failure. Mono's preview keeps a status-dialog controller it finds on the
+                // document and leaves its own on it: a plain one makes each preview use its own.
+                printDocument.PrintController = new StandardPrintController();
                 printPreviewDialog.ShowDialog(this);
             }
             catch
@@ -675,6 +677,9 @@ namespace DorriLio
 
         private void printToolStripMenuItem_Click(object sender, EventArgs e)
         {
+            // Mono's print dialog wraps the document's controller, so it must not be the one a
+            // preview left there.
+            printDocument.PrintController = new StandardPrintController();
             if (printDialog.ShowDialog(this) == DialogResult.OK)
             {
                 // Printing starts only after the user accepts the print dialog. OnBeginPrint

@@ -33,10 +33,21 @@ namespace DorriLio
             TORLERIOSinus sInverter = tn.Inverter;
             ParameterNode ecIndex = sInverter.GetParameter(ParameterFunction.Status);
 
-            Font fontParameterNormal = new Font("Verdana", 8);
-            Font fontInverterTitle = new Font("Verdana", 16.0f);
-            Font fontGroup = new Font("Verdana", 10.0f);
-            Font fontHeader = new Font("Verdana", 8.0f, FontStyle.Bold);
+            // libgdiplus's printer page (not the preview's) places and sizes text in points through
+            // the world transform alone, ignoring the page unit that lines follow. Points scaled to
+            // hundredths of an inch (set, as every page shares the graphics) put both in one unit; the
+            // fonts grow to make up for the scale.
+            float k = 1;
+            if (Environment.OSVersion.Platform == PlatformID.Unix && sender is PrintDocument document && !document.PrintController.IsPreview)
+            {
+                e.Graphics.PageUnit = GraphicsUnit.Point;
+                e.Graphics.Transform = new System.Drawing.Drawing2D.Matrix(0.72f, 0, 0, 0.72f, 0, 0);
+                k = 1 / 0.72f;
+            }
+            Font fontParameterNormal = new Font("Verdana", 8 * k);
+            Font fontInverterTitle = new Font("Verdana", 16.0f * k);
+            Font fontGroup = new Font("Verdana", 10.0f * k);
+            Font fontHeader = new Font("Verdana", 8.0f * k, FontStyle.Bold);
 
             int x = e.MarginBounds.Left;
             int y = e.MarginBounds.Top;
