@@ -137,21 +137,28 @@ namespace DorriLio
         private void parametersToolStripMenuItem_Click(object sender, EventArgs e)
         {
             // The three toolbar toggles share one pattern: flip the menu check, store it in
-            // Globals, then add or remove the matching tool strip in the top panel.
+            // Globals, then add or remove the matching tool strip in the top panel (a strip that its
+            // functions setting hides stays out) and lay the panel out again, as Mono's panel places
+            // its rows before it adds or removes the strip.
             parametersToolStripMenuItem.Checked = !parametersToolStripMenuItem.Checked;
             Globals.ToolStripParameterOptions = parametersToolStripMenuItem.Checked;
+            // The strip takes its width first: Mono's panel setting its width and its place in one
+            // pass can leave it where it was, over the strip beside it.
+            toolStripParameters.Size = toolStripParameters.PreferredSize;
             if (parametersToolStripMenuItem.Checked)
                 toolStripContainer1.TopToolStripPanel.Controls.Add(toolStripParameters);
             else toolStripContainer1.TopToolStripPanel.Controls.Remove(toolStripParameters);
+            toolStripContainer1.TopToolStripPanel.PerformLayout();
         }
 
         private void monitorOptionsToolStripMenuItem_Click(object sender, EventArgs e)
         {
             monitorOptionsToolStripMenuItem.Checked = !monitorOptionsToolStripMenuItem.Checked;
             Globals.ToolStripMonitorOptions = monitorOptionsToolStripMenuItem.Checked;
-            if (monitorOptionsToolStripMenuItem.Checked)
+            if (monitorOptionsToolStripMenuItem.Checked && toolStripGraph.Visible)
                 toolStripContainer1.TopToolStripPanel.Controls.Add(toolStripGraph);
             else toolStripContainer1.TopToolStripPanel.Controls.Remove(toolStripGraph);
+            toolStripContainer1.TopToolStripPanel.PerformLayout();
         }
 
         private void flashOptionsToolStripMenuItem_Click(object sender, EventArgs e)
@@ -160,9 +167,10 @@ namespace DorriLio
             Globals.ToolStripFlashOptions = flashOptionsToolStripMenuItem.Checked;
             // This toggle reads the state back from Globals rather than from the menu item. Both
             // hold the same value here.
-            if (Globals.ToolStripFlashOptions)
+            if (Globals.ToolStripFlashOptions && toolStripCOM.Visible)
                 toolStripContainer1.TopToolStripPanel.Controls.Add(toolStripCOM);
             else toolStripContainer1.TopToolStripPanel.Controls.Remove(toolStripCOM);
+            toolStripContainer1.TopToolStripPanel.PerformLayout();
         }
 
         private void textBoxLog_TextChanged(object sender, EventArgs e)

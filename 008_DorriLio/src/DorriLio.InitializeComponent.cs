@@ -810,6 +810,7 @@ namespace DorriLio
             // 
             // toolStripContainer1.TopToolStripPanel
             // 
+            this.toolStripContainer1.TopToolStripPanel.AutoSize = false;
             this.toolStripContainer1.TopToolStripPanel.ContextMenuStrip = this.contextMenuStripPanels;
             this.toolStripContainer1.TopToolStripPanel.Controls.Add(this.toolStripParameters);
             this.toolStripContainer1.TopToolStripPanel.Controls.Add(this.toolStripGraph);
@@ -1479,9 +1480,9 @@ namespace DorriLio
             this.toolStripButtonSimulate,
             this.toolStripButtonCalibrate,
             this.toolStripButtonReset});
-            this.toolStripParameters.Location = new System.Drawing.Point(3, 0);
+            this.toolStripParameters.Location = new System.Drawing.Point(0, 0);
             this.toolStripParameters.Name = "toolStripParameters";
-            this.toolStripParameters.Size = new System.Drawing.Size(420, 25);
+            this.toolStripParameters.Size = new System.Drawing.Size(549, 25);
             this.toolStripParameters.TabIndex = 0;
             this.toolStripParameters.Text = "Parameters";
             // 
@@ -1577,9 +1578,9 @@ namespace DorriLio
             this.toolStripButtonZoomOut,
             this.toolStripButtonFitToScreen,
             this.toolStripButtonSaveGraph});
-            this.toolStripGraph.Location = new System.Drawing.Point(423, 0);
+            this.toolStripGraph.Location = new System.Drawing.Point(549, 0);
             this.toolStripGraph.Name = "toolStripGraph";
-            this.toolStripGraph.Size = new System.Drawing.Size(380, 25);
+            this.toolStripGraph.Size = new System.Drawing.Size(609, 25);
             this.toolStripGraph.TabIndex = 1;
             this.toolStripGraph.Text = "Monitor";
             // 
@@ -1594,6 +1595,7 @@ namespace DorriLio
             // toolStripButtonStartStop
             // 
             this.toolStripButtonStartStop.Enabled = false;
+            this.toolStripButtonStartStop.Image = global::DorriLio.Properties.Resources.start;
             this.toolStripButtonStartStop.Name = "toolStripButtonStartStop";
             this.toolStripButtonStartStop.Size = new System.Drawing.Size(35, 22);
             this.toolStripButtonStartStop.Text = "Start";
@@ -1628,6 +1630,7 @@ namespace DorriLio
             // toolStripButtonFitToScreen
             // 
             this.toolStripButtonFitToScreen.Enabled = false;
+            this.toolStripButtonFitToScreen.Image = global::DorriLio.Properties.Resources.fittoscreen_off;
             this.toolStripButtonFitToScreen.Name = "toolStripButtonFitToScreen";
             this.toolStripButtonFitToScreen.Size = new System.Drawing.Size(76, 22);
             this.toolStripButtonFitToScreen.Text = "Fit to Screen";
@@ -1650,9 +1653,9 @@ namespace DorriLio
             this.toolStripFlashCop,
             this.toolStripVerifyCop,
             this.toolStripSmartFlash});
-            this.toolStripCOM.Location = new System.Drawing.Point(803, 0);
+            this.toolStripCOM.Location = new System.Drawing.Point(0, 25);
             this.toolStripCOM.Name = "toolStripCOM";
-            this.toolStripCOM.Size = new System.Drawing.Size(280, 25);
+            this.toolStripCOM.Size = new System.Drawing.Size(369, 25);
             this.toolStripCOM.TabIndex = 2;
             this.toolStripCOM.Text = "Flash";
             // 

@@ -526,12 +526,13 @@ namespace DorriLio
             flashOptionsToolStripMenuItem.Checked = Globals.ToolStripFlashOptions;
 
             // A strip that is switched off is removed from the top panel, not just hidden. Showing
-            // it again during this session needs it to be added back to the panel.
+            // it again during this session needs it to be added back to the panel. A strip that its
+            // functions setting hides is removed too, as Mono's panel keeps a hidden strip's room.
             if (!Globals.ToolStripParameterOptions)
                 this.toolStripContainer1.TopToolStripPanel.Controls.Remove(toolStripParameters);
-            if (!Globals.ToolStripMonitorOptions)
+            if (!Globals.ToolStripMonitorOptions || !global::DorriLio.Properties.Settings.Default.EnableMonitor)
                 this.toolStripContainer1.TopToolStripPanel.Controls.Remove(toolStripGraph);
-            if (!Globals.ToolStripFlashOptions)
+            if (!Globals.ToolStripFlashOptions || !global::DorriLio.Properties.Settings.Default.EnableFactoryFunctions)
                 this.toolStripContainer1.TopToolStripPanel.Controls.Remove(toolStripCOM);
             #endregion
 
