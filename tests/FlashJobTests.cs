@@ -27,7 +27,7 @@ public class FlashJobTests : IDisposable
         Stands.Drive("stop 8");
         for (int i = 0; i < 30 && File.Exists(Port); i++)
             System.Threading.Thread.Sleep(100);   // the old pair's socat removes its link when it ends
-        foreach (string f in Directory.GetFiles("/tmp/drive-stub", "side8-*"))
+        foreach (string f in Directory.GetFiles(Directory.CreateDirectory("/tmp/drive-stub").FullName, "side8-*"))
             File.Delete(f);
         Stands.Drive("start 8 1", env.Concat(new[] { "DFU_STUB=" + Dfu }).ToArray());
         for (int i = 0; i < 50 && !File.ReadAllText("/tmp/drive-stub/drive8.log").Contains("drive id"); i++)

@@ -425,7 +425,7 @@ public class SerialJobTests
     [InlineData("ReadInputRegisters", 0x103, 1, null, "got 05AA", true)]
     [InlineData("WriteSingleRegister", 0x130, 1, new ushort[] { 0x00F0 }, "writing data: 0x00F0", true)]
     [InlineData("WriteMultipleRegisters", 0x130, 2, new ushort[] { 0x00FF, 0x0005 }, "writing data: 0x 00FF 0005", true)]
-    [InlineData("ReadWriteMultipleRegisters", 0x131, 1, new ushort[] { 0x0005 }, "data: 0x 0005", true)]
+    [InlineData("ReadWriteMultipleRegisters", 0x130, 1, new ushort[] { 0x0005 }, "data: 0x 0005  got 0005", true)]
     [InlineData("WriteSingleCoil", 3, 1, null, "writing data: True", true)]
     [InlineData("WriteMultipleCoils", 0, 3, null, "writing BIT data: 1", true)]
     [InlineData("ReadCoils", 3, 2, null, " got ", true)]

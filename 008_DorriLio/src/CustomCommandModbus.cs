@@ -364,6 +364,7 @@ namespace DorriLio
                                     // writeAdr in a single request.
                                     Log(" writing to adress: 0x" + writeAdr.ToString("X") + " data: 0x " + TORLERIOModBus.DataToString(args.Data, length));
                                     ushort[] funcdata = master.ReadWriteMultipleRegisters(slaveAdr, startAdr, length, writeAdr, args.Data);
+                                    Log(" got " + TORLERIOModBus.DataToString(funcdata, length));
                                     break;
                                 }
                             case "ReportSlaveID":
