@@ -65,6 +65,34 @@ public class ControlTests
     }
 
     [Fact]
+    public void ParameterNumericUpDownBindsAParameterAboveItsValueUnmodified()
+    {
+        var inverter = Inverter();
+        TreeBuilder.FromSource(new ContextMenuStrip(), inverter);
+        ParameterNode ramp = inverter.Groups[0].Childs[2];
+        ramp.Min = 100;
+        ramp.Value = 500;
+
+        var box = new ParameterNumericUpDown { Target = ramp };
+
+        Assert.Equal(50m, box.Value);
+        Assert.False(ramp.Modified);
+    }
+
+    [Fact]
+    public void HexDataTextBoxKeepsItsWordsAcrossTheBitView()
+    {
+        var box = new HexDataTextBox { ShowBits = true };
+        box.Data = new ushort[] { 0x1234 };
+        Assert.Equal(new ushort[] { 0x1234 }, box.Data);
+
+        box.ShowBits = true;
+        box.Text = "";
+        box.ShowBits = false;
+        Assert.Empty(box.Data);
+    }
+
+    [Fact]
     public void TreeOfAParameterFileHasItsParentLinksSet()
     {
         string path = Path.GetTempFileName();

@@ -85,8 +85,7 @@ namespace TaldeLix
                             word = 0;
                         }
                     }
-                    // Padding only matters for an empty bit string, which becomes "0000".
-                    return ret.PadLeft(4, '0');
+                    return ret;
                 }
                 else
                     return Text;

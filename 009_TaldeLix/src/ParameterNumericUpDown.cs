@@ -26,12 +26,13 @@ namespace TaldeLix
         {
             set
             {
+                target = null;
+                Enabled = Enabled && !value.ReadOnly;
+                Maximum = (decimal)value.RealMax;
+                Minimum = (decimal)value.RealMin;
+                DecimalPlaces = value.Digits;
+                Value = (decimal)value.RealValue;
                 target = value;
-                Enabled = Enabled && !target.ReadOnly;
-                Maximum = (decimal)target.RealMax;
-                Minimum = (decimal)target.RealMin;
-                DecimalPlaces = target.Digits;
-                Value = (decimal)target.RealValue;
                 Increment = target.Digits == 0 ? 1 : (decimal)0.1;
             }
             get
