@@ -18,10 +18,12 @@ namespace GraphComponents
 
             pevent.Graphics.FillRectangle(
                 brush, 1, 1, this.Width - 2, this.Height - 2);
+            brush.Dispose();
 
             brush = new SolidBrush(this.ForeColor);
 
             pevent.Graphics.DrawString(this.Text, this.Font, brush, new PointF(2, 2));
+            brush.Dispose();
         }
     }
 };

@@ -183,6 +183,8 @@ namespace TaldeLix
 
         public void BuildGUIChannels(GroupBox target)
         {
+            for (int i = target.Controls.Count - 1; i >= 0; i--)
+                target.Controls[i].Dispose();
             target.Controls.Clear();
 
             for (int i = 0; i < monitorSettings.Parameters.Count; i++)

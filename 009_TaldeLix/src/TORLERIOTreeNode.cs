@@ -26,6 +26,9 @@ namespace TaldeLix
 
         public List<TORLERIOTreeNode> HiddenNodes = new List<TORLERIOTreeNode>();
 
+        private static System.Drawing.Font boldFont = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold);
+        private static System.Drawing.Font normalFont = new System.Drawing.Font("Microsoft Sans Serif", 8.25F);
+
         public TORLERIOTreeNode(INode node)
             : base(node.Name)
         {
@@ -265,7 +268,7 @@ namespace TaldeLix
                         ZenvoRia.ParameterNode iPar = Inverter.GetParameter(ZalroRio.ParameterFunction.Iref);
                         ZenvoRia.ParameterNode uRef = Inverter.GetParameter(ZalroRio.ParameterFunction.Uref);
 
-                        int fout = ((int)p.RealValue) >> 24;
+                        int fout = ((int)p.RealValue) >> 24 & 0xFF;
                         int iout = (int)(p.RealValue) >> 16 & 0xFF;
                         int idcout = (int)(p.RealValue) >> 8 & 0xFF;
                         if (idcout > 127)
@@ -386,7 +389,7 @@ namespace TaldeLix
                     {
                         SelectedImageIndex = 10;
                         ImageIndex = 10;
-                        this.NodeFont = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold);
+                        this.NodeFont = boldFont;
                         Text += "";
                     }
                     break;
@@ -395,7 +398,7 @@ namespace TaldeLix
                     {
                         ImageIndex = 2;
                         SelectedImageIndex = 2;
-                        this.NodeFont = new System.Drawing.Font("Microsoft Sans Serif", 8.25F);
+                        this.NodeFont = normalFont;
                         Text += "";
                     }
                     else if (Node is ParameterNode)
