@@ -451,6 +451,27 @@ public class SerialJobTests
     }
 
     [Fact]
+    public void CustomModbusCommandSendsTheHighestAddressesItsBoxesAllow()
+    {
+        using (var form = new CustomCommandModbus())
+        {
+            form.Show();
+            form.Inverter = Inverter(Protocol.MODBUS_RTU).Inverter;
+            Gui.Field<ComboBox>(form, "comboBoxType").Text = "ReadWriteMultipleRegisters";
+            Gui.Field<HexDataTextBox>(form, "hexDataTextBox").Data = new ushort[] { 0x0005 };
+            foreach (string box in new[] { "numericUpDownStartAdr", "numericUpDownWriteAdr" })
+                Gui.Field<NumericUpDown>(form, box).Value = Gui.Field<NumericUpDown>(form, box).Maximum;
+            var send = Gui.Field<Button>(form, "buttonSend");
+            Gui.Hold();
+            send.PerformClick();
+            Assert.True(Gui.Pump(() => send.Enabled));
+            string log = Gui.Field<TextBox>(form, "textBoxLog").Text;
+            Assert.Contains("ReadWriteMultipleRegisters adress: 0xFFFF", log);
+            Assert.Contains("writing to adress: 0xFFFF", log);
+        }
+    }
+
+    [Fact]
     public void RunTestProgramSendsTheCommandAndShowsTheStatus()
     {
         TORLERIOTreeNode node = Inverter();

@@ -492,7 +492,7 @@ namespace DorriLio
 
         /// <summary>
         /// Builds and lays out the controls and wires the event handlers. The hex spin boxes go up
-        /// to 65536. Length starts at 1 with a minimum of 1, and the ID box starts at 1 with a
+        /// to 0xFFFF. Length starts at 1 with a minimum of 1, and the ID box starts at 1 with a
         /// maximum of 95. The hidden COM panel defaults to 9600 baud, 8 data bits, even parity, one
         /// stop bit and RTU.
         /// </summary>
@@ -561,7 +561,7 @@ namespace DorriLio
             // 
             this.numericUpDownWriteAdr.Hexadecimal = true;
             this.numericUpDownWriteAdr.Location = new Point(87, 137);
-            this.numericUpDownWriteAdr.Maximum = new decimal(new int[] { 65536, 0, 0, 0 });
+            this.numericUpDownWriteAdr.Maximum = new decimal(new int[] { 65535, 0, 0, 0 });
             this.numericUpDownWriteAdr.Name = "numericUpDownWriteAdr";
             this.numericUpDownWriteAdr.Size = new Size(52, 20);
             this.numericUpDownWriteAdr.TabIndex = 21;
@@ -606,7 +606,7 @@ namespace DorriLio
             // 
             this.numericUpDownLength.Hexadecimal = true;
             this.numericUpDownLength.Location = new Point(161, 111);
-            this.numericUpDownLength.Maximum = new decimal(new int[] { 65536, 0, 0, 0 });
+            this.numericUpDownLength.Maximum = new decimal(new int[] { 65535, 0, 0, 0 });
             this.numericUpDownLength.Minimum = new decimal(new int[] { 1, 0, 0, 0 });
             this.numericUpDownLength.Name = "numericUpDownLength";
             this.numericUpDownLength.Size = new Size(52, 20);
@@ -627,7 +627,7 @@ namespace DorriLio
             // 
             this.numericUpDownStartAdr.Hexadecimal = true;
             this.numericUpDownStartAdr.Location = new Point(87, 111);
-            this.numericUpDownStartAdr.Maximum = new decimal(new int[] { 65536, 0, 0, 0 });
+            this.numericUpDownStartAdr.Maximum = new decimal(new int[] { 65535, 0, 0, 0 });
             this.numericUpDownStartAdr.Name = "numericUpDownStartAdr";
             this.numericUpDownStartAdr.Size = new Size(52, 20);
             this.numericUpDownStartAdr.TabIndex = 15;
