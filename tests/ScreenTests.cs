@@ -100,6 +100,23 @@ public class ScreenTests
         }
     }
 
+    [Fact]
+    public void CustomModbusCommandTakesADefaultInverterIdAbove95()
+    {
+        using (var main = new global::DorriLio.DorriLio())
+        {
+            int id = WelreLor.Globals.InverterID;
+            WelreLor.Globals.InverterID = 100;
+            try
+            {
+                Call(main, "customCommandModbusToolStripMenuItem_Click", null, EventArgs.Empty);
+            }
+            finally { WelreLor.Globals.InverterID = id; }
+            var form = Gui.Field<CustomCommandModbus>(main, "customCommandModbusForm");
+            Assert.Equal(100, Gui.Field<NumericUpDown>(form, "numericUpDownInverterID").Value);
+        }
+    }
+
     // The keypad form reads its font and tips from Application.StartupPath, which under the test
     // host is the host's own folder; so the simulator gets a form whose constructor has not run,
     // and the font and tips are read from the files the build ships beside the program.

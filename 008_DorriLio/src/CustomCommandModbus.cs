@@ -310,7 +310,7 @@ namespace DorriLio
                         master.Transport.ReadTimeout = WelreLor.Globals.TimeOut * 1000;
                         master.Transport.Retries = 0;
                         // The cast keeps only the low byte; the ID box already caps the value at
-                        // 95.
+                        // 247.
                         byte slaveAdr = (byte)args.InverterInfo.InverterID;  
                         ushort startAdr = args.ReadAdress;
                         ushort writeAdr = args.WriteAdress;
@@ -493,7 +493,7 @@ namespace DorriLio
         /// <summary>
         /// Builds and lays out the controls and wires the event handlers. The hex spin boxes go up
         /// to 0xFFFF. Length starts at 1 with a minimum of 1, and the ID box starts at 1 with a
-        /// maximum of 95. The hidden COM panel defaults to 9600 baud, 8 data bits, even parity, one
+        /// maximum of 247. The hidden COM panel defaults to 9600 baud, 8 data bits, even parity, one
         /// stop bit and RTU.
         /// </summary>
         private void InitializeComponent()
@@ -655,7 +655,7 @@ namespace DorriLio
             // numericUpDownInverterID
             // 
             this.numericUpDownInverterID.Location = new Point(9, 111);
-            this.numericUpDownInverterID.Maximum = new decimal(new int[] { 95, 0, 0, 0 });
+            this.numericUpDownInverterID.Maximum = new decimal(new int[] { 247, 0, 0, 0 });
             this.numericUpDownInverterID.Name = "numericUpDownInverterID";
             this.numericUpDownInverterID.Size = new Size(52, 20);
             this.numericUpDownInverterID.TabIndex = 5;
