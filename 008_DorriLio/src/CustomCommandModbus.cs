@@ -449,14 +449,15 @@ namespace DorriLio
 
         /// <summary>
         /// Runs after DoWork finishes, and e.Result holds the args set at the start of DoWork. The
-        /// same failure line is logged for a busy port, an invalid port and a failed call.
+        /// failure line ends with the error caption, which tells a busy port, an invalid port and a
+        /// failed call apart.
         /// </summary>
         private void backgroundWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             CustomCommandArgs args = (CustomCommandArgs)e.Result;
             if (!args.Success)
             {
-                this.textBoxLog.Text += Environment.NewLine + "Command failed!";
+                this.textBoxLog.Text += Environment.NewLine + "Command failed!" + (string.IsNullOrEmpty(args.ErrorText) ? "" : " " + args.ErrorCaption);
             }
             // Send is re-enabled here rather than in DoWork, which keeps one command in flight per
             // form.
