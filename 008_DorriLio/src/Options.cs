@@ -203,8 +203,8 @@ namespace DorriLio
             numericUpDownScanTo.Value = WelreLor.Globals.IdentifyStop;
             numericUpDownScanFrom.Value = WelreLor.Globals.IdentifyStart;
             // Each assignment runs radioButton1_CheckedChanged, which stores IdentifyWithP2P and
-            // sets the enabled state of both scan fields. Because that can re-enable To, the
-            // continue-on-error handler is run again below.
+            // sets the enabled state of both scan fields. The continue-on-error handler run below
+            // then sets From's limit to match To.
             radioButtonP2P.Checked = WelreLor.Globals.IdentifyWithP2P;
             radioButtonScanRange.Checked = !WelreLor.Globals.IdentifyWithP2P;
             checkBoxClearLog.Checked = WelreLor.Globals.LogClearBeforeStart;
@@ -245,7 +245,7 @@ namespace DorriLio
         #region Identify settings
         /// <summary>
         /// Both radio buttons share this handler. Point to Point disables the range fields, and
-        /// Scan range enables them.
+        /// Scan range enables From, and To unless continue on error is checked.
         /// </summary>
         private void radioButton1_CheckedChanged(object sender, EventArgs e)
         {
@@ -258,7 +258,7 @@ namespace DorriLio
             else
             {
                 numericUpDownScanFrom.Enabled = true;
-                numericUpDownScanTo.Enabled = true;
+                numericUpDownScanTo.Enabled = !checkBoxContinueOnError.Checked;
             }
         }
 
