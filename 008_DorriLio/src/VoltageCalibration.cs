@@ -203,8 +203,8 @@ namespace DorriLio
 
             try
             {
-                // Exceptions while stopping are swallowed, so completion still reaches
-                // RunWorkerCompleted.
+                // A failed Stop may leave the inverter calibrating, so it ends the run as an error
+                // even after a cancel, and RunWorkerCompleted reports it.
                 if (ccaEntered)
                 {
                     backgroundWorker.ReportProgress(0, "Stopping");
@@ -213,6 +213,7 @@ namespace DorriLio
             }
             catch (Exception)
             {
+                e.Cancel = false;
             }
 
         }
