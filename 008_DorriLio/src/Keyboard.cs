@@ -527,7 +527,8 @@ namespace DorriLio
         {
             // A copy drawn in a fixed colour one pixel right and down, then the text in brush b on
             // top of it, gives the LCD characters a drop-shadow look.
-            g.DrawString(text, font, new SolidBrush(Color.FromArgb(122, 208, 0)), new Point(p.X + 1, p.Y + 1));
+            using (SolidBrush shadow = new SolidBrush(Color.FromArgb(122, 208, 0)))
+                g.DrawString(text, font, shadow, new Point(p.X + 1, p.Y + 1));
             g.DrawString(text, font, b, p);
         }
 
@@ -542,8 +543,8 @@ namespace DorriLio
             // PressedKeys and mode that the display shows.
             this.UpdateTipDialog();
             Graphics g = e.Graphics;
-            // A new 18-point font from the private LCD font family is made on each paint. Text
-            // positions below assume each character is 16 pixels wide.
+            // A new 18-point font from the private LCD font family is made on each paint and
+            // disposed at its end. Text positions below assume each character is 16 pixels wide.
             Font font = new Font(this.fonts.Families[0], 18F, FontStyle.Regular);
             string display = this._simulator.GetDisplayText();
             // The display text is read before ScaleActFreq is called, while every ActFreq value
@@ -634,6 +635,7 @@ namespace DorriLio
             if ((this._simulator.StatusLights & Lights.POWER) == Lights.POWER) g.DrawImageUnscaled(Properties.Resources.green_on, this.LightPower);
             if ((this._simulator.StatusLights & Lights.RUN) == Lights.RUN) g.DrawImageUnscaled(Properties.Resources.green_on, this.LightRun);
             if ((this._simulator.StatusLights & Lights.FAIL) == Lights.FAIL) g.DrawImageUnscaled(Properties.Resources.red_on, this.LightFail);
+            font.Dispose();
         }
 
         /// <summary>
@@ -733,6 +735,7 @@ namespace DorriLio
                         break;
                 }
             }
+            font.Dispose();
         }
 
         /// <summary>
