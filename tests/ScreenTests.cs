@@ -100,6 +100,23 @@ public class ScreenTests
         }
     }
 
+    [Fact]
+    public void CustomModbusCommandTakesADefaultInverterIdAbove95()
+    {
+        using (var main = new global::DorriLio.DorriLio())
+        {
+            int id = WelreLor.Globals.InverterID;
+            WelreLor.Globals.InverterID = 100;
+            try
+            {
+                Call(main, "customCommandModbusToolStripMenuItem_Click", null, EventArgs.Empty);
+            }
+            finally { WelreLor.Globals.InverterID = id; }
+            var form = Gui.Field<CustomCommandModbus>(main, "customCommandModbusForm");
+            Assert.Equal(100, Gui.Field<NumericUpDown>(form, "numericUpDownInverterID").Value);
+        }
+    }
+
     // The keypad form reads its font and tips from Application.StartupPath, which under the test
     // host is the host's own folder; so the simulator gets a form whose constructor has not run,
     // and the font and tips are read from the files the build ships beside the program.
@@ -176,6 +193,28 @@ public class ScreenTests
                 Assert.NotNull(inverter.GetParameter(f));
             Assert.StartsWith("Voltage", dialog.Text);
         }
+    }
+
+    [Fact]
+    public void OptionsScanRangeKeepsToDisabledAndNotBelowFromWhileContinuingOnError()
+    {
+        bool p2p = WelreLor.Globals.IdentifyWithP2P;
+        try
+        {
+            using (var options = new Options())
+            {
+                options.Show();
+                Gui.Field<CheckBox>(options, "checkBoxContinueOnError").Checked = true;
+                Gui.Field<RadioButton>(options, "radioButtonP2P").Checked = true;
+                Gui.Field<RadioButton>(options, "radioButtonScanRange").Checked = true;
+                var from = Gui.Field<NumericUpDown>(options, "numericUpDownScanFrom");
+                var to = Gui.Field<NumericUpDown>(options, "numericUpDownScanTo");
+                from.Value = to.Value + 5;
+                Assert.False(to.Enabled);
+                Assert.True(to.Value >= from.Value, from.Value + " > " + to.Value);
+            }
+        }
+        finally { WelreLor.Globals.IdentifyWithP2P = p2p; }
     }
 
     [Fact]

@@ -451,6 +451,27 @@ public class SerialJobTests
     }
 
     [Fact]
+    public void CustomModbusCommandSendsTheHighestAddressesItsBoxesAllow()
+    {
+        using (var form = new CustomCommandModbus())
+        {
+            form.Show();
+            form.Inverter = Inverter(Protocol.MODBUS_RTU).Inverter;
+            Gui.Field<ComboBox>(form, "comboBoxType").Text = "ReadWriteMultipleRegisters";
+            Gui.Field<HexDataTextBox>(form, "hexDataTextBox").Data = new ushort[] { 0x0005 };
+            foreach (string box in new[] { "numericUpDownStartAdr", "numericUpDownWriteAdr" })
+                Gui.Field<NumericUpDown>(form, box).Value = Gui.Field<NumericUpDown>(form, box).Maximum;
+            var send = Gui.Field<Button>(form, "buttonSend");
+            Gui.Hold();
+            send.PerformClick();
+            Assert.True(Gui.Pump(() => send.Enabled));
+            string log = Gui.Field<TextBox>(form, "textBoxLog").Text;
+            Assert.Contains("ReadWriteMultipleRegisters adress: 0xFFFF", log);
+            Assert.Contains("writing to adress: 0xFFFF", log);
+        }
+    }
+
+    [Fact]
     public void RunTestProgramSendsTheCommandAndShowsTheStatus()
     {
         TORLERIOTreeNode node = Inverter();
@@ -479,6 +500,26 @@ public class SerialJobTests
         ParameterNode status = node.Inverter.GetParameter(ParameterFunction.Status);
         Read(node, status);
         Assert.NotEqual("Calibrating", status.ToString().Trim());
+    }
+
+    [Fact]
+    public void VoltageCalibrationReportsAStopThatGetsNoAnswerAfterACancel()
+    {
+        TORLERIOTreeNode node = Inverter();
+        var stopped = new DoWorkEventArgs(null);
+        using (var dialog = new VoltageCalibration(node.Inverter))
+        {
+            dialog.Show();
+            // Cancelled before the first poll; the Stop then goes to an id where no drive answers.
+            var worker = Gui.Field<BackgroundWorker>(dialog, "backgroundWorker");
+            worker.ProgressChanged += (o, e) => { if ((string)e.UserState == "Stopping") node.Inverter.InverterID = 9; };
+            worker.CancelAsync();
+            dialog.GetType().GetMethod("backgroundWorker_DoWork", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(dialog, new object[] { worker, stopped });
+        }
+        node.Inverter.InverterID = 1;
+        FindPort().SendCommand(new Command(0), node.Inverter);
+        Assert.False(stopped.Cancel);
     }
 
     static IWelreLor FindPort()

@@ -310,7 +310,7 @@ namespace DorriLio
                         master.Transport.ReadTimeout = WelreLor.Globals.TimeOut * 1000;
                         master.Transport.Retries = 0;
                         // The cast keeps only the low byte; the ID box already caps the value at
-                        // 95.
+                        // 247.
                         byte slaveAdr = (byte)args.InverterInfo.InverterID;  
                         ushort startAdr = args.ReadAdress;
                         ushort writeAdr = args.WriteAdress;
@@ -449,14 +449,15 @@ namespace DorriLio
 
         /// <summary>
         /// Runs after DoWork finishes, and e.Result holds the args set at the start of DoWork. The
-        /// same failure line is logged for a busy port, an invalid port and a failed call.
+        /// failure line ends with the error caption, which tells a busy port, an invalid port and a
+        /// failed call apart.
         /// </summary>
         private void backgroundWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             CustomCommandArgs args = (CustomCommandArgs)e.Result;
             if (!args.Success)
             {
-                this.textBoxLog.Text += Environment.NewLine + "Command failed!";
+                this.textBoxLog.Text += Environment.NewLine + "Command failed!" + (string.IsNullOrEmpty(args.ErrorText) ? "" : " " + args.ErrorCaption);
             }
             // Send is re-enabled here rather than in DoWork, which keeps one command in flight per
             // form.
@@ -492,8 +493,8 @@ namespace DorriLio
 
         /// <summary>
         /// Builds and lays out the controls and wires the event handlers. The hex spin boxes go up
-        /// to 65536. Length starts at 1 with a minimum of 1, and the ID box starts at 1 with a
-        /// maximum of 95. The hidden COM panel defaults to 9600 baud, 8 data bits, even parity, one
+        /// to 0xFFFF. Length starts at 1 with a minimum of 1, and the ID box starts at 1 with a
+        /// maximum of 247. The hidden COM panel defaults to 9600 baud, 8 data bits, even parity, one
         /// stop bit and RTU.
         /// </summary>
         private void InitializeComponent()
@@ -561,7 +562,7 @@ namespace DorriLio
             // 
             this.numericUpDownWriteAdr.Hexadecimal = true;
             this.numericUpDownWriteAdr.Location = new Point(87, 137);
-            this.numericUpDownWriteAdr.Maximum = new decimal(new int[] { 65536, 0, 0, 0 });
+            this.numericUpDownWriteAdr.Maximum = new decimal(new int[] { 65535, 0, 0, 0 });
             this.numericUpDownWriteAdr.Name = "numericUpDownWriteAdr";
             this.numericUpDownWriteAdr.Size = new Size(52, 20);
             this.numericUpDownWriteAdr.TabIndex = 21;
@@ -606,7 +607,7 @@ namespace DorriLio
             // 
             this.numericUpDownLength.Hexadecimal = true;
             this.numericUpDownLength.Location = new Point(161, 111);
-            this.numericUpDownLength.Maximum = new decimal(new int[] { 65536, 0, 0, 0 });
+            this.numericUpDownLength.Maximum = new decimal(new int[] { 65535, 0, 0, 0 });
             this.numericUpDownLength.Minimum = new decimal(new int[] { 1, 0, 0, 0 });
             this.numericUpDownLength.Name = "numericUpDownLength";
             this.numericUpDownLength.Size = new Size(52, 20);
@@ -627,7 +628,7 @@ namespace DorriLio
             // 
             this.numericUpDownStartAdr.Hexadecimal = true;
             this.numericUpDownStartAdr.Location = new Point(87, 111);
-            this.numericUpDownStartAdr.Maximum = new decimal(new int[] { 65536, 0, 0, 0 });
+            this.numericUpDownStartAdr.Maximum = new decimal(new int[] { 65535, 0, 0, 0 });
             this.numericUpDownStartAdr.Name = "numericUpDownStartAdr";
             this.numericUpDownStartAdr.Size = new Size(52, 20);
             this.numericUpDownStartAdr.TabIndex = 15;
@@ -655,7 +656,7 @@ namespace DorriLio
             // numericUpDownInverterID
             // 
             this.numericUpDownInverterID.Location = new Point(9, 111);
-            this.numericUpDownInverterID.Maximum = new decimal(new int[] { 95, 0, 0, 0 });
+            this.numericUpDownInverterID.Maximum = new decimal(new int[] { 247, 0, 0, 0 });
             this.numericUpDownInverterID.Name = "numericUpDownInverterID";
             this.numericUpDownInverterID.Size = new Size(52, 20);
             this.numericUpDownInverterID.TabIndex = 5;
