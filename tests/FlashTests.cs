@@ -24,6 +24,7 @@ public class FlashTests
         public Func<string, string> Reply = cmd => "";
         public double ResetStart;
         public INode Written;
+        public bool Busy, Closed;
         string pending = "", log = "";
         public Line() : base(typeof(IWelreLor)) { }
         public IWelreLor Port { get { return (IWelreLor)GetTransparentProxy(); } }
@@ -39,6 +40,8 @@ public class FlashTests
                 case "ReadBuffer": ((List<byte>)a[0]).AddRange(Encoding.ASCII.GetBytes(pending)); pending = ""; break;
                 case "ReadParameters": ((INode)a[0]).SetRealValue(((IInverterInfo)a[1]).Protocol, ResetStart); break;
                 case "SetParameter": Written = (INode)a[0]; break;
+                case "get_IsBusy": ret = Busy; break;
+                case "Close": Closed = true; break;
                 case "get_LogText": ret = log; break;
                 case "set_LogText": log = (string)a[0]; break;
             }
@@ -119,6 +122,33 @@ public class FlashTests
             expected.AddRange(new[] { i < 0x1000 ? ":020000040000FA" : ":020000040001F9", hex.sDataCommands[i] });
         int start = line.Sent.IndexOf(":0100000307F5") + 1;
         Assert.Equal(expected, line.Sent.Skip(start).Take(expected.Count));
+    }
+
+    // A sync or job that Connect refuses (no port, or one another job holds busy) fails with
+    // Connect's reason and leaves a busy port to its job.
+    [Theory]
+    [InlineData("dsp sync", false)]
+    [InlineData("dsp sync", true)]
+    [InlineData("cop sync", false)]
+    [InlineData("cop sync", true)]
+    [InlineData("dsp flash", true)]
+    [InlineData("cop flash", true)]
+    [InlineData("cop verify", true)]
+    public void RefusedPortFailsWithConnectsReasonAndIsNotClosed(string job, bool busy)
+    {
+        var line = new Line { Busy = true };
+        IWelreLor port = busy ? line.Port : null;
+        var dsp = new FlashDSPParameterArgs(port, new List<HexData>());
+        var cop = new FlashCopParameterArgs(port, null, job == "cop flash", job == "cop verify");
+        HexContainer.Init(AppDomain.CurrentDomain.BaseDirectory);
+
+        if (job == "dsp sync") new TexasDSP().DoSync(dsp);
+        else if (job == "cop sync") new P89C669().DoSync(cop);
+        else if (job == "dsp flash") new TexasDSP().DoWork(null, dsp);
+        else new P89C669().DoWork(null, cop);
+
+        Assert.StartsWith(busy ? "COM Port is busy." : "Invalid COM port specified", job.StartsWith("dsp") ? dsp.ErrorText : cop.ErrorText);
+        Assert.False(line.Closed);
     }
 
     [Fact]

@@ -51,11 +51,11 @@ namespace DorbeVex
             }
             catch (Exception ex)
             {
-                e.COMPort.Close();
+                if (this.torlerioCom != null) e.COMPort.Close();
                 e.Success = false;
                 e.ErrorText = (ex.Message + "\r\n" + "Check log for more details.");
                 e.ErrorCaption = "Flash error!";
-                e.COMPort.LogText += "\r\n\r\nFailed to detect DSP sync!";
+                if (e.COMPort != null) e.COMPort.LogText += "\r\n\r\nFailed to detect DSP sync!";
             }
         }
 
@@ -88,7 +88,7 @@ namespace DorbeVex
                 }
                 catch (Exception ex)
                 {
-                    e.COMPort.Close();
+                    if (this.torlerioCom != null) e.COMPort.Close();
                     e.Success = false;
                     e.ErrorText = (ex.Message + "\r\n" + "Check log for more details.");
                     e.ErrorCaption = "Flash error!";

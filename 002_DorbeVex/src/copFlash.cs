@@ -54,9 +54,9 @@ namespace DorbeVex
                 e.Success = false;
                 e.ErrorText = E.Message + "\r\nCheck log for more details.";
                 e.ErrorCaption = "Flash error!";
-                e.COMPort.LogText += "\r\n\r\nFailed to detect CoProcessor sync!";
+                if (e.COMPort != null) e.COMPort.LogText += "\r\n\r\nFailed to detect CoProcessor sync!";
 
-                e.COMPort.Close();
+                if (torlerioCom != null) e.COMPort.Close();
             }
         }
 
@@ -128,7 +128,7 @@ namespace DorbeVex
             }
             catch (Exception E)
             {
-                e.COMPort.Close();
+                if (torlerioCom != null) e.COMPort.Close();
                 e.Success = false;
                 e.ErrorText = E.Message + "\r\nCheck log for more details.";
                 e.ErrorCaption = "Flash error!";
@@ -253,7 +253,7 @@ namespace DorbeVex
             }
             catch (Exception E)
             {
-                e.COMPort.Close();
+                if (torlerioCom != null) e.COMPort.Close();
                 e.Success = false;
                 e.ErrorText = E.Message + "\r\nCheck log for more details.";
                 e.ErrorCaption = "Verify error!";
