@@ -6,6 +6,7 @@ using System.Reflection;
 using System.Runtime.Remoting.Messaging;
 using System.Runtime.Remoting.Proxies;
 using System.Text;
+using System.Threading.Tasks;
 using DorbeVex;
 using DorteVik;
 using IntelHex;
@@ -179,5 +180,16 @@ public class FlashTests
 
         Assert.Equal("E00E5", ((ParameterNode)line.Written).ID);
         Assert.Equal(written, line.Written.GetRealValue(protocol));
+    }
+
+    [Fact]
+    public void FirmwareUpdateStatusWaitEndsWhenTheDriveAnswersWithoutTheBit()
+    {
+        var line = new Line { ResetStart = (int)FwImgStatus.StatusFwImgDspErasd };
+        var info = new BasicInverterInfo { Protocol = Protocol.TORLERIO_SERIAL };
+        var wait = Task.Run(() => ResetHelper.WaitForFirmwareUpdateStatus(line.Port, info, FwImgStatus.StatusDspImgRcving, 1));
+
+        Assert.True(wait.Wait(5000), "still waiting after 5 s");
+        Assert.False(wait.Result);
     }
 }

@@ -31,13 +31,12 @@ namespace DorbeVex
                                                 ModbusID = ParameterFunction.FwUpdStatus.ModbusId,
                                             };
 
-            DateTime lastReadOkay = DateTime.Now;
+            DateTime started = DateTime.Now;
             while (true)
             {
                 try
                 {
                     torlerioCom.ReadParameters(fwUpdStatusReg, info);
-                    lastReadOkay = DateTime.Now;
                     if ((fwUpdStatusReg.Value & (int)status) > 0)
                         return true;
                 }
@@ -45,7 +44,7 @@ namespace DorbeVex
                 {                    
                 }
 
-                TimeSpan diff = DateTime.Now - lastReadOkay;
+                TimeSpan diff = DateTime.Now - started;
                 if (diff.TotalSeconds >= timeout)
                     return false;
             }
