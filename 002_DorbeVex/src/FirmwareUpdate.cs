@@ -62,6 +62,10 @@ namespace DorbeVex
 			{
 				if (OnFirmwareUpdateProgress != null) OnFirmwareUpdateProgress(this, new FirmwareUpdateProgressEventArgs(100, ex.Message, true));
 			}
+			finally
+			{
+				if (hUsbHandle != IntPtr.Zero) STDFUWrapper.STDFU_Close(ref hUsbHandle);
+			}
 		}
 
 		private void DoFirmwareUpdate()
@@ -135,6 +139,10 @@ namespace DorbeVex
 			catch (Exception ex)
 			{
 				if (OnFirmwareUpdateProgress != null) OnFirmwareUpdateProgress(this, new FirmwareUpdateProgressEventArgs(100, ex.Message, true));
+			}
+			finally
+			{
+				if (hUsbHandle != IntPtr.Zero) STDFUWrapper.STDFU_Close(ref hUsbHandle);
 			}
 		}
 
@@ -264,6 +272,8 @@ namespace DorbeVex
 					if (DFUDeviceCount == 0)
 					{
 						Thread.Sleep(500);
+						SetupDiDestroyDeviceInfoList(hInfoSet);
+						hInfoSet = SetupDiGetClassDevs(ref guidDfu, null, IntPtr.Zero, (uint)(DIGCF.DIGCF_PRESENT | DIGCF.DIGCF_DEVICEINTERFACE));
 					}
 					else
 						break;
@@ -447,6 +457,7 @@ namespace DorbeVex
 		{
 			byte[] pData = new byte[5];
 			DFU_Status myStatus = new DFU_Status();
+			uint STDFU_Result;
 
 			if (Data.Length > MaxWriteBlockSize)
 			{
@@ -467,7 +478,10 @@ namespace DorbeVex
 				STDFUWrapper.STDFU_GetStatus(ref hDevice, ref myStatus);
 			}
 
-			STDFUWrapper.STDFU_Dnload(ref hDevice, Data, (uint)Data.Length, (ushort)(BlockNumber + 2));
+			if (0x12340000 != (STDFU_Result = STDFUWrapper.STDFU_Dnload(ref hDevice, Data, (uint)Data.Length, (ushort)(BlockNumber + 2))))
+			{
+				throw new Exception("STDFU_Dnload returned " + STDFU_Result.ToString("X8"));
+			}
 
 			STDFUWrapper.STDFU_GetStatus(ref hDevice, ref myStatus);
 
@@ -482,6 +496,7 @@ namespace DorbeVex
 		{
 			byte[] pData = new byte[5];
 			DFU_Status myStatus = new DFU_Status();
+			uint STDFU_Result;
 
 			STDFUWrapper.STDFU_GetStatus(ref hDevice, ref myStatus);
 
@@ -497,7 +512,10 @@ namespace DorbeVex
 			pData[3] = (byte)((Address >> 16) & 0xFF);
 			pData[4] = (byte)((Address >> 24) & 0xFF);
 
-			STDFUWrapper.STDFU_Dnload(ref hDevice, pData, 5, 0);
+			if (0x12340000 != (STDFU_Result = STDFUWrapper.STDFU_Dnload(ref hDevice, pData, 5, 0)))
+			{
+				throw new Exception("STDFU_Dnload returned " + STDFU_Result.ToString("X8"));
+			}
 
 			// Loop delay until we get stable status
 			STDFUWrapper.STDFU_GetStatus(ref hDevice, ref myStatus);
@@ -562,77 +580,84 @@ namespace DorbeVex
 			uint i;
 
 			IntPtr pString = Marshal.AllocHGlobal(512);
-			if (0x12340000 == (STDFU_Result = STDFUWrapper.STDFU_GetDFUDescriptor(ref hDevice, ref Class, ref NumInt, ref DFUFuncDesc)))
+			try
 			{
-				for (i = 0; i < NumInt; i++)
+				if (0x12340000 == (STDFU_Result = STDFUWrapper.STDFU_GetDFUDescriptor(ref hDevice, ref Class, ref NumInt, ref DFUFuncDesc)))
 				{
-					if (0x12340000 == (STDFU_Result = STDFUWrapper.STDFU_GetInterfaceDescriptor(ref hDevice, 0, Class, i, ref InterfaceDescriptor)))
+					for (i = 0; i < NumInt; i++)
 					{
-						if (InterfaceDescriptor.iInterface == 0)
+						if (0x12340000 == (STDFU_Result = STDFUWrapper.STDFU_GetInterfaceDescriptor(ref hDevice, 0, Class, i, ref InterfaceDescriptor)))
 						{
-							throw new Exception("STDFU_GetInterfaceDescriptor bad value in iInterface");
-						}
-
-						if (0x12340000 == (STDFU_Result = STDFUWrapper.STDFU_GetStringDescriptor(ref hDevice, (uint)InterfaceDescriptor.iInterface, pString, 512)))
-						{
-							string MemDesc = Marshal.PtrToStringAnsi(pString);
-							if (MemDesc[0] != '@')
+							if (InterfaceDescriptor.iInterface == 0)
 							{
-								throw new Exception("STDFU_GetStringDescriptor bad value in MapDesc, i=" + i);
+								throw new Exception("STDFU_GetInterfaceDescriptor bad value in iInterface");
 							}
-							// parse MemDesc into logical sectors
-							string sectorName = MemDesc.Substring(1, MemDesc.IndexOf('/') - 1);
-							sectorName = sectorName.TrimEnd(' ');
-							MappingSector.SectorType sType;
-							if (sectorName.Equals("Internal Flash")) sType = MappingSector.SectorType.STDFU_SECTOR_FLASH;
-							else if (sectorName.Equals("Option Bytes")) sType = MappingSector.SectorType.STDFU_SECTOR_OPTION_BYTES;
-							else if (sectorName.Equals("OTP Memory")) sType = MappingSector.SectorType.STDFU_SECTOR_OPT_MEM;
-							else if (sectorName.Equals("Device Feature")) sType = MappingSector.SectorType.STDFU_SECTOR_DEV_FEATURE;
-							else sType = MappingSector.SectorType.STDFU_SECTOR_UNKNOWN;
 
-							uint dwStartAddress = uint.Parse(MemDesc.Substring(MemDesc.IndexOf('/') + 3, 8), System.Globalization.NumberStyles.HexNumber);
-							uint dwSectorCount;
-							uint wSectorSize;
-
-							String localMap = MemDesc;
-							while ((localMap.IndexOf('*') >= 0))
+							if (0x12340000 == (STDFU_Result = STDFUWrapper.STDFU_GetStringDescriptor(ref hDevice, (uint)InterfaceDescriptor.iInterface, pString, 512)))
 							{
-								String localMap2 = localMap.Substring(localMap.IndexOf('*') - 3, 3);
-								if (Char.IsDigit(localMap2[0]))
+								string MemDesc = Marshal.PtrToStringAnsi(pString);
+								if (MemDesc[0] != '@')
 								{
-									dwSectorCount = UInt16.Parse(localMap2);
+									throw new Exception("STDFU_GetStringDescriptor bad value in MapDesc, i=" + i);
 								}
-								else
-								{
-									dwSectorCount = ushort.Parse(localMap2.Substring(1));
-								}
-								wSectorSize = ushort.Parse(localMap.Substring(localMap.IndexOf('*') + 1, 4));
-								if (Char.ToLower(localMap[localMap.IndexOf('*') + 5]) == 'k')
-								{
-									wSectorSize *= 1024;
-								}
+								// parse MemDesc into logical sectors
+								string sectorName = MemDesc.Substring(1, MemDesc.IndexOf('/') - 1);
+								sectorName = sectorName.TrimEnd(' ');
+								MappingSector.SectorType sType;
+								if (sectorName.Equals("Internal Flash")) sType = MappingSector.SectorType.STDFU_SECTOR_FLASH;
+								else if (sectorName.Equals("Option Bytes")) sType = MappingSector.SectorType.STDFU_SECTOR_OPTION_BYTES;
+								else if (sectorName.Equals("OTP Memory")) sType = MappingSector.SectorType.STDFU_SECTOR_OPT_MEM;
+								else if (sectorName.Equals("Device Feature")) sType = MappingSector.SectorType.STDFU_SECTOR_DEV_FEATURE;
+								else sType = MappingSector.SectorType.STDFU_SECTOR_UNKNOWN;
 
-								for (ushort j = 0; j < dwSectorCount; j++)
-								{
-									Sectors.Add(new MappingSector(sectorName, sType, dwStartAddress, wSectorSize, j));
-									dwStartAddress += wSectorSize;
-								}
+								uint dwStartAddress = uint.Parse(MemDesc.Substring(MemDesc.IndexOf('/') + 3, 8), System.Globalization.NumberStyles.HexNumber);
+								uint dwSectorCount;
+								uint wSectorSize;
 
-								localMap = localMap.Substring(localMap.IndexOf('*') + 1);
+								String localMap = MemDesc;
+								while ((localMap.IndexOf('*') >= 0))
+								{
+									String localMap2 = localMap.Substring(localMap.IndexOf('*') - 3, 3);
+									if (Char.IsDigit(localMap2[0]))
+									{
+										dwSectorCount = UInt16.Parse(localMap2);
+									}
+									else
+									{
+										dwSectorCount = ushort.Parse(localMap2.Substring(1));
+									}
+									wSectorSize = ushort.Parse(localMap.Substring(localMap.IndexOf('*') + 1, 4));
+									if (Char.ToLower(localMap[localMap.IndexOf('*') + 5]) == 'k')
+									{
+										wSectorSize *= 1024;
+									}
+
+									for (ushort j = 0; j < dwSectorCount; j++)
+									{
+										Sectors.Add(new MappingSector(sectorName, sType, dwStartAddress, wSectorSize, j));
+										dwStartAddress += wSectorSize;
+									}
+
+									localMap = localMap.Substring(localMap.IndexOf('*') + 1);
+								}
 							}
+							else
+								break;
 						}
 						else
-							break;
-					}
-					else
-					{
-						throw new Exception("STDFU_GetInterfaceDescriptor returned " + STDFU_Result);
+						{
+							throw new Exception("STDFU_GetInterfaceDescriptor returned " + STDFU_Result);
+						}
 					}
 				}
+				else
+				{
+					throw new Exception("STDFU_GetDFUDescriptor returned " + STDFU_Result);
+				}
 			}
-			else
+			finally
 			{
-				throw new Exception("STDFU_GetDFUDescriptor returned " + STDFU_Result);
+				Marshal.FreeHGlobal(pString);
 			}
 			return Sectors;
 		}

@@ -1,7 +1,7 @@
 /*
  * Stands in for the Windows entry points that 002_DorbeVex/src/TORLERIODfuse calls to flash a
  * coprocessor over USB DFU: SetupAPI's device enumeration (setupapi.dll) and STDFU's open,
- * descriptors, status and download (STDFU.dll). Mono maps both names to this library
+ * descriptors, status, download and close (STDFU.dll). Mono maps both names to this library
  * (DorbeVex.dll.config beside the program). It presents one DFU device, VID 0x0483 PID 0xDF11,
  * while the file $DFU_STUB/present exists (DFU_STUB defaults to /tmp/dfu-stub; the drive
  * stand-in makes the file when the program asks the coprocessor for its boot loader). Its flash
@@ -114,6 +114,12 @@ uint32_t STDFU_Open(const char *path, void **device)
     state = 2;
     status = 0;
     *device = (void *)flash;
+    return OK;
+}
+
+uint32_t STDFU_Close(void **device)
+{
+    *device = NULL;
     return OK;
 }
 

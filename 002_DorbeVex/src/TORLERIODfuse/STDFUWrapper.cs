@@ -12,6 +12,9 @@ namespace TORLERIODfuse
         public static extern uint STDFU_Open([MarshalAs(UnmanagedType.LPStr)] string szDevicePath, ref IntPtr hDevice);
 
         [DllImport("STDFU.dll", SetLastError = true)]
+        public static extern uint STDFU_Close(ref IntPtr hDevice);
+
+        [DllImport("STDFU.dll", SetLastError = true)]
         public static extern uint STDFU_GetDeviceDescriptor(ref IntPtr hDevice, ref USB_DeviceDescriptor pDesc);
 
         [DllImport("STDFU.dll", SetLastError = true)]
