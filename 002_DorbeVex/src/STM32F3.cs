@@ -121,7 +121,7 @@ namespace DorbeVex
                 thread.ReportProgress(percent, state);
             }
 
-            Console.WriteLine(string.Format("{0}% : {1}", percentage, state));
+            Console.WriteLine(string.Format("{0}% : {1}", percent, state));
         }
 
         protected virtual void Flash(FlashG3ParameterArgs e)

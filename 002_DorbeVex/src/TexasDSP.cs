@@ -446,7 +446,7 @@ namespace DorbeVex
                 }
             }
        
-            if (syncPos <= 20)
+            if (inBuffer.Count > 0)
             {
                 e.COMPort.LogText = (e.COMPort.LogText + ("\r\nLocked Baud rate at " + syncPos + "th byte.\r\n\r\n"));
             }
