@@ -288,6 +288,35 @@ public class SerialJobTests
         Assert.Throws<UnexpectedResponseException>(() => FindPort().SetParameter(unknown, node.Inverter, false));
     }
 
+    [Fact]
+    public void ACommandOnAPortAnotherThreadHoldsTimesOutAndLeavesThePortToIt()
+    {
+        TORLERIOTreeNode node = Inverter();
+        var held = new System.Threading.ManualResetEvent(false);
+        var release = new System.Threading.ManualResetEvent(false);
+        var holder = new System.Threading.Thread(() =>
+        {
+            FindPort().ConnectForReading(node.Inverter);
+            FindPort().OpenCOMPort();
+            held.Set();
+            release.WaitOne();
+            FindPort().Close();
+        });
+        holder.Start();
+        held.WaitOne();
+        try
+        {
+            Exception e = Record.Exception(() => FindPort().SendCommand(node.Inverter.StopCommands[0], node.Inverter));
+            Assert.Equal("Timeout waiting for " + DriveFixture.Port + " to become ready..", e?.Message);
+            Assert.True(FindPort().SerialPort.IsOpen);
+        }
+        finally
+        {
+            release.Set();
+            holder.Join();
+        }
+    }
+
     [Theory]
     [InlineData(0)]
     [InlineData(1)]

@@ -255,6 +255,10 @@ namespace WelreLor
         /// </summary>
         public virtual void Close()
         {
+            // another thread holds the port: its lock and its port stay as they are
+            if (!System.Threading.Monitor.TryEnter(_lockObj))
+                return;
+            _lockCount++;
             // exit monitor the max amount possible
             while (_lockCount > 0)
             {
