@@ -317,6 +317,24 @@ public class SerialJobTests
         }
     }
 
+    [Fact]
+    public void ThePortsLogReadsWhileAJobWritesIt()
+    {
+        TORLERIOTreeNode node = Inverter();
+        bool done = false;
+        Exception error = null;
+        var reader = new System.Threading.Thread(() =>
+        {
+            while (!done && error == null)
+                error = Record.Exception(() => FindPort().LogText);
+        });
+        reader.Start();
+        Read(node);
+        done = true;
+        reader.Join();
+        Assert.Null(error);
+    }
+
     [Theory]
     [InlineData(0)]
     [InlineData(1)]

@@ -23,6 +23,7 @@ namespace WelreLor
         private ISerialMaster _master;
         private object _lockObj = new object();
         private int _lockCount = 0;
+        private object _logLockObj = new object();
 
         #endregion
 
@@ -39,9 +40,9 @@ namespace WelreLor
         {
             get
             {
-                System.Threading.Monitor.Enter(log);
+                System.Threading.Monitor.Enter(_logLockObj);
                 string result = log;
-                System.Threading.Monitor.Exit(log);
+                System.Threading.Monitor.Exit(_logLockObj);
                 return result;
             }
             set
