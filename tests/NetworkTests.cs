@@ -74,6 +74,20 @@ public class NetworkTests
     }
 
     [Fact]
+    public void PartOfABufferWrittenToAnAdapterGoesOutAlone()
+    {
+        using (var adapters = Stub.Adapters(47216, "--adapter \"Pump A\" 02:00:00:00:00:0A"))
+        using (var form = Autodetect(47216, 47316))
+        {
+            Assert.True(Gui.Pump(() => Names().SequenceEqual(new[] { "Pump A" })));
+            var connection = (WelreLor.NFOConnection)((TORLERIOTreeNode)DorriLio.DorriLio.treeNodeNetwork.Nodes[0]).Node;
+            // The DSP flash writes its buffers one byte at a time.
+            connection.Write(new byte[] { 0x0D, 0x11, 0x22 }, 1, 2);
+            adapters.WaitFor("Pump A: serial out 1122");
+        }
+    }
+
+    [Fact]
     public void ACustomCommandThroughAnAdapterReachesTheDrive()
     {
         string dir = Path.Combine(Path.GetTempPath(), "network-test-" + Guid.NewGuid().ToString("N"));

@@ -120,7 +120,7 @@ namespace WelreLor
             {
                 current_messageid++;
                 TORLERIOPacket packet = new TORLERIOPacket(mac_adress, NFOMessageTypes.MSG_NFO_SERIALDATA, false, current_messageid);
-                packet.SetPayloadBytes(data);
+                packet.SetPayloadBytes(data.Skip(start).Take(length).ToArray());
                 client.Client.Send(packet.GetPacketData());
             }
             catch
