@@ -116,16 +116,19 @@ namespace WelreLor
 
         public override void Write(byte[] data, int start, int length)
         {
-            try
+            lock (this)
             {
-                current_messageid++;
-                TORLERIOPacket packet = new TORLERIOPacket(mac_adress, NFOMessageTypes.MSG_NFO_SERIALDATA, false, current_messageid);
-                packet.SetPayloadBytes(data.Skip(start).Take(length).ToArray());
-                client.Client.Send(packet.GetPacketData());
-            }
-            catch
-            {
-                Disconnect();
+                try
+                {
+                    current_messageid++;
+                    TORLERIOPacket packet = new TORLERIOPacket(mac_adress, NFOMessageTypes.MSG_NFO_SERIALDATA, false, current_messageid);
+                    packet.SetPayloadBytes(data.Skip(start).Take(length).ToArray());
+                    client.Client.Send(packet.GetPacketData());
+                }
+                catch
+                {
+                    Disconnect();
+                }
             }
         }
 
@@ -224,8 +227,11 @@ namespace WelreLor
                 while (TORLERIOPacket.PacketReady(target))
                 {
                     TORLERIOPacket p = new TORLERIOPacket(target);
-                    if (p.MessageID > current_messageid)
-                        current_messageid = p.MessageID;
+                    lock (this)
+                    {
+                        if (p.MessageID > current_messageid)
+                            current_messageid = p.MessageID;
+                    }
                     switch (p.MessageType)
                     {
                         case NFOMessageTypes.MSG_NFO_SERIALDATA:
