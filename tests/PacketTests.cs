@@ -14,7 +14,7 @@ public class PacketTests
         sent.SetPayloadBytes(payload);
         // The scrambled frame differs on each call: take one whose stuffed bytes hold DLE DLE ETX.
         var buffer = new List<byte>(sent.GetPacketData());
-        while (!HoldsStuffedDleBeforeEtx(buffer))
+        while (StuffedDleBeforeEtx(buffer) < 0)
             buffer = new List<byte>(sent.GetPacketData());
         buffer.AddRange(new TORLERIOPacket(mac, NFOMessageTypes.MSG_NFO_GETVERSION, false, 7).GetPacketData());
 
@@ -29,17 +29,18 @@ public class PacketTests
         Assert.Empty(buffer);
     }
 
-    static bool HoldsStuffedDleBeforeEtx(List<byte> frame)
+    /// <summary>Where the frame's body holds a stuffed DLE followed by ETX, or -1.</summary>
+    static int StuffedDleBeforeEtx(List<byte> frame)
     {
         for (int i = 2; i < frame.Count - 4; i++)
         {
             if (frame[i] != TORLERIOPacket.DLE)
                 continue;
             if (frame[i + 2] == TORLERIOPacket.ETX)
-                return true;
+                return i;
             i++;
         }
-        return false;
+        return -1;
     }
 
     [Fact]
@@ -48,5 +49,17 @@ public class PacketTests
         byte[] data = new TORLERIOPacket(new byte[6], NFOMessageTypes.MSG_NFO_APPLVALID, false, 1).GetPacketData();
         var half = new List<byte>(data).GetRange(0, data.Length - 1);
         Assert.False(TORLERIOPacket.PacketReady(half));
+    }
+
+    [Fact]
+    public void APacketCutJustAfterAStuffedDleBeforeEtxIsNotReady()
+    {
+        var sent = new TORLERIOPacket(new byte[6], NFOMessageTypes.MSG_NFO_SERIALDATA, false, 1);
+        sent.SetPayloadBytes(new byte[256]);
+        var frame = new List<byte>(sent.GetPacketData());
+        int at;
+        while ((at = StuffedDleBeforeEtx(frame)) < 0)
+            frame = new List<byte>(sent.GetPacketData());
+        Assert.False(TORLERIOPacket.PacketReady(frame.GetRange(0, at + 3)));
     }
 }
