@@ -23,6 +23,7 @@ namespace WelreLor
         private ISerialMaster _master;
         private object _lockObj = new object();
         private int _lockCount = 0;
+        private object _logLockObj = new object();
 
         #endregion
 
@@ -39,9 +40,9 @@ namespace WelreLor
         {
             get
             {
-                System.Threading.Monitor.Enter(log);
+                System.Threading.Monitor.Enter(_logLockObj);
                 string result = log;
-                System.Threading.Monitor.Exit(log);
+                System.Threading.Monitor.Exit(_logLockObj);
                 return result;
             }
             set
@@ -255,6 +256,10 @@ namespace WelreLor
         /// </summary>
         public virtual void Close()
         {
+            // another thread holds the port: its lock and its port stay as they are
+            if (!System.Threading.Monitor.TryEnter(_lockObj))
+                return;
+            _lockCount++;
             // exit monitor the max amount possible
             while (_lockCount > 0)
             {
