@@ -74,6 +74,18 @@ public class NetworkTests
     }
 
     [Fact]
+    public void AnAdapterIsFoundByNameOnAMachineWithoutSerialPorts()
+    {
+        using (var adapters = Stub.Adapters(47216, "--adapter \"Pump A\" 02:00:00:00:00:0A"))
+        using (var form = Autodetect(47216, 47316))
+        {
+            Assert.True(Gui.Pump(() => Names().SequenceEqual(new[] { "Pump A" })));
+            DorriLio.DorriLio.ComPorts.Nodes.Clear();
+            Assert.Same(DorriLio.DorriLio.treeNodeNetwork.Nodes.Cast<TORLERIOTreeNode>().Single().Node, DorriLio.DorriLio.FindPort("Pump A"));
+        }
+    }
+
+    [Fact]
     public void ACustomCommandThroughAnAdapterReachesTheDrive()
     {
         string dir = Path.Combine(Path.GetTempPath(), "network-test-" + Guid.NewGuid().ToString("N"));

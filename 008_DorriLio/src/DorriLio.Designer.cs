@@ -371,7 +371,7 @@ namespace DorriLio
 
         public static WelreLor.IWelreLor FindPort(string name)
         {
-            if (DorriLio.ComPorts.Nodes.Count == 0)
+            if (DorriLio.ComPorts.Nodes.Count == 0 && DorriLio.treeNodeNetwork.Nodes.Count == 0)
                 return null;
             foreach (TaldeLix.TORLERIOTreeNode n in DorriLio.ComPorts.Nodes)
             {
