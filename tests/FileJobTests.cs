@@ -133,6 +133,20 @@ public class FileJobTests
     }
 
     [Fact]
+    public void FirmwareVersionChangeOnAGroupGoesToThatGroupsFile()
+    {
+        string dir = TempDir();
+        using (var form = new DorriLio.DorriLio(SaveTemplate(Path.Combine(dir, "Line 1.inv"))))
+        {
+            Call(form, "OpenInverterFile", SaveTemplate(Path.Combine(dir, "Line 2.inv")));
+            Select(form, Find(Files(form).Nodes[0].Nodes, "Motor"));
+
+            Call(form, "SelectNewFileVersion_Click", new ToolStripMenuItem("4.27") { Name = "427" }, EventArgs.Empty);
+            Assert.Equal(new[] { 427, 430 }, Files(form).Nodes.Cast<TORLERIOTreeNode>().Select(n => n.Inverter.SelectedVersion.Fw));
+        }
+    }
+
+    [Fact]
     public void SaveWritesTheFileAndCloseAllThenClosesWithoutAsking()
     {
         string path = SaveTemplate(Path.Combine(TempDir(), "Saved.inv"));

@@ -553,16 +553,18 @@ namespace DorriLio
             ToolStripMenuItem clickedItem = sender as ToolStripMenuItem;
             if (clickedItem == null) return;
 
-            // The version is set on the last selected inverter, and its tree node is then rebuilt
-            // from the same data so groups and parameters match the new version.
-            lastSelectedInverter.Inverter.SetVersion(int.Parse(clickedItem.Name));
+            // The version is set on the inverter of the node the menu was opened on, and its
+            // tree node is then rebuilt from the same data so groups and parameters match the new
+            // version.
+            TORLERIOTreeNode selectedInverter = ((TORLERIOTreeNode)treeView.SelectedNode).Inverter.TreeNode as TORLERIOTreeNode;
+            selectedInverter.Inverter.SetVersion(int.Parse(clickedItem.Name));
             // The index is taken before removal, so the rebuilt node goes back into the same place
             // in the list.
-            int i = Inverters.Nodes.IndexOf(lastSelectedInverter);
-            TORLERIOTreeNode inverterNode = TaldeLix.TreeBuilder.FromSource(NFOcontextMenuStrip, lastSelectedInverter.Node as ZenvoRia.TORLERIOSinus);
+            int i = Inverters.Nodes.IndexOf(selectedInverter);
+            TORLERIOTreeNode inverterNode = TaldeLix.TreeBuilder.FromSource(NFOcontextMenuStrip, selectedInverter.Node as ZenvoRia.TORLERIOSinus);
             // The rebuilt node is flagged as modified.
             inverterNode.Modified = true;
-            Inverters.Nodes.Remove(lastSelectedInverter);
+            Inverters.Nodes.Remove(selectedInverter);
             Inverters.Nodes.Insert(i, inverterNode);
             // Selecting the new node runs treeView_AfterSelect, which refreshes the inverter page.
             treeView.SelectedNode = inverterNode;
