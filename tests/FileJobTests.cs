@@ -206,6 +206,29 @@ public class FileJobTests
     }
 
     [Fact]
+    public void AnErrorLogEntryOfAFileWithoutStatusIsShownAndPrinted()
+    {
+        string path = SaveTemplate(Path.Combine(TempDir(), "No status.inv"));
+        var inverter = ObjectXMLSerializer<TORLERIOSinus>.Load(path);
+        inverter.Groups[1].Childs.RemoveAll(p => p.Name == "Inv St");
+        ObjectXMLSerializer<TORLERIOSinus>.Save(inverter, path);
+        using (var form = new DorriLio.DorriLio(path))
+        using (var page = new Bitmap(850, 1100))
+        using (var graphics = Graphics.FromImage(page))
+        {
+            var file = (TORLERIOTreeNode)Files(form).Nodes[0];
+            Select(form, Find(file.Nodes, "E-logg-001"));
+            Assert.Equal("Parameter", Gui.Field<TabControl>(form, "tabControl").TabPages.Cast<TabPage>().Single().Text);
+
+            Call(form, "OnBeginPrint", null, new PrintEventArgs());
+            var e = new PrintPageEventArgs(graphics, new Rectangle(100, 100, 650, 900), new Rectangle(0, 0, 850, 1100), null);
+            for (int pages = 0; pages == 0 || e.HasMorePages && pages < 20; pages++)
+                Call(form, "OnPrintPage", null, e);
+            Assert.False(e.HasMorePages);
+        }
+    }
+
+    [Fact]
     public void OptionsAndToolbarsAreSavedAndReadBackAtTheNextStart()
     {
         var settings = (ApplicationSettingsBase)typeof(DorriLio.DorriLio).Assembly.GetType("DorriLio.Properties.Settings").GetProperty("Default", Any).GetValue(null);

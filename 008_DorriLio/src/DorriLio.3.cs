@@ -327,10 +327,11 @@ namespace DorriLio
 
                     // For IDs starting with "E02", HighValue is looked up as a code among the
                     // Status parameter's options; a match replaces both the description and the
-                    // range text.
+                    // range text. An inverter without a Status parameter has no match.
                     if (!string.IsNullOrEmpty(p.ID) && p.ID.Substring(0, 3) == "E02")
                     {
-                        ParameterOption po = tn.Inverter.GetParameter(ParameterFunction.Status).FindOption((int)p.HighValue);
+                        ParameterNode status = tn.Inverter.GetParameter(ParameterFunction.Status);
+                        ParameterOption po = status == null ? null : status.FindOption((int)p.HighValue);
                         if (po != null)
                         {
                             textBoxParameterDescription.Text = po.ToString();

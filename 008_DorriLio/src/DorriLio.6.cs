@@ -149,11 +149,12 @@ namespace DorriLio
                     e.Graphics.DrawString(parameter.Name, fontParameterNormal, Brushes.Black, new PointF(x + 15, y));
 
                     // For error-log entries, the description column shows the Status parameter's
-                    // option matching HighValue. It stays blank when no option matches.
+                    // option matching HighValue. It stays blank when no option matches or the
+                    // inverter has no Status parameter.
                     if (!string.IsNullOrEmpty(parameter.ID) && parameter.ID.Substring(0, 3) == "E02")
                     {
                         string errorMeaning = "";
-                        if (ecIndex.FindOption((int)parameter.HighValue) != null)
+                        if (ecIndex != null && ecIndex.FindOption((int)parameter.HighValue) != null)
                             errorMeaning = ecIndex.FindOption((int)parameter.HighValue).ToString();
                         if (parameter.HighValue == 0) skipE02 = true;
                         e.Graphics.DrawString(errorMeaning, fontParameterNormal, Brushes.Black, new Point(x + 135, y));
