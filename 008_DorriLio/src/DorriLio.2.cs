@@ -152,10 +152,10 @@ namespace DorriLio {
         /// </summary>
         private void timerAutorefresh_Tick(object sender, System.EventArgs e) {
             if(checkBoxAutorefreshStatus.Checked && lastSelectedInverter != null && lastSelectedInverter.Inverter.AutoRefresh && !this.backgroundWorkerAutoRefreshStatus.IsBusy) {
-                // For a drive whose InverterID is 95, auto refresh is switched off by clearing the
-                // checkbox instead of sending a request, so later ticks skip it until the user
-                // turns it back on.
-                if(lastSelectedInverter.Inverter.InverterID == 95) {
+                // For a drive whose InverterID is 95 under TORLERIO (broadcast), auto refresh is
+                // switched off by clearing the checkbox instead of sending a request, so later
+                // ticks skip it until the user turns it back on.
+                if(lastSelectedInverter.Inverter.InverterID == 95 && lastSelectedInverter.Inverter.Protocol == DorteVik.Protocol.TORLERIO_SERIAL) {
                     checkBoxAutorefreshStatus.Checked = false;
                 } else {
                     // The status parameter of the no-acknowledge kind is looked up on the selected

@@ -718,9 +718,9 @@ namespace DorriLio
         private void getParameters(TORLERIOTreeNode target)
         {
             if (target == null) return;
-            // ID 95 is the broadcast address, so a read is refused with a message; writes to it
-            // are not checked.
-            if (target.Inverter.InverterID == 95)
+            // ID 95 is the broadcast address under TORLERIO, so a read is refused with a message;
+            // writes to it are not checked.
+            if (target.Inverter.InverterID == 95 && target.Inverter.Protocol == DorteVik.Protocol.TORLERIO_SERIAL)
             {
                 MessageBox.Show(this, "You can't read parameters on broadcast adress (InvID=95)!", "Communication error", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
