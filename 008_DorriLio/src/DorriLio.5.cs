@@ -15,6 +15,7 @@ using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.IO.Ports;
+using System.Linq;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using WelreLor;
@@ -51,13 +52,15 @@ namespace DorriLio
             {
                 // The bitmap is the size of the monitor tab page, so the saved image is the page
                 // exactly as drawn on screen, at screen resolution.
-                var bm = new Bitmap(tabPageMonitor.Size.Width, tabPageMonitor.Size.Height);
-                tabPageMonitor.DrawToBitmap(bm, new Rectangle(new Point(), tabPageMonitor.Size));
-                // Mono's DrawToBitmap draws the page alone, so the plot and the label are drawn
-                // over it, the rearmost first.
-                for (int i = tabPageMonitor.Controls.Count - 1; i >= 0; i--)
-                    tabPageMonitor.Controls[i].DrawToBitmap(bm, tabPageMonitor.Controls[i].Bounds);
-                bm.Save(saveFileDialogImage.FileName);
+                using (var bm = new Bitmap(tabPageMonitor.Size.Width, tabPageMonitor.Size.Height))
+                {
+                    tabPageMonitor.DrawToBitmap(bm, new Rectangle(new Point(), tabPageMonitor.Size));
+                    // Mono's DrawToBitmap draws the page alone, so the plot and the label are drawn
+                    // over it, the rearmost first.
+                    for (int i = tabPageMonitor.Controls.Count - 1; i >= 0; i--)
+                        tabPageMonitor.Controls[i].DrawToBitmap(bm, tabPageMonitor.Controls[i].Bounds);
+                    bm.Save(saveFileDialogImage.FileName);
+                }
             }
         }
 
@@ -99,9 +102,9 @@ namespace DorriLio
             var newMon = new NewInverterDialog();
             newMon.Text = "New monitor setting";
             newMon.label1.Text = "Select which default inverter monitor settings will be based upon.";
-            // The first entry from FindDefaultSettings becomes the base directly, and nothing is
-            // read back from the dialog afterwards.
-            newMon.SelectedInverter = FindDefaultSettings()[0];
+            // The first entry from FindDefaultSettings, if any, becomes the base directly, and
+            // nothing is read back from the dialog afterwards.
+            newMon.SelectedInverter = FindDefaultSettings().FirstOrDefault();
             if (newMon.SelectedInverter != null)
             {
                 var torlerioSoftStart = newMon.SelectedInverter;
@@ -325,10 +328,12 @@ namespace DorriLio
             var selectedNodeMon = treeView.SelectedNode as TORLERIOMonitor;
             if (selectedNodeMon == null) return;
             // A protocol change resets the monitor to the first default settings entry. The
-            // selection handler then redraws the monitor panels with those settings.
+            // selection handler then redraws the monitor panels with those settings. Without any
+            // default settings nothing is changed.
             if (comPanelMonitor.Protocol != selectedNodeMon.monitorSettings.Protocol)
             {
-                var nfosin = FindDefaultSettings()[0];
+                var nfosin = FindDefaultSettings().FirstOrDefault();
+                if (nfosin == null) return;
                 comPanelMonitor.ApplySettings(nfosin);
 
                 selectedNodeMon.UpdateSettings(nfosin);
