@@ -98,9 +98,12 @@ namespace DorriLio
                     e.Graphics.DrawString("Name", fontHeader, Brushes.Black, new PointF(x + 20, y));
                     e.Graphics.DrawString("Description", fontHeader, Brushes.Black, new PointF(x + 140, y));
                     e.Graphics.DrawString("Setting", fontHeader, Brushes.Black, new PointF(x + 485, y));
-                    e.Graphics.DrawRectangle(new Pen(Brushes.Black, 2), new Rectangle(x, y-3, 120, 20));
-                    e.Graphics.DrawRectangle(new Pen(Brushes.Black, 2), new Rectangle(x+120, y - 3, 350, 20));
-                    e.Graphics.DrawRectangle(new Pen(Brushes.Black, 2), new Rectangle(x+470, y - 3, e.MarginBounds.Right - x - 460, 20));
+                    using (Pen penHeader = new Pen(Brushes.Black, 2))
+                    {
+                        e.Graphics.DrawRectangle(penHeader, new Rectangle(x, y-3, 120, 20));
+                        e.Graphics.DrawRectangle(penHeader, new Rectangle(x+120, y - 3, 350, 20));
+                        e.Graphics.DrawRectangle(penHeader, new Rectangle(x+470, y - 3, e.MarginBounds.Right - x - 460, 20));
+                    }
                 
                     y += 20;
                 }
@@ -142,9 +145,9 @@ namespace DorriLio
                     // stays 1.
                     lines -= (int)((lines * (5.0 / 20.0)));
 
-                    e.Graphics.DrawRectangle(new Pen(Brushes.Black, 1), new Rectangle(x, y - 3, 120, 20 * lines));
-                    e.Graphics.DrawRectangle(new Pen(Brushes.Black, 1), new Rectangle(x + 120, y - 3, 350, 20 * lines));
-                    e.Graphics.DrawRectangle(new Pen(Brushes.Black, 1), new Rectangle(x + 470, y - 3, e.MarginBounds.Right - x - 460, 20 * lines));
+                    e.Graphics.DrawRectangle(Pens.Black, new Rectangle(x, y - 3, 120, 20 * lines));
+                    e.Graphics.DrawRectangle(Pens.Black, new Rectangle(x + 120, y - 3, 350, 20 * lines));
+                    e.Graphics.DrawRectangle(Pens.Black, new Rectangle(x + 470, y - 3, e.MarginBounds.Right - x - 460, 20 * lines));
 
                     e.Graphics.DrawString(parameter.Name, fontParameterNormal, Brushes.Black, new PointF(x + 15, y));
 
