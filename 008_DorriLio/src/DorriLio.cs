@@ -387,8 +387,8 @@ namespace DorriLio
         private void SetMonitorButtons(TORLERIOMonitor m)
         {
             // Started swaps the button to the pause image, so the same button pauses the run,
-            // while Paused and Stoped show the start image. Only Started and Paused set the stop
-            // button enabled. Stoped and any other status leave its enabled state as it was.
+            // while Paused and Stoped show the start image. Started and Paused enable the stop
+            // button and Stoped disables it.
             switch (m.Status)
             {
                 case MonitorStatus.STARTED:
@@ -402,6 +402,7 @@ namespace DorriLio
                     toolStripButtonStartStop.ToolTipText = "Start Monitoring";
                     break;
                 case MonitorStatus.STOPPED:
+                    toolStripButtonStop.Enabled = false;
                     toolStripButtonStartStop.Image = global::DorriLio.Properties.Resources.start;
                     toolStripButtonStartStop.ToolTipText = "Start Monitoring";
                     break;
