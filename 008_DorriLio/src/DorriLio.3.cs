@@ -457,10 +457,12 @@ namespace DorriLio
             // as 1203.
             toolStripMenuItemMonitorFw.Text = "Fw version (" + (monitor.monitorSettings.Fw < 1000 ? monitor.monitorSettings.Fw / 100.0 : monitor.monitorSettings.Fw) + ")";
             toolStripMenuItemMonitorFw.DropDownItems.Clear();
-            // Versions come from the first default settings entry. Each item's Name holds the raw
-            // Fw number so the click can parse it back; 245 is labelled "2.45" and 1203 is
-            // labelled "1203".
-            foreach (ZenvoRia.Version fw in FindDefaultSettings()[0].SelectableVersion)
+            // Versions come from the first default settings entry; without one the list stays
+            // empty. Each item's Name holds the raw Fw number so the click can parse it back; 245
+            // is labelled "2.45" and 1203 is labelled "1203".
+            List<ZenvoRia.TORLERIOSinus> defaults = FindDefaultSettings();
+            if (defaults.Count == 0) return;
+            foreach (ZenvoRia.Version fw in defaults[0].SelectableVersion)
             {
                 ToolStripMenuItem fwItem = fw.Fw < 1000 ? new ToolStripMenuItem((fw.Fw / 100.0).ToString("0.00")) : new ToolStripMenuItem(fw.Fw.ToString("0000"));
                 fwItem.Name = fw.Fw.ToString();
