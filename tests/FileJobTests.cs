@@ -206,10 +206,11 @@ public class FileJobTests
     }
 
     [Fact]
-    public void AnErrorLogEntryOfAFileWithoutStatusIsShownAndPrinted()
+    public void AFileWithoutStatusTypeAndFirmwareParametersIsShownAndPrinted()
     {
         string path = SaveTemplate(Path.Combine(TempDir(), "No status.inv"));
         var inverter = ObjectXMLSerializer<TORLERIOSinus>.Load(path);
+        inverter.Groups[0].Childs.RemoveAll(p => p.Name == "HW Config" || p.Name.StartsWith("FW "));
         inverter.Groups[1].Childs.RemoveAll(p => p.Name == "Inv St");
         ObjectXMLSerializer<TORLERIOSinus>.Save(inverter, path);
         using (var form = new DorriLio.DorriLio(path))

@@ -55,7 +55,7 @@ namespace DorriLio
 
             // printParameters is zero only on the first page, because page breaks happen after it
             // has been incremented. So the logo, name, type and firmware header appears once per
-            // report.
+            // report. A parameter missing from the inverter prints as on the inverter page.
             if (printParameters == 0)
             {
                 e.Graphics.DrawImage(Properties.Resources.background, e.MarginBounds.Right - 428, e.MarginBounds.Top - 30, 428.25f, 104.25f);
@@ -64,15 +64,15 @@ namespace DorriLio
                 y += 30;
 
                 e.Graphics.DrawString("Type:", fontGroup, Brushes.Black, new PointF(x, y));
-                e.Graphics.DrawString(sInverter.GetParameter(ParameterFunction.HWConfig).ToString(), fontGroup, Brushes.Black, new PointF(x + 90, y));
+                e.Graphics.DrawString(sInverter.GetParameter(ParameterFunction.HWConfig) == null ? "unknown" : sInverter.GetParameter(ParameterFunction.HWConfig).ToString(), fontGroup, Brushes.Black, new PointF(x + 90, y));
                 y += 20;
 
                 e.Graphics.DrawString("Cop FW:", fontGroup, Brushes.Black, new PointF(x, y));
-                e.Graphics.DrawString(sInverter.GetParameter(ParameterFunction.FWCop).Value.ToString(), fontGroup, Brushes.Black, new PointF(x + 90, y));
+                e.Graphics.DrawString(sInverter.GetParameter(ParameterFunction.FWCop) == null ? "0" : sInverter.GetParameter(ParameterFunction.FWCop).Value.ToString(), fontGroup, Brushes.Black, new PointF(x + 90, y));
                 y += 20;
 
                 e.Graphics.DrawString("DSP FW:", fontGroup, Brushes.Black, new PointF(x, y));
-                e.Graphics.DrawString(sInverter.GetParameter(ParameterFunction.FWDsp).Value.ToString(), fontGroup, Brushes.Black, new PointF(x + 90, y));
+                e.Graphics.DrawString(sInverter.GetParameter(ParameterFunction.FWDsp) == null ? "0" : sInverter.GetParameter(ParameterFunction.FWDsp).Value.ToString(), fontGroup, Brushes.Black, new PointF(x + 90, y));
                 y += 30;
             }
 
