@@ -133,6 +133,20 @@ public class FileJobTests
     }
 
     [Fact]
+    public void FirmwareVersionChangeOnAGroupGoesToThatGroupsFile()
+    {
+        string dir = TempDir();
+        using (var form = new DorriLio.DorriLio(SaveTemplate(Path.Combine(dir, "Line 1.inv"))))
+        {
+            Call(form, "OpenInverterFile", SaveTemplate(Path.Combine(dir, "Line 2.inv")));
+            Select(form, Find(Files(form).Nodes[0].Nodes, "Motor"));
+
+            Call(form, "SelectNewFileVersion_Click", new ToolStripMenuItem("4.27") { Name = "427" }, EventArgs.Empty);
+            Assert.Equal(new[] { 427, 430 }, Files(form).Nodes.Cast<TORLERIOTreeNode>().Select(n => n.Inverter.SelectedVersion.Fw));
+        }
+    }
+
+    [Fact]
     public void SaveWritesTheFileAndCloseAllThenClosesWithoutAsking()
     {
         string path = SaveTemplate(Path.Combine(TempDir(), "Saved.inv"));
@@ -188,6 +202,30 @@ public class FileJobTests
 
             Assert.InRange(pages, 2, 19);
             Assert.Contains(Enumerable.Range(100, 900), y => page.GetPixel(100 + 470, y).ToArgb() == Color.Black.ToArgb());
+        }
+    }
+
+    [Fact]
+    public void AFileWithoutStatusTypeAndFirmwareParametersIsShownAndPrinted()
+    {
+        string path = SaveTemplate(Path.Combine(TempDir(), "No status.inv"));
+        var inverter = ObjectXMLSerializer<TORLERIOSinus>.Load(path);
+        inverter.Groups[0].Childs.RemoveAll(p => p.Name == "HW Config" || p.Name.StartsWith("FW "));
+        inverter.Groups[1].Childs.RemoveAll(p => p.Name == "Inv St");
+        ObjectXMLSerializer<TORLERIOSinus>.Save(inverter, path);
+        using (var form = new DorriLio.DorriLio(path))
+        using (var page = new Bitmap(850, 1100))
+        using (var graphics = Graphics.FromImage(page))
+        {
+            var file = (TORLERIOTreeNode)Files(form).Nodes[0];
+            Select(form, Find(file.Nodes, "E-logg-001"));
+            Assert.Equal("Parameter", Gui.Field<TabControl>(form, "tabControl").TabPages.Cast<TabPage>().Single().Text);
+
+            Call(form, "OnBeginPrint", null, new PrintEventArgs());
+            var e = new PrintPageEventArgs(graphics, new Rectangle(100, 100, 650, 900), new Rectangle(0, 0, 850, 1100), null);
+            for (int pages = 0; pages == 0 || e.HasMorePages && pages < 20; pages++)
+                Call(form, "OnPrintPage", null, e);
+            Assert.False(e.HasMorePages);
         }
     }
 

@@ -74,13 +74,15 @@ public class NetworkTests
     }
 
     [Fact]
-    public void PartOfABufferWrittenToAnAdapterGoesOutAlone()
+    public void AnAdapterIsFoundByNameWithoutSerialPortsAndTakesPartOfABuffer()
     {
         using (var adapters = Stub.Adapters(47216, "--adapter \"Pump A\" 02:00:00:00:00:0A"))
         using (var form = Autodetect(47216, 47316))
         {
             Assert.True(Gui.Pump(() => Names().SequenceEqual(new[] { "Pump A" })));
-            var connection = (WelreLor.NFOConnection)((TORLERIOTreeNode)DorriLio.DorriLio.treeNodeNetwork.Nodes[0]).Node;
+            DorriLio.DorriLio.ComPorts.Nodes.Clear();
+            var connection = DorriLio.DorriLio.FindPort("Pump A");
+            Assert.Same(DorriLio.DorriLio.treeNodeNetwork.Nodes.Cast<TORLERIOTreeNode>().Single().Node, connection);
             // The DSP flash writes its buffers one byte at a time.
             connection.Write(new byte[] { 0x0D, 0x11, 0x22 }, 1, 2);
             adapters.WaitFor("Pump A: serial out 1122");

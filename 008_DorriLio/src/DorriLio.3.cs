@@ -327,10 +327,11 @@ namespace DorriLio
 
                     // For IDs starting with "E02", HighValue is looked up as a code among the
                     // Status parameter's options; a match replaces both the description and the
-                    // range text.
+                    // range text. An inverter without a Status parameter has no match.
                     if (!string.IsNullOrEmpty(p.ID) && p.ID.Substring(0, 3) == "E02")
                     {
-                        ParameterOption po = tn.Inverter.GetParameter(ParameterFunction.Status).FindOption((int)p.HighValue);
+                        ParameterNode status = tn.Inverter.GetParameter(ParameterFunction.Status);
+                        ParameterOption po = status == null ? null : status.FindOption((int)p.HighValue);
                         if (po != null)
                         {
                             textBoxParameterDescription.Text = po.ToString();
@@ -456,10 +457,12 @@ namespace DorriLio
             // as 1203.
             toolStripMenuItemMonitorFw.Text = "Fw version (" + (monitor.monitorSettings.Fw < 1000 ? monitor.monitorSettings.Fw / 100.0 : monitor.monitorSettings.Fw) + ")";
             toolStripMenuItemMonitorFw.DropDownItems.Clear();
-            // Versions come from the first default settings entry. Each item's Name holds the raw
-            // Fw number so the click can parse it back; 245 is labelled "2.45" and 1203 is
-            // labelled "1203".
-            foreach (ZenvoRia.Version fw in FindDefaultSettings()[0].SelectableVersion)
+            // Versions come from the first default settings entry; without one the list stays
+            // empty. Each item's Name holds the raw Fw number so the click can parse it back; 245
+            // is labelled "2.45" and 1203 is labelled "1203".
+            List<ZenvoRia.TORLERIOSinus> defaults = FindDefaultSettings();
+            if (defaults.Count == 0) return;
+            foreach (ZenvoRia.Version fw in defaults[0].SelectableVersion)
             {
                 ToolStripMenuItem fwItem = fw.Fw < 1000 ? new ToolStripMenuItem((fw.Fw / 100.0).ToString("0.00")) : new ToolStripMenuItem(fw.Fw.ToString("0000"));
                 fwItem.Name = fw.Fw.ToString();
@@ -553,16 +556,18 @@ namespace DorriLio
             ToolStripMenuItem clickedItem = sender as ToolStripMenuItem;
             if (clickedItem == null) return;
 
-            // The version is set on the last selected inverter, and its tree node is then rebuilt
-            // from the same data so groups and parameters match the new version.
-            lastSelectedInverter.Inverter.SetVersion(int.Parse(clickedItem.Name));
+            // The version is set on the inverter of the node the menu was opened on, and its
+            // tree node is then rebuilt from the same data so groups and parameters match the new
+            // version.
+            TORLERIOTreeNode selectedInverter = ((TORLERIOTreeNode)treeView.SelectedNode).Inverter.TreeNode as TORLERIOTreeNode;
+            selectedInverter.Inverter.SetVersion(int.Parse(clickedItem.Name));
             // The index is taken before removal, so the rebuilt node goes back into the same place
             // in the list.
-            int i = Inverters.Nodes.IndexOf(lastSelectedInverter);
-            TORLERIOTreeNode inverterNode = TaldeLix.TreeBuilder.FromSource(NFOcontextMenuStrip, lastSelectedInverter.Node as ZenvoRia.TORLERIOSinus);
+            int i = Inverters.Nodes.IndexOf(selectedInverter);
+            TORLERIOTreeNode inverterNode = TaldeLix.TreeBuilder.FromSource(NFOcontextMenuStrip, selectedInverter.Node as ZenvoRia.TORLERIOSinus);
             // The rebuilt node is flagged as modified.
             inverterNode.Modified = true;
-            Inverters.Nodes.Remove(lastSelectedInverter);
+            Inverters.Nodes.Remove(selectedInverter);
             Inverters.Nodes.Insert(i, inverterNode);
             // Selecting the new node runs treeView_AfterSelect, which refreshes the inverter page.
             treeView.SelectedNode = inverterNode;
@@ -715,9 +720,9 @@ namespace DorriLio
         private void getParameters(TORLERIOTreeNode target)
         {
             if (target == null) return;
-            // ID 95 is the broadcast address, so a read is refused with a message; writes to it
-            // are not checked.
-            if (target.Inverter.InverterID == 95)
+            // ID 95 is the broadcast address under TORLERIO, so a read is refused with a message;
+            // writes to it are not checked.
+            if (target.Inverter.InverterID == 95 && target.Inverter.Protocol == DorteVik.Protocol.TORLERIO_SERIAL)
             {
                 MessageBox.Show(this, "You can't read parameters on broadcast adress (InvID=95)!", "Communication error", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }

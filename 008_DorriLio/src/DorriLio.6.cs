@@ -55,7 +55,7 @@ namespace DorriLio
 
             // printParameters is zero only on the first page, because page breaks happen after it
             // has been incremented. So the logo, name, type and firmware header appears once per
-            // report.
+            // report. A parameter missing from the inverter prints as on the inverter page.
             if (printParameters == 0)
             {
                 e.Graphics.DrawImage(Properties.Resources.background, e.MarginBounds.Right - 428, e.MarginBounds.Top - 30, 428.25f, 104.25f);
@@ -64,15 +64,15 @@ namespace DorriLio
                 y += 30;
 
                 e.Graphics.DrawString("Type:", fontGroup, Brushes.Black, new PointF(x, y));
-                e.Graphics.DrawString(sInverter.GetParameter(ParameterFunction.HWConfig).ToString(), fontGroup, Brushes.Black, new PointF(x + 90, y));
+                e.Graphics.DrawString(sInverter.GetParameter(ParameterFunction.HWConfig) == null ? "unknown" : sInverter.GetParameter(ParameterFunction.HWConfig).ToString(), fontGroup, Brushes.Black, new PointF(x + 90, y));
                 y += 20;
 
                 e.Graphics.DrawString("Cop FW:", fontGroup, Brushes.Black, new PointF(x, y));
-                e.Graphics.DrawString(sInverter.GetParameter(ParameterFunction.FWCop).Value.ToString(), fontGroup, Brushes.Black, new PointF(x + 90, y));
+                e.Graphics.DrawString(sInverter.GetParameter(ParameterFunction.FWCop) == null ? "0" : sInverter.GetParameter(ParameterFunction.FWCop).Value.ToString(), fontGroup, Brushes.Black, new PointF(x + 90, y));
                 y += 20;
 
                 e.Graphics.DrawString("DSP FW:", fontGroup, Brushes.Black, new PointF(x, y));
-                e.Graphics.DrawString(sInverter.GetParameter(ParameterFunction.FWDsp).Value.ToString(), fontGroup, Brushes.Black, new PointF(x + 90, y));
+                e.Graphics.DrawString(sInverter.GetParameter(ParameterFunction.FWDsp) == null ? "0" : sInverter.GetParameter(ParameterFunction.FWDsp).Value.ToString(), fontGroup, Brushes.Black, new PointF(x + 90, y));
                 y += 30;
             }
 
@@ -98,9 +98,12 @@ namespace DorriLio
                     e.Graphics.DrawString("Name", fontHeader, Brushes.Black, new PointF(x + 20, y));
                     e.Graphics.DrawString("Description", fontHeader, Brushes.Black, new PointF(x + 140, y));
                     e.Graphics.DrawString("Setting", fontHeader, Brushes.Black, new PointF(x + 485, y));
-                    e.Graphics.DrawRectangle(new Pen(Brushes.Black, 2), new Rectangle(x, y-3, 120, 20));
-                    e.Graphics.DrawRectangle(new Pen(Brushes.Black, 2), new Rectangle(x+120, y - 3, 350, 20));
-                    e.Graphics.DrawRectangle(new Pen(Brushes.Black, 2), new Rectangle(x+470, y - 3, e.MarginBounds.Right - x - 460, 20));
+                    using (Pen penHeader = new Pen(Brushes.Black, 2))
+                    {
+                        e.Graphics.DrawRectangle(penHeader, new Rectangle(x, y-3, 120, 20));
+                        e.Graphics.DrawRectangle(penHeader, new Rectangle(x+120, y - 3, 350, 20));
+                        e.Graphics.DrawRectangle(penHeader, new Rectangle(x+470, y - 3, e.MarginBounds.Right - x - 460, 20));
+                    }
                 
                     y += 20;
                 }
@@ -142,18 +145,19 @@ namespace DorriLio
                     // stays 1.
                     lines -= (int)((lines * (5.0 / 20.0)));
 
-                    e.Graphics.DrawRectangle(new Pen(Brushes.Black, 1), new Rectangle(x, y - 3, 120, 20 * lines));
-                    e.Graphics.DrawRectangle(new Pen(Brushes.Black, 1), new Rectangle(x + 120, y - 3, 350, 20 * lines));
-                    e.Graphics.DrawRectangle(new Pen(Brushes.Black, 1), new Rectangle(x + 470, y - 3, e.MarginBounds.Right - x - 460, 20 * lines));
+                    e.Graphics.DrawRectangle(Pens.Black, new Rectangle(x, y - 3, 120, 20 * lines));
+                    e.Graphics.DrawRectangle(Pens.Black, new Rectangle(x + 120, y - 3, 350, 20 * lines));
+                    e.Graphics.DrawRectangle(Pens.Black, new Rectangle(x + 470, y - 3, e.MarginBounds.Right - x - 460, 20 * lines));
 
                     e.Graphics.DrawString(parameter.Name, fontParameterNormal, Brushes.Black, new PointF(x + 15, y));
 
                     // For error-log entries, the description column shows the Status parameter's
-                    // option matching HighValue. It stays blank when no option matches.
+                    // option matching HighValue. It stays blank when no option matches or the
+                    // inverter has no Status parameter.
                     if (!string.IsNullOrEmpty(parameter.ID) && parameter.ID.Substring(0, 3) == "E02")
                     {
                         string errorMeaning = "";
-                        if (ecIndex.FindOption((int)parameter.HighValue) != null)
+                        if (ecIndex != null && ecIndex.FindOption((int)parameter.HighValue) != null)
                             errorMeaning = ecIndex.FindOption((int)parameter.HighValue).ToString();
                         if (parameter.HighValue == 0) skipE02 = true;
                         e.Graphics.DrawString(errorMeaning, fontParameterNormal, Brushes.Black, new Point(x + 135, y));
