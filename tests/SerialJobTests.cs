@@ -305,6 +305,52 @@ public class SerialJobTests
         Assert.InRange(watch.Elapsed.TotalSeconds, retries + 1, retries + 1.9);
     }
 
+    [Fact]
+    public void ReadWhoseFirstReplyBreaksOffTakesTheRetrysWholeReply()
+    {
+        // A pty pair of its own: the test answers the first enquiry with the reply's first five
+        // bytes only, the retry's with the whole reply.
+        string dir = Path.Combine(Path.GetTempPath(), "partial-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(dir);
+        Process socat = Process.Start(new ProcessStartInfo("socat", "pty,raw,echo=0,link=" + dir + "/master pty,raw,echo=0,link=" + dir + "/drive") { UseShellExecute = false });
+        try
+        {
+            for (int i = 0; i < 50 && !(File.Exists(dir + "/master") && File.Exists(dir + "/drive")); i++) System.Threading.Thread.Sleep(100);
+            byte[] body = System.Text.Encoding.ASCII.GetBytes("E0060=1234\x03");
+            byte bcc = 0;
+            foreach (byte b in body) bcc ^= b;
+            byte[] reply = new byte[] { 0x21, 0x02 }.Concat(body).Concat(new[] { bcc }).ToArray();
+            using (var port = new System.IO.Ports.SerialPort(dir + "/master") { ReadTimeout = 2000 })
+            using (var drivePort = new System.IO.Ports.SerialPort(dir + "/drive") { ReadTimeout = 2000 })
+            {
+                port.Open();
+                drivePort.Open();
+                var answer = System.Threading.Tasks.Task.Run(() =>
+                {
+                    foreach (int length in new[] { 5, reply.Length })
+                    {
+                        for (int got = 0; got < 8; ) got += drivePort.Read(new byte[8], 0, 8 - got);
+                        drivePort.Write(reply, 0, length);
+                    }
+                });
+                TORLERIOSerialMaster master = TORLERIOSerialMaster.Create(port);
+                master.ReadTimeout = 300;
+                master.Retries = 1;
+                var p = new ParameterNode("E0060", "DigIn cfg") { Min = 0, Max = 65535 };
+                master.ReadParameter(p, 1);
+
+                Assert.True(answer.Wait(2000));
+                Assert.Equal(0x1234, p.Value);
+            }
+        }
+        finally
+        {
+            socat.Kill();
+            socat.WaitForExit();
+            Directory.Delete(dir, true);
+        }
+    }
+
     [Theory]
     [InlineData("PosLim", -150000, Protocol.TORLERIO_SERIAL, Protocol.MODBUS_RTU)]
     [InlineData("PosLim", 123456789, Protocol.MODBUS_RTU, Protocol.TORLERIO_SERIAL)]

@@ -28,11 +28,11 @@ namespace DorteVik
 
         public void ReadParameter(IParameterNode node, int inverterId)
         {
-            inBuffer.Clear();
             byte[] exp = SIProtocol.Enquiry(node.ID, (byte)inverterId);
 
             for (int i = 0; i <= Retries; i++)
             {
+                inBuffer.Clear();
                 _serialPort.Write(exp, 0, exp.Length);
                 PerformanceCounter counter = new PerformanceCounter();
                 double timeOut = 0;
