@@ -50,6 +50,7 @@ public class ParameterTests
 
     [Theory]
     [InlineData(ModbusType.UINT16, 0, 65535.0, new ushort[] { 0xFFFF, 0 })]
+    [InlineData(ModbusType.UINT16, 2, 0.57, new ushort[] { 57, 0 })]
     [InlineData(ModbusType.SINT16, 1, -3.2, new ushort[] { 0xFFE0, 0 })]
     [InlineData(ModbusType.UINT8, 0, 200.0, new ushort[] { 200, 0 })]
     [InlineData(ModbusType.UINT24, 0, 0x123456, new ushort[] { 0x3456, 0x12 })]

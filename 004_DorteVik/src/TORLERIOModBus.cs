@@ -60,25 +60,25 @@ namespace DorteVik
             switch (target.ModbusType)
             {
                 case ModbusType.SINT16:
-                    result[0] = (ushort)(value * Math.Pow(10, target.ModbusDecimals));
+                    result[0] = (ushort)(long)Math.Round(value * Math.Pow(10, target.ModbusDecimals));
                     break;
                 case ModbusType.UINT16:
-                    result[0] = (ushort)(value * Math.Pow(10, target.ModbusDecimals));
+                    result[0] = (ushort)Math.Round(value * Math.Pow(10, target.ModbusDecimals));
                     break;
                 case ModbusType.UINT8:
-                    result[0] = (ushort)(value * Math.Pow(10, target.ModbusDecimals));
+                    result[0] = (ushort)Math.Round(value * Math.Pow(10, target.ModbusDecimals));
                     break;
                 case ModbusType.UINT32:
-                    result[0] = (ushort)(((uint)(value * Math.Pow(10, target.ModbusDecimals))) & 0x0000ffff);
-                    result[1] = (ushort)(((uint)(value * Math.Pow(10, target.ModbusDecimals))) >> 16);
+                    result[0] = (ushort)(((uint)Math.Round(value * Math.Pow(10, target.ModbusDecimals))) & 0x0000ffff);
+                    result[1] = (ushort)(((uint)Math.Round(value * Math.Pow(10, target.ModbusDecimals))) >> 16);
                     break;
                 case ModbusType.UINT24:
-                    result[0] = (ushort)(((uint)(value * Math.Pow(10, target.ModbusDecimals))) & 0x0000ffff);
-                    result[1] = (ushort)(((uint)(value * Math.Pow(10, target.ModbusDecimals)) >> 16) & 0x000000ff);
+                    result[0] = (ushort)(((uint)Math.Round(value * Math.Pow(10, target.ModbusDecimals))) & 0x0000ffff);
+                    result[1] = (ushort)(((uint)Math.Round(value * Math.Pow(10, target.ModbusDecimals)) >> 16) & 0x000000ff);
                     break;
                 case ModbusType.SINT32:
-                    result[0] = (ushort)(((uint)(value * Math.Pow(10, target.ModbusDecimals))) & 0x0000ffff);
-                    result[1] = (ushort)(((uint)(value * Math.Pow(10, target.ModbusDecimals))) >> 16);
+                    result[0] = (ushort)(((uint)(long)Math.Round(value * Math.Pow(10, target.ModbusDecimals))) & 0x0000ffff);
+                    result[1] = (ushort)(((uint)(long)Math.Round(value * Math.Pow(10, target.ModbusDecimals))) >> 16);
                     break;
             }
             return result;
