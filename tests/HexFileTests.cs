@@ -46,4 +46,17 @@ public class HexFileTests
         Assert.Equal(1, blocks[1].Size);
         Assert.Equal(0x0055, blocks[1].DataBuffer[4]);
     }
+
+    [Fact]
+    public void TiBlockWordsAreFoundByTheirWordAddress()
+    {
+        string path = Path.GetTempFileName();
+        File.WriteAllLines(path, new[] { "TI", "0002", "8000", "", "1234", "ABCD", "0000", "0001", "8100", "", "0055", "Download completed" });
+        var blocks = HexData.FromFile(path);
+
+        Assert.Equal(0x1234, HexData.FindValue(blocks, 0x8000));
+        Assert.Equal(0xABCD, HexData.FindValue(blocks, 0x8001));
+        Assert.Equal(0, HexData.FindValue(blocks, 0x8002));
+        Assert.Equal(0x0055, HexData.FindValue(blocks, 0x8100));
+    }
 }

@@ -14,35 +14,37 @@ namespace IntelHex
             int addr = 0;
             int lineStartAddress = 0;
             int hiAddress = 0;
-            System.IO.StreamReader r = new System.IO.StreamReader(filename);
-            string Line=r.ReadLine();
-            while(Line != null)
+            using (System.IO.StreamReader r = new System.IO.StreamReader(filename))
             {
-                if(Line.Length>9)
+                string Line=r.ReadLine();
+                while(Line != null)
                 {
-                    if(Line[0]==':' && Line.Substring(7, 2) == "00")
+                    if(Line.Length>9)
                     {
-                        int size = Int32.Parse(Line.Substring(1, 2), System.Globalization.NumberStyles.HexNumber);
-                        lineStartAddress = Int32.Parse(Line.Substring(3, 4), System.Globalization.NumberStyles.HexNumber);
-
-                        while (addr < lineStartAddress + hiAddress)
+                        if(Line[0]==':' && Line.Substring(7, 2) == "00")
                         {
-                            ret.RawData.Add(0xff);
-                            addr++;
+                            int size = Int32.Parse(Line.Substring(1, 2), System.Globalization.NumberStyles.HexNumber);
+                            lineStartAddress = Int32.Parse(Line.Substring(3, 4), System.Globalization.NumberStyles.HexNumber);
+
+                            while (addr < lineStartAddress + hiAddress)
+                            {
+                                ret.RawData.Add(0xff);
+                                addr++;
+                            }
+
+                            for (int q = 0; q < size; q++)
+                            {
+                                ret.RawData.Add(byte.Parse(Line.Substring(9 + q * 2, 2), System.Globalization.NumberStyles.HexNumber));
+                                addr++;
+                            }
                         }
-
-                        for (int q = 0; q < size; q++)
+                        if(Line[0] == ':' && Line.Substring(7, 2)=="04")
                         {
-                            ret.RawData.Add(byte.Parse(Line.Substring(9 + q * 2, 2), System.Globalization.NumberStyles.HexNumber));
-                            addr++;
+                            hiAddress = Int32.Parse(Line.Substring(11, 2), System.Globalization.NumberStyles.HexNumber) << (4 * 4);
                         }
                     }
-                    if(Line[0] == ':' && Line.Substring(7, 2)=="04")
-                    {
-                        hiAddress = Int32.Parse(Line.Substring(11, 2), System.Globalization.NumberStyles.HexNumber) << (4 * 4);
-                    }
+                    Line = r.ReadLine();
                 }
-                Line = r.ReadLine();
             }
 
             while (addr % 16 != 0)
@@ -71,7 +73,6 @@ namespace IntelHex
                     ret.sDataCommands.Add(ss);
                 }
             }
-            r.Close();
             if (ret.DataCommands.Count < 5)
                 throw new Exception("Invalid HEX file. No data loaded");
             return ret;
