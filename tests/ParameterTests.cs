@@ -66,6 +66,20 @@ public class ParameterTests
     }
 
     [Fact]
+    public void HiddenParametersOfAVisibleSubgroupAreLeftOutWhenHiddenOnesAreExcluded()
+    {
+        var inverter = new TORLERIOSinus();
+        ParameterGroup group = Add(inverter, new ParameterNode("E0100", "Shown")).Parent as ParameterGroup;
+        var sub = new ParameterGroup { Name = "Sub", Parent = group };
+        group.Groups.Add(sub);
+        var hidden = new ParameterNode("E0101", "Hidden") { Hidden = true, Parent = sub };
+        sub.Childs.Add(hidden);
+
+        Assert.DoesNotContain(hidden, group.GetParameters<ParameterNode>(true));
+        Assert.Contains(hidden, group.GetParameters<ParameterNode>(false));
+    }
+
+    [Fact]
     public void AnErrorSetOnAParameterStaysUntilItIsCleared()
     {
         var p = Add(new TORLERIOSinus(), new ParameterNode("E0100", "X") { Min = 0, Max = 100 });

@@ -111,9 +111,8 @@ namespace ZenvoRia
 
         /// <summary>
         /// Subgroups come first, each before its own contents, then this group's parameters. Nested
-        /// contents use the no-argument overload, which passes false. Example: with excludeHidden
-        /// true, a hidden parameter directly in this group is skipped, but a hidden parameter
-        /// inside a visible subgroup is returned.
+        /// contents get the same excludeHidden, so with excludeHidden true a hidden parameter is
+        /// skipped both directly in this group and inside a visible subgroup.
         /// </summary>
         public override List<T> GetParameters<T>(bool excludeHidden)
         {
@@ -126,7 +125,7 @@ namespace ZenvoRia
                 {
                     if (child is T)
                         _params.Add((T)(object)child);
-                    _params.AddRange(child.GetParameters<T>());
+                    _params.AddRange(child.GetParameters<T>(excludeHidden));
                 }
             }
             foreach (ParameterNode child in Childs)

@@ -59,6 +59,10 @@ namespace ZenvoRia
 
             ParameterNode obj = f as ParameterNode;
             this.ID = obj.ID;
+            this.Name = obj.Name;
+            this.Format = obj.Format;
+            this.nextID = obj.nextID;
+            this.spec24bit = obj.spec24bit;
             this.Digits = obj.Digits;
             this.Unit = obj.Unit;
             this.Value = obj.Value;
@@ -369,7 +373,7 @@ namespace ZenvoRia
 
         public void NextOption()
         {
-            int pi = FindOptionIndex() + 1;
+            int pi = FindOption(Value) == null ? 0 : FindOptionIndex() + 1;
             if (!(pi < ParameterOptions.Count))
                 pi = 0;
             SetRealValue(Protocol.TORLERIO_SERIAL, ParameterOptions[pi].Value);

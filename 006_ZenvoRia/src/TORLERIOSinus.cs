@@ -202,14 +202,16 @@ namespace ZenvoRia
             }
         }
         /// <summary>
-        /// Returns 1 when this file's MinCopVersion is lower than the other's, and -1 otherwise, so
-        /// a sort puts files with a higher MinCopVersion first.
+        /// Returns 1 when this file's MinCopVersion is lower than the other's, 0 when equal, and -1
+        /// otherwise, so a sort puts files with a higher MinCopVersion first.
         /// </summary>
         int IComparable.CompareTo(object obj)
         {
             TORLERIOSinus swver = obj as TORLERIOSinus;
             if (MinCopVersion < swver.MinCopVersion)
                 return 1;
+            if (MinCopVersion == swver.MinCopVersion)
+                return 0;
             return -1;
         }
 
