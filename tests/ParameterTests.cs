@@ -50,6 +50,7 @@ public class ParameterTests
 
     [Theory]
     [InlineData(ModbusType.UINT16, 0, 65535.0, new ushort[] { 0xFFFF, 0 })]
+    [InlineData(ModbusType.UINT16, 2, 0.57, new ushort[] { 57, 0 })]
     [InlineData(ModbusType.SINT16, 1, -3.2, new ushort[] { 0xFFE0, 0 })]
     [InlineData(ModbusType.UINT8, 0, 200.0, new ushort[] { 200, 0 })]
     [InlineData(ModbusType.UINT24, 0, 0x123456, new ushort[] { 0x3456, 0x12 })]
@@ -62,6 +63,20 @@ public class ParameterTests
         Assert.Equal(words, new[] { p.ModbusData[0], p.ModbusData[1] });
         Assert.Equal(value, p.GetRealValue(Protocol.MODBUS_RTU), 6);
         Assert.Equal(type == ModbusType.UINT32 || type == ModbusType.SINT32 || type == ModbusType.UINT24 ? 2 : 1, TORLERIOModBus.NumOfRegister(p));
+    }
+
+    [Fact]
+    public void HiddenParametersOfAVisibleSubgroupAreLeftOutWhenHiddenOnesAreExcluded()
+    {
+        var inverter = new TORLERIOSinus();
+        ParameterGroup group = Add(inverter, new ParameterNode("E0100", "Shown")).Parent as ParameterGroup;
+        var sub = new ParameterGroup { Name = "Sub", Parent = group };
+        group.Groups.Add(sub);
+        var hidden = new ParameterNode("E0101", "Hidden") { Hidden = true, Parent = sub };
+        sub.Childs.Add(hidden);
+
+        Assert.DoesNotContain(hidden, group.GetParameters<ParameterNode>(true));
+        Assert.Contains(hidden, group.GetParameters<ParameterNode>(false));
     }
 
     [Fact]
