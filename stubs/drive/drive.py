@@ -35,9 +35,8 @@ class Drive:
     def __init__(self, template, drive_id):
         self.id = drive_id
         self.params, self.si, self.reg = {}, {}, {}   # key -> Param; SI id / register -> (key, word)
-        # Mode and command registers the program builds itself (TORLERIOComPort); the actual
-        # serial error E00AC at ParameterFunction.SioErr's register, next to Status.
-        for key, reg in ((MODE, 660), (SMODE, None), (ACTUAL, 0x2A8), (COMMAND, 664)):
+        # Mode, actual and command registers the program builds itself (TORLERIOComPort).
+        for key, reg in ((MODE, 660), (SMODE, None), (ACTUAL, 676), (COMMAND, 664)):
             self.add(Param(key, key, ctrl=(key == COMMAND), default=1 if key == MODE else 0), reg, 1, '')
         root = ET.parse(template).getroot()
         for el in root.iter('Parameter'):

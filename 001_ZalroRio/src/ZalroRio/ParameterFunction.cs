@@ -18,7 +18,7 @@ namespace ZalroRio
         public static ParameterFunction FrqAct { get { return new ParameterFunction() { FunctionName = "FrqAct", DisplayName = "FrqAct", TORLERIOSerialID = "E00B6", ModbusId = 0x400 }; } }
         public static ParameterFunction SpdAct { get { return new ParameterFunction() { FunctionName = "SpdAct", DisplayName = "SpdAct", TORLERIOSerialID = "E0094", ModbusId = 0x264 }; } }
         public static ParameterFunction TrqAct { get { return new ParameterFunction() { FunctionName = "TrqAct", DisplayName = "TrqAct", TORLERIOSerialID = "E0097", ModbusId = 0x40C }; } }
-        public static ParameterFunction SioErr { get { return new ParameterFunction() { FunctionName = "SioErr", DisplayName = "SioErr", TORLERIOSerialID = "E00AC", ModbusId = 0x2A8 }; } }
+        public static ParameterFunction SioErr { get { return new ParameterFunction() { FunctionName = "SioErr", DisplayName = "SioErr", TORLERIOSerialID = "E00AC", ModbusId = 0x2A4 }; } }
         public static ParameterFunction FirstError { get { return new ParameterFunction() { FunctionName = "FirstError", DisplayName = "E-logg-001", TORLERIOSerialID = "E0200", ModbusId = 0xC000 }; } }
         public static ParameterFunction Reset { get { return new ParameterFunction() { FunctionName = "Reset", DisplayName = "Reset", TORLERIOSerialID = "E00E5", ModbusId = 0x2B8 }; } }
         public static ParameterFunction InverterId { get { return new ParameterFunction() { FunctionName = "Adress", DisplayName = "SioAdr", TORLERIOSerialID = "E00A9", ModbusId = 0x3D0 }; } }
