@@ -72,6 +72,14 @@ public class FlashJobTests : IDisposable
         return Write(name, lines);
     }
 
+    /// <summary>Drive 1 on Port over Modbus RTU (19200 8E1) or the serial protocol (9600 7E1).</summary>
+    static ZenvoRia.BasicInverterInfo Drive(DorteVik.Protocol protocol)
+    {
+        bool rtu = protocol == DorteVik.Protocol.MODBUS_RTU;
+        return new ZenvoRia.BasicInverterInfo { ComPort = Port, Protocol = protocol, InverterID = 1, ComBaudRate = rtu ? 19200 : 9600,
+            ComDataBits = rtu ? 8 : 7, ComParity = System.IO.Ports.Parity.Even, ComStopBits = System.IO.Ports.StopBits.One };
+    }
+
     static Dictionary<int, int> DspMemory()
     {
         return File.ReadAllLines(Side + "-dsp.txt").Select(l => l.Split('='))
@@ -137,8 +145,7 @@ public class FlashJobTests : IDisposable
     public void G3CopMainJobSendsEveryByteWithLengthAndCrc()
     {
         StartDrive("DRIVE_G3=5100");
-        var info = new ZenvoRia.BasicInverterInfo { ComPort = Port, Protocol = DorteVik.Protocol.MODBUS_RTU, InverterID = 1,
-            ComBaudRate = 19200, ComDataBits = 8, ComParity = System.IO.Ports.Parity.Even, ComStopBits = System.IO.Ports.StopBits.One };
+        var info = Drive(DorteVik.Protocol.MODBUS_RTU);
         var job = new FirmwareJobDescription { ComPortName = Port, SourceFile1 = CopImage("flash-g3-cop.hex", 1001, 7), Type = JobType.FlashCopMain };
         List<string> log;
 
@@ -209,8 +216,7 @@ public class FlashJobTests : IDisposable
             .Replace("<DefaultValue>4.3</DefaultValue>\n          <Value>430</Value>", "<DefaultValue>" + copFw / 100.0 + "</DefaultValue>\n          <Value>" + copFw + "</Value>"));
         StartDrive("DRIVE_TEMPLATE=" + template);
         Globals.CopTypeIndex = 2;
-        var info = new ZenvoRia.BasicInverterInfo { ComPort = Port, Protocol = DorteVik.Protocol.TORLERIO_SERIAL, InverterID = 1,
-            ComBaudRate = 9600, ComDataBits = 7, ComParity = System.IO.Ports.Parity.Even, ComStopBits = System.IO.Ports.StopBits.One };
+        var info = Drive(DorteVik.Protocol.TORLERIO_SERIAL);
         var args = new DorriLio.ReadParameterArgs(info, null);
 
         using (var wizard = new DorriLio.SmartFlashWizard((System.Windows.Forms.Form)null) { CurrentJob = ZenvoRia.SmartFlashJobs.ONLY_COP })
@@ -222,6 +228,26 @@ public class FlashJobTests : IDisposable
 
         Assert.True(args.Success);
         Assert.Contains(logged, File.ReadAllText("/tmp/drive-stub/drive8.log"));
+    }
+
+    [Fact]
+    public void SmartDetectionThatFailsOnThePortShowsItsErrorAndLetsTheWizardClose()
+    {
+        var template = ZenvoRia.ObjectXMLSerializer<ZenvoRia.TORLERIOSinus>.Load(Path.Combine(Bin, "default", "Drive.xml"));
+        Globals.CopTypeIndex = 2;
+
+        using (var main = new DorriLio.DorriLio())
+        using (var wizard = new DorriLio.SmartFlashWizard(main, null) { Source = TaldeLix.TreeBuilder.FromSource(null, template).Node as ZenvoRia.TORLERIOSinus })
+        {
+            wizard.Show();
+            wizard.CurrentJob = ZenvoRia.SmartFlashJobs.ONLY_COP;
+            typeof(DorriLio.SmartFlashWizard).GetField("port", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(wizard, new TORLERIOComPort("/dev/ttyNOBODY"));
+            var pages = Gui.Field<TaldeLix.Wizard.Wizard>(wizard, "wizard");
+            Gui.Hold();
+            pages.NextTo(Gui.Field<TaldeLix.Wizard.WizardPage>(wizard, "wizardPageDetectReset"));
+            Assert.True(Gui.Pump(() => pages.CancelEnabled, 30));
+            Assert.Equal("No such file or directory", Gui.Field<System.Windows.Forms.Label>(wizard, "labelDetecting").Text);
+        }
     }
 
     [Fact]

@@ -692,7 +692,7 @@ namespace DorriLio
         private void smartFlashToolStripMenuItem_Click(object sender, EventArgs e)
         {
 
-            BasicInverterInfo bii = null;
+            BasicInverterInfo bii = Globals.Default;
             TORLERIOSinus inverter = null;
             if (treeView.SelectedNode != null)
             {

@@ -207,9 +207,17 @@ namespace DorriLio
 
         private void workThreadSoftwareReset_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            ReadParameterArgs args = e.Result as ReadParameterArgs;
+            // A worker that threw has no result to read; its error stays on this page, where
+            // Cancel closes the wizard.
+            ReadParameterArgs args = (e.Error == null ? e.Result as ReadParameterArgs : null);
 
             wizard.CancelEnabled = true;
+
+            if (e.Error != null)
+            {
+                labelDetecting.Text = e.Error.Message;
+                return;
+            }
 
             // A successful sync means the device is in bootload mode, so flashing can start at
             // once.
@@ -498,9 +506,16 @@ namespace DorriLio
 
         private void workThreadFlashCop_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            FlashCopParameterArgs args = e.Result as FlashCopParameterArgs;
+            // As on the detect page, a worker that threw leaves its error on the page.
+            FlashCopParameterArgs args = (e.Error == null ? e.Result as FlashCopParameterArgs : null);
 
             wizard.CancelEnabled = true;
+
+            if (e.Error != null)
+            {
+                labelProgressCop.Text = e.Error.Message;
+                return;
+            }
 
             if (args.Success)
             {
@@ -569,9 +584,16 @@ namespace DorriLio
 
         private void workThreadFlashDsp_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            FlashDSPParameterArgs fdpArgs = e.Result as FlashDSPParameterArgs;
+            // As on the detect page, a worker that threw leaves its error on the page.
+            FlashDSPParameterArgs fdpArgs = (e.Error == null ? e.Result as FlashDSPParameterArgs : null);
 
             wizard.CancelEnabled = true;
+
+            if (e.Error != null)
+            {
+                labelProgressDSP.Text = e.Error.Message;
+                return;
+            }
 
             if (fdpArgs.Success)
             {
