@@ -80,6 +80,13 @@ public class FlashJobTests : IDisposable
             ComDataBits = rtu ? 8 : 7, ComParity = System.IO.Ports.Parity.Even, ComStopBits = System.IO.Ports.StopBits.One };
     }
 
+    static string Image(string name, params byte[] data)
+    {
+        string path = Path.Combine(Path.GetTempPath(), name);
+        File.WriteAllBytes(path, data);
+        return path;
+    }
+
     static Dictionary<int, int> DspMemory()
     {
         return File.ReadAllLines(Side + "-dsp.txt").Select(l => l.Split('='))
@@ -158,6 +165,43 @@ public class FlashJobTests : IDisposable
     }
 
     [Fact]
+    public void G3WizardRefusesToCloseWhileItsGuiJobRuns()
+    {
+        StartDrive("DRIVE_G3=5100");
+        var info = Drive(DorteVik.Protocol.MODBUS_RTU);
+        string image = Image("flash-g3-gui.bin", 8, 5, 3, 2);
+
+        using (var main = new DorriLio.DorriLio())
+        using (var wizard = new DorriLio.Dialogs.OptimalG3FlashWizard(main, info))
+        {
+            wizard.Show();
+            Gui.Hold();
+            Gui.Field<SortedList<int, FirmwareJobDescription>>(wizard, "_jobList").Add(3, new FirmwareJobDescription { ComPortName = Port, SourceFile1 = image, Type = JobType.FlashCopGui });
+            typeof(DorriLio.Dialogs.OptimalG3FlashWizard).GetMethod("StartNextJob", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(wizard, null);
+            wizard.Close();
+            Assert.True(wizard.Visible);
+            Assert.True(Gui.Pump(() => !Gui.Field<BackgroundWorker>(wizard, "backgroundWorkerCopGui").IsBusy, 30));
+        }
+        Assert.Equal(new byte[] { 8, 5, 3, 2 }, File.ReadAllBytes(Side + "-g3-gui.bin"));
+    }
+
+    [Fact]
+    public void G3DspJobFailsWhenTheDriveDoesNotConfirmTheImage()
+    {
+        StartDrive("DRIVE_G3=5100");
+        var info = Drive(DorteVik.Protocol.TORLERIO_SERIAL);
+        string image = Image("flash-g3-dsp.bin", 1, 2, 3, 5, 8, 13, 21, 34);
+        var job = new FirmwareJobDescription { ComPortName = Port, SourceFile1 = image, Type = JobType.FlasDsp };
+
+        // The serial protocol writes only the low 16 bits of each 32-bit data word.
+        using (var wizard = new DorriLio.Dialogs.OptimalG3FlashWizard(null, info))
+        {
+            var error = Assert.Throws<TargetInvocationException>(() => RunWorker(wizard, "BackgroundWorkerDsp_DoWork", job));
+            Assert.Equal("Error sending firmware image", error.InnerException.Message);
+        }
+    }
+
+    [Fact]
     public void OptimalCopMainJobFlashesTheDfuDevice()
     {
         StartDrive("DRIVE_G3=5000");
@@ -169,6 +213,28 @@ public class FlashJobTests : IDisposable
 
         Assert.Equal(IntelHEX.FromFile(file).RawData, File.ReadAllBytes(Path.Combine(Dfu, "flash.bin")).Take(5008));
         Assert.False(File.Exists(Path.Combine(Dfu, "present")));
+    }
+
+    [Fact]
+    public void OptimalWizardWithoutAnInverterFlashesADeviceAlreadyInDfuMode()
+    {
+        Directory.CreateDirectory(Dfu);
+        Environment.SetEnvironmentVariable("DFU_STUB", Dfu);
+        File.WriteAllText(Path.Combine(Dfu, "present"), "");
+        string file = CopImage("flash-dfu-present.hex", 5000, 4, ":020000040800F2");
+
+        using (var main = new DorriLio.DorriLio())
+        using (var wizard = new DorriLio.Dialogs.OptimalFlashWizard(main, null))
+        {
+            wizard.Show();
+            var pages = Gui.Field<TaldeLix.Wizard.Wizard>(wizard, "wizard");
+            Gui.Field<TaldeLix.FileSelect>(wizard, "fileSelectCopMain").FileName = file;
+            Gui.Hold();
+            Gui.Field<System.Windows.Forms.Button>(pages, "buttonNext").PerformClick();
+            Assert.True(Gui.Pump(() => pages.NextEnabled, 30));
+        }
+
+        Assert.Equal(IntelHEX.FromFile(file).RawData, File.ReadAllBytes(Path.Combine(Dfu, "flash.bin")).Take(5008));
     }
 
     [Fact]

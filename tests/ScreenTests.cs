@@ -275,6 +275,10 @@ public class ScreenTests
             Assert.Equal("5150", Gui.Field<TextBox>(wizard, "textBoxCopMainFwVersion").Text);
             Assert.Equal("65535", Gui.Field<TextBox>(wizard, "textBoxDspFwVersion").Text);
             Assert.True(pages.NextEnabled);
+            // A file without the marker line has no parts to split and leaves nothing to flash.
+            Gui.Field<FileSelect>(wizard, "fileSelectCopMain").FileName = Hex(0xA00, null, 0x9A0, 5150, 0x9A4, 3);
+            Assert.Equal("", Gui.Field<TextBox>(wizard, "textBoxCopMainFwVersion").Text);
+            Assert.False(pages.NextEnabled);
             Gui.Field<Button>(pages, "buttonCancel").PerformClick();
             Assert.False(wizard.Visible);
         }

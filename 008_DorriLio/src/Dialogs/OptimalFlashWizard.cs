@@ -53,8 +53,8 @@ namespace DorriLio.Dialogs
             Owner = owner;
             _inverter = source;
 
-            // A null inverter only changes the title here; the job descriptions built later read
-            // its ComPort.
+            // With a null inverter the jobs get no port: the co-processor job can still flash a
+            // device already in boot mode, the others report that no port is specified.
             Text = _inverter == null ? "FW update" : "FW update on " + _inverter.ComPort;
 
             _jobList = new SortedList<int, FirmwareJobDescription>();
@@ -199,8 +199,9 @@ namespace DorriLio.Dialogs
                         worker.ReportProgress(status);
                     }
 
-                    // Any message whose value is 100 ends the loop, not only an EINFO one.
-                    if (eInfoResponse.Value == 100)
+                    // Only an EINFO message of 100 ends the loop; an error's packed value may be
+                    // 100 too.
+                    if (eInfoResponse.ID == "EINFO" && eInfoResponse.Value == 100)
                     {
                         if (job.Type == JobType.FlashCopGui)
                             worker.ReportProgress(100, "\r\nProgramming GUI processor complete");
@@ -503,7 +504,7 @@ namespace DorriLio.Dialogs
             {
                 _jobList.Add(1, new FirmwareJobDescription 
                 {
-                    ComPortName = _inverter.ComPort,
+                    ComPortName = (_inverter == null ? null : _inverter.ComPort),
                     SourceFile1 = fileSelectCopMain.FileName,
                     Type = JobType.FlashCopMain
                 });
@@ -513,7 +514,7 @@ namespace DorriLio.Dialogs
             {
                 _jobList.Add(2, new FirmwareJobDescription
                 {
-                    ComPortName = _inverter.ComPort,
+                    ComPortName = (_inverter == null ? null : _inverter.ComPort),
                     Type = JobType.FlasDsp
                 });
             }
@@ -522,7 +523,7 @@ namespace DorriLio.Dialogs
             {
                 _jobList.Add(3, new FirmwareJobDescription
                 {
-                    ComPortName = _inverter.ComPort,
+                    ComPortName = (_inverter == null ? null : _inverter.ComPort),
                     Type = JobType.FlashCopGui
                 });
             }

@@ -92,8 +92,8 @@ namespace DorriLio.Dialogs
     {
       Owner      = owner;
       _inverter  = source;
-      // The null check here covers only the title; the flashing page and both workers read
-      // _inverter directly.
+      // With a null inverter the flashing page queues jobs with no port, which the workers
+      // report as an error before they read _inverter.
       Text       = (_inverter == null) ? "FW update" : "FW update on " + _inverter.ComPort;
       _jobList = new SortedList<int, FirmwareJobDescription>();
 
@@ -110,7 +110,8 @@ namespace DorriLio.Dialogs
     /// </summary>
     void fileSelectCopMain_FileNameChanged(object sender, EventArgs e)
     {
-      var exists = File.Exists(fileSelectCopMain.FileName);
+      // Only a file holding the marker line below is split; any other is taken as missing.
+      var exists = File.Exists(fileSelectCopMain.FileName) && File.ReadAllLines(fileSelectCopMain.FileName).Contains(":020000040804EE");
       textBoxCopMainFwVersion.Clear();
       textBoxCopMainFwMinorVersion.Clear();
 
@@ -123,8 +124,7 @@ namespace DorriLio.Dialogs
         if (File.Exists(filenameCopMain)) File.Delete(filenameCopMain);
         var lines = File.ReadAllLines(fileSelectCopMain.FileName).ToList();
 
-        // FindIndex returns -1 when the marker line is absent. Take(-1) then yields no lines and
-        // Skip(-1) yields every line, so the coprocessor part is written empty.
+        // The lines before the marker line are the coprocessor part.
         var linesCop = lines.Take(lines.FindIndex(s => s == ":020000040804EE")).ToList();
         File.WriteAllLines(filenameCopMain, linesCop);
 
@@ -167,6 +167,11 @@ namespace DorriLio.Dialogs
         if (File.Exists(filenameCopGui)) File.Delete(filenameCopGui);
         File.WriteAllBytes(filenameCopGui, rawDataGui);
       }
+      else
+      {
+        // No image of an earlier file is left for Next to flash.
+        filenameCopMain = filenameCopGui = filenameDsp = null;
+      }
 
       UpdateWizardPageFileNext();
     }
@@ -174,7 +179,7 @@ namespace DorriLio.Dialogs
     /// <summary>
     /// Runs on a worker thread with the job passed by StartNextJob. Exceptions thrown out of the
     /// handshake part end the worker with e.Error, which aborts the queue. Errors in the sending
-    /// part are only logged as text, so the queue goes on. A CopGui job (from the GUI worker) uses
+    /// part are logged as text and end it the same way. A CopGui job (from the GUI worker) uses
     /// the GUI's request and status codes.
     /// </summary>
     private void BackgroundWorkerDsp_DoWork(object sender, DoWorkEventArgs e)
@@ -316,7 +321,7 @@ namespace DorriLio.Dialogs
         comPort.ReadParameters(statusNode, inverter);
         worker.ReportProgress(0, "FwUpdStatus: " + ((ushort)statusNode.Value).ToString("X"));
         
-        // A missing receive-OK bit throws inside this try, so the catch below only logs it.
+        // A missing receive-OK bit throws inside this try; the catch below logs it and rethrows.
         if ((statusNode.Value & (int) (gui ? FwImgStatus.StatusGuiImgRcvdOk : FwImgStatus.StatusDspImgRcvdOk)) > 0)
           worker.ReportProgress(0, "Firmware image recieved OK");
         else
@@ -327,8 +332,8 @@ namespace DorriLio.Dialogs
         worker.ReportProgress(0, gui ? "Sending G3 GuiFwUpdExec" : "Sending G3 DspFwUpdExec");
         ResetHelper.ReadAndSendResetRquest(comPort, inverter, gui ? ResetRequest.GuiFwUpdExec : ResetRequest.DspFwUpdExec);
 
-        // Polls status once a second, for 160 polls in all. The bar reads 0 until poll 101, then
-        // 100. The completion message repeats on every poll that finds the running bit cleared.
+        // Polls status once a second, up to 160 polls, until the running bit clears; still set
+        // after the last poll, the update has failed. The bar reads 0 until poll 101, then 100.
         for (var i = 0; i < 160; i++)
         {
           worker.ReportProgress((i > 100) ? 100 : 0, "Waiting for firmware update");
@@ -338,13 +343,19 @@ namespace DorriLio.Dialogs
           if ((statusNode.Value & (int) FwImgStatus.FwUpdRunning) == 0)
           {
             worker.ReportProgress(100, "Firmware update complete!");
+            break;
           }
         }
+        if ((statusNode.Value & (int) FwImgStatus.FwUpdRunning) > 0)
+          throw new Exception("Firmware update error!");
       }
       catch (Exception error)
       {
-        // The error is logged only; RunWorkerCompleted then sees no error and starts the next job.
+        // The error is logged, and the port closed before rethrowing, so RunWorkerCompleted
+        // shows it and aborts the queue.
         worker.ReportProgress(progress, error.Message);
+        comPort.Close();
+        throw error;
       }
 
       comPort.Close();
@@ -562,6 +573,8 @@ namespace DorriLio.Dialogs
       catch (Exception error)
       {
         worker.ReportProgress(progress, error.Message);
+        comPort.Close();
+        throw error;
       }
 
       comPort.Close();
@@ -1033,8 +1046,8 @@ namespace DorriLio.Dialogs
       
     private void OptimalFlashWizard_FormClosing(object sender, FormClosingEventArgs e)
     {
-      // Closing is refused while the DSP or coprocessor worker is running.
-      e.Cancel = backgroundWorkerDsp.IsBusy || backgroundWorkerCopMain.IsBusy;
+      // Closing is refused while any of the three workers is running.
+      e.Cancel = backgroundWorkerDsp.IsBusy || backgroundWorkerCopMain.IsBusy || backgroundWorkerCopGui.IsBusy;
     }
 
     /// <summary>
@@ -1061,17 +1074,17 @@ namespace DorriLio.Dialogs
       {
         // Keys 1, 2 and 3 fix the run order. The queue is empty again after every finished or
         // aborted run, so returning to this page can add the same key without a duplicate.
-        _jobList.Add(1, new FirmwareJobDescription { ComPortName = _inverter.ComPort, SourceFile1 = filenameCopMain, Type = JobType.FlashCopMain });
+        _jobList.Add(1, new FirmwareJobDescription { ComPortName = (_inverter == null ? null : _inverter.ComPort), SourceFile1 = filenameCopMain, Type = JobType.FlashCopMain });
       }
 
       if (radioButtonDSP.Checked)
       {
-        _jobList.Add(2, new FirmwareJobDescription { ComPortName = _inverter.ComPort, SourceFile1 = filenameDsp, Type = JobType.FlasDsp });
+        _jobList.Add(2, new FirmwareJobDescription { ComPortName = (_inverter == null ? null : _inverter.ComPort), SourceFile1 = filenameDsp, Type = JobType.FlasDsp });
       }
 
       if (radioButtonGUI.Checked)
       {
-        _jobList.Add(3, new FirmwareJobDescription { ComPortName = _inverter.ComPort, SourceFile1 = filenameCopGui, Type = JobType.FlashCopGui });
+        _jobList.Add(3, new FirmwareJobDescription { ComPortName = (_inverter == null ? null : _inverter.ComPort), SourceFile1 = filenameCopGui, Type = JobType.FlashCopGui });
       }
 
       StartNextJob();
