@@ -252,6 +252,35 @@ public class FlashJobTests : IDisposable
     }
 
     [Fact]
+    public void SmartFlashWithNoNodeSelectedOpensTheOptimalWizardOnTheDefaultPort()
+    {
+        StartDrive("DRIVE_G3=5000");
+        string port = Globals.ComPort, opened = null;
+        // Closes what the click opens modally, noting the wizard's port or the message box's title.
+        var timer = new System.Windows.Forms.Timer { Interval = 200 };
+        timer.Tick += (s, e) =>
+        {
+            foreach (var form in System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().Where(f => !(f is DorriLio.DorriLio)).ToList())
+            {
+                opened = form is DorriLio.Dialogs.OptimalFlashWizard ? Gui.Field<ZalroRio.IInverterInfo>(form, "_inverter").ComPort : form.Text;
+                form.Close();
+            }
+        };
+
+        using (var main = new DorriLio.DorriLio())
+        {
+            main.Show();
+            Globals.ComPort = Port;   // the main form reads the settings into Globals
+            timer.Start();
+            typeof(DorriLio.DorriLio).GetMethod("smartFlashToolStripMenuItem_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(main, new object[] { null, EventArgs.Empty });
+            timer.Dispose();
+        }
+        Globals.ComPort = port;
+
+        Assert.Equal(Port, opened);
+    }
+
+    [Fact]
     public void DfuDeviceMapComesFromItsStringDescriptor()
     {
         Directory.CreateDirectory(Dfu);
