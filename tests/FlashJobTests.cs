@@ -72,6 +72,21 @@ public class FlashJobTests : IDisposable
         return Write(name, lines);
     }
 
+    /// <summary>Drive 1 on Port over Modbus RTU (19200 8E1) or the serial protocol (9600 7E1).</summary>
+    static ZenvoRia.BasicInverterInfo Drive(DorteVik.Protocol protocol)
+    {
+        bool rtu = protocol == DorteVik.Protocol.MODBUS_RTU;
+        return new ZenvoRia.BasicInverterInfo { ComPort = Port, Protocol = protocol, InverterID = 1, ComBaudRate = rtu ? 19200 : 9600,
+            ComDataBits = rtu ? 8 : 7, ComParity = System.IO.Ports.Parity.Even, ComStopBits = System.IO.Ports.StopBits.One };
+    }
+
+    static string Image(string name, params byte[] data)
+    {
+        string path = Path.Combine(Path.GetTempPath(), name);
+        File.WriteAllBytes(path, data);
+        return path;
+    }
+
     static Dictionary<int, int> DspMemory()
     {
         return File.ReadAllLines(Side + "-dsp.txt").Select(l => l.Split('='))
@@ -137,8 +152,7 @@ public class FlashJobTests : IDisposable
     public void G3CopMainJobSendsEveryByteWithLengthAndCrc()
     {
         StartDrive("DRIVE_G3=5100");
-        var info = new ZenvoRia.BasicInverterInfo { ComPort = Port, Protocol = DorteVik.Protocol.MODBUS_RTU, InverterID = 1,
-            ComBaudRate = 19200, ComDataBits = 8, ComParity = System.IO.Ports.Parity.Even, ComStopBits = System.IO.Ports.StopBits.One };
+        var info = Drive(DorteVik.Protocol.MODBUS_RTU);
         var job = new FirmwareJobDescription { ComPortName = Port, SourceFile1 = CopImage("flash-g3-cop.hex", 1001, 7), Type = JobType.FlashCopMain };
         List<string> log;
 
@@ -148,6 +162,43 @@ public class FlashJobTests : IDisposable
         Assert.Contains("Firmware image recieved OK", log);
         byte[] sent = File.ReadAllBytes(Path.Combine(Path.GetTempPath(), "COP_main.dfu")).Skip(277).ToArray();
         Assert.Equal(sent, File.ReadAllBytes(Side + "-g3-cop.bin"));
+    }
+
+    [Fact]
+    public void G3WizardRefusesToCloseWhileItsGuiJobRuns()
+    {
+        StartDrive("DRIVE_G3=5100");
+        var info = Drive(DorteVik.Protocol.MODBUS_RTU);
+        string image = Image("flash-g3-gui.bin", 8, 5, 3, 2);
+
+        using (var main = new DorriLio.DorriLio())
+        using (var wizard = new DorriLio.Dialogs.OptimalG3FlashWizard(main, info))
+        {
+            wizard.Show();
+            Gui.Hold();
+            Gui.Field<SortedList<int, FirmwareJobDescription>>(wizard, "_jobList").Add(3, new FirmwareJobDescription { ComPortName = Port, SourceFile1 = image, Type = JobType.FlashCopGui });
+            typeof(DorriLio.Dialogs.OptimalG3FlashWizard).GetMethod("StartNextJob", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(wizard, null);
+            wizard.Close();
+            Assert.True(wizard.Visible);
+            Assert.True(Gui.Pump(() => !Gui.Field<BackgroundWorker>(wizard, "backgroundWorkerCopGui").IsBusy, 30));
+        }
+        Assert.Equal(new byte[] { 8, 5, 3, 2 }, File.ReadAllBytes(Side + "-g3-gui.bin"));
+    }
+
+    [Fact]
+    public void G3DspJobFailsWhenTheDriveDoesNotConfirmTheImage()
+    {
+        StartDrive("DRIVE_G3=5100");
+        var info = Drive(DorteVik.Protocol.TORLERIO_SERIAL);
+        string image = Image("flash-g3-dsp.bin", 1, 2, 3, 5, 8, 13, 21, 34);
+        var job = new FirmwareJobDescription { ComPortName = Port, SourceFile1 = image, Type = JobType.FlasDsp };
+
+        // The serial protocol writes only the low 16 bits of each 32-bit data word.
+        using (var wizard = new DorriLio.Dialogs.OptimalG3FlashWizard(null, info))
+        {
+            var error = Assert.Throws<TargetInvocationException>(() => RunWorker(wizard, "BackgroundWorkerDsp_DoWork", job));
+            Assert.Equal("Error sending firmware image", error.InnerException.Message);
+        }
     }
 
     [Fact]
@@ -165,6 +216,28 @@ public class FlashJobTests : IDisposable
     }
 
     [Fact]
+    public void OptimalWizardWithoutAnInverterFlashesADeviceAlreadyInDfuMode()
+    {
+        Directory.CreateDirectory(Dfu);
+        Environment.SetEnvironmentVariable("DFU_STUB", Dfu);
+        File.WriteAllText(Path.Combine(Dfu, "present"), "");
+        string file = CopImage("flash-dfu-present.hex", 5000, 4, ":020000040800F2");
+
+        using (var main = new DorriLio.DorriLio())
+        using (var wizard = new DorriLio.Dialogs.OptimalFlashWizard(main, null))
+        {
+            wizard.Show();
+            var pages = Gui.Field<TaldeLix.Wizard.Wizard>(wizard, "wizard");
+            Gui.Field<TaldeLix.FileSelect>(wizard, "fileSelectCopMain").FileName = file;
+            Gui.Hold();
+            Gui.Field<System.Windows.Forms.Button>(pages, "buttonNext").PerformClick();
+            Assert.True(Gui.Pump(() => pages.NextEnabled, 30));
+        }
+
+        Assert.Equal(IntelHEX.FromFile(file).RawData, File.ReadAllBytes(Path.Combine(Dfu, "flash.bin")).Take(5008));
+    }
+
+    [Fact]
     public void OptimalDspJobFollowsTheDrivesProgressFrames()
     {
         StartDrive("DRIVE_G3=5000");
@@ -176,6 +249,35 @@ public class FlashJobTests : IDisposable
             Assert.Contains("\r\nProgramming DSP complete", RunWorker(wizard, "BackgroundWorker_DoWork", job));
 
         Assert.Equal(new byte[] { 1, 2, 3, 5, 8 }, File.ReadAllBytes(Side + "-dsp.bin"));
+    }
+
+    [Fact]
+    public void SmartFlashWithNoNodeSelectedOpensTheOptimalWizardOnTheDefaultPort()
+    {
+        StartDrive("DRIVE_G3=5000");
+        string port = Globals.ComPort, opened = null;
+        // Closes what the click opens modally, noting the wizard's port or the message box's title.
+        var timer = new System.Windows.Forms.Timer { Interval = 200 };
+        timer.Tick += (s, e) =>
+        {
+            foreach (var form in System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().Where(f => !(f is DorriLio.DorriLio)).ToList())
+            {
+                opened = form is DorriLio.Dialogs.OptimalFlashWizard ? Gui.Field<ZalroRio.IInverterInfo>(form, "_inverter").ComPort : form.Text;
+                form.Close();
+            }
+        };
+
+        using (var main = new DorriLio.DorriLio())
+        {
+            main.Show();
+            Globals.ComPort = Port;   // the main form reads the settings into Globals
+            timer.Start();
+            typeof(DorriLio.DorriLio).GetMethod("smartFlashToolStripMenuItem_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(main, new object[] { null, EventArgs.Empty });
+            timer.Dispose();
+        }
+        Globals.ComPort = port;
+
+        Assert.Equal(Port, opened);
     }
 
     [Fact]
@@ -209,8 +311,7 @@ public class FlashJobTests : IDisposable
             .Replace("<DefaultValue>4.3</DefaultValue>\n          <Value>430</Value>", "<DefaultValue>" + copFw / 100.0 + "</DefaultValue>\n          <Value>" + copFw + "</Value>"));
         StartDrive("DRIVE_TEMPLATE=" + template);
         Globals.CopTypeIndex = 2;
-        var info = new ZenvoRia.BasicInverterInfo { ComPort = Port, Protocol = DorteVik.Protocol.TORLERIO_SERIAL, InverterID = 1,
-            ComBaudRate = 9600, ComDataBits = 7, ComParity = System.IO.Ports.Parity.Even, ComStopBits = System.IO.Ports.StopBits.One };
+        var info = Drive(DorteVik.Protocol.TORLERIO_SERIAL);
         var args = new DorriLio.ReadParameterArgs(info, null);
 
         using (var wizard = new DorriLio.SmartFlashWizard((System.Windows.Forms.Form)null) { CurrentJob = ZenvoRia.SmartFlashJobs.ONLY_COP })
@@ -222,6 +323,26 @@ public class FlashJobTests : IDisposable
 
         Assert.True(args.Success);
         Assert.Contains(logged, File.ReadAllText("/tmp/drive-stub/drive8.log"));
+    }
+
+    [Fact]
+    public void SmartDetectionThatFailsOnThePortShowsItsErrorAndLetsTheWizardClose()
+    {
+        var template = ZenvoRia.ObjectXMLSerializer<ZenvoRia.TORLERIOSinus>.Load(Path.Combine(Bin, "default", "Drive.xml"));
+        Globals.CopTypeIndex = 2;
+
+        using (var main = new DorriLio.DorriLio())
+        using (var wizard = new DorriLio.SmartFlashWizard(main, null) { Source = TaldeLix.TreeBuilder.FromSource(null, template).Node as ZenvoRia.TORLERIOSinus })
+        {
+            wizard.Show();
+            wizard.CurrentJob = ZenvoRia.SmartFlashJobs.ONLY_COP;
+            typeof(DorriLio.SmartFlashWizard).GetField("port", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(wizard, new TORLERIOComPort("/dev/ttyNOBODY"));
+            var pages = Gui.Field<TaldeLix.Wizard.Wizard>(wizard, "wizard");
+            Gui.Hold();
+            pages.NextTo(Gui.Field<TaldeLix.Wizard.WizardPage>(wizard, "wizardPageDetectReset"));
+            Assert.True(Gui.Pump(() => pages.CancelEnabled, 30));
+            Assert.Equal("No such file or directory", Gui.Field<System.Windows.Forms.Label>(wizard, "labelDetecting").Text);
+        }
     }
 
     [Fact]
