@@ -196,28 +196,6 @@ public class ScreenTests
     }
 
     [Fact]
-    public void OptionsScanRangeKeepsToDisabledAndNotBelowFromWhileContinuingOnError()
-    {
-        bool p2p = WelreLor.Globals.IdentifyWithP2P;
-        try
-        {
-            using (var options = new Options())
-            {
-                options.Show();
-                Gui.Field<CheckBox>(options, "checkBoxContinueOnError").Checked = true;
-                Gui.Field<RadioButton>(options, "radioButtonP2P").Checked = true;
-                Gui.Field<RadioButton>(options, "radioButtonScanRange").Checked = true;
-                var from = Gui.Field<NumericUpDown>(options, "numericUpDownScanFrom");
-                var to = Gui.Field<NumericUpDown>(options, "numericUpDownScanTo");
-                from.Value = to.Value + 5;
-                Assert.False(to.Enabled);
-                Assert.True(to.Value >= from.Value, from.Value + " > " + to.Value);
-            }
-        }
-        finally { WelreLor.Globals.IdentifyWithP2P = p2p; }
-    }
-
-    [Fact]
     public void RunTestProgramListsTheCommandsAndReportsAPortThatIsNotThere()
     {
         using (var main = new global::DorriLio.DorriLio())

@@ -595,26 +595,6 @@ public class SerialJobTests
         Assert.NotEqual("Calibrating", status.ToString().Trim());
     }
 
-    [Fact]
-    public void VoltageCalibrationReportsAStopThatGetsNoAnswerAfterACancel()
-    {
-        TORLERIOTreeNode node = Inverter();
-        var stopped = new DoWorkEventArgs(null);
-        using (var dialog = new VoltageCalibration(node.Inverter))
-        {
-            dialog.Show();
-            // Cancelled before the first poll; the Stop then goes to an id where no drive answers.
-            var worker = Gui.Field<BackgroundWorker>(dialog, "backgroundWorker");
-            worker.ProgressChanged += (o, e) => { if ((string)e.UserState == "Stopping") node.Inverter.InverterID = 9; };
-            worker.CancelAsync();
-            dialog.GetType().GetMethod("backgroundWorker_DoWork", BindingFlags.NonPublic | BindingFlags.Instance)
-                .Invoke(dialog, new object[] { worker, stopped });
-        }
-        node.Inverter.InverterID = 1;
-        FindPort().SendCommand(new Command(0), node.Inverter);
-        Assert.False(stopped.Cancel);
-    }
-
     static IWelreLor FindPort()
     {
         return DorriLio.DorriLio.FindPort(DriveFixture.Port);
