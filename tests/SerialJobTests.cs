@@ -363,10 +363,7 @@ public class SerialJobTests
         try
         {
             for (int i = 0; i < 50 && !(File.Exists(dir + "/master") && File.Exists(dir + "/drive")); i++) System.Threading.Thread.Sleep(100);
-            byte[] body = System.Text.Encoding.ASCII.GetBytes("E0060=1234\x03");
-            byte bcc = 0;
-            foreach (byte b in body) bcc ^= b;
-            byte[] reply = new byte[] { 0x21, 0x02 }.Concat(body).Concat(new[] { bcc }).ToArray();
+            byte[] reply = SIProtocol.ExpectedReply("E0060", 0x1234, 1);
             using (var port = new System.IO.Ports.SerialPort(dir + "/master") { ReadTimeout = 2000 })
             using (var drivePort = new System.IO.Ports.SerialPort(dir + "/drive") { ReadTimeout = 2000 })
             {

@@ -497,6 +497,7 @@ namespace DorriLio.Dialogs
             wizard.NextEnabled = false;
             wizard.BackEnabled = false;
             wizard.CancelEnabled = false;
+            string comPortName = _inverter == null ? null : _inverter.ComPort;
 
             // The radio buttons share a parent and so exclude each other; only one job is queued
             // per run.
@@ -504,7 +505,7 @@ namespace DorriLio.Dialogs
             {
                 _jobList.Add(1, new FirmwareJobDescription 
                 {
-                    ComPortName = (_inverter == null ? null : _inverter.ComPort),
+                    ComPortName = comPortName,
                     SourceFile1 = fileSelectCopMain.FileName,
                     Type = JobType.FlashCopMain
                 });
@@ -514,7 +515,7 @@ namespace DorriLio.Dialogs
             {
                 _jobList.Add(2, new FirmwareJobDescription
                 {
-                    ComPortName = (_inverter == null ? null : _inverter.ComPort),
+                    ComPortName = comPortName,
                     Type = JobType.FlasDsp
                 });
             }
@@ -523,7 +524,7 @@ namespace DorriLio.Dialogs
             {
                 _jobList.Add(3, new FirmwareJobDescription
                 {
-                    ComPortName = (_inverter == null ? null : _inverter.ComPort),
+                    ComPortName = comPortName,
                     Type = JobType.FlashCopGui
                 });
             }

@@ -1068,23 +1068,24 @@ namespace DorriLio.Dialogs
       wizard.NextEnabled = false;
       wizard.BackEnabled = false;
       wizard.CancelEnabled = false;
+      string comPortName = (_inverter == null) ? null : _inverter.ComPort;
 
       // The three radio buttons share one group box, so only one job is queued here.
       if (radioButtonCopMain.Checked)
       {
         // Keys 1, 2 and 3 fix the run order. The queue is empty again after every finished or
         // aborted run, so returning to this page can add the same key without a duplicate.
-        _jobList.Add(1, new FirmwareJobDescription { ComPortName = (_inverter == null ? null : _inverter.ComPort), SourceFile1 = filenameCopMain, Type = JobType.FlashCopMain });
+        _jobList.Add(1, new FirmwareJobDescription { ComPortName = comPortName, SourceFile1 = filenameCopMain, Type = JobType.FlashCopMain });
       }
 
       if (radioButtonDSP.Checked)
       {
-        _jobList.Add(2, new FirmwareJobDescription { ComPortName = (_inverter == null ? null : _inverter.ComPort), SourceFile1 = filenameDsp, Type = JobType.FlasDsp });
+        _jobList.Add(2, new FirmwareJobDescription { ComPortName = comPortName, SourceFile1 = filenameDsp, Type = JobType.FlasDsp });
       }
 
       if (radioButtonGUI.Checked)
       {
-        _jobList.Add(3, new FirmwareJobDescription { ComPortName = (_inverter == null ? null : _inverter.ComPort), SourceFile1 = filenameCopGui, Type = JobType.FlashCopGui });
+        _jobList.Add(3, new FirmwareJobDescription { ComPortName = comPortName, SourceFile1 = filenameCopGui, Type = JobType.FlashCopGui });
       }
 
       StartNextJob();
