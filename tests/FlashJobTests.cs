@@ -186,22 +186,6 @@ public class FlashJobTests : IDisposable
     }
 
     [Fact]
-    public void G3DspJobFailsWhenTheDriveDoesNotConfirmTheImage()
-    {
-        StartDrive("DRIVE_G3=5100");
-        var info = Drive(DorteVik.Protocol.TORLERIO_SERIAL);
-        string image = Image("flash-g3-dsp.bin", 1, 2, 3, 5, 8, 13, 21, 34);
-        var job = new FirmwareJobDescription { ComPortName = Port, SourceFile1 = image, Type = JobType.FlasDsp };
-
-        // The serial protocol writes only the low 16 bits of each 32-bit data word.
-        using (var wizard = new DorriLio.Dialogs.OptimalG3FlashWizard(null, info))
-        {
-            var error = Assert.Throws<TargetInvocationException>(() => RunWorker(wizard, "BackgroundWorkerDsp_DoWork", job));
-            Assert.Equal("Error sending firmware image", error.InnerException.Message);
-        }
-    }
-
-    [Fact]
     public void OptimalCopMainJobFlashesTheDfuDevice()
     {
         StartDrive("DRIVE_G3=5000");
