@@ -111,7 +111,8 @@ namespace DorriLio.Dialogs
     void fileSelectCopMain_FileNameChanged(object sender, EventArgs e)
     {
       // Only a file holding the marker line below is split; any other is taken as missing.
-      var exists = File.Exists(fileSelectCopMain.FileName) && File.ReadAllLines(fileSelectCopMain.FileName).Contains(":020000040804EE");
+      var lines = File.Exists(fileSelectCopMain.FileName) ? File.ReadAllLines(fileSelectCopMain.FileName).ToList() : new List<string>();
+      var exists = lines.Contains(":020000040804EE");
       textBoxCopMainFwVersion.Clear();
       textBoxCopMainFwMinorVersion.Clear();
 
@@ -122,7 +123,6 @@ namespace DorriLio.Dialogs
       {
         filenameCopMain = Path.Combine(Path.GetTempPath(), FwCopMainFileHex);
         if (File.Exists(filenameCopMain)) File.Delete(filenameCopMain);
-        var lines = File.ReadAllLines(fileSelectCopMain.FileName).ToList();
 
         // The lines before the marker line are the coprocessor part.
         var linesCop = lines.Take(lines.FindIndex(s => s == ":020000040804EE")).ToList();
