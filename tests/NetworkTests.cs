@@ -97,7 +97,7 @@ public class NetworkTests
         using (var socat = new Stub("socat", "pty,raw,echo=0,link=" + dir + "/adapter pty,raw,echo=0,link=" + dir + "/drive"))
         {
             Assert.True(Gui.Pump(() => File.Exists(dir + "/drive") && File.Exists(dir + "/adapter"), 5));
-            using (var drive = new Stub("python3", Stands.Root + "/stubs/drive/drive.py --port " + dir + "/drive --id 3 --template " + Stands.Root + "/008_DorriLio/default/Drive.xml"))
+            using (var drive = new Stub("python3", Stands.Root + "/stubs/drive/drive.py --port " + dir + "/drive --id 3 --template " + Stands.Root + "/DorriLio/default/Drive.xml"))
             using (var adapters = Stub.Adapters(47215, "--adapter \"Pump A\" 02:00:00:00:00:0A " + dir + "/adapter"))
             using (var form = Autodetect(47215, 47315))
             {

@@ -1,5 +1,5 @@
 /*
- * Stands in for the Windows entry points that 002_DorbeVex/src/TORLERIODfuse calls to flash a
+ * Stands in for the Windows entry points that DorbeVex/src/TORLERIODfuse calls to flash a
  * coprocessor over USB DFU: SetupAPI's device enumeration (setupapi.dll) and STDFU's open,
  * descriptors, status, download and close (STDFU.dll). Mono maps both names to this library
  * (DorbeVex.dll.config beside the program). It presents one DFU device, VID 0x0483 PID 0xDF11,

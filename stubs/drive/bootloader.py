@@ -1,5 +1,5 @@
 """Stands in for the drive's boot loaders, for end-to-end runs of the program's flash jobs
-(002_DorbeVex TexasDSP and copFlash). drive.py hands the line over to a BootLoader when the drive
+(DorbeVex TexasDSP and copFlash). drive.py hands the line over to a BootLoader when the drive
 starts in its boot loader (DRIVE_BOOT=1, the boot jumper) or when the program requests a firmware
 update through the Reset register; the first byte picks the processor (any other byte starts the
 application again, which answers it, unless the boot jumper is set):

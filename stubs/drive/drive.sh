@@ -4,7 +4,7 @@
 #   drive.sh start [N] [id]   N: port number (default 0), id: drive id (default 1)
 #   drive.sh stop [N]         stops drive N, or every drive this script started
 #   drive.sh lib              builds the library only and prints its path (for LD_PRELOAD)
-# Environment: DRIVE_TEMPLATE (parameter template XML, default 008_DorriLio/default/Drive.xml),
+# Environment: DRIVE_TEMPLATE (parameter template XML, default DorriLio/default/Drive.xml),
 #              DRIVE_PROTO (any|si|rtu|ascii, default any).
 # The program must run with the LD_PRELOAD value printed by start (build/ptyfix.so), which lets
 # Mono open the pty as a serial port.
@@ -29,7 +29,7 @@ lib)
 start)
     N=${2:-0}
     ID=${3:-1}
-    TEMPLATE=${DRIVE_TEMPLATE:-$HERE/../../008_DorriLio/default/Drive.xml}
+    TEMPLATE=${DRIVE_TEMPLATE:-$HERE/../../DorriLio/default/Drive.xml}
     mkdir -p "$RUN"
     build_lib
     if [ -f "$RUN/socat$N.pid" ]; then

@@ -6,7 +6,7 @@
  * Preloaded into Mono (LD_PRELOAD), this library notes which font map each FcConfig was handed
  * to, and tells that map its config changed after each FcConfigAppFontAddFile on it.
  *
- * The 008 build compiles it to libfontfix.so beside the program:
+ * The DorriLio build compiles it to libfontfix.so beside the program:
  *   gcc -shared -fPIC -O2 -Wall -o libfontfix.so fontfix.c -ldl
  */
 #define _GNU_SOURCE
