@@ -47,9 +47,9 @@ namespace ZenvoRia
             // Only properties declared on IInverterInfo are copied. Each one is looked up by name
             // on the target's runtime type, so that type must expose a public settable property of
             // the same name.
-            foreach (var _pi in typeof(IInverterInfo).GetProperties())
+            foreach (var property in typeof(IInverterInfo).GetProperties())
             {
-                target.GetType().GetProperty(_pi.Name).SetValue(target, _pi.GetValue(source, null), null);
+                target.GetType().GetProperty(property.Name).SetValue(target, property.GetValue(source, null), null);
             }
         }
     }

@@ -75,7 +75,7 @@ namespace ZenvoRia
         }
 
         [XmlIgnore]
-        public IInverterInfo Inverterinfo { get { return this as IInverterInfo; } }
+        public IInverterInfo Inverterinfo { get { return this; } }
         [XmlIgnore]
         public bool Valid
         {

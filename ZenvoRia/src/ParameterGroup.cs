@@ -105,7 +105,7 @@ namespace ZenvoRia
         {
             get
             {
-                return Parent == null ? (INode)this : Parent.RootNode;
+                return Parent == null ? this : Parent.RootNode;
             }
         }
 

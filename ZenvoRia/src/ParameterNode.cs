@@ -51,42 +51,42 @@ namespace ZenvoRia
             ModbusType = ModbusType.UINT16;
         }
 
-        public ParameterNode(INode f)
+        public ParameterNode(INode node)
             : this()
         {
-            if (f == null || (f as ParameterNode) == null)
+            if (node == null || (node as ParameterNode) == null)
                 return;
 
-            ParameterNode obj = f as ParameterNode;
-            this.ID = obj.ID;
-            this.Name = obj.Name;
-            this.Format = obj.Format;
-            this.nextID = obj.nextID;
-            this.spec24bit = obj.spec24bit;
-            this.Digits = obj.Digits;
-            this.Unit = obj.Unit;
-            this.Value = obj.Value;
+            ParameterNode source = node as ParameterNode;
+            this.ID = source.ID;
+            this.Name = source.Name;
+            this.Format = source.Format;
+            this.nextID = source.nextID;
+            this.spec24bit = source.spec24bit;
+            this.Digits = source.Digits;
+            this.Unit = source.Unit;
+            this.Value = source.Value;
 
-            this.MaxXML = obj.MaxXML;
-            this.MinXML = obj.MinXML;
-            this.Min = obj.Min;
-            this.Max = obj.Max;
-            Step = obj.Step;
-            StepFast = obj.StepFast;
-            InverterID = obj.InverterID;
-            ReadOnly = obj.ReadOnly;
-            Modified = obj.Modified;
-            Error = obj.Error;
-            ModbusDecimals = obj.ModbusDecimals;
-            ModbusID = obj.ModbusID;
-            ModbusType = obj.ModbusType;
-            if (obj.ModbusData != null)
-                ModbusData = (ushort[])obj.ModbusData.Clone();
+            this.MaxXML = source.MaxXML;
+            this.MinXML = source.MinXML;
+            this.Min = source.Min;
+            this.Max = source.Max;
+            Step = source.Step;
+            StepFast = source.StepFast;
+            InverterID = source.InverterID;
+            ReadOnly = source.ReadOnly;
+            Modified = source.Modified;
+            Error = source.Error;
+            ModbusDecimals = source.ModbusDecimals;
+            ModbusID = source.ModbusID;
+            ModbusType = source.ModbusType;
+            if (source.ModbusData != null)
+                ModbusData = (ushort[])source.ModbusData.Clone();
 
-            if (obj.ParameterOptions != null)
+            if (source.ParameterOptions != null)
             {
                 ParameterOptions = new List<ParameterOption>();
-                foreach (var option in obj.ParameterOptions)
+                foreach (var option in source.ParameterOptions)
                     ParameterOptions.Add(option);
             }
         }
@@ -373,20 +373,20 @@ namespace ZenvoRia
 
         public void NextOption()
         {
-            int pi = FindOption(Value) == null ? 0 : FindOptionIndex() + 1;
-            if (!(pi < ParameterOptions.Count))
-                pi = 0;
-            SetRealValue(Protocol.TORLERIO_SERIAL, ParameterOptions[pi].Value);
-            SetRealValue(Protocol.MODBUS_ASCII, ParameterOptions[pi].Value);
+            int index = FindOption(Value) == null ? 0 : FindOptionIndex() + 1;
+            if (!(index < ParameterOptions.Count))
+                index = 0;
+            SetRealValue(Protocol.TORLERIO_SERIAL, ParameterOptions[index].Value);
+            SetRealValue(Protocol.MODBUS_ASCII, ParameterOptions[index].Value);
         }
 
         public void PrevOption()
         {
-            int pi = FindOptionIndex() - 1;
-            if (pi < 0)
-                pi = ParameterOptions.Count - 1;
-            SetRealValue(Protocol.TORLERIO_SERIAL, ParameterOptions[pi].Value);
-            SetRealValue(Protocol.MODBUS_ASCII, ParameterOptions[pi].Value);
+            int index = FindOptionIndex() - 1;
+            if (index < 0)
+                index = ParameterOptions.Count - 1;
+            SetRealValue(Protocol.TORLERIO_SERIAL, ParameterOptions[index].Value);
+            SetRealValue(Protocol.MODBUS_ASCII, ParameterOptions[index].Value);
         }
 
         public ParameterOption CurrentOption()
@@ -598,7 +598,7 @@ namespace ZenvoRia
 
         public override List<T> GetParameters<T>(bool excludeHidden)
         {
-            List<T> prl = new List<T>();
+            List<T> parameters = new List<T>();
 
             // Handle excluding hidden params
             if (this is T &&
@@ -608,17 +608,17 @@ namespace ZenvoRia
                 // Ascii parameters: fetch all parameters with the same Function that are valid for the firmware.
                 if (this.Format == NumberFormat.ASCII)
                 {
-                    var a = RootNode.GetAllParameters<ParameterNode>().Where(param => param.Function == this.Function && param.InRange(Inverterinfo.Fw));
-                    foreach (ParameterNode node in a)
-                        prl.Add((T)(object)node);
+                    var asciiParameters = RootNode.GetAllParameters<ParameterNode>().Where(param => param.Function == this.Function && param.InRange(Inverterinfo.Fw));
+                    foreach (ParameterNode node in asciiParameters)
+                        parameters.Add((T)(object)node);
                 }
                 else
                 {
-                    prl.Add((T)(object)this);
+                    parameters.Add((T)(object)this);
                 }
             }
 
-            return prl;
+            return parameters;
         }
 
         public override List<T> GetAllParameters<T>()
@@ -731,17 +731,17 @@ namespace ZenvoRia
         {
             get
             {
-                var l = new List<ParameterRef>();
+                var siblings = new List<ParameterRef>();
 
                 if (RootNode != null && !string.IsNullOrEmpty(Function))
                 {
                     foreach (var item in RootNode.GetAllParameters<ParameterRef>())
                     {
                         if (item.Function == this.Function)
-                            l.Add(item);
+                            siblings.Add(item);
                     }
                 }
-                return l;
+                return siblings;
             }
         }
 

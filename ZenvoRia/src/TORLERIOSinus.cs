@@ -169,7 +169,7 @@ namespace ZenvoRia
         }
 
         /// <summary>
-        /// The first assignment clears the root's own flag and sets the tree icon to IDLE. The base
+        /// The first assignment clears the root's own flag and sets the tree icon to NORMAL. The base
         /// assignment then clears every non-hidden descendant.
         /// </summary>
         public void Saved()
@@ -207,10 +207,10 @@ namespace ZenvoRia
         /// </summary>
         int IComparable.CompareTo(object obj)
         {
-            TORLERIOSinus swver = obj as TORLERIOSinus;
-            if (MinCopVersion < swver.MinCopVersion)
+            TORLERIOSinus other = obj as TORLERIOSinus;
+            if (MinCopVersion < other.MinCopVersion)
                 return 1;
-            if (MinCopVersion == swver.MinCopVersion)
+            if (MinCopVersion == other.MinCopVersion)
                 return 0;
             return -1;
         }
@@ -251,9 +251,9 @@ namespace ZenvoRia
             }
             set
             {
-                foreach (var _pi in typeof(IInverterInfo).GetProperties())
+                foreach (var property in typeof(IInverterInfo).GetProperties())
                 {
-                    GetType().GetProperty(_pi.Name).SetValue(this, _pi.GetValue(value, null), null);
+                    GetType().GetProperty(property.Name).SetValue(this, property.GetValue(value, null), null);
                 }
             }
         }
