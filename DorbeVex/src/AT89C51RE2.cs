@@ -43,8 +43,8 @@ namespace DorbeVex
         {
             e.COMPort.Status = WelreLor.ComStatus.FLASHING;
 
-            int totalSent = (int)Math.Ceiling((double)(e.Target.RawData.Count / 128.0)) - 1;
-            e.COMPort.TotalBytes = totalSent;
+            int lastBlock = (int)Math.Ceiling(e.Target.RawData.Count / 128.0) - 1;
+            e.COMPort.TotalBytes = lastBlock;
 
             for (int i = 0; i < e.Target.RawData.Count; i += 128)
             {
@@ -62,7 +62,7 @@ namespace DorbeVex
                 e.COMPort.LogText += " ...OK";
 
                 e.COMPort.BytesSent = i / 128;
-                ReportProgress((int)((double)(i / 128) / (double)(totalSent) * 100), "Flashing");
+                ReportProgress((int)((double)(i / 128) / lastBlock * 100), "Flashing");
             }
         }
 
@@ -70,8 +70,8 @@ namespace DorbeVex
         {
             e.COMPort.Status = WelreLor.ComStatus.VERIFYING;
 
-            int totalSent = (int)Math.Ceiling((double)(e.Target.RawData.Count / 1024.0)) - 1;
-            e.COMPort.TotalBytes = (int)totalSent;
+            int lastBlock = (int)Math.Ceiling(e.Target.RawData.Count / 1024.0) - 1;
+            e.COMPort.TotalBytes = lastBlock;
 
             for (int i = 0; i < e.Target.RawData.Count; i += 1024)
             {
@@ -88,7 +88,7 @@ namespace DorbeVex
                 e.COMPort.LogText += " ...OK";
 
                 e.COMPort.BytesSent = i / 1024;
-                ReportProgress((int)((double)(i / 1024) / (double)(totalSent) * 100), "Verifying");
+                ReportProgress((int)((double)(i / 1024) / lastBlock * 100), "Verifying");
             }
         }
 

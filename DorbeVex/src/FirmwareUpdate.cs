@@ -28,8 +28,8 @@ namespace DorbeVex
 		
 		private SafeFileHandle _ParentHandle = null;
 
-		private const ushort HID_VID = 0x0483;
-		private const ushort HID_PID = 0xDF11;
+		private const ushort DfuVid = 0x0483;
+		private const ushort DfuPid = 0xDF11;
 
 		private List<MappingSector> Sectors;
 
@@ -110,16 +110,15 @@ namespace DorbeVex
 				int j = 0;
 				foreach (DfuDataChunk block in dfuFile.Data)
 				{
-					uint ElementSize = block.ElementSize;
 					for (uint i = 0; i < (block.ElementSize + MaxWriteBlockSize - 1) / MaxWriteBlockSize; i++)
 					{
-						if (OnFirmwareUpdateProgress != null) OnFirmwareUpdateProgress(this, new FirmwareUpdateProgressEventArgs(10 + (uint)(80 * i * MaxWriteBlockSize / ElementSize), "Writing block " + i.ToString(), false));
-						dataBuffer = block.ElementData.Skip((int)(MaxWriteBlockSize * i)).Take((int)MaxWriteBlockSize).ToArray();
+						if (OnFirmwareUpdateProgress != null) OnFirmwareUpdateProgress(this, new FirmwareUpdateProgressEventArgs(10 + 80 * i * MaxWriteBlockSize / block.ElementSize, "Writing block " + i.ToString(), false));
+						dataBuffer = block.ElementData.Skip((int)(MaxWriteBlockSize * i)).Take(MaxWriteBlockSize).ToArray();
 						if (dataBuffer.Length < MaxWriteBlockSize && j < dfuFile.Data.Count - 1)
 						{
 							//Not last chunk, fill buffer up with 0xFF;
 							int usedLength = dataBuffer.Length;
-							Array.Resize(ref dataBuffer, (int)MaxWriteBlockSize);
+							Array.Resize(ref dataBuffer, MaxWriteBlockSize);
 							for (int x = usedLength; x < MaxWriteBlockSize; x++)
 							{
 								dataBuffer[x] = 0xFF;
@@ -202,7 +201,7 @@ namespace DorbeVex
 
 		private void FindAndDetachHID()
 		{
-			if (FindDevice(HID_VID, HID_PID))
+			if (FindDevice(DfuVid, DfuPid))
 			{
 			}
 		}
@@ -593,7 +592,7 @@ namespace DorbeVex
 								throw new Exception("STDFU_GetInterfaceDescriptor bad value in iInterface");
 							}
 
-							if (0x12340000 == (STDFU_Result = STDFUWrapper.STDFU_GetStringDescriptor(ref hDevice, (uint)InterfaceDescriptor.iInterface, pString, 512)))
+							if (0x12340000 == (STDFU_Result = STDFUWrapper.STDFU_GetStringDescriptor(ref hDevice, InterfaceDescriptor.iInterface, pString, 512)))
 							{
 								string MemDesc = Marshal.PtrToStringAnsi(pString);
 								if (MemDesc[0] != '@')
@@ -617,14 +616,14 @@ namespace DorbeVex
 								String localMap = MemDesc;
 								while ((localMap.IndexOf('*') >= 0))
 								{
-									String localMap2 = localMap.Substring(localMap.IndexOf('*') - 3, 3);
-									if (Char.IsDigit(localMap2[0]))
+									String sectorCountText = localMap.Substring(localMap.IndexOf('*') - 3, 3);
+									if (Char.IsDigit(sectorCountText[0]))
 									{
-										dwSectorCount = UInt16.Parse(localMap2);
+										dwSectorCount = UInt16.Parse(sectorCountText);
 									}
 									else
 									{
-										dwSectorCount = ushort.Parse(localMap2.Substring(1));
+										dwSectorCount = ushort.Parse(sectorCountText.Substring(1));
 									}
 									wSectorSize = ushort.Parse(localMap.Substring(localMap.IndexOf('*') + 1, 4));
 									if (Char.ToLower(localMap[localMap.IndexOf('*') + 5]) == 'k')

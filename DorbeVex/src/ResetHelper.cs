@@ -13,8 +13,8 @@ namespace DorbeVex
                                             {
                                                 ModbusID = ParameterFunction.Reset.ModbusId,
                                                 ModbusType = ModbusType.UINT16,
-                                                Min = (long)UInt16.MinValue,
-                                                Max = (long)UInt16.MaxValue,                                                
+                                                Min = UInt16.MinValue,
+                                                Max = UInt16.MaxValue,                                                
                                             };
             torlerioCom.ReadParameters(resetReg, info);
             UInt16 val = (UInt16)resetReg.GetRealValue(info.Protocol);
@@ -26,7 +26,7 @@ namespace DorbeVex
 
         public static bool WaitForFirmwareUpdateStatus(IWelreLor torlerioCom, IInverterInfo info, FwImgStatus status, int timeout = 10)
         {
-            ParameterNode fwUpdStatusReg = new ParameterNode("E0122", "FwUpdStatus","", "", 0, "", true)
+            ParameterNode fwUpdStatusReg = new ParameterNode(ParameterFunction.FwUpdStatus.TORLERIOSerialID, "FwUpdStatus","", "", 0, "", true)
                                             {                                                
                                                 ModbusID = ParameterFunction.FwUpdStatus.ModbusId,
                                             };

@@ -11,8 +11,8 @@ namespace DorbeVex
     public class STM32F3
     {
      
-        public ushort HID_PID = 57105;
-        public const ushort HID_VID = 1155;
+        public ushort DfuPid = 0xDF11;
+        public const ushort DfuVid = 0x0483;
         public const int DspProgrammingTimeout = 100;
 
         private IFirmwareUpdate firmwareUpdate = new FirmwareUpdate();
@@ -43,7 +43,7 @@ namespace DorbeVex
 
             try
             {
-                if (firmwareUpdate.FindDevice(HID_VID, HID_PID))
+                if (firmwareUpdate.FindDevice(DfuVid, DfuPid))
                 {
                     e.flashState = G3FlashState.FLASHSTATE_COP;
 

@@ -39,8 +39,8 @@ namespace DorbeVex
         StatusGuiImgRcving = 0x2000,
         StatusDspImgRcving = 0x4000,
         StatusCopImgRcving = 0x8000,
-        // Bits the callers name but no comment gives a value for, within the 16 status bits: the
-        // update runs while the unnamed bit 4 is set; an image store is erased in both areas.
+        // The update runs while bit 4 is set; an image is detected when both image areas are
+        // erased (tested together with StatusFwImgDspErasd).
         FwUpdRunning = DataBit04,
         FwUpdImgDetected = StatusFwImgGuiErasd,
     }

@@ -108,7 +108,7 @@ namespace DorbeVex
 
         protected virtual void Flash(FlashCopParameterArgs e)
         {
-            bool success = false;
+            bool failed = false;
 
             DateTime startTime = DateTime.Now;
 
@@ -133,10 +133,10 @@ namespace DorbeVex
                 e.ErrorText = E.Message + "\r\nCheck log for more details.";
                 e.ErrorCaption = "Flash error!";
                 e.COMPort.LogText += "\r\n\r\nCoProcessor flash FAIL!";
-                success = true;
+                failed = true;
             }
 
-            if (!success)
+            if (!failed)
             {
                 TimeSpan ts = DateTime.Now - startTime;
                 e.COMPort.LogText += "\r\n\r\nCoProcessor Flash OK!, time spent: " + ts.Minutes + ":" + ts.Seconds.ToString("00") + ":" + ts.Milliseconds.ToString("000");
@@ -226,7 +226,7 @@ namespace DorbeVex
 
         protected virtual void Verify(FlashCopParameterArgs e)
         {
-            bool success = false;
+            bool failed = false;
 
             DateTime startTime = DateTime.Now;
 
@@ -258,10 +258,10 @@ namespace DorbeVex
                 e.ErrorText = E.Message + "\r\nCheck log for more details.";
                 e.ErrorCaption = "Verify error!";
                 e.COMPort.LogText += "\r\n\r\nCoProcessor verify FAIL!";
-                success = true;
+                failed = true;
             }
 
-            if (!success)
+            if (!failed)
             {
                 TimeSpan ts = DateTime.Now - startTime;
                 e.COMPort.LogText += "\r\n\r\nCoProcessor Verify OK!, time spent: " + ts.Minutes + ":" + ts.Seconds.ToString("00") + ":" + ts.Milliseconds.ToString("000");

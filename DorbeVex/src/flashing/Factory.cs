@@ -10,15 +10,15 @@ namespace DorbeVex.flashing
 
             switch (index)
             {
-                case 0:
+                case (int)CopTypes.AT89C51RE2:
                     cop_flash = new AT89C51RE2();
                     break;
 
-                case 1:
+                case (int)CopTypes.NXP_P89C669:
                     cop_flash = new P89C669();
                     break;
 
-                case 2:
+                case (int)CopTypes.SiLogC8051F581:
                     cop_flash = new SiLogC8051F581();
                     break;
             }
