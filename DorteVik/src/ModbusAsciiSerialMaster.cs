@@ -51,7 +51,7 @@ namespace DorteVik
 
             // Ensure that we wait at least 4 character times before returning.
             // This is documented in the Modbus over serial line specification.
-            int delayMs = (int)Math.Ceiling((11d / (double)_serialPort.BaudRate) * 3.5 * 1000);
+            int delayMs = (int)Math.Ceiling((11d / _serialPort.BaudRate) * 3.5 * 1000);
             delayMs = delayMs < 2 ? 2 : delayMs;
             Thread.Sleep(delayMs);
 
@@ -70,12 +70,12 @@ namespace DorteVik
             ushort numOfRegisters = TORLERIOModBus.NumOfRegister(node); //How much is it?
             try
             {
-                ushort[] forWrite = TORLERIOModBus.ValueToArray(node, node.GetRealValue(Protocol.MODBUS_RTU));
-                ushort[] forWrite1 = new ushort[numOfRegisters];
+                ushort[] words = TORLERIOModBus.ValueToArray(node, node.GetRealValue(Protocol.MODBUS_RTU));
+                ushort[] registers = new ushort[numOfRegisters];
                 for (int i = 0; i < numOfRegisters; i++)
-                    forWrite1[i] = forWrite[i];
+                    registers[i] = words[i];
 
-                _serialMaster.WriteMultipleRegisters(slaveId, address, forWrite1);
+                _serialMaster.WriteMultipleRegisters(slaveId, address, registers);
             }
             catch (SlaveException e)
             {
@@ -85,7 +85,7 @@ namespace DorteVik
 
             // Ensure that we wait at least 4 character times before returning.
             // This is documented in the Modbus over serial line specification.
-            int delayMs = (int)Math.Ceiling((11d / (double)_serialPort.BaudRate) * 3.5 * 1000);
+            int delayMs = (int)Math.Ceiling((11d / _serialPort.BaudRate) * 3.5 * 1000);
             delayMs = delayMs < 2 ? 2 : delayMs;
             Thread.Sleep(delayMs);
         }

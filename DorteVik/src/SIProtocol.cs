@@ -10,7 +10,7 @@ namespace DorteVik
 
         private static void CheckSum(ref byte[] data, int start)
         {
-            byte crc = (byte)0;
+            byte crc = 0;
             for (int i = 0; i < 11; i++)
             {
                 crc = (byte)(crc ^ data[start + i]);
@@ -25,11 +25,11 @@ namespace DorteVik
              * EOT   ADDR STX E    0   0   2   9   =   0   0   0   0   ETX C
              * 0x04  0x21 0x02 0x45 0x30 0x30 0x32 0x39 0x3D 0x30 0x30 0x30 0x30 0x03 0x70 
             */
-            byte[] stopMsg = new byte[] { 0x04, 0x21, 0x02, 0x45, 0x30, 0x30, 0x32, 0x39, 0x3d, 0x30, 0x30, 0x30, 0x30, 0x03, 0x00 };
-            stopMsg[1] = (byte)(adr + 0x20);
-            stopMsg[12] = (byte)((int)m + 0x30);
-            CheckSum(ref stopMsg, 3);
-            return stopMsg;
+            byte[] msg = new byte[] { 0x04, 0x21, 0x02, 0x45, 0x30, 0x30, 0x32, 0x39, 0x3d, 0x30, 0x30, 0x30, 0x30, 0x03, 0x00 };
+            msg[1] = (byte)(adr + 0x20);
+            msg[12] = (byte)((int)m + 0x30);
+            CheckSum(ref msg, 3);
+            return msg;
         }
 
         public static byte[] SetSMode(SMODE m, byte adr)
@@ -38,11 +38,11 @@ namespace DorteVik
              * EOT   ADDR STX E    0   0   A   E   =   0   0   0   0   ETX C
              * 0x04  0x21 0x02 0x45 0x30 0x30 0x41 0x45 0x3D 0x30 0x30 0x30 0x30 0x03 0x7F 
             */
-            byte[] stopMsg = new byte[] { 0x04, 0x21, 0x02, 0x45, 0x30, 0x30, 0x41, 0x45, 0x3d, 0x30, 0x30, 0x30, 0x30, 0x03, 0x00 };
-            stopMsg[1] = (byte)(adr + 0x20);
-            stopMsg[12] = (byte)((int)m + 0x30);
-            CheckSum(ref stopMsg, 3);
-            return stopMsg;
+            byte[] msg = new byte[] { 0x04, 0x21, 0x02, 0x45, 0x30, 0x30, 0x41, 0x45, 0x3d, 0x30, 0x30, 0x30, 0x30, 0x03, 0x00 };
+            msg[1] = (byte)(adr + 0x20);
+            msg[12] = (byte)((int)m + 0x30);
+            CheckSum(ref msg, 3);
+            return msg;
         }
 
         public static byte[] Enquiry(string id, byte adr)

@@ -94,23 +94,23 @@ namespace DorteVik
 
         public static ushort NumOfRegister(IModbusParameter source)
         {
-            ushort forModbus = 2;
+            ushort numOfRegisters = 2;
            
             switch (source.ModbusType)
             {
                 case ModbusType.SINT16:
                 case ModbusType.UINT16:
                 case ModbusType.UINT8:
-                    forModbus = 1;
+                    numOfRegisters = 1;
                     break;
                 case ModbusType.UINT32:
                 case ModbusType.UINT24:
                 case ModbusType.SINT32:
                 default:
-                    forModbus = 2;
+                    numOfRegisters = 2;
                     break;
             }
-            return forModbus;
+            return numOfRegisters;
         }
 
         public static string DataToString(IModbusParameter source)

@@ -28,22 +28,22 @@ namespace DorteVik
 
         public void ReadParameter(IParameterNode node, int inverterId)
         {
-            byte[] exp = SIProtocol.Enquiry(node.ID, (byte)inverterId);
+            byte[] enquiry = SIProtocol.Enquiry(node.ID, (byte)inverterId);
 
             for (int i = 0; i <= Retries; i++)
             {
                 inBuffer.Clear();
-                _serialPort.Write(exp, 0, exp.Length);
+                _serialPort.Write(enquiry, 0, enquiry.Length);
                 PerformanceCounter counter = new PerformanceCounter();
-                double timeOut = 0;
-                while (timeOut <= ReadTimeout && inBuffer.Count < 14)
+                double elapsedTime = 0;
+                while (elapsedTime <= ReadTimeout && inBuffer.Count < 14)
                 {
                     System.Threading.Thread.Sleep(0);
-                    timeOut += counter.UpdateDeltaTime();
+                    elapsedTime += counter.UpdateDeltaTime();
                     CheckForData();
                 }
 
-                if (timeOut >= ReadTimeout && inBuffer.Count < 14)
+                if (elapsedTime >= ReadTimeout && inBuffer.Count < 14)
                 {
                     if (i == Retries)
                         throw new System.TimeoutException("Time out reading parameter response.. aborting");
@@ -95,14 +95,14 @@ namespace DorteVik
             for (int i = 0; i <= Retries; i++)
             {
                 PerformanceCounter counter = new PerformanceCounter();
-                double timeOut = 0;
-                while (timeOut <= ReadTimeout && inBuffer.Count < 14)
+                double elapsedTime = 0;
+                while (elapsedTime <= ReadTimeout && inBuffer.Count < 14)
                 {
                     System.Threading.Thread.Sleep(0);
-                    timeOut += counter.UpdateDeltaTime();
+                    elapsedTime += counter.UpdateDeltaTime();
                     CheckForData();
                 }
-                if (timeOut >= ReadTimeout && inBuffer.Count < 14)
+                if (elapsedTime >= ReadTimeout && inBuffer.Count < 14)
                 {
                     if (i == Retries)
                         throw new System.Exception("Time out read raw parameter.. aborting");
@@ -113,20 +113,20 @@ namespace DorteVik
                 }
             }
 
-            byte[] exp = inBuffer.ToArray();
+            byte[] reply = inBuffer.ToArray();
 
-            string type;
-            ushort ad;
+            string id;
+            ushort value;
             try
             {
-                type=System.Text.Encoding.Default.GetString(exp.SubArray(2, 5));
-                ad =UInt16.Parse(System.Text.Encoding.Default.GetString(exp.SubArray(8, 4)), System.Globalization.NumberStyles.HexNumber);
+                id=System.Text.Encoding.Default.GetString(reply.SubArray(2, 5));
+                value =UInt16.Parse(System.Text.Encoding.Default.GetString(reply.SubArray(8, 4)), System.Globalization.NumberStyles.HexNumber);
             }
             catch
             {
-                throw new System.Exception("Expected a hexadecimal number got" + System.Text.Encoding.Default.GetString(exp.SubArray(8, 4)));
+                throw new System.Exception("Expected a hexadecimal number got" + System.Text.Encoding.Default.GetString(reply.SubArray(8, 4)));
             }
-            return new Tuple<string, ushort>(type, ad);
+            return new Tuple<string, ushort>(id, value);
         }
 
         public string LogWriteParameter(IParameterNode node, int inverterId)
@@ -147,15 +147,15 @@ namespace DorteVik
         private void WaitForBytes(byte[] b)
         {
             PerformanceCounter counter = new PerformanceCounter();
-            double timeOut = 0;
-            while (timeOut < WriteTimeout && inBuffer.Count < b.Length)
+            double elapsedTime = 0;
+            while (elapsedTime < WriteTimeout && inBuffer.Count < b.Length)
             {
                 System.Threading.Thread.Sleep(0);
-                timeOut += counter.UpdateDeltaTime();
+                elapsedTime += counter.UpdateDeltaTime();
                 CheckForData();
             }
 
-            if (timeOut >= WriteTimeout)
+            if (elapsedTime >= WriteTimeout)
             {
                 throw new System.Exception("Time out waiting.. aborting");
             }
