@@ -23,8 +23,7 @@ namespace IntelHex
             {
                 int size, dest;
                 byte[] d;
-                string line = "";
-                line = r.ReadLine().Trim();
+                string line = r.ReadLine().Trim();
                 while (true)
                 {
                     line = r.ReadLine().Trim();
@@ -34,24 +33,21 @@ namespace IntelHex
                     {
                         break;
                     }
-                    int zize;
-                    zize = Int32.Parse(line, System.Globalization.NumberStyles.HexNumber);
-                    size = zize;
+                    size = Int32.Parse(line, System.Globalization.NumberStyles.HexNumber);
                     line = r.ReadLine().Trim();
-                    zize = Int32.Parse(line, System.Globalization.NumberStyles.HexNumber);
-                    dest = zize;
+                    dest = Int32.Parse(line, System.Globalization.NumberStyles.HexNumber);
                     d = new byte[size*2+4];
                     d[0] = (byte)(dest&0xff);
                     d[1] = (byte)(dest >> 8);
-                    d[2] = (byte)((((size - 1) & 0xFF)  ) & 0xff);
+                    d[2] = (byte)((size - 1) & 0xff);
                     d[3] = (byte)((size - 1) >> 8);
                     line = r.ReadLine();
                     for(int i=0;i<size;i++)
                     {
                         line = r.ReadLine().Trim();
-                        zize = Int32.Parse(line, System.Globalization.NumberStyles.HexNumber);
-                        d[4 + i * 2] = (byte)(zize&0xff);
-                        d[4 + i * 2 + 1] = (byte)(zize >> 8);
+                        int word = Int32.Parse(line, System.Globalization.NumberStyles.HexNumber);
+                        d[4 + i * 2] = (byte)(word&0xff);
+                        d[4 + i * 2 + 1] = (byte)(word >> 8);
                     }
                     ret.Add(new HexData(size, dest, d));
                 }
@@ -61,12 +57,12 @@ namespace IntelHex
         }
         public static ushort FindValue(List<HexData> data, uint adress)
         {
-            foreach(HexData d in data)
+            foreach(HexData block in data)
             {
-                long t = adress - d.Destination;
-                if(adress>=d.Destination && t < d.Size)
+                long offset = adress - block.Destination;
+                if(adress>=block.Destination && offset < block.Size)
                 {
-                    return (ushort)(d.DataBuffer[4 + t * 2] + (d.DataBuffer[4 + t * 2 + 1]<<8));
+                    return (ushort)(block.DataBuffer[4 + offset * 2] + (block.DataBuffer[4 + offset * 2 + 1]<<8));
                 }
             }
             return 0;

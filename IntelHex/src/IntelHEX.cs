@@ -52,25 +52,25 @@ namespace IntelHex
                 ret.RawData.Add(0xff);
                 addr++;
             }
-            string ss = "";
-            int CRC = 0; ;
+            string record = "";
+            int CRC = 0;
             for (int i = 0; i < ret.RawData.Count; i++)
             {
                 if (i % 16 == 0)
                 {
-                    ss = ":10" + ((i & 0xffff).ToString("X")).PadLeft(4, '0') + "00";
+                    record = ":10" + ((i & 0xffff).ToString("X")).PadLeft(4, '0') + "00";
                     CRC = 0x10 + (i >> 8) + (i & 0xff);
                 }
-                ss += (ret.RawData[i]).ToString("X").PadLeft(2, '0');
+                record += (ret.RawData[i]).ToString("X").PadLeft(2, '0');
                 CRC += ret.RawData[i];
                 if (i % 16 == 15)
                 {
-                    ss += ((0x100 - (CRC & 0xff))&0xff).ToString("X").PadLeft(2,'0');
-                    byte[] v = new byte[ss.Length];
-                    for (int z = 0; z < ss.Length; z++)
-                        v[z] = (byte)ss[z];
-                    ret.DataCommands.Add(v);
-                    ret.sDataCommands.Add(ss);
+                    record += ((0x100 - (CRC & 0xff))&0xff).ToString("X").PadLeft(2,'0');
+                    byte[] recordBytes = new byte[record.Length];
+                    for (int z = 0; z < record.Length; z++)
+                        recordBytes[z] = (byte)record[z];
+                    ret.DataCommands.Add(recordBytes);
+                    ret.sDataCommands.Add(record);
                 }
             }
             if (ret.DataCommands.Count < 5)
