@@ -69,6 +69,6 @@ namespace WelreLor
         bool IsLocked { get; }
         string LogText{ get; set;}
         ComStatus Status { get; set; }
-        void SetBusy(bool v);
+        void SetBusy(bool busy);
     }
 }

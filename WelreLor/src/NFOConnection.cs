@@ -182,7 +182,7 @@ namespace WelreLor
             for (int i = 0; i < this.Name.Length && i < 63; i++)
                 payload.Add((byte)this.Name[i]);
             
-            payload.Add((byte)0);
+            payload.Add(0);
             lock (this)
             {
                 try
@@ -277,8 +277,7 @@ namespace WelreLor
                 TORLERIOPacket p = packetbuffer[0];
                 if (p.MessageType == NFOMessageTypes.MSG_NFO_APPLVALID)
                 {
-                    string payload = p.Payload;
-                    Name = payload.TrimEnd('\0');                    
+                    Name = p.Payload.TrimEnd('\0');                    
 
                     for (int i = 0; i < 6; i++) mac_adress[i] = p.MAC_Adress_From[i];
 
@@ -299,9 +298,9 @@ namespace WelreLor
             }
         }
 
-        public void Connect(Object client_node,RunWorkerCompletedEventHandler h)
+        public void Connect(Object client_node,RunWorkerCompletedEventHandler completed)
         {            
-            InitializeConnection.RunWorkerCompleted += h;
+            InitializeConnection.RunWorkerCompleted += completed;
             InitializeConnection.RunWorkerAsync(client_node);
         }
 
@@ -310,10 +309,10 @@ namespace WelreLor
             disconnect = true;
         }
 
-        public bool Dupe(NFOConnection n)
+        public bool Dupe(NFOConnection other)
         {
             System.Net.IPEndPoint ep1 = (System.Net.IPEndPoint)client.Client.RemoteEndPoint;
-            System.Net.IPEndPoint ep2 = (System.Net.IPEndPoint)n.client.Client.RemoteEndPoint;
+            System.Net.IPEndPoint ep2 = (System.Net.IPEndPoint)other.client.Client.RemoteEndPoint;
             return (ep1.ToString() == ep2.ToString());
         }
     }

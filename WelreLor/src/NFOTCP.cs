@@ -31,7 +31,7 @@ namespace WelreLor
             List<byte> data = new List<byte>();
 
             // STX
-            data.Add(0x02);
+            data.Add(TORLERIOPacket.STX);
 
             // Format og type
             data.Add(0x01);
@@ -113,18 +113,13 @@ namespace WelreLor
             data[5] = (byte)(crcsum & 0xFF);
 
 
-            // Local copies of TORLERIOPacket.tableA and tableB; they must hold the same values for
-            // TORLERIOPacket to descramble these frames.
-            ushort[] tableA = { 1417, 3581, 3847, 2835, 4883, 6931, 1059, 4949 };
-            ushort[] tableB = { 9267, 7933, 2645, 7951, 1973, 9377, 2099, 5925 };
-
             int seed = data[2];
             int reg = data[3] & 7;
 
             for (i = 4; i < data.Count; i++)
             {
                 data[i] = (byte)(data[i] ^ (seed & 0xFF));
-                seed = (seed * tableA[reg] + tableB[reg]) & 0xFFFF;
+                seed = (seed * TORLERIOPacket.tableA[reg] + TORLERIOPacket.tableB[reg]) & 0xFFFF;
             }
 
 
@@ -132,17 +127,17 @@ namespace WelreLor
             // front and DLE ETX appended, matching TORLERIOPacket's framing.
             for (i = 0; i < data.Count; i++)
             {
-                if (data[i] == 0x10)
+                if (data[i] == TORLERIOPacket.DLE)
                 {
-                    data.Insert(i, 0x10);
+                    data.Insert(i, TORLERIOPacket.DLE);
                     i++;
                 }
             }
 
-            data.Insert(0, 2);
-            data.Insert(0, 16);
-            data.Add(0x10);
-            data.Add(0x03);
+            data.Insert(0, TORLERIOPacket.STX);
+            data.Insert(0, TORLERIOPacket.DLE);
+            data.Add(TORLERIOPacket.DLE);
+            data.Add(TORLERIOPacket.ETX);
         }
     }
 }

@@ -113,7 +113,7 @@ namespace WelreLor
             {
                 string result = this.Name + " - " + status.ToString();
                 if (status != ComStatus.DONE && status != ComStatus.ERROR && status != ComStatus.UNUSED && status != ComStatus.MONITORING)
-                    result += " " + ((double)bytessent / (double)totalbytes * 100.0d).ToString("0.00") + "% done";
+                    result += " " + ((double)bytessent / totalbytes * 100.0d).ToString("0.00") + "% done";
                 return result;
             }
         }
@@ -384,10 +384,10 @@ namespace WelreLor
                     readparameter(p, inverter);
                     if (!string.IsNullOrEmpty(p.nextID) && inverter.Protocol == Protocol.TORLERIO_SERIAL)
                     {
-                        ParameterNode t = new ParameterNode(p.nextID, "", "", "", 0, "", false);
-                        readparameter(t, inverter);
-                        p.Error = t.Error;
-                        p.Value = (ushort)p.Value + (t.Value << 16);
+                        ParameterNode highWord = new ParameterNode(p.nextID, "", "", "", 0, "", false);
+                        readparameter(highWord, inverter);
+                        p.Error = highWord.Error;
+                        p.Value = (ushort)p.Value + (highWord.Value << 16);
                     }
 
                     if (!string.IsNullOrEmpty(p.ID) && p.ID.Substring(0, 3) == "E02" && p.HighValue == 0)
@@ -629,13 +629,13 @@ namespace WelreLor
             {
                 case Protocol.MODBUS_RTU:
                 case Protocol.MODBUS_ASCII:
-                    ParameterNode pn = new ParameterNode("E0029", "", "", "", 0, "", false)
+                    ParameterNode modeMsg = new ParameterNode("E0029", "", "", "", 0, "", false)
                     {
                         ModbusID = 660,
                         ModbusType = ModbusType.UINT16
                     };
-                    pn.SetRealValue(Protocol.MODBUS_RTU, (byte)mode);
-                    this.SetParameter(pn, inverter, false);
+                    modeMsg.SetRealValue(Protocol.MODBUS_RTU, (byte)mode);
+                    this.SetParameter(modeMsg, inverter, false);
                     break;
                 case Protocol.TORLERIO_SERIAL:
                     byte[] mdata = SIProtocol.SetMode(mode, (byte)inverter.InverterID);
@@ -762,12 +762,12 @@ namespace WelreLor
                     _master.WriteParameter(param, inverter.InverterID);
                     if (!string.IsNullOrEmpty(param.nextID) && inverter.Protocol == Protocol.TORLERIO_SERIAL)
                     {
-                        ParameterNode t = new ParameterNode(param.nextID, "", "", "", 0, "", false);
-                        t.Value = (ushort)(param.Value >> 16);
+                        ParameterNode highWord = new ParameterNode(param.nextID, "", "", "", 0, "", false);
+                        highWord.Value = (ushort)(param.Value >> 16);
                         if (showEvent)
-                            log += "\r\n" + _master.LogWriteParameter(t, inverter.InverterID) + " ;Data=" + _master.LogDataParameter(t) + " (hex)";
-                        _master.WriteParameter(t, inverter.InverterID);
-                        param.Error = t.Error;
+                            log += "\r\n" + _master.LogWriteParameter(highWord, inverter.InverterID) + " ;Data=" + _master.LogDataParameter(highWord) + " (hex)";
+                        _master.WriteParameter(highWord, inverter.InverterID);
+                        param.Error = highWord.Error;
                     }
                     param.Error = false;
                     param.Modified = false;
@@ -828,34 +828,34 @@ namespace WelreLor
                     break;
             }
         }
-        private void WaitForBytes(byte[] b, double delay)
+        private void WaitForBytes(byte[] expected, double timeout)
         {
             PerformanceCounter pc = new PerformanceCounter();
             double elapsedtime = 0.0d;
 
-            while (elapsedtime < delay && inBuffer.Count < b.Length)
+            while (elapsedtime < timeout && inBuffer.Count < expected.Length)
             {
                 System.Threading.Thread.Sleep(0);
                 elapsedtime += pc.UpdateDeltaTime();
                 CheckForData();
             }
-            if (elapsedtime >= delay)
+            if (elapsedtime >= timeout)
             {
                 inBuffer.Clear();
                 throw new Exception("Time out waiting.. aborting");
             }
             // check the data that was received
-            for (int i = 0; i < inBuffer.Count && i < b.Length; i++)
+            for (int i = 0; i < inBuffer.Count && i < expected.Length; i++)
             {
-                if (inBuffer[i] != b[i])
+                if (inBuffer[i] != expected[i])
                 {
                     string msg = "Transmission error got: " + inBuffer[i];
-                    msg += "\r\nShould be:" + b[i];
+                    msg += "\r\nShould be:" + expected[i];
                     inBuffer.Clear();
                     throw new Exception(msg);
                 }
             }
-            inBuffer.RemoveRange(0, b.Length);
+            inBuffer.RemoveRange(0, expected.Length);
 
         }
         #endregion
@@ -909,9 +909,9 @@ namespace WelreLor
         {
         }
         #endregion
-        void IWelreLor.SetBusy(bool v)
+        void IWelreLor.SetBusy(bool busy)
         {
-            this.IsBusy = v;
+            this.IsBusy = busy;
         }
     }
 }

@@ -79,7 +79,7 @@ namespace WelreLor
             int i;
             // Stays null when the buffer holds no DLE ETX pair; the first RemoveRange below then
             // throws and the catch fills in defaults.
-            List<byte> _data = null;
+            List<byte> frame = null;
 
             for ( i = 0; i < data.Count - 1 && i + 1 < data.Count; i++ )
             {
@@ -92,7 +92,7 @@ namespace WelreLor
                     i++;
                 else if ( data[i] == DLE && data[i + 1] == ETX )
                 {
-                    _data = data.GetRange(0, i + 2);
+                    frame = data.GetRange(0, i + 2);
                     data.RemoveRange(0, i + 2);
                     break;
                 }
@@ -101,20 +101,20 @@ namespace WelreLor
             try
             {
                 // der skal skæres i beggen ende for at se hvad den indeholder.
-                _data.RemoveRange(0, 2);
+                frame.RemoveRange(0, 2);
                 // After dropping DLE STX at the front and DLE ETX at the end, index 0 is the clear
                 // STX byte written by GetPacketData, so these offsets match the ones used when
                 // building.
-                _data.RemoveRange(_data.Count - 2, 2);
+                frame.RemoveRange(frame.Count - 2, 2);
 
                 // fjerne dle toget i pakken igen.
-                for ( i = 0; i < _data.Count; i++ )
+                for ( i = 0; i < frame.Count; i++ )
                 {
                     // Removing the first byte of a doubled DLE moves the second into position i,
                     // and the loop's i++ then steps past it, so a DLE DLE pair becomes one DLE.
-                    if ( _data[i] == DLE )
+                    if ( frame[i] == DLE )
                     {
-                        _data.RemoveAt(i);
+                        frame.RemoveAt(i);
                     }
                 }
                 #endregion
@@ -125,12 +125,12 @@ namespace WelreLor
                 // XORing with it again restores the bytes. Example: byte 2 = 5 and byte 3 = 0x0B
                 // give reg 3, so byte 4 is XORed with 5. The next seed is (5 * 2835 + 7951) &
                 // 0xFFFF = 22126 = 0x566E, and its low byte 0x6E goes onto byte 5.
-                int seed = _data[2];
-                int reg = _data[3] & 7;
+                int seed = frame[2];
+                int reg = frame[3] & 7;
 
-                for (i = 4; i < _data.Count; i++)
+                for (i = 4; i < frame.Count; i++)
                 {
-                    _data[i] = (byte)(_data[i] ^ (seed & 0xFF));
+                    frame[i] = (byte)(frame[i] ^ (seed & 0xFF));
                     seed = (seed * tableA[reg] + tableB[reg]) & 0xFFFF;
                 }
 
@@ -138,23 +138,23 @@ namespace WelreLor
 
                 #region unpack payload
 
-                for ( i = 0; i < 6; i++ ) destMAC[i] = _data[6 + i];
-                for ( i = 0; i < 6; i++ ) sendMAC[i] = _data[12 + i];
+                for ( i = 0; i < 6; i++ ) destMAC[i] = frame[6 + i];
+                for ( i = 0; i < 6; i++ ) sendMAC[i] = frame[12 + i];
 
                 // The type is 15 bits: the low seven bits of byte 18 give the high part and byte
                 // 19 the low part, while bit 7 of byte 18 is the answer flag. Example: 0x81, 0x08
                 // give type 0x0108 with anwser true.
-                messagetype = (NFOMessageTypes)(((_data[18] & 0x7F) << 8) + _data[19]);
-                anwser = (_data[18] & 0x80) == 0x80;
-                messageid = (_data[20] << 8) + _data[21];
+                messagetype = (NFOMessageTypes)(((frame[18] & 0x7F) << 8) + frame[19]);
+                anwser = (frame[18] & 0x80) == 0x80;
+                messageid = (frame[20] << 8) + frame[21];
 
                 // The size is read from the frame itself; if it claims more bytes than the frame
                 // holds, the index below runs past the list and the catch takes over.
-                int payloadSize = (_data[22] << 8) + _data[23];
+                int payloadSize = (frame[22] << 8) + frame[23];
                 payload = new byte[payloadSize];
                 for ( i = 0; i < payloadSize; i++ )
                 {
-                    payload[i] = _data[24 + i];
+                    payload[i] = frame[24 + i];
                 }
                 #endregion
             }
@@ -483,8 +483,7 @@ namespace WelreLor
 
         /// <summary>
         /// Multiplier and increment pairs for the 16-bit keystream, picked by the low three bits of
-        /// header byte 3. Building and parsing here both use them, and NFOTCP.PreparePacket holds
-        /// its own copy, so all of them must keep equal values.
+        /// header byte 3. Building and parsing here and NFOTCP.PreparePacket all use them.
         /// </summary>
         public static readonly ushort[] tableA = { 1417, 3581, 3847, 2835, 4883, 6931, 1059, 4949 };
         public static readonly ushort[] tableB = { 9267, 7933, 2645, 7951, 1973, 9377, 2099, 5925 };
