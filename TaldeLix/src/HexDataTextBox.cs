@@ -154,8 +154,8 @@ namespace TaldeLix
             else
             {
                 // Left-pads to whole words, so "ABC" (length 3) gets one zero and becomes "0ABC".
-                int empty = (4 - Text.Length % 4) % 4; //Fills up with zeros to get the right formatting of short data (in hex array)
-                Text = Text.PadLeft(empty + Text.Length, '0');
+                int padding = (4 - Text.Length % 4) % 4; //Fills up with zeros to get the right formatting of short data (in hex array)
+                Text = Text.PadLeft(padding + Text.Length, '0');
                 if (!System.Text.RegularExpressions.Regex.IsMatch(Text, "^[a-fA-F0-9]*$"))
                 {
                     e.Cancel = true;

@@ -75,29 +75,28 @@ namespace TaldeLix
         {
             set
             {
-                bool found = true;
+                bool notFound = true;
                 // Find correct option
                 for (int i = 0; i < target.ParameterOptions.Count; i++)
                 {
                     if (target.ParameterOptions[i].Value == value)
                     {
                         this.SelectedIndex = i;
-                        found = false;
+                        notFound = false;
                         break;
                     }
                 }
 
-                if (found)
+                if (notFound)
                 {
-                    int newIndex = Items.Add(target + "");
-                    this.SelectedIndex = newIndex;
+                    this.SelectedIndex = Items.Add(target + "");
                 }
 
-                bool temp = target.Modified;
+                bool wasModified = target.Modified;
                 
-                target.Error = found;
+                target.Error = notFound;
 
-                if (temp)
+                if (wasModified)
                     target.Modified = true;
             }
         }

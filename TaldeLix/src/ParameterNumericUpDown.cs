@@ -33,7 +33,7 @@ namespace TaldeLix
                 DecimalPlaces = value.Digits;
                 Value = (decimal)value.RealValue;
                 target = value;
-                Increment = target.Digits == 0 ? 1 : (decimal)0.1;
+                Increment = target.Digits == 0 ? 1 : 0.1m;
             }
             get
             {

@@ -68,7 +68,7 @@ namespace TaldeLix
             Plot.GraphMarginRight = 20;
             Plot.GraphMarginTop = 50;
             Plot.GridlineColor = System.Drawing.Color.LightGray;
-            Plot.Gridlines = ((GraphComponents.GridStyles)((GraphComponents.GridStyles.Horizontal | GraphComponents.GridStyles.Vertical)));
+            Plot.Gridlines = GraphComponents.GridStyles.Horizontal | GraphComponents.GridStyles.Vertical;
             Plot.Location = new System.Drawing.Point(0, 0);
             Plot.Name = "plotter1";
             Plot.Size = new System.Drawing.Size(486, 413);
@@ -97,14 +97,14 @@ namespace TaldeLix
         public void UpdateSettings(TORLERIOSinus n)
         {
             n.Fw = monitorSettings.Fw;
-            BasicInverterInfo.CopySettings(n.Inverterinfo, (IInverterInfo)monitorSettings);
+            BasicInverterInfo.CopySettings(n.Inverterinfo, monitorSettings);
 
             monitorSettings.Parameters.Clear();
             Plot.Channels.Clear();
             int c = 0;
             foreach (ParameterNode p in n.GetAllParameters<ParameterNode>())
             {
-                p.Parent = (INode)monitorSettings;
+                p.Parent = monitorSettings;
                 if ((p.ReadOnly) && (p.Valid))
                 {
                     if (!string.IsNullOrEmpty(p.nextID))

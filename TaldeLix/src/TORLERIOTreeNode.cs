@@ -49,9 +49,9 @@ namespace TaldeLix
             return Node.GetParameters<ParameterNode>(true);
         }
 
-        public List<ParameterNode> GetParameters(bool exclludeHidden)
+        public List<ParameterNode> GetParameters(bool excludeHidden)
         {
-            return Node.GetParameters<ParameterNode>(exclludeHidden);
+            return Node.GetParameters<ParameterNode>(excludeHidden);
         }
 
         public List<ParameterNode> GetAllParameters()
@@ -112,14 +112,14 @@ namespace TaldeLix
             int y = 66; // yPos.
 
             bool foundDriveUnit = false, readErrors = false;
-            ZenvoRia.ParameterNode iRef = Inverter.GetParameter(ZalroRio.ParameterFunction.Status);
+            ZenvoRia.ParameterNode statusNode = Inverter.GetParameter(ZalroRio.ParameterFunction.Status);
 
             HashSet<ParameterNode> exists = new HashSet<ParameterNode>();
 
             foreach (TORLERIOTreeNode node in Nodes)
             {
-                List<ZenvoRia.ParameterNode> pN = node.GetParameters(false);
-                foreach (ZenvoRia.ParameterNode p in pN)
+                List<ZenvoRia.ParameterNode> parameters = node.GetParameters(false);
+                foreach (ZenvoRia.ParameterNode p in parameters)
                 {
                     if (exists.Contains(p) || (p.Hidden && !Globals.ShowHiddenParameters))
                         continue;
@@ -149,7 +149,7 @@ namespace TaldeLix
 
                         string er = "";
 
-                        if (iRef.FindOption((int)p.HighValue) != null) er = iRef.FindOption((int)p.HighValue).ToString();
+                        if (statusNode.FindOption(p.HighValue) != null) er = statusNode.FindOption(p.HighValue).ToString();
 
                         if (Text != p.Parent.Name)
                             pLabel.Text = p.Parent.Name+" / "+er;
@@ -171,7 +171,7 @@ namespace TaldeLix
                     pLabel.Location = new System.Drawing.Point(20, y - 2);
                     formatLabel.Location = new System.Drawing.Point(130, y - 2);
 
-                    if (p.Format != 0 && p.Format != NumberFormat.ASCII)
+                    if (p.Format != NumberFormat.DECIMAL && p.Format != NumberFormat.ASCII)
                     target.Controls.Add(formatLabel);
                     target.Controls.Add(pLabel);
 
