@@ -1,6 +1,7 @@
 /*
- * The cube images that show a parameter's state (green normal, yellow modified, red error): a plain
- * 16x16 square of the colour, drawn on first use.
+ * The cube images that show a parameter's state (green normal, yellow modified, red error). No art
+ * exists for them: they are blank placeholders, a plain 16x16 square of the colour, drawn on first
+ * use.
  */
 using System.Drawing;
 
