@@ -127,7 +127,7 @@ namespace DorriLio
             // error, e.Page keeps the wizard on the start page.
             if (CurrentJob == SmartFlashJobs.ONLY_COP || CurrentJob == SmartFlashJobs.BOTH_COP_AND_DSP)
             {
-                try { IntelHEX copHex = IntelHEX.FromFile(fileSelectCoProcessor.FileName); }
+                try { IntelHEX.FromFile(fileSelectCoProcessor.FileName); }
                 catch
                 {
                     MessageBox.Show(this, "Error loading HEX file for coprocessor\r\nUnreadable file format!", "File input error", MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -137,7 +137,7 @@ namespace DorriLio
 
             if (CurrentJob == SmartFlashJobs.ONLY_DSP || CurrentJob == SmartFlashJobs.BOTH_COP_AND_DSP)
             {
-                try { List<HexData> dspHex = HexData.FromFile(fileSelectDSP.FileName); }
+                try { HexData.FromFile(fileSelectDSP.FileName); }
                 catch
                 {
                     MessageBox.Show(this, "Error loading HEX file for DSP\r\nUnreadable file format!", "File input error", MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -299,9 +299,9 @@ namespace DorriLio
                     if (!triedSWDspReset)
                     {
                         bg.ReportProgress(0, "Syncing DSP");
-                        TexasDSP flashing1 = new TexasDSP();
+                        TexasDSP dspFlashing = new TexasDSP();
                         flashDspArg = new FlashDSPParameterArgs(port, null);
-                        flashing1.DoSync(flashDspArg);
+                        dspFlashing.DoSync(flashDspArg);
                         args.Success = flashDspArg.Success;
                     }
                     break;
@@ -309,7 +309,7 @@ namespace DorriLio
 
             // The device already answers the bootloader, so no reset is needed.
             if(args.Success) return;
-            ParameterNode swResetParameter = (args.Target == null ? null : args.Target as ParameterNode);
+            ParameterNode swResetParameter = args.Target as ParameterNode;
             // Used when the caller's target is not a parameter node; the range covers the full
             // 16-bit value.
             if (swResetParameter == null) swResetParameter = new ParameterNode(ParameterFunction.Reset.TORLERIOSerialID, "Reset", "", "", 0, "", false) { ModbusID = ParameterFunction.Reset.ModbusId, Min = 0, Max = ushort.MaxValue };
@@ -348,15 +348,15 @@ namespace DorriLio
                 // The job's mask is ANDed with the value just read, so only the bits that are zero
                 // in the mask are cleared and every other bit keeps its current state; a read of
                 // 65535 with job Both becomes 64766.
-                int bitsSet = 0;
+                int mask = 0;
                 switch (CurrentJob)
                 {
-                    case SmartFlashJobs.BOTH_COP_AND_DSP: bitsSet = 64766; break;
-                    case SmartFlashJobs.ONLY_COP: bitsSet = 65022; break;
-                    case SmartFlashJobs.ONLY_DSP: bitsSet = 65278; break;
+                    case SmartFlashJobs.BOTH_COP_AND_DSP: mask = 64766; break;
+                    case SmartFlashJobs.ONLY_COP: mask = 65022; break;
+                    case SmartFlashJobs.ONLY_DSP: mask = 65278; break;
                 }
 
-                currentValue = (ushort)(currentValue & bitsSet);
+                currentValue = (ushort)(currentValue & mask);
                 swResetParameter.SetRealValue(args.InverterInfo.Protocol, currentValue);
                 bg.ReportProgress(0, "Software reset support detected. Sending reset commando.");
                 try
@@ -392,9 +392,9 @@ namespace DorriLio
 
                     case SmartFlashJobs.ONLY_DSP:
                         bg.ReportProgress(0, "Syncing DSP");
-                        TexasDSP flashing1 = new TexasDSP();
+                        TexasDSP dspFlashing = new TexasDSP();
                         flashDspArg = new FlashDSPParameterArgs(port, null);
-                        flashing1.DoSync(flashDspArg);
+                        dspFlashing.DoSync(flashDspArg);
                         args.Success = flashDspArg.Success;
                         break;
                 }
@@ -415,9 +415,9 @@ namespace DorriLio
                     bg.ReportProgress(0, "Waiting 5s for coprocessor to reboot");
                     System.Threading.Thread.Sleep(5000);
                     
-                    copFlash flashing2 = Factory.CreateCopFlash(Globals.CopTypeIndex);
+                    copFlash flashing = Factory.CreateCopFlash(Globals.CopTypeIndex);
                     flashCopArg = new FlashCopParameterArgs(port, null, false, false);
-                    flashing2.DoSync(flashCopArg);
+                    flashing.DoSync(flashCopArg);
                     args.Success = flashCopArg.Success;
                     // Records that the coprocessor needed the hardware reset, so the DSP stage
                     // later runs its own detection.

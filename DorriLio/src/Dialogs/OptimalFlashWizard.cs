@@ -23,7 +23,6 @@ using ZenvoRia;
 using TORLERIODfuse;
 using DorbeVex;
 using ZalroRio;
-using ParameterFunction = ZalroRio.ParameterFunction;
 
 namespace DorriLio.Dialogs
 {
@@ -125,9 +124,9 @@ namespace DorriLio.Dialogs
             
             // These nodes are read only to log the current versions and reset state before the
             // update request is sent.
-            ParameterNode copFwVersionNode = new ParameterNode("E0075", "Cop Version", "", "", 0, "") { ModbusID = ParameterFunction.FWCop.ModbusId };
-            ParameterNode dspFwVersionNode  = new ParameterNode("E0076", "DSP Version", "", "", 0, "") { ModbusID = ParameterFunction.FWDsp.ModbusId };
-            ParameterNode resetOrResetFWUpdateNode = new ParameterNode("E00E5", "Reset", "", "", 0, "") { ModbusID = ParameterFunction.Reset.ModbusId };
+            ParameterNode copFwVersionNode = new ParameterNode(ParameterFunction.FWCop.TORLERIOSerialID, "Cop Version", "", "", 0, "") { ModbusID = ParameterFunction.FWCop.ModbusId };
+            ParameterNode dspFwVersionNode  = new ParameterNode(ParameterFunction.FWDsp.TORLERIOSerialID, "DSP Version", "", "", 0, "") { ModbusID = ParameterFunction.FWDsp.ModbusId };
+            ParameterNode resetOrResetFWUpdateNode = new ParameterNode(ParameterFunction.Reset.TORLERIOSerialID, "Reset", "", "", 0, "") { ModbusID = ParameterFunction.Reset.ModbusId };
 
             worker.ReportProgress(0, "Reading FW versions..." + dspFwVersionNode.Value);
 
@@ -352,7 +351,7 @@ namespace DorriLio.Dialogs
             dfuFile = DfuFile.FromFile(tempPath);
             worker.ReportProgress(0, string.Format("DFU file parsed {0} bytes", dfuFile.TotalElementSize));
             worker.ReportProgress(0, "Opening the device");
-            // Fills DFUSectors and maxWriteBlockSize through the ref parameters; both are used by
+            // Fills DFUSectors and maxWriteBlockSize through the out parameters; both are used by
             // the erase and the block count below, so this call must come first.
             dfuDevice = fwUpt.OpenDFU_Device(out DFUSectors, out maxWriteBlockSize);
             worker.ReportProgress(0, "Performing partial erase");
@@ -379,7 +378,7 @@ namespace DorriLio.Dialogs
                 {
                     // Skip and Take cut block p out of the element; the last slice may be shorter
                     // than maxWriteBlockSize.
-                    byte[] data = element.ElementData.Skip((int)(maxWriteBlockSize * p)).Take((int)maxWriteBlockSize).ToArray();
+                    byte[] data = element.ElementData.Skip((int)(maxWriteBlockSize * p)).Take(maxWriteBlockSize).ToArray();
 
                     // Progress is the share of blocks written so far: 3 of 12 gives 25%. The
                     // logged address is base plus p blocks, so with base 0x1000 and 2048-byte

@@ -17,7 +17,6 @@ using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using IntelHex;
-using DorriLio.Dialogs;
 using ZenvoRia;
 using DorbeVex;
 using ZalroRio;
@@ -196,14 +195,14 @@ namespace DorriLio.Dialogs
       var inverter = _inverter;
 
       // Setup nodes
-      var copFwNode = new ParameterNode("E0075", "Cop Version", "", "", 0, "", true) { ModbusID = ParameterFunction.FWCop.ModbusId};
-      var dspFwNode = new ParameterNode("E0076", "DSP Version", "", "", 0, "", true) { ModbusID = ParameterFunction.FWDsp.ModbusId};
-      var resetNode = new ParameterNode("E00E5", "Reset", "", "", 0, "", true) { ModbusID = ParameterFunction.Reset.ModbusId};
-      var statusNode = new ParameterNode("E0122", "FwUpdStatus", "", "", 0, "", true) { ModbusID = ParameterFunction.FwUpdStatus.ModbusId};
+      var copFwNode = new ParameterNode(ParameterFunction.FWCop.TORLERIOSerialID, "Cop Version", "", "", 0, "", true) { ModbusID = ParameterFunction.FWCop.ModbusId};
+      var dspFwNode = new ParameterNode(ParameterFunction.FWDsp.TORLERIOSerialID, "DSP Version", "", "", 0, "", true) { ModbusID = ParameterFunction.FWDsp.ModbusId};
+      var resetNode = new ParameterNode(ParameterFunction.Reset.TORLERIOSerialID, "Reset", "", "", 0, "", true) { ModbusID = ParameterFunction.Reset.ModbusId};
+      var statusNode = new ParameterNode(ParameterFunction.FwUpdStatus.TORLERIOSerialID, "FwUpdStatus", "", "", 0, "", true) { ModbusID = ParameterFunction.FwUpdStatus.ModbusId};
       // Only the data node is writable and typed unsigned 32-bit over the full range, so the
       // length, every data word and the CRC can all be written through it. It also receives the
       // device info, which the read-only nodes do not.
-      var dataNode = new ParameterNode("E012A", "FwUpdData", "", "", 0, "", false) { ModbusID = ParameterFunction.FwUpdData.ModbusId, ModbusType = ModbusType.UINT32, Min = 0, Max = 0xFFFFFFFF };
+      var dataNode = new ParameterNode(ParameterFunction.FwUpdData.TORLERIOSerialID, "FwUpdData", "", "", 0, "", false) { ModbusID = ParameterFunction.FwUpdData.ModbusId, ModbusType = ModbusType.UINT32, Min = 0, Max = 0xFFFFFFFF };
       dataNode.Inverterinfo = _inverter;
 
       worker.ReportProgress(0, gui ? "Starting Cop Gui upgrade...\r\n" : "Starting DSP upgrade...\r\n");
@@ -220,7 +219,7 @@ namespace DorriLio.Dialogs
         comPort.ReadParameters(statusNode, inverter);
         worker.ReportProgress(0, "FwUpdStatus: " + ((ushort)statusNode.Value).ToString("X"));
         
-        // StartNextJob sends only CpuDsp and CopGui jobs here, so this branch always runs.
+        // StartNextJob sends only FlasDsp and FlashCopGui jobs here, so this branch always runs.
         if (firmwareJob.Type == JobType.FlasDsp || gui)
         {
           
@@ -268,8 +267,6 @@ namespace DorriLio.Dialogs
         throw error;
       }
 
-      var progress = 0;
-      var time = DateTime.Now;
 
       // WRITE image
       worker.ReportProgress(0, "Sending image");
@@ -290,7 +287,7 @@ namespace DorriLio.Dialogs
         comPort.WriteParameterNoOpenClose(dataNode, inverter);
 
         // Send 32-bit words first
-        var progress2 = 0;
+        var progress = 0;
         // Sends every byte, the last word padded with zeros: a 10-byte file sends words 0, 1 and 2.
         var padded = data.Concat(new byte[3]).ToArray();
         for (var i = 0; i < (data.Length + 3)/4; i++)
@@ -304,9 +301,9 @@ namespace DorriLio.Dialogs
           // Percentage of bytes sent: word 50 of a 1000-byte image gives 50*4*100/1000 = 20. A
           // report is sent only when the value changes.
           var prc = i*4*100/data.Length;
-          if (prc == progress2) continue;
-          progress2 = prc;
-          worker.ReportProgress(progress2, String.Format("Sending image.. {0}%", progress2));
+          if (prc == progress) continue;
+          progress = prc;
+          worker.ReportProgress(progress, String.Format("Sending image.. {0}%", progress));
           Thread.Sleep(0);
         }
 
@@ -353,7 +350,7 @@ namespace DorriLio.Dialogs
       {
         // The error is logged, and the port closed before rethrowing, so RunWorkerCompleted
         // shows it and aborts the queue.
-        worker.ReportProgress(progress, error.Message);
+        worker.ReportProgress(0, error.Message);
         comPort.Close();
         throw error;
       }
@@ -435,11 +432,11 @@ namespace DorriLio.Dialogs
       var inverter = _inverter;
 
       // Setup nodes
-      var copFwNode = new ParameterNode("E0075", "Cop Version", "", "", 0, "", true) { ModbusID = ParameterFunction.FWCop.ModbusId};
-      var dspFwNode = new ParameterNode("E0076", "DSP Version", "", "", 0, "", true) { ModbusID = ParameterFunction.FWDsp.ModbusId};
-      var resetNode = new ParameterNode("E00E5", "Reset", "", "", 0, "", true) { ModbusID = ParameterFunction.Reset.ModbusId};
-      var statusNode = new ParameterNode("E0122", "FwUpdStatus", "", "", 0, "", true) { ModbusID = ParameterFunction.FwUpdStatus.ModbusId};
-      var dataNode = new ParameterNode("E012A", "FwUpdData", "", "", 0, "", false) { ModbusID = ParameterFunction.FwUpdData.ModbusId, ModbusType = ModbusType.UINT32, Min = 0, Max = 0xFFFFFFFF };
+      var copFwNode = new ParameterNode(ParameterFunction.FWCop.TORLERIOSerialID, "Cop Version", "", "", 0, "", true) { ModbusID = ParameterFunction.FWCop.ModbusId};
+      var dspFwNode = new ParameterNode(ParameterFunction.FWDsp.TORLERIOSerialID, "DSP Version", "", "", 0, "", true) { ModbusID = ParameterFunction.FWDsp.ModbusId};
+      var resetNode = new ParameterNode(ParameterFunction.Reset.TORLERIOSerialID, "Reset", "", "", 0, "", true) { ModbusID = ParameterFunction.Reset.ModbusId};
+      var statusNode = new ParameterNode(ParameterFunction.FwUpdStatus.TORLERIOSerialID, "FwUpdStatus", "", "", 0, "", true) { ModbusID = ParameterFunction.FwUpdStatus.ModbusId};
+      var dataNode = new ParameterNode(ParameterFunction.FwUpdData.TORLERIOSerialID, "FwUpdData", "", "", 0, "", false) { ModbusID = ParameterFunction.FwUpdData.ModbusId, ModbusType = ModbusType.UINT32, Min = 0, Max = 0xFFFFFFFF };
       dataNode.Inverterinfo = _inverter;
 
       worker.ReportProgress(0, "Starting Cop Main upgrade...\r\n");
@@ -506,8 +503,6 @@ namespace DorriLio.Dialogs
         throw error;
       }
 
-      var progress = 0;
-      var time = DateTime.Now;
 
       // WRITE image
       worker.ReportProgress(0, "Sending image");
@@ -518,7 +513,7 @@ namespace DorriLio.Dialogs
         // The first 277 bytes of the DFU file are dropped. The length, the words and the CRC below
         // all cover only the remaining bytes.
         data = data.Skip(277).ToArray();
-        var crc = IntelHex.Crc32.Compute(data);
+        var crc = Crc32.Compute(data);
 
         worker.ReportProgress(0, String.Format("Sending length: {0}", data.Length));
         dataNode.SetRealValue(_inverter.Protocol, data.Length);
@@ -526,7 +521,7 @@ namespace DorriLio.Dialogs
         comPort.WriteParameterNoOpenClose(dataNode, inverter);
 
         // Send 32-bit words first
-        var progress2 = 0;
+        var progress = 0;
         var padded = data.Concat(new byte[3]).ToArray();
         for (var i = 0; i < (data.Length + 3)/4; i++)
         {
@@ -535,9 +530,9 @@ namespace DorriLio.Dialogs
           comPort.WriteParameterNoOpenClose(dataNode, inverter);
 
           var prc = i*4*100/data.Length;
-          if (prc == progress2) continue;
-          progress2 = prc;
-          worker.ReportProgress(progress2, String.Format("Sending image.. {0}%", progress2));
+          if (prc == progress) continue;
+          progress = prc;
+          worker.ReportProgress(progress, String.Format("Sending image.. {0}%", progress));
           Thread.Sleep(0);
         }
 
@@ -550,7 +545,7 @@ namespace DorriLio.Dialogs
         Thread.Sleep(200);
         comPort.ReadParameters(statusNode, inverter);
         worker.ReportProgress(0, "FwUpdStatus: " + ((ushort)statusNode.Value).ToString("X"));
-        // This path checks FwUpdDataRcvDone, where the DSP path checks FwUpdImgRcvOk.
+        // This path checks StatusCopImgRcvdOk, where the DSP path checks StatusDspImgRcvdOk.
         if ((statusNode.Value & (int) FwImgStatus.StatusCopImgRcvdOk) > 0)
           worker.ReportProgress(0, "Firmware image recieved OK");
         else
@@ -572,7 +567,7 @@ namespace DorriLio.Dialogs
       }
       catch (Exception error)
       {
-        worker.ReportProgress(progress, error.Message);
+        worker.ReportProgress(0, error.Message);
         comPort.Close();
         throw error;
       }
@@ -987,8 +982,8 @@ namespace DorriLio.Dialogs
             this.Name = "OptimalG3FlashWizard";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
             this.Text = "Optimal G3 Flash";
-            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.OptimalFlashWizard_FormClosing);
-            this.Load += new System.EventHandler(this.OptimalFlashWizard_Load);
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.OptimalG3FlashWizard_FormClosing);
+            this.Load += new System.EventHandler(this.OptimalG3FlashWizard_Load);
             this.wizard.ResumeLayout(false);
             this.wizardPageFlashing.ResumeLayout(false);
             this.wizardPageFlashing.PerformLayout();
@@ -1011,7 +1006,7 @@ namespace DorriLio.Dialogs
     /// Assigns the saved file name to the selector. The workers' handlers are attached here, once,
     /// when the form loads.
     /// </summary>
-    private void OptimalFlashWizard_Load(object sender, EventArgs e)
+    private void OptimalG3FlashWizard_Load(object sender, EventArgs e)
     {
       fileSelectCopMain.FileName = WelreLor.Globals.OptimalCopFile;
 
@@ -1044,7 +1039,7 @@ namespace DorriLio.Dialogs
       UpdateWizardPageFileNext();
     }
       
-    private void OptimalFlashWizard_FormClosing(object sender, FormClosingEventArgs e)
+    private void OptimalG3FlashWizard_FormClosing(object sender, FormClosingEventArgs e)
     {
       // Closing is refused while any of the three workers is running.
       e.Cancel = backgroundWorkerDsp.IsBusy || backgroundWorkerCopMain.IsBusy || backgroundWorkerCopGui.IsBusy;
