@@ -50,7 +50,7 @@ namespace DorriLio
         {
             set
             {
-                if ((object)value == null)
+                if (value == null)
                 {
                     this._inverterInfo = WelreLor.Globals.Default;
                     this.numericUpDownInverterID.Value = this._inverterInfo.InverterID;

@@ -89,9 +89,7 @@ namespace DorriLio
 
             set 
             {
-                // The cast to object forces a reference comparison, so any == operator defined on
-                // the inverter type is bypassed.
-                if ((object)value == null)
+                if (value == null)
                 {
                     this._inverterInfo = WelreLor.Globals.Default;
                     this.numericUpDownInverterID.Value = this._inverterInfo.InverterID;

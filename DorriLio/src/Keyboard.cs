@@ -591,7 +591,7 @@ namespace DorriLio
                             // EditValue is overwritten with the stored value, so an E02 entry
                             // never shows a pending edit.
                             this._simulator.EditValue.RealValue = n.RealValue;
-                            this.DrawString(this._simulator.InverterStatus.FindOption((int)n.HighValue).ToString(), font, Brushes.Black, new Point(this.Linex, this.Line1), g);
+                            this.DrawString(this._simulator.InverterStatus.FindOption(n.HighValue).ToString(), font, Brushes.Black, new Point(this.Linex, this.Line1), g);
                         }
                         else
                             this.DrawString(this._simulator.SelectedParam.Name, font, Brushes.Black, new Point(this.Linex, this.Line1), g);

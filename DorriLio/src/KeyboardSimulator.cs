@@ -311,22 +311,22 @@ namespace DorriLio
                         // this group, otherwise to the group's first child.
                         if (SelectedParam is ParameterGroup)
                         {
-                            ParameterGroup tmp = SelectedParam as ParameterGroup;
-                            lastselectedParamGroup = tmp;
+                            ParameterGroup group = SelectedParam as ParameterGroup;
+                            lastselectedParamGroup = group;
                             if (lastselectedParam.Parent == SelectedParam) SelectedParam = lastselectedParam;
-                            else SelectedParam = tmp.TreeNode.FirstChild;
+                            else SelectedParam = group.TreeNode.FirstChild;
                             EditValue = new ParameterNode(SelectedParam as ParameterNode);
                             lastselectedParam = SelectedParam;
                         }
                         else if (SelectedParam is ParameterNode)
                         {
-                            ParameterNode tmp = SelectedParam as ParameterNode;
+                            ParameterNode node = SelectedParam as ParameterNode;
                             // On a parameter, Enter writes only when the edit differs from the
                             // node's value. The node is updated at once, and a new node built from
                             // EditValue is written in the background; simulation skips the write.
-                            if (EditValue.RealValue != tmp.RealValue)
+                            if (EditValue.RealValue != node.RealValue)
                             {
-                                tmp.RealValue = EditValue.RealValue;
+                                node.RealValue = EditValue.RealValue;
                                 BackgroundWorker bgw = new BackgroundWorker();
                                 bgw.DoWork += new DoWorkEventHandler(worker_WriteParameters);
                                 bgw.RunWorkerCompleted += new RunWorkerCompletedEventHandler(worker_ConnectCompleted);
@@ -401,12 +401,12 @@ namespace DorriLio
                     case TORLERIOKeys.DOWN:
                         if (SelectedParam is ParameterNode)
                         {
-                            ParameterNode tmp = SelectedParam as ParameterNode;
-                            if (tmp.ID.Substring(0, 3) == "E02")
+                            ParameterNode node = SelectedParam as ParameterNode;
+                            if (node.ID.Substring(0, 3) == "E02")
                             {
                                 // DOWN moves to the next E02 entry only when the current entry's
                                 // HighValue is above 0.
-                                if (SelectedParam.NextNode != null) if (tmp.HighValue > 0) SelectedParam = SelectedParam.NextNode;
+                                if (SelectedParam.NextNode != null) if (node.HighValue > 0) SelectedParam = SelectedParam.NextNode;
                                 EditValue = new ParameterNode(SelectedParam);
                                 lastselectedParamGroup = SelectedParam;
                             }
@@ -743,7 +743,7 @@ namespace DorriLio
                 if ((StatusLights & Lights.FAIL) != Lights.FAIL)
                 {
                     SelectedParam = digitalSetPoint;
-                    EditValue = new ParameterNode(SelectedParam as ParameterNode);
+                    EditValue = new ParameterNode(SelectedParam);
                     CurrentMode &= ~Modes.PROG_MODE;
                     StatusLights |= Lights.FAIL;
                 }
@@ -1021,7 +1021,7 @@ namespace DorriLio
         /// <summary>
         /// Shared completion for every worker, run on the UI thread. A result that is neither
         /// argument type counts as a failure. On failure it stops polling, shows an error, marks
-        /// the port CLOSED and calls Close.
+        /// the port DONE and calls Close.
         /// </summary>
         private void worker_ConnectCompleted(object sender, RunWorkerCompletedEventArgs e)
         {

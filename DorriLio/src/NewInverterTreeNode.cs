@@ -11,7 +11,7 @@ namespace DorriLio
         public TORLERIOSinus Inverter = null;
 
         public NewInverterTreeNode(TORLERIOSinus Inverter)
-            : base((Inverter as BaseNode).Name)
+            : base(Inverter.Name)
         {
             this.Inverter = Inverter;
         }

@@ -350,7 +350,7 @@ namespace DorriLio
             0,
             0,
             0});
-            this.numericUpDownMonitorRefreshRate.ValueChanged += new System.EventHandler(this.numericUpDown1_ValueChanged);
+            this.numericUpDownMonitorRefreshRate.ValueChanged += new System.EventHandler(this.numericUpDownMonitorRefreshRate_ValueChanged);
             // 
             // tabPageIdentify
             // 
@@ -495,7 +495,7 @@ namespace DorriLio
             0,
             0,
             0});
-            this.numericUpDownScanTo.ValueChanged += new System.EventHandler(this.numericUpDown3_ValueChanged);
+            this.numericUpDownScanTo.ValueChanged += new System.EventHandler(this.numericUpDownScanTo_ValueChanged);
             // 
             // numericUpDownScanFrom
             // 
@@ -518,7 +518,7 @@ namespace DorriLio
             0,
             0,
             0});
-            this.numericUpDownScanFrom.ValueChanged += new System.EventHandler(this.numericUpDown2_ValueChanged);
+            this.numericUpDownScanFrom.ValueChanged += new System.EventHandler(this.numericUpDownScanFrom_ValueChanged);
             // 
             // radioButtonScanRange
             // 
@@ -530,7 +530,7 @@ namespace DorriLio
             this.radioButtonScanRange.TabStop = true;
             this.radioButtonScanRange.Text = "Scan range";
             this.radioButtonScanRange.UseVisualStyleBackColor = true;
-            this.radioButtonScanRange.CheckedChanged += new System.EventHandler(this.radioButton1_CheckedChanged);
+            this.radioButtonScanRange.CheckedChanged += new System.EventHandler(this.radioButtonIdentifyMode_CheckedChanged);
             // 
             // radioButtonP2P
             // 
@@ -542,7 +542,7 @@ namespace DorriLio
             this.radioButtonP2P.TabStop = true;
             this.radioButtonP2P.Text = "Use \"Point to Point\"";
             this.radioButtonP2P.UseVisualStyleBackColor = true;
-            this.radioButtonP2P.CheckedChanged += new System.EventHandler(this.radioButton1_CheckedChanged);
+            this.radioButtonP2P.CheckedChanged += new System.EventHandler(this.radioButtonIdentifyMode_CheckedChanged);
             // 
             // tabPageLog
             // 
@@ -776,7 +776,7 @@ namespace DorriLio
             this.treeView.ShowNodeToolTips = true;
             this.treeView.Size = new System.Drawing.Size(180, 366);
             this.treeView.TabIndex = 0;
-            this.treeView.AfterSelect += new System.Windows.Forms.TreeViewEventHandler(this.treeView1_AfterSelect);
+            this.treeView.AfterSelect += new System.Windows.Forms.TreeViewEventHandler(this.treeView_AfterSelect);
             // 
             // imageList1
             // 
@@ -796,7 +796,7 @@ namespace DorriLio
             this.buttonOK.TabIndex = 2;
             this.buttonOK.Text = "OK";
             this.buttonOK.UseVisualStyleBackColor = true;
-            this.buttonOK.Click += new System.EventHandler(this.button1_Click);
+            this.buttonOK.Click += new System.EventHandler(this.buttonOK_Click);
             // 
             // label2
             // 

@@ -2,7 +2,7 @@
  * Lets the user pick an option category in a tree and edit it on a single tab page at a time.
  * Values are copied from WelreLor.Globals and application Settings into the controls
  * on Load, and back on FormClosing. The constructor builds the tree, adding some nodes only when
- * feature flags in Settings are on, and treeView1_AfterSelect swaps the matching page into
+ * feature flags in Settings are on, and treeView_AfterSelect swaps the matching page into
  * tabControl by node name. Some handlers write to Globals as soon as a control changes. Others
  * keep the scan-range controls consistent with each other, with the continue-on-error box and with
  * the serial protocol chosen in comPanel.
@@ -31,7 +31,7 @@ namespace DorriLio
         {
             // Initilize all options and nodes
             InitializeComponent();
-            // These Name strings are the keys treeView1_AfterSelect switches on; a name with no
+            // These Name strings are the keys treeView_AfterSelect switches on; a name with no
             // matching case leaves the tab control empty.
             treeNodeDSP.Name = @"treenodeDSPsetting";
             treeNodeDSP.Text = @"DSP Flash Settings";
@@ -109,7 +109,7 @@ namespace DorriLio
         /// Close raises FormClosing, so OK and the title-bar close both commit the values; there is
         /// no discard path.
         /// </summary>
-        private void button1_Click(object sender, EventArgs e)
+        private void buttonOK_Click(object sender, EventArgs e)
         {
             this.Close();
         }
@@ -148,7 +148,7 @@ namespace DorriLio
             WelreLor.Globals.ShowExtraErrorInfo = checkBoxShowExtraErrorInfo.Checked;
         }
 
-        private void treeView1_AfterSelect(object sender, TreeViewEventArgs e)
+        private void treeView_AfterSelect(object sender, TreeViewEventArgs e)
         {
             tabControl.TabPages.Clear();
             // Clears the previous page first, so tabControl never shows more than one category
@@ -202,9 +202,9 @@ namespace DorriLio
             // From=20 is then accepted. In the reverse order From=20 would throw.
             numericUpDownScanTo.Value = WelreLor.Globals.IdentifyStop;
             numericUpDownScanFrom.Value = WelreLor.Globals.IdentifyStart;
-            // Each assignment runs radioButton1_CheckedChanged, which stores IdentifyWithP2P and
-            // sets the enabled state of both scan fields. The continue-on-error handler run below
-            // then sets From's limit to match To.
+            // Each assignment runs radioButtonIdentifyMode_CheckedChanged, which stores
+            // IdentifyWithP2P and sets the enabled state of both scan fields. The continue-on-error
+            // handler run below then sets From's limit to match To.
             radioButtonP2P.Checked = WelreLor.Globals.IdentifyWithP2P;
             radioButtonScanRange.Checked = !WelreLor.Globals.IdentifyWithP2P;
             checkBoxClearLog.Checked = WelreLor.Globals.LogClearBeforeStart;
@@ -236,7 +236,7 @@ namespace DorriLio
         /// <summary>
         /// Stores the refresh rate as soon as it changes; FormClosing does not copy it.
         /// </summary>
-        private void numericUpDown1_ValueChanged(object sender, EventArgs e)
+        private void numericUpDownMonitorRefreshRate_ValueChanged(object sender, EventArgs e)
         {
             WelreLor.Globals.MonitorRefreshRate = (int)numericUpDownMonitorRefreshRate.Value;
         }
@@ -247,7 +247,7 @@ namespace DorriLio
         /// Both radio buttons share this handler. Point to Point disables the range fields, and
         /// Scan range enables From, and To unless continue on error is checked.
         /// </summary>
-        private void radioButton1_CheckedChanged(object sender, EventArgs e)
+        private void radioButtonIdentifyMode_CheckedChanged(object sender, EventArgs e)
         {
             WelreLor.Globals.IdentifyWithP2P = radioButtonP2P.Checked;
             if (radioButtonP2P.Checked)
@@ -266,7 +266,7 @@ namespace DorriLio
         /// While To is enabled, From's Maximum follows To, so From never exceeds To. Lowering To
         /// from 10 to 6 sets From's limit to 6, and a From above 6 is brought down to it.
         /// </summary>
-        private void numericUpDown3_ValueChanged(object sender, EventArgs e)
+        private void numericUpDownScanTo_ValueChanged(object sender, EventArgs e)
         {
             if (numericUpDownScanTo.Enabled) numericUpDownScanFrom.Maximum = numericUpDownScanTo.Value;
         }
@@ -275,7 +275,7 @@ namespace DorriLio
         /// Only while To is disabled does raising From lift To's Minimum, which keeps To at or
         /// above From. For example, From=15 pushes a To of 10 up to 15.
         /// </summary>
-        private void numericUpDown2_ValueChanged(object sender, EventArgs e)
+        private void numericUpDownScanFrom_ValueChanged(object sender, EventArgs e)
         {
             if (!numericUpDownScanTo.Enabled) numericUpDownScanTo.Minimum = numericUpDownScanFrom.Value;
         }
@@ -310,12 +310,12 @@ namespace DorriLio
         /// </summary>
         private void comPanel_SettingsChanged(object sender, EventArgs e)
         {
-            if ((object)e is TaldeLix.ProtocolChangedEventArgs)
+            if (e is TaldeLix.ProtocolChangedEventArgs)
             {
                 radioButtonP2P.Enabled = (comPanel.Protocol == DorteVik.Protocol.TORLERIO_SERIAL);
                 if (radioButtonP2P.Checked && comPanel.Protocol != DorteVik.Protocol.TORLERIO_SERIAL)
                 {
-                    // Switching to Scan range runs radioButton1_CheckedChanged, which stores
+                    // Switching to Scan range runs radioButtonIdentifyMode_CheckedChanged, which stores
                     // IdentifyWithP2P as false and enables the range fields.
                     radioButtonP2P.Checked = false;
                     radioButtonScanRange.Checked = true;

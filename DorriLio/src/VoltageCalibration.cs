@@ -171,7 +171,7 @@ namespace DorriLio
 
                 try
                 {
-                    commPort.ReadParameters(updates, target.Inverterinfo, (INode)null);
+                    commPort.ReadParameters(updates, target.Inverterinfo, null);
 
           
                     // Any status text other than Tuning or Calibrating ends the loop as a
