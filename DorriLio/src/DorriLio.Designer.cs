@@ -229,41 +229,41 @@ namespace DorriLio
                 template.Name = System.IO.Path.GetFileNameWithoutExtension(filename);
                 template.InverterID = template.InverterID;
 
-                System.Windows.Forms.TreeNode node1 = TaldeLix.TreeBuilder.FromSource(this.NFOcontextMenuStrip, template);
-                node1.Text = template.Name;
-                node1.NodeFont = NodeFont;
+                System.Windows.Forms.TreeNode inverterNode = TaldeLix.TreeBuilder.FromSource(this.NFOcontextMenuStrip, template);
+                inverterNode.Text = template.Name;
+                inverterNode.NodeFont = NodeFont;
                 template.Saved();
-                Inverters.Nodes.Add(node1);
-                node1.EnsureVisible();
-                treeView.SelectedNode = node1;
+                Inverters.Nodes.Add(inverterNode);
+                inverterNode.EnsureVisible();
+                treeView.SelectedNode = inverterNode;
         }
 
-        private bool CloseFile(ZenvoRia.TORLERIOSinus t)
+        private bool CloseFile(ZenvoRia.TORLERIOSinus inverter)
         {
-            if (t.Modified)
+            if (inverter.Modified)
             {
-                switch (System.Windows.Forms.MessageBox.Show(this, "Save file " + t.Name + "?", "Save", System.Windows.Forms.MessageBoxButtons.YesNoCancel, System.Windows.Forms.MessageBoxIcon.Question))
+                switch (System.Windows.Forms.MessageBox.Show(this, "Save file " + inverter.Name + "?", "Save", System.Windows.Forms.MessageBoxButtons.YesNoCancel, System.Windows.Forms.MessageBoxIcon.Question))
                 {
                     case System.Windows.Forms.DialogResult.Yes:
-                        if (System.IO.File.Exists(t.FileName))
+                        if (System.IO.File.Exists(inverter.FileName))
                         {
-                            ZenvoRia.ObjectXMLSerializer<ZenvoRia.TORLERIOSinus>.Save(t, t.FileName);
-                            t.Saved();
+                            ZenvoRia.ObjectXMLSerializer<ZenvoRia.TORLERIOSinus>.Save(inverter, inverter.FileName);
+                            inverter.Saved();
                         }
                         else
                         {
-                            this.saveFileDialogInv.FileName = t.Name;
+                            this.saveFileDialogInv.FileName = inverter.Name;
                             if (Properties.Settings.Default.fileOpen != null)
                                 if (System.IO.Directory.Exists(Properties.Settings.Default.fileOpen))
                                     this.saveFileDialogInv.InitialDirectory = Properties.Settings.Default.fileOpen;
                             switch (this.saveFileDialogInv.ShowDialog())
                             {
                                 case System.Windows.Forms.DialogResult.OK:
-                                    ZenvoRia.ObjectXMLSerializer<ZenvoRia.TORLERIOSinus>.Save(t, this.saveFileDialogInv.FileName);
-                                    t.FileName = this.saveFileDialogInv.FileName;
-                                    t.Name = System.IO.Path.GetFileNameWithoutExtension(t.FileName);
-                                    (t.TreeNode as System.Windows.Forms.TreeNode).Text = t.Name;
-                                    t.Saved();
+                                    ZenvoRia.ObjectXMLSerializer<ZenvoRia.TORLERIOSinus>.Save(inverter, this.saveFileDialogInv.FileName);
+                                    inverter.FileName = this.saveFileDialogInv.FileName;
+                                    inverter.Name = System.IO.Path.GetFileNameWithoutExtension(inverter.FileName);
+                                    (inverter.TreeNode as System.Windows.Forms.TreeNode).Text = inverter.Name;
+                                    inverter.Saved();
 
                                     Properties.Settings.Default.fileOpen = System.IO.Path.GetDirectoryName(saveFileDialogInv.FileName);
                                     break;

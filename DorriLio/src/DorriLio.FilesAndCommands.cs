@@ -99,21 +99,21 @@ namespace DorriLio
                     }
                 }
 
-            var newMon = new NewInverterDialog();
-            newMon.Text = "New monitor setting";
-            newMon.label1.Text = "Select which default inverter monitor settings will be based upon.";
+            var dialog = new NewInverterDialog();
+            dialog.Text = "New monitor setting";
+            dialog.label1.Text = "Select which default inverter monitor settings will be based upon.";
             // The first entry from FindDefaultSettings, if any, becomes the base directly, and
             // nothing is read back from the dialog afterwards.
-            newMon.SelectedInverter = FindDefaultSettings().FirstOrDefault();
-            if (newMon.SelectedInverter != null)
+            dialog.SelectedInverter = FindDefaultSettings().FirstOrDefault();
+            if (dialog.SelectedInverter != null)
             {
-                var torlerioSoftStart = newMon.SelectedInverter;
+                var inverter = dialog.SelectedInverter;
                 // untitledCount is shared with toolStripButtonNewInverter_Click, so numbering
                 // rises across monitors and inverters alike. For example, a count of 3 names this
                 // monitor Untitled-3 and leaves the count at 4.
                 string name = "Untitled-" + untitledCount;
                 untitledCount++;
-                var mon = new TORLERIOMonitor(name, torlerioSoftStart);
+                var mon = new TORLERIOMonitor(name, inverter);
                 mon.monitorSettings.Name = name;
                 mon = TORLERIOMonitor.FromMonitor(mon.monitorSettings, WelreLor.Globals.MonitorRefreshRate);
                 mon.Name = name;
@@ -193,20 +193,20 @@ namespace DorriLio
         /// </summary>
         private void StartCommandThread(SendCommandArgs arg, bool changeMode)
         {
-            var _senddt = new BackgroundWorker();
+            var worker = new BackgroundWorker();
             if (changeMode)
-                _senddt.DoWork += backgroundExtMode_DoWork;
-            else _senddt.DoWork += backgroundCommandSender_DoWork;
+                worker.DoWork += backgroundExtMode_DoWork;
+            else worker.DoWork += backgroundCommandSender_DoWork;
 
-            _senddt.RunWorkerCompleted += backgroundCommandSender_RunWorkerCompleted;
-            _senddt.RunWorkerAsync(arg);
+            worker.RunWorkerCompleted += backgroundCommandSender_RunWorkerCompleted;
+            worker.RunWorkerAsync(arg);
         }
 
         private void buttonEraseErrorLog_Click(object sender, EventArgs e)
         {
             // A fixed command code is sent with no confirmation, through the normal (non
             // mode-change) worker.
-            var cmd = new Command(2048);
+            var cmd = new Command((int)Commands.EraseElogg);
 
             StartCommandThread(new SendCommandArgs(lastSelectedInverter.Inverter, cmd, lastSelectedInverter), false);
         }
@@ -332,11 +332,11 @@ namespace DorriLio
             // default settings nothing is changed.
             if (comPanelMonitor.Protocol != selectedNodeMon.monitorSettings.Protocol)
             {
-                var nfosin = FindDefaultSettings().FirstOrDefault();
-                if (nfosin == null) return;
-                comPanelMonitor.ApplySettings(nfosin);
+                var inverter = FindDefaultSettings().FirstOrDefault();
+                if (inverter == null) return;
+                comPanelMonitor.ApplySettings(inverter);
 
-                selectedNodeMon.UpdateSettings(nfosin);
+                selectedNodeMon.UpdateSettings(inverter);
                 treeView_AfterSelect(null, null);
             }
             else
@@ -368,7 +368,7 @@ namespace DorriLio
             if (comboBoxCommands.SelectedItem is Command)
             {
                 var cmd = (Command) comboBoxCommands.SelectedItem;
-                if (cmd.value == 257)
+                if (cmd.value == (int)Commands.DigitalSetpoint)
                 {
                     // The digital setpoint parameter is prepared before it is fetched. The text
                     // box is then bound to it, and the label shows its unit.
@@ -411,35 +411,35 @@ namespace DorriLio
                 if (sinusses[siniter].MaxCopVersion == 0) i = siniter;
             }
 
-            TORLERIOSinus torlerioSoftStart = sinusses[i];
+            TORLERIOSinus inverter = sinusses[i];
             try
             {
                 // An empty FileName makes File.Exists false, so the first Save goes to Save As.
-                torlerioSoftStart.FileName = "";
-                torlerioSoftStart.SelectedVersion = torlerioSoftStart.SelectableVersion[0];
-                TORLERIOTreeNode node = TreeBuilder.FromSource(NFOcontextMenuStrip, torlerioSoftStart);
+                inverter.FileName = "";
+                inverter.SelectedVersion = inverter.SelectableVersion[0];
+                TORLERIOTreeNode node = TreeBuilder.FromSource(NFOcontextMenuStrip, inverter);
 
                 // Every parameter is marked modified and reset to its default, so the new file
                 // starts from defaults and counts as unsaved.
-                foreach (ParameterNode par in torlerioSoftStart.GetAllParameters<ParameterNode>())
+                foreach (ParameterNode par in inverter.GetAllParameters<ParameterNode>())
                     par.Modified = true;
 
-                foreach (ParameterNode par in torlerioSoftStart.GetAllParameters<ParameterNode>())
+                foreach (ParameterNode par in inverter.GetAllParameters<ParameterNode>())
                     par.RealValue = par.DefaultValue;
 
-                foreach (ParameterNode par in torlerioSoftStart.GetParameters<ParameterNode>())
+                foreach (ParameterNode par in inverter.GetParameters<ParameterNode>())
                     par.RealValue = par.DefaultValue;
 
                 // The inverter ID comes from the InverterId parameter's just-set default. The
                 // firmware parameter is set to the firmware of the first selectable version.
-                torlerioSoftStart.Inverterinfo.InverterID =
-                    (int) torlerioSoftStart.GetParameter(ParameterFunction.InverterId).RealValue;
-                torlerioSoftStart.GetParameter(ParameterFunction.FWCop).Value = torlerioSoftStart.SelectableVersion[0].Fw;
+                inverter.Inverterinfo.InverterID =
+                    (int) inverter.GetParameter(ParameterFunction.InverterId).RealValue;
+                inverter.GetParameter(ParameterFunction.FWCop).Value = inverter.SelectableVersion[0].Fw;
 
                 // The post-increment uses the current count for this name and then advances it for
                 // the next untitled item.
                 node.Text = "Untitled-" + untitledCount++;
-                torlerioSoftStart.Name = node.Text;
+                inverter.Name = node.Text;
                 node.Modified = true;
                 Inverters.Nodes.Add(node);
                 closeAllToolStripMenuItem.Enabled = true;
@@ -545,12 +545,12 @@ namespace DorriLio
                     // Nodes without an inverter are ignored. The inverter's own TreeNode is
                     // removed, not the selected node, so closing from a child node removes the
                     // whole inverter.
-                    TORLERIOSinus nfosin = node.Inverter;
-                    if (nfosin == null) return;
-                    if (CloseFile(nfosin))
+                    TORLERIOSinus inverter = node.Inverter;
+                    if (inverter == null) return;
+                    if (CloseFile(inverter))
                     {
-                        nfosin.AutoRefresh = false;
-                        Inverters.Nodes.Remove(nfosin.TreeNode as TreeNode);
+                        inverter.AutoRefresh = false;
+                        Inverters.Nodes.Remove(inverter.TreeNode as TreeNode);
                         treeView.SelectedNode = ComPorts;
                         tabControl.TabPages.Clear();
                     }
@@ -584,13 +584,13 @@ namespace DorriLio
                     var node = (TORLERIOTreeNode) treeView.SelectedNode;
                     // The root node of the selected node's inverter is used, so saving from a
                     // child node saves and renames the whole inverter.
-                    var protocol = node.Node.RootNode.TreeNode as TORLERIOTreeNode;
+                    var rootNode = node.Node.RootNode.TreeNode as TORLERIOTreeNode;
                     // The suggested name is the existing file path if the file still exists.
                     // Otherwise it is the root node's trimmed text, such as Untitled-2.
                     if (File.Exists(node.Inverter.FileName))
                         saveFileDialogInv.FileName = node.Inverter.FileName;
                     else
-                        saveFileDialogInv.FileName = protocol.Text.Trim();
+                        saveFileDialogInv.FileName = rootNode.Text.Trim();
                     if (!string.IsNullOrEmpty(Properties.Settings.Default.fileOpen))
                     {
                         if (Directory.Exists(Properties.Settings.Default.fileOpen))
@@ -619,11 +619,11 @@ namespace DorriLio
                         }
                         node.Inverter.FileName = saveFileDialogInv.FileName;
                         node.Inverter.Name = Path.GetFileNameWithoutExtension(node.Inverter.FileName);
-                        protocol.Text = node.Inverter.Name;
+                        rootNode.Text = node.Inverter.Name;
 
                         // After a successful save, the inverter is marked saved. The selection
                         // handler then redraws the panels to show the new state.
-                        protocol.Inverter.Saved();
+                        rootNode.Inverter.Saved();
                         treeView_AfterSelect(null, null);
                     }
                 }
@@ -654,8 +654,8 @@ namespace DorriLio
                             MessageBox.Show(this, "File error message: \r\n" + ex.Message, "File open error");
                             return;
                         }
-                        var name = node.Node.RootNode.TreeNode as TORLERIOTreeNode;
-                        name.Inverter.Saved();
+                        var rootNode = node.Node.RootNode.TreeNode as TORLERIOTreeNode;
+                        rootNode.Inverter.Saved();
                         treeView_AfterSelect(null, null);
                     }
                 }

@@ -714,7 +714,7 @@ namespace DorriLio
             this.renameToolStripMenuItem1.Name = "renameToolStripMenuItem1";
             this.renameToolStripMenuItem1.Size = new System.Drawing.Size(229, 22);
             this.renameToolStripMenuItem1.Text = "&Rename";
-            this.renameToolStripMenuItem1.Click += new System.EventHandler(this.OnClick_MonitorFwVersion);
+            this.renameToolStripMenuItem1.Click += new System.EventHandler(this.renameToolStripMenuItem_Click);
             // 
             // deleteToolStripMenuItem1
             // 
@@ -1529,7 +1529,7 @@ namespace DorriLio
             this.toolStripRenameButton.Size = new System.Drawing.Size(54, 22);
             this.toolStripRenameButton.Text = "Rename";
             this.toolStripRenameButton.ToolTipText = "Rename selected item";
-            this.toolStripRenameButton.Click += new System.EventHandler(this.OnClick_MonitorFwVersion);
+            this.toolStripRenameButton.Click += new System.EventHandler(this.renameToolStripMenuItem_Click);
             // 
             // toolStripButtonDelete
             // 
@@ -1752,7 +1752,7 @@ namespace DorriLio
             this.renameToolStripMenuItem.Name = "renameToolStripMenuItem";
             this.renameToolStripMenuItem.Size = new System.Drawing.Size(124, 22);
             this.renameToolStripMenuItem.Text = "&Rename";
-            this.renameToolStripMenuItem.Click += new System.EventHandler(this.OnClick_MonitorFwVersion);
+            this.renameToolStripMenuItem.Click += new System.EventHandler(this.renameToolStripMenuItem_Click);
             // 
             // deleteToolStripMenuItem
             // 

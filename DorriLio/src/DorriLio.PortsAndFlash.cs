@@ -160,8 +160,8 @@ namespace DorriLio {
                 } else {
                     // The status parameter of the no-acknowledge kind is looked up on the selected
                     // drive and sent to the worker together with that drive's info.
-                    var s = this.lastSelectedInverter.GetParameter(ParameterFunction.StatusNoAck);
-                    ReadParameterArgs args = new ReadParameterArgs(lastSelectedInverter.Node.Inverterinfo, s);
+                    var status = this.lastSelectedInverter.GetParameter(ParameterFunction.StatusNoAck);
+                    ReadParameterArgs args = new ReadParameterArgs(lastSelectedInverter.Node.Inverterinfo, status);
                     this.backgroundWorkerAutoRefreshStatus.RunWorkerAsync(args);
                     
                 }
@@ -183,22 +183,22 @@ namespace DorriLio {
         /// characters and then stripped of any non-digit character from index 3 on.
         /// </summary>
         private string[] GetRealSerialPortNames() {
-            string[] torlerioPorts = SerialPort.GetPortNames();
-            for(int i = 0; i < torlerioPorts.Length; i++) {
-                if(torlerioPorts[i][0] != '/') {
+            string[] portNames = SerialPort.GetPortNames();
+            for(int i = 0; i < portNames.Length; i++) {
+                if(portNames[i][0] != '/') {
                     // Example: "COM10ab" is cut to "COM10a", and the loop then drops the 'a',
                     // giving "COM10"; because of the six-character cap at most three digits
                     // survive.
-                    if(torlerioPorts[i].Length > 6) torlerioPorts[i] = torlerioPorts[i].Substring(0, 6);
-                    for(int y = 3; y < torlerioPorts[i].Length; y++) if(!char.IsDigit(torlerioPorts[i][y])) {
-                            torlerioPorts[i] = torlerioPorts[i].Remove(y, 1);
+                    if(portNames[i].Length > 6) portNames[i] = portNames[i].Substring(0, 6);
+                    for(int y = 3; y < portNames[i].Length; y++) if(!char.IsDigit(portNames[i][y])) {
+                            portNames[i] = portNames[i].Remove(y, 1);
                             // Remove shifts the later characters left, so y steps back to test the
                             // character that moved into the same index.
                             y--;
                         }
                 }
             }
-            return torlerioPorts;
+            return portNames;
 
         }
         /// <summary>
@@ -218,28 +218,28 @@ namespace DorriLio {
         /// the network link nodes so callers get one combined list of selectable targets.
         /// </summary>
         private string[] GetSerialPortNames() {
-            string[] torlerioPorts = SerialPort.GetPortNames();
-            for(int i = 0; i < torlerioPorts.Length; i++) {
-                if(torlerioPorts[i][0] != '/') {
-                    if(torlerioPorts[i].Length > 6) torlerioPorts[i] = torlerioPorts[i].Substring(0, 6);
-                    for(int y = 3; y < torlerioPorts[i].Length; y++) if(!char.IsDigit(torlerioPorts[i][y])) {
-                            torlerioPorts[i] = torlerioPorts[i].Remove(y, 1);
+            string[] portNames = SerialPort.GetPortNames();
+            for(int i = 0; i < portNames.Length; i++) {
+                if(portNames[i][0] != '/') {
+                    if(portNames[i].Length > 6) portNames[i] = portNames[i].Substring(0, 6);
+                    for(int y = 3; y < portNames[i].Length; y++) if(!char.IsDigit(portNames[i][y])) {
+                            portNames[i] = portNames[i].Remove(y, 1);
                             y--;
                         }
                 }
             }
 
             // The array is sized from the network node count read once here, and the loop bounds
-            // include that count, so tmp is never indexed past its end even if the tree changes in
+            // include that count, so names is never indexed past its end even if the tree changes in
             // between.
             int treeNodeCount = treeNodeNetwork.Nodes.Count;
-            string[] tmp = new string[torlerioPorts.Length + treeNodeCount];
-            Array.Copy(torlerioPorts, tmp, torlerioPorts.Length);
+            string[] names = new string[portNames.Length + treeNodeCount];
+            Array.Copy(portNames, names, portNames.Length);
             for(int i = 0; i < treeNodeNetwork.Nodes.Count && i < treeNodeCount; i++) {
-                tmp[torlerioPorts.Length + i] = ((TORLERIOTreeNode)treeNodeNetwork.Nodes[i]).Node.Name;
+                names[portNames.Length + i] = ((TORLERIOTreeNode)treeNodeNetwork.Nodes[i]).Node.Name;
             }
 
-            return tmp;
+            return names;
         }
         /// <summary>
         /// Keeps the ComPorts branch in step with the system: ports that are new are added,
@@ -258,35 +258,34 @@ namespace DorriLio {
                 if(!this.IsInList(portList[i])) {
                     // Each new port node gets the port context menu and the tree's node font, so
                     // it looks and acts like the nodes already there.
-                    TORLERIOTreeNode ctms = new TORLERIOTreeNode(new TORLERIOComPort(portList[i]));
-                    ctms.ContextMenuStrip = this.COMcontextMenuStrip;
-                    ctms.NodeFont = this.NodeFont;
-                    ComPorts.Nodes.Add(ctms);
+                    TORLERIOTreeNode node = new TORLERIOTreeNode(new TORLERIOComPort(portList[i]));
+                    node.ContextMenuStrip = this.COMcontextMenuStrip;
+                    node.NodeFont = this.NodeFont;
+                    ComPorts.Nodes.Add(node);
                 }
             }
 
             for(int i = 0; i < ComPorts.Nodes.Count; i++) {
-                TORLERIOTreeNode ctms = (TORLERIOTreeNode)ComPorts.Nodes[i];
+                TORLERIOTreeNode node = (TORLERIOTreeNode)ComPorts.Nodes[i];
                 // Only nodes wrapping a TORLERIOComPort are compared; any other node under
                 // ComPorts is left in place.
-                if(!(ctms.Node is TORLERIOComPort)) continue;
-                // Here found means missing: it stays true only when no current port name matches
-                // this node's name.
-                bool found = true;
+                if(!(node.Node is TORLERIOComPort)) continue;
+                // It stays true only when no current port name matches this node's name.
+                bool missing = true;
                 foreach(string s in portList) {
-                    if(s == ctms.Node.Name) {
-                        found = false;
+                    if(s == node.Node.Name) {
+                        missing = false;
                         break;
                     }
                 }
-                if(found) ComPorts.Nodes.RemoveAt(i--);
+                if(missing) ComPorts.Nodes.RemoveAt(i--);
             }
             for (int i = 0; i < treeNodeNetwork.Nodes.Count; i ++)
             {
-                TORLERIOTreeNode ctms = (TORLERIOTreeNode)treeNodeNetwork.Nodes[i];
+                TORLERIOTreeNode node = (TORLERIOTreeNode)treeNodeNetwork.Nodes[i];
                 // Every node under treeNodeNetwork is cast to NFOConnection, and its Remove
                 // flag decides whether the node leaves the tree.
-                if (((NFOConnection)ctms.Node).Remove)
+                if (((NFOConnection)node.Node).Remove)
                 {
                     treeNodeNetwork.Nodes.RemoveAt(i);
                     // Stepping back after RemoveAt keeps the node that slid into this index from

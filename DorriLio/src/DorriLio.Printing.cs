@@ -31,23 +31,23 @@ namespace DorriLio
             TORLERIOTreeNode tn = lastSelectedInverter;
 
             TORLERIOSinus sInverter = tn.Inverter;
-            ParameterNode ecIndex = sInverter.GetParameter(ParameterFunction.Status);
+            ParameterNode status = sInverter.GetParameter(ParameterFunction.Status);
 
             // libgdiplus's printer page (not the preview's) places and sizes text in points through
             // the world transform alone, ignoring the page unit that lines follow. Points scaled to
             // hundredths of an inch (set, as every page shares the graphics) put both in one unit; the
             // fonts grow to make up for the scale.
-            float k = 1;
+            float scale = 1;
             if (Environment.OSVersion.Platform == PlatformID.Unix && sender is PrintDocument document && !document.PrintController.IsPreview)
             {
                 e.Graphics.PageUnit = GraphicsUnit.Point;
                 e.Graphics.Transform = new System.Drawing.Drawing2D.Matrix(0.72f, 0, 0, 0.72f, 0, 0);
-                k = 1 / 0.72f;
+                scale = 1 / 0.72f;
             }
-            Font fontParameterNormal = new Font("Verdana", 8 * k);
-            Font fontInverterTitle = new Font("Verdana", 16.0f * k);
-            Font fontGroup = new Font("Verdana", 10.0f * k);
-            Font fontHeader = new Font("Verdana", 8.0f * k, FontStyle.Bold);
+            Font fontParameterNormal = new Font("Verdana", 8 * scale);
+            Font fontInverterTitle = new Font("Verdana", 16.0f * scale);
+            Font fontGroup = new Font("Verdana", 10.0f * scale);
+            Font fontHeader = new Font("Verdana", 8.0f * scale, FontStyle.Bold);
 
             int x = e.MarginBounds.Left;
             int y = e.MarginBounds.Top;
@@ -157,8 +157,8 @@ namespace DorriLio
                     if (!string.IsNullOrEmpty(parameter.ID) && parameter.ID.Substring(0, 3) == "E02")
                     {
                         string errorMeaning = "";
-                        if (ecIndex != null && ecIndex.FindOption((int)parameter.HighValue) != null)
-                            errorMeaning = ecIndex.FindOption((int)parameter.HighValue).ToString();
+                        if (status != null && status.FindOption(parameter.HighValue) != null)
+                            errorMeaning = status.FindOption(parameter.HighValue).ToString();
                         if (parameter.HighValue == 0) skipE02 = true;
                         e.Graphics.DrawString(errorMeaning, fontParameterNormal, Brushes.Black, new Point(x + 135, y));
                     }

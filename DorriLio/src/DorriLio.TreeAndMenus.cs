@@ -23,8 +23,6 @@ using GraphComponents;
 
 namespace DorriLio
 {
-    using WelreLor;
-    using System.ComponentModel;
 
     public partial class DorriLio : Form, IUpdate
     {
@@ -213,7 +211,7 @@ namespace DorriLio
                     labelFWDSP.Text = tn.GetParameter(ParameterFunction.FWDsp) == null ? "0" : tn.GetParameter(ParameterFunction.FWDsp).ToString();
                     labelStatus.Text = tn.GetParameter(ParameterFunction.Status) == null ? "unknown" : tn.GetParameter(ParameterFunction.Status).ToString();
 
-                    int i = tn.Inverter.InverterID;
+                    int inverterId = tn.Inverter.InverterID;
                     // Value is set to 1 before Maximum changes, so the assignment below is checked
                     // against the new limit.
                     numericUpDownInverterId.Value = 1;
@@ -223,8 +221,8 @@ namespace DorriLio
                     // An ID above the limit falls back to the InverterId parameter's default; for
                     // example ID 200 under TORLERIO (limit 95) shows the default, while ID 12
                     // shows 12.
-                    if (i > numericUpDownInverterId.Maximum) numericUpDownInverterId.Value = (int)tn.Inverter.GetParameter(ParameterFunction.InverterId).DefaultValue;
-                    else numericUpDownInverterId.Value = i;
+                    if (inverterId > numericUpDownInverterId.Maximum) numericUpDownInverterId.Value = (int)tn.Inverter.GetParameter(ParameterFunction.InverterId).DefaultValue;
+                    else numericUpDownInverterId.Value = inverterId;
 
                     // Tuning needs at least one tune command; the stop list is only worth choosing
                     // from with more than one entry.
@@ -331,7 +329,7 @@ namespace DorriLio
                     if (!string.IsNullOrEmpty(p.ID) && p.ID.Substring(0, 3) == "E02")
                     {
                         ParameterNode status = tn.Inverter.GetParameter(ParameterFunction.Status);
-                        ParameterOption po = status == null ? null : status.FindOption((int)p.HighValue);
+                        ParameterOption po = status == null ? null : status.FindOption(p.HighValue);
                         if (po != null)
                         {
                             textBoxParameterDescription.Text = po.ToString();
@@ -396,13 +394,13 @@ namespace DorriLio
 
 			foreach (TORLERIOTreeNode t in GetSerialNodes())
 			{
-				WelreLor.TORLERIOComPort node = t.Node as WelreLor.TORLERIOComPort;
+				WelreLor.TORLERIOComPort port = t.Node as WelreLor.TORLERIOComPort;
 
-				ToolStripMenuItem nportMenu = new ToolStripMenuItem(node.Name);
-				nportMenu.Enabled = !node.IsBusy;
+				ToolStripMenuItem nportMenu = new ToolStripMenuItem(port.Name);
+				nportMenu.Enabled = !port.IsBusy;
 				// The click handler reads the selected tree node from the clicked item's port.
 				nportMenu.Click += new EventHandler(getParameters);
-				nportMenu.ToolTipText = "Get Parameter(s) from " + node.Name;
+				nportMenu.ToolTipText = "Get Parameter(s) from " + port.Name;
 				
 				toolStripDropDownDownload.DropDownItems.Add(nportMenu);
 			}
@@ -426,11 +424,11 @@ namespace DorriLio
 
                 if (tn.Node is WelreLor.TORLERIOComPort)
                 {
-                    WelreLor.TORLERIOComPort node = tn.Node as WelreLor.TORLERIOComPort;
+                    WelreLor.TORLERIOComPort port = tn.Node as WelreLor.TORLERIOComPort;
 
                     // Flashing and verifying need a port that is neither busy nor locked; non-port
                     // nodes disable all three.
-                    flashToolStripMenuItem.Enabled = !node.IsBusy && !node.IsLocked;
+                    flashToolStripMenuItem.Enabled = !port.IsBusy && !port.IsLocked;
                     flashCoProcessorToolStripMenuItem.Enabled = flashToolStripMenuItem.Enabled;
                     verifyCoProcessorToolStripMenuItem.Enabled = flashToolStripMenuItem.Enabled;
                 }
@@ -537,14 +535,14 @@ namespace DorriLio
 			// by the port's busy flag.
 			foreach( TORLERIOTreeNode t in GetSerialNodes() )
 			{
-				WelreLor.TORLERIOComPort node = t.Node as WelreLor.TORLERIOComPort;
+				WelreLor.TORLERIOComPort port = t.Node as WelreLor.TORLERIOComPort;
 
-				ToolStripMenuItem nportMenu = new ToolStripMenuItem(node.Name);
-				nportMenu.Enabled = !node.IsBusy;
+				ToolStripMenuItem nportMenu = new ToolStripMenuItem(port.Name);
+				nportMenu.Enabled = !port.IsBusy;
 				nportMenu.Click += new EventHandler(sendParameters);
 				sendParametersToToolStripMenuItem.DropDownItems.Add( nportMenu );
 
-				ToolStripMenuItem nportMenu1 = new ToolStripMenuItem(node.Name);
+				ToolStripMenuItem nportMenu1 = new ToolStripMenuItem(port.Name);
 				nportMenu1.Enabled = nportMenu.Enabled;
 				nportMenu1.Click += new EventHandler(getParameters);
 				getParameterssFromToolStripMenuItem.DropDownItems.Add(nportMenu1);
@@ -584,10 +582,10 @@ namespace DorriLio
 			toolStripDDButtonIdInverter.DropDownItems.Clear();
 			foreach (TORLERIOTreeNode t in GetSerialNodes())
 			{
-				WelreLor.TORLERIOComPort node = t.Node as WelreLor.TORLERIOComPort;
+				WelreLor.TORLERIOComPort port = t.Node as WelreLor.TORLERIOComPort;
 
-				ToolStripMenuItem nportMenu = new ToolStripMenuItem(node.Name);
-				nportMenu.Enabled = !node.IsBusy;
+				ToolStripMenuItem nportMenu = new ToolStripMenuItem(port.Name);
+				nportMenu.Enabled = !port.IsBusy;
 				nportMenu.Click += new EventHandler(getParametersToolStripMenuItem_Click);
 				toolStripDDButtonIdInverter.DropDownItems.Add(nportMenu);
 			}
@@ -598,10 +596,10 @@ namespace DorriLio
             identifyToolStripMenuItem.DropDownItems.Clear();
             foreach (TORLERIOTreeNode t in GetSerialNodes())
             {
-                WelreLor.TORLERIOComPort node = t.Node as WelreLor.TORLERIOComPort;
+                WelreLor.TORLERIOComPort port = t.Node as WelreLor.TORLERIOComPort;
 
-                ToolStripMenuItem nportMenu = new ToolStripMenuItem(node.Name);
-                nportMenu.Enabled = !node.IsBusy;
+                ToolStripMenuItem nportMenu = new ToolStripMenuItem(port.Name);
+                nportMenu.Enabled = !port.IsBusy;
                 nportMenu.Click += new EventHandler(getParametersToolStripMenuItem_Click);
                 identifyToolStripMenuItem.DropDownItems.Add(nportMenu);
             }
@@ -618,12 +616,12 @@ namespace DorriLio
 			
 			foreach( TORLERIOTreeNode t in GetSerialNodes() )
 			{
-				WelreLor.TORLERIOComPort node = t.Node as WelreLor.TORLERIOComPort;
+				WelreLor.TORLERIOComPort port = t.Node as WelreLor.TORLERIOComPort;
 
-				ToolStripMenuItem toolItem = new ToolStripMenuItem( node.Name );
-				toolItem.Enabled = !node.IsBusy;
+				ToolStripMenuItem toolItem = new ToolStripMenuItem( port.Name );
+				toolItem.Enabled = !port.IsBusy;
 				toolItem.Click += new EventHandler( sendParameters );
-				toolItem.ToolTipText = "Send Parameter(s) to " + node.Name;
+				toolItem.ToolTipText = "Send Parameter(s) to " + port.Name;
 				
 				toolStripDropDownUpload.DropDownItems.Add( toolItem );
 			}
@@ -633,7 +631,6 @@ namespace DorriLio
 
 		private void buttonRefreshStatus_Click(object sender, EventArgs e)
 		{
-            ParameterNode p = lastSelectedInverter.Node.GetNodeByName<ParameterNode>("Reset");
             // The status is read by looking up the "Inv St" parameter by name.
             INode n = lastSelectedInverter.Node.GetNodeByName<ParameterNode>("Inv St");
 
@@ -831,9 +828,9 @@ namespace DorriLio
                     port.SetParameter(readParameterArgs.Target, readParameterArgs.InverterInfo, false);
                     // Write back ErrorCounter with zeros.
 
-                    IParameterNode unit = readParameterArgs.Target as IParameterNode;
+                    IParameterNode parameter = readParameterArgs.Target as IParameterNode;
                     // After the write, the local node value is reset to the parameter's default.
-                    unit.SetRealValue(readParameterArgs.InverterInfo.Protocol, unit.DefaultValue);
+                    parameter.SetRealValue(readParameterArgs.InverterInfo.Protocol, parameter.DefaultValue);
 
                     // Success is recorded both on the port status and in the args.
                     port.Status = ComStatus.DONE;

@@ -189,8 +189,8 @@ namespace DorriLio
             {
                 targetIsFind = true;
                 // find target
-                ParameterNode pCopVersion = new ParameterNode("E0075", "Cop Version", "", "", 0, "", true) { ModbusID = ParameterFunction.FWCop.ModbusId };
-                ParameterNode pDspVersion = new ParameterNode("E0076", "DSP Version", "", "", 0, "", true) { ModbusID = ParameterFunction.FWDsp.ModbusId };
+                ParameterNode pCopVersion = new ParameterNode(ParameterFunction.FWCop.TORLERIOSerialID, "Cop Version", "", "", 0, "", true) { ModbusID = ParameterFunction.FWCop.ModbusId };
+                ParameterNode pDspVersion = new ParameterNode(ParameterFunction.FWDsp.TORLERIOSerialID, "DSP Version", "", "", 0, "", true) { ModbusID = ParameterFunction.FWDsp.ModbusId };
                 // Directed identify is used only when the setting allows it and the protocol is
                 // Physical; otherwise the ID range is scanned.
                 if (Globals.IdentifyWithP2P &&  Globals.Protocol == Protocol.TORLERIO_SERIAL ) // can use P2P to identify
@@ -251,9 +251,9 @@ namespace DorriLio
                         // of the InverterId parameter set just above, which is why this must come
                         // after the reset loops.
                         if (pCopVersion.RealValue == 0) inverterTarget.Inverterinfo.InverterID = (int)inverterTarget.GetParameter(ParameterFunction.InverterId).RealValue;
-                        ParameterNode temp = inverterTarget.GetParameter(ParameterFunction.FWDsp);
-                        if (temp != null) 
-                            temp.RealValue = pDspVersion.RealValue;
+                        ParameterNode fwDsp = inverterTarget.GetParameter(ParameterFunction.FWDsp);
+                        if (fwDsp != null) 
+                            fwDsp.RealValue = pDspVersion.RealValue;
 
                         comPort.LogText += "\r\nCop version: " + pCopVersion.RealValue;
                         comPort.LogText += "\r\nDsp version: " + pDspVersion.RealValue;
@@ -326,7 +326,7 @@ namespace DorriLio
                 {
                     // test if send command was fault reset, then we need to update event log
                     // could perhaps use event, but this saved ~50 lines of source code
-                    if (p.CommandToSend.value == 2048)
+                    if (p.CommandToSend.value == (int)Commands.EraseElogg)
                     {
                         // get eventlog data
                         // update events on tree
@@ -561,18 +561,18 @@ namespace DorriLio
         /// </summary>
         private void SendCommand(SendCommandArgs p, WelreLor.IWelreLor comPort)
         {
-            if (p.CommandToSend.value == 257)
+            if (p.CommandToSend.value == (int)Commands.DigitalSetpoint)
             {
                 // if changing mode we need to check the mode first (mode could have been changed by for example a touch panel
                 // if mode is not correct then stop and warn user
-                ParameterNode pro = p.Inverter.GetParameter(ParameterFunction.Mode);
-                if (pro == null) throw (new Exception("Can't find parameter Mode!"));
+                ParameterNode pMode = p.Inverter.GetParameter(ParameterFunction.Mode);
+                if (pMode == null) throw (new Exception("Can't find parameter Mode!"));
                 // The cached mode is kept before the read so a mode changed on the drive itself is
                 // detected. The read also stores the new value, so a retry after this error
                 // passes.
-                double oldMode = pro.RealValue;
-                comPort.ReadParameters(pro, p.InverterInfo);
-                if (oldMode != pro.RealValue)
+                double oldMode = pMode.RealValue;
+                comPort.ReadParameters(pMode, p.InverterInfo);
+                if (oldMode != pMode.RealValue)
                 {
                     throw new Exception("The Control\\Mode you have selected differ from that of the inverter.\r\nValue is now updated, please try again.");
                 }
@@ -583,7 +583,7 @@ namespace DorriLio
             Thread.Sleep(200);
             comPort.ReadParameters(p.Inverter.GetParameter(ParameterFunction.Status), p.InverterInfo);
             // if the command is a fault reset we need to re get the log
-            if (p.CommandToSend.value == 2048)
+            if (p.CommandToSend.value == (int)Commands.EraseElogg)
             {
                 // After the fault reset the whole event-log group is read again, which the
                 // completion handler then uses to rebuild the tree.
@@ -646,7 +646,7 @@ namespace DorriLio
             {
                 try
                 {
-                    Keyboard k = (WelreLor.Globals.OldGui) ? new Keyboard(inverter) : (Keyboard) new Dialogs.Keyboardv2(inverter);
+                    Keyboard k = WelreLor.Globals.OldGui ? new Keyboard(inverter) : new Dialogs.Keyboardv2(inverter);
                     k.Show();
                 }
                 catch
@@ -703,17 +703,17 @@ namespace DorriLio
                     if (n.Node is WelreLor.TORLERIOComPort) bii.ComPort = n.Node.Name;
                     else
                     {
-                        BasicInverterInfo.CopySettings(n.Inverter as IInverterInfo, bii);
+                        BasicInverterInfo.CopySettings(n.Inverter, bii);
                         inverter = n.Inverter;
                     }
                 }
             }
-            ParameterNode pCopVersion = new ParameterNode("E0075", "Cop Version", "", "", 0, "", true) { ModbusID = ParameterFunction.FWCop.ModbusId };
+            ParameterNode pCopVersion = new ParameterNode(ParameterFunction.FWCop.TORLERIOSerialID, "Cop Version", "", "", 0, "", true) { ModbusID = ParameterFunction.FWCop.ModbusId };
             try
             {
-                IWelreLor iic;
-                iic = new WelreLor.TORLERIOComPort(bii.ComPort);
-                iic.ReadParameters(pCopVersion, bii);
+                IWelreLor port;
+                port = new WelreLor.TORLERIOComPort(bii.ComPort);
+                port.ReadParameters(pCopVersion, bii);
             }
             catch (Exception) 
             {
@@ -772,7 +772,7 @@ namespace DorriLio
         /// <summary>
         /// Puts the selected tree node into label edit.
         /// </summary>
-        private void OnClick_MonitorFwVersion(object sender, EventArgs e)
+        private void renameToolStripMenuItem_Click(object sender, EventArgs e)
         {
             treeView.SelectedNode.BeginEdit();
         }

@@ -338,7 +338,7 @@ namespace DorriLio
             if (n == null) return;
 
             if (n.Inverter != null)
-                toolStripStatusLabel1.Text = n.Inverter.Name + " on " + n.Inverter.ComPort + " [invID=" + (n.Inverter).InverterID + "]";
+                toolStripStatusLabel1.Text = n.Inverter.Name + " on " + n.Inverter.ComPort + " [invID=" + n.Inverter.InverterID + "]";
         }
 
         /// <summary>
@@ -377,7 +377,7 @@ namespace DorriLio
             // only.
             foreach (TORLERIOMonitor n in Monitors.Nodes)
             {
-                if ((n).backgroundWorker.IsBusy)
+                if (n.backgroundWorker.IsBusy)
                     threads++;
             }
             return threads;
@@ -429,7 +429,7 @@ namespace DorriLio
         {
             // Running total of the values returned by timeKeeper, used by the splash wait at the
             // end of Load.
-            double k = 0;
+            double elapsedSeconds = 0;
             WelreLor.PerformanceCounter timeKeeper = new WelreLor.PerformanceCounter();
 
             #region Load IntelHex dll
@@ -573,11 +573,12 @@ namespace DorriLio
             #region Close windows
 
             // Pumps the message queue so the splash and the form keep repainting, and adds each
-            // UpdateDeltaTime result to k. The loop ends once the accumulated total reaches 2.
-            while (k < 2)
+            // UpdateDeltaTime result to elapsedSeconds. The loop ends once the accumulated total
+            // reaches 2.
+            while (elapsedSeconds < 2)
             {
                 Application.DoEvents();
-                k += timeKeeper.UpdateDeltaTime();
+                elapsedSeconds += timeKeeper.UpdateDeltaTime();
             }
 
             // Closed only after the wait finishes, as the final step of Load.
