@@ -396,13 +396,13 @@ namespace DorriLio
 			{
 				WelreLor.TORLERIOComPort port = t.Node as WelreLor.TORLERIOComPort;
 
-				ToolStripMenuItem nportMenu = new ToolStripMenuItem(port.Name);
-				nportMenu.Enabled = !port.IsBusy;
+				ToolStripMenuItem portItem = new ToolStripMenuItem(port.Name);
+				portItem.Enabled = !port.IsBusy;
 				// The click handler reads the selected tree node from the clicked item's port.
-				nportMenu.Click += new EventHandler(getParameters);
-				nportMenu.ToolTipText = "Get Parameter(s) from " + port.Name;
+				portItem.Click += new EventHandler(getParameters);
+				portItem.ToolTipText = "Get Parameter(s) from " + port.Name;
 				
-				toolStripDropDownDownload.DropDownItems.Add(nportMenu);
+				toolStripDropDownDownload.DropDownItems.Add(portItem);
 			}
 		}
 
@@ -537,15 +537,15 @@ namespace DorriLio
 			{
 				WelreLor.TORLERIOComPort port = t.Node as WelreLor.TORLERIOComPort;
 
-				ToolStripMenuItem nportMenu = new ToolStripMenuItem(port.Name);
-				nportMenu.Enabled = !port.IsBusy;
-				nportMenu.Click += new EventHandler(sendParameters);
-				sendParametersToToolStripMenuItem.DropDownItems.Add( nportMenu );
+				ToolStripMenuItem sendItem = new ToolStripMenuItem(port.Name);
+				sendItem.Enabled = !port.IsBusy;
+				sendItem.Click += new EventHandler(sendParameters);
+				sendParametersToToolStripMenuItem.DropDownItems.Add( sendItem );
 
-				ToolStripMenuItem nportMenu1 = new ToolStripMenuItem(port.Name);
-				nportMenu1.Enabled = nportMenu.Enabled;
-				nportMenu1.Click += new EventHandler(getParameters);
-				getParameterssFromToolStripMenuItem.DropDownItems.Add(nportMenu1);
+				ToolStripMenuItem getItem = new ToolStripMenuItem(port.Name);
+				getItem.Enabled = sendItem.Enabled;
+				getItem.Click += new EventHandler(getParameters);
+				getParameterssFromToolStripMenuItem.DropDownItems.Add(getItem);
 			}
 		}
 
@@ -584,10 +584,10 @@ namespace DorriLio
 			{
 				WelreLor.TORLERIOComPort port = t.Node as WelreLor.TORLERIOComPort;
 
-				ToolStripMenuItem nportMenu = new ToolStripMenuItem(port.Name);
-				nportMenu.Enabled = !port.IsBusy;
-				nportMenu.Click += new EventHandler(getParametersToolStripMenuItem_Click);
-				toolStripDDButtonIdInverter.DropDownItems.Add(nportMenu);
+				ToolStripMenuItem portItem = new ToolStripMenuItem(port.Name);
+				portItem.Enabled = !port.IsBusy;
+				portItem.Click += new EventHandler(getParametersToolStripMenuItem_Click);
+				toolStripDDButtonIdInverter.DropDownItems.Add(portItem);
 			}
 		}
 
@@ -598,10 +598,10 @@ namespace DorriLio
             {
                 WelreLor.TORLERIOComPort port = t.Node as WelreLor.TORLERIOComPort;
 
-                ToolStripMenuItem nportMenu = new ToolStripMenuItem(port.Name);
-                nportMenu.Enabled = !port.IsBusy;
-                nportMenu.Click += new EventHandler(getParametersToolStripMenuItem_Click);
-                identifyToolStripMenuItem.DropDownItems.Add(nportMenu);
+                ToolStripMenuItem portItem = new ToolStripMenuItem(port.Name);
+                portItem.Enabled = !port.IsBusy;
+                portItem.Click += new EventHandler(getParametersToolStripMenuItem_Click);
+                identifyToolStripMenuItem.DropDownItems.Add(portItem);
             }
         }
 
