@@ -347,7 +347,7 @@ namespace DorriLio
 
         private void numericUpDownInverterId_ValueChanged(object sender, EventArgs e)
         {
-            // The warning appears only for ID 95 under TORLERIO1. The new ID is stored either way
+            // The warning appears only for ID 95 under TORLERIO_SERIAL. The new ID is stored either way
             // and the status label is refreshed.
             if (numericUpDownInverterId.Value == 95 && lastSelectedInverter.Inverter.Protocol == Protocol.TORLERIO_SERIAL)
                 MessageBox.Show(this,

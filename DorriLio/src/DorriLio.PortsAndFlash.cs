@@ -169,7 +169,7 @@ namespace DorriLio {
         }
 
         /// <summary>
-        /// Only monitors whose status is Active redraw their graph; stopped or paused ones are
+        /// Only monitors whose status is STARTED redraw their graph; stopped or paused ones are
         /// skipped on each tick.
         /// </summary>
         private void timerPlot_Tick(object sender, System.EventArgs e) {

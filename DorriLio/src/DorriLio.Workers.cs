@@ -192,7 +192,7 @@ namespace DorriLio
                 ParameterNode pCopVersion = new ParameterNode(ParameterFunction.FWCop.TORLERIOSerialID, "Cop Version", "", "", 0, "", true) { ModbusID = ParameterFunction.FWCop.ModbusId };
                 ParameterNode pDspVersion = new ParameterNode(ParameterFunction.FWDsp.TORLERIOSerialID, "DSP Version", "", "", 0, "", true) { ModbusID = ParameterFunction.FWDsp.ModbusId };
                 // Directed identify is used only when the setting allows it and the protocol is
-                // Physical; otherwise the ID range is scanned.
+                // TORLERIO_SERIAL; otherwise the ID range is scanned.
                 if (Globals.IdentifyWithP2P &&  Globals.Protocol == Protocol.TORLERIO_SERIAL ) // can use P2P to identify
                 {  // id is 0 for directed communication
                     p.InverterInfo.InverterID = 0;
@@ -779,9 +779,9 @@ namespace DorriLio
 
         /// <summary>
         /// Steps the selected monitor through its states and returns false when it cannot start, so
-        /// the caller can switch to the settings tab. From Stopped it needs at least one enabled
+        /// the caller can switch to the settings tab. From STOPPED it needs at least one enabled
         /// channel and a free, valid port before it resets the plot and starts the monitor's
-        /// background worker. From Running it goes to Paused and from Paused back to Running; these
+        /// background worker. From STARTED it goes to PAUSED and from PAUSED back to STARTED; these
         /// two only change Status and never restart the worker.
         /// </summary>
         bool StartPause()

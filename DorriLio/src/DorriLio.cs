@@ -386,9 +386,9 @@ namespace DorriLio
         // this function enables or disables monitor options and buttons based on its status
         private void SetMonitorButtons(TORLERIOMonitor m)
         {
-            // Started swaps the button to the pause image, so the same button pauses the run,
-            // while Paused and Stoped show the start image. Started and Paused enable the stop
-            // button and Stoped disables it.
+            // STARTED swaps the button to the pause image, so the same button pauses the run,
+            // while PAUSED and STOPPED show the start image. STARTED and PAUSED enable the stop
+            // button and STOPPED disables it.
             switch (m.Status)
             {
                 case MonitorStatus.STARTED:
