@@ -267,7 +267,7 @@ namespace DorriLio
                     lastSelectedParameter = tn;
                     ZenvoRia.ParameterNode p = tn.Node as ZenvoRia.ParameterNode;
 
-                    // The set-date-time button is offered only for HMS parameters and only while
+                    // The set-date-time button is offered only for TIME parameters and only while
                     // hidden parameters are shown.
                     btnSetCurrentDateTime.Visible = p.Format == NumberFormat.TIME && Globals.ShowHiddenParameters;
 
@@ -306,7 +306,7 @@ namespace DorriLio
 
                     labelParameterName.Text = "Edit Parameter: " + p.Name;
                     labelParameterRange.Text = p.Range;
-                    // The group box caption shows the number format, for example "Value (HMS)".
+                    // The group box caption shows the number format, for example "Value (TIME)".
                     grpBoxEditParameterValue.Text = string.Format("Value ({0})", p.Format);
                     ParameterNode unitref = null;
                     // A unit starting with "?" is taken from the inverter's Unit parameter instead

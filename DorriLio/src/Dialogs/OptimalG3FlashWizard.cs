@@ -178,7 +178,7 @@ namespace DorriLio.Dialogs
     /// <summary>
     /// Runs on a worker thread with the job passed by StartNextJob. Exceptions thrown out of the
     /// handshake part end the worker with e.Error, which aborts the queue. Errors in the sending
-    /// part are logged as text and end it the same way. A CopGui job (from the GUI worker) uses
+    /// part are logged as text and end it the same way. A FlashCopGui job (from the GUI worker) uses
     /// the GUI's request and status codes.
     /// </summary>
     private void BackgroundWorkerDsp_DoWork(object sender, DoWorkEventArgs e)
